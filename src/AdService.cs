@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using Shared.Database.Game;
+using UniRx;
+
+public class AdService
+{
+    #region Max Initialize Ad
+    private MAXInterstitialAd MAXInterStitialAdInstance;
+    private MAXBannerAd MAXBannerAdInstance;
+    private MAXRectangleBannerAd MAXRectangleBannerAdInstance;
+    private MAXVideoAd MAXVideoAdInstace;
+    private MAXAppOpenAd MAXAppOpenAdInstance;
+    public bool IsMaxInitialized;
+    #endregion
+    private IDisposable _timeoutDisposable;
+    #region private method
+    /// <summary>
+    /// Looks for IDs matching the SDK ID version and this platform, falls back to the default
+    /// platform, and returns "undefined" if neither exists.
+    /// </summary>
+    private string GetSdkId(string key)
+    {
+        var id = AppManager.Instance.Model.SdkIdsDatabase.All.FirstOrDefault(e =>
+            e.version == Define.SDKIDSVERSION && e.platform == Define.GetPlatformName());
+
+        if (id == null)
+        {
+            id = AppManager.Instance.Model.SdkIdsDatabase.All.FirstOrDefault(e =>
+                e.version == Define.SDKIDSVERSION && e.platform == Define.DefaultPlatform);
+        }
+
+        return id == null ? "undefined" : id.toJson().Get(key);
+    }
+
+    #endregion
+
+    #region public method
+    /// <summary>
+    /// Each ad object is created only once, so calling this again keeps the existing instances.
+    /// </summary>
+    public void LoadAdOnBoot()
+    {
+        if (this.MAXBannerAdInstance == null){ this.MAXBannerAdInstance = new MAXBannerAd(this.GetSdkId(Define.SdkIdBannerAdMax)); }
+        if (this.MAXRectangleBannerAdInstance == null){ this.MAXRectangleBannerAdInstance = new MAXRectangleBannerAd(this.GetSdkId(Define.SdkIdRectangleBannerAdMax)); }
+        if (this.MAXVideoAdInstace == null){ this.MAXVideoAdInstace = new MAXVideoAd(this.GetSdkId(Define.SdkIdVideoAdMax)); }
+        if (this.MAXAppOpenAdInstance == null){ this.MAXAppOpenAdInstance = new MAXAppOpenAd(this.GetSdkId(Define.SdkIdAppOpenOpenAd)); }
+    }
+
+    public void OnAppOpenDismissedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
+    {
+        // The ad is hidden. Pre-load the next ad.
+        MaxSdk.LoadAppOpenAd(AdManager.Instance.AdService.GetSdkId(Define.SdkIdAppOpenOpenAd));
+    }
+
+    public void OnApplicationPause(bool pauseStatus)
+    {
+    }
+
+    public bool IsRewardReady()
+    {
+        return MaxSdk.IsRewardedAdReady(this.GetSdkId(Define.SdkIdVideoAdMax));
+    }
+
+    public void ShowAppOpenAd()
+    {
+        this.ShowMAXAppOpenAd();
+    }
+
+    private void ShowMAXAppOpenAd()
+    {
+        MaxSdk.LoadAppOpenAd(this.GetSdkId(Define.SdkIdAppOpenOpenAd));
+    }
+
+    public void ShowBannerBottom(Action failedCB = null)
+    {
+        this.ShowMAXBannerBottom(failedCB);
+    }
+
+    public void HideBannerBottom()
+    {
+        this.HideMAXBannerBannerBottom();
+    }
+
+    private void ShowMAXBannerBottom(Action failedCB = null)
+    {
+    }
+
+    private void HideMAXBannerBannerBottom()
+    {
+    }
+
+    public void ShowRectangleBanner()
+    {
+        this.ShowMaxRectangleBanner();
+    }
+
+    public void HideRectangleBanner()
+    {
+        this.HideMaxRectangleBanner();
+    }
+
+    private void ShowMaxRectangleBanner()
+    {
+    }
+
+    private void HideMaxRectangleBanner()
+    {
+    }
+
+    public void ShowFullScreenAd(Action callback = null)
+    {
+        // The same callback is passed as success, failure and will-show, so it can run more than
+        // once for a single request.
+        this.ShowFullScreenAd(callback, callback, callback);
+    }
+
+    /// <summary>
+    /// Null callbacks are replaced with empty actions so later code can call them without null
+    /// checks.
+    /// </summary>
+    public void ShowFullScreenAd(Action onSuccess, Action onFailed,
+        Action onWillShow = null)
+    {
+        if (onWillShow == null)
+        {
+            onWillShow = () =>
+            {
+            };
+        }
+
+        if (onSuccess == null)
+        {
+            onSuccess = () =>
+            {
+            };
+        }
+
+        if (onFailed == null)
+        {
+            onFailed = () =>
+            {
+            };
+        }
+
+        if (this.IsRewardReady())
+        {
+            this.ShowRewardVideoAd(onSuccess, onFailed, onWillShow);
+        }
+        else
+        {
+            // When no rewarded ad is ready, a load is requested and onFailed runs after
+            // Define.VideoAdTimeOutSeconds, even if the ad loads before then.
+            MaxSdk.LoadRewardedAd(this.GetSdkId(Define.SdkIdVideoAdMax));
+            // Only the latest timer is kept in the field; calling again overwrites it without
+            // disposing the earlier one.
+            this._timeoutDisposable = Observable.Timer(TimeSpan.FromSeconds(Define.VideoAdTimeOutSeconds))
+                .Subscribe(_ =>
+                {
+                    onFailed();
+                });
+        }
+    }
+
+    public bool CanShowFullScreenAd()
+    {
+        return this.IsRewardReady();
+    }
+
+    public void ShowRewardVideoAd(Action onSuccess = null, Action onFailed = null, Action onWillShow = null)
+    {
+        // Ad-free accounts get the reward at once and no ad is shown.
+        if (AppManager.Instance.Model.Account.IsNoAdsAccount())
+        {
+            if (onSuccess != null) onSuccess();
+            return;
+        }
+        // リワードAD表示開始前
+        if (onWillShow == null)
+        {
+            onWillShow = () =>
+            {
+            };
+        }
+
+        // Closing the ad is also treated as success, so onSuccess can be reached through both the
+        // success and the close callbacks.
+        bool isLoad = ShowMAXVideoAd(onWillShow, onSuccess, onFailed, () =>
+        {
+            // closeは判定に入らないようにしているので、閉じた場合は、successを返す
+            if (onSuccess != null) onSuccess();
+        });
+
+        // 何らかの理由でリワードAD挿入に失敗したとき
+        if (!isLoad && onFailed != null)
+        {
+            onFailed();
+        }
+    }
+    #endregion
+
+    #region MAXvideoAd
+    /// <summary>
+    /// Returns false when the rewarded ad is not ready, and the caller then reports failure; the
+    /// video ad instance must already exist from LoadAdOnBoot.
+    /// </summary>
+    private bool ShowMAXVideoAd(Action willShowCB, Action successCB, Action failedCB, Action onClosedCB)
+    {
+        bool isLoad = false;
+
+        if (this.MAXVideoAdInstace.IsReady())
+        {
+            AppManager.Instance.MhaLogger.LogABTestEvent(Define.LogBannerPassageShowAdMax);
+            isLoad = true;
+
+            this.MAXVideoAdInstace.ShowAds(willShowCB, successCB, failedCB, onClosedCB);
+        }
+
+        return isLoad;
+    }
+    #endregion
+}

@@ -1,0 +1,312 @@
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UniRx;
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+using System;
+
+public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
+{
+	public BlockPool BlockPool { get; private set; }
+
+	public List<Material> BlockMaterials { get; private set; }
+	public List<Material> TrailMaterials { get; private set; }
+
+	private float _fieldWidthPadding;
+	private float _fieldDepthPadding;
+	private float _blockWidthInterval;
+	private float _blockDepthnterval;
+	private int _generateFieldID;
+	private float _respawnIntervalTime;
+	private float _blockJumpPower;
+	private float _blockJumpMoveTime;
+
+	private bool _isblockScale;
+	private float _blockScaleRate;
+	private float _blockScaleTime;
+	private float _blockScaleDuration;
+	private bool _isScaleSkipOnce;
+
+
+	/// <summary>
+	/// Only loads materials; Bind runs on each CreateBlocks, so balance values are read fresh for
+	/// every field.
+	/// </summary>
+	public void Init()
+	{
+		LoadMaterial();
+	}
+
+	private void Bind()
+	{
+		var balance = BalanceManager.Instance.GetBalance;
+		var gameSetting = balance.GameSettingParam.GameSettings[0];
+
+		_respawnIntervalTime = gameSetting.RespawnBlockIntervalTimeSeconds;
+		_blockJumpPower = gameSetting.BlockJumpPower;
+		_blockJumpMoveTime = gameSetting.BlockJumpMoveTime;
+
+		if (GameManager.Instance.IsTutorial())
+		{
+			// The tutorial uses a fixed pad width of 100 instead of the balance size setting.
+			_fieldWidthPadding = 100;
+		}
+		else
+		{
+			_fieldWidthPadding = balance.SizeSettingParam.SizeSettings[0].PadSize;
+		}
+	}
+
+	private void LoadMaterial()
+	{
+		BlockMaterials = new List<Material>();
+
+		var shareResources = GameManager.Instance.MainSceneController.ShareResources;
+		var characterList = BalanceManager.Instance.GetBalance.CharacterParam.Characters;
+		var charactermodel = ModelDataLoader.GetCharacterDatafromFieldID(GameManager.Instance.CurrentFieldId);
+
+		var index = charactermodel.CharacterID % 1000;
+		// Each list holds one material, the one for the current field's character, picked by
+		// CharacterID % 1000.
+		BlockMaterials.Add(shareResources.BlockMaterial[index]);
+
+		TrailMaterials = new List<Material>();
+
+		TrailMaterials.Add(shareResources.TrailMaterial[index]);
+	}
+
+	public void CreateBlocks(int fieldID)
+	{
+		Bind();
+		GameObject blockRoot = new GameObject();
+		blockRoot.name = "BlockRoot";
+
+		var isScale = GameManager.Instance.CurrentField.IsEnableBlockScale(CharacterModel.MaskBlockType.BLOCK);
+		// Characters belong to a field by CharacterID / 1000, so 3012 is on field 3; the
+		// remainder, here 12, picks the material and tags each block.
+		List<CharacterModel> pointList = BalanceManager.Instance.GetBalance.CharacterParam.Characters.Where(s => s.CharacterID / 1000 == fieldID).ToList();
+		foreach(var point in pointList)
+		{
+			var fieldPos = point.Position.GetVector3();
+
+			// _fieldDepthPadding is never assigned in this class, so it stays 0 and zPixel starts
+			// at the character's own z.
+			var zPixel = fieldPos.z - _fieldDepthPadding / 2;
+			var xPixel = fieldPos.x - _fieldWidthPadding / 2;
+
+			var pixelPadding = 0;
+			for (int j = 0; j < point.NumBlocks; j++)
+			{
+				var zblockPixel = zPixel;
+				// Each group holds seven blocks: one at the base point, then six nudged by half a
+				// unit in x, z or both, in opposite pairs.
+				for (int i = 0; i < 7; i++)
+				{
+					var characterID = point.CharacterID % 1000;
+					var nextPixel = 1;
+					var curPixel = i == 0 ? Vector3.zero.SetZ(zblockPixel).SetX(xPixel + pixelPadding): Vector3.zero.SetZ(zblockPixel).SetX(xPixel + pixelPadding);
+					var offset = 0.5f;
+					if (i == 1)
+					{
+						curPixel = curPixel.SetX(curPixel.x + offset);
+					}
+					else if (i == 2)
+					{
+						curPixel = curPixel.SetZ(curPixel.z + offset);
+					}
+					else if (i == 3)
+					{
+						curPixel = curPixel.SetZ(curPixel.z + offset);
+						curPixel = curPixel.SetX(curPixel.x + offset);
+					}
+					else if (i == 4)
+					{
+						curPixel = curPixel.SetX(curPixel.x - offset);
+					}
+					else if (i == 5)
+					{
+						curPixel = curPixel.SetZ(curPixel.z - offset);
+					}
+					else if (i == 6)
+					{
+						curPixel = curPixel.SetZ(curPixel.z - offset);
+						curPixel = curPixel.SetX(curPixel.x - offset);
+					}
+					CreateBlock(characterID, fieldID, blockRoot.transform, curPixel, isScale);
+					// Each block in a group moves on in z by _blockWidthInterval + 1; with an
+					// interval of 0.5 the seven sit 1.5 apart.
+					zblockPixel += _blockWidthInterval + nextPixel;
+				}
+				// Groups are 12 units apart in x, so with NumBlocks = 3 they start at xPixel,
+				// xPixel + 12 and xPixel + 24.
+				pixelPadding += 12;
+			}
+		}
+	}
+
+	private void CreateBlock(int characterID,int fieldID, Transform blockRoot, Vector3 pos, bool isScale)
+	{
+		var block = BlockPool.Pool.Rent();
+		block.Bind(blockRoot);
+		block.Init(characterID, ModelDataLoader.GetModelData(fieldID), pos, null, isScale);
+
+		// When a block reports it is no longer used, it goes back to the pool, leaves the field's
+		// list, and the field's blocks are moved back.
+		block.IsUsed.Subscribe(isUsed =>
+		{
+			if (!isUsed)
+			{
+				BlockPool.Pool.Return(block);
+				var fieldItem = GameManager.Instance.MainSceneController.FieldList[fieldID];
+				fieldItem.RemoveBlock(block);
+				ScaleBlocks(characterID, fieldID);
+			}
+		});
+	}
+
+	public void CreateDropBlock(int count, Vector3 pos)
+	{
+		var fieldID = GameManager.Instance.CurrentFieldId;
+		var fieldItem = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		for (int i = 0; i < count; i++)
+		{
+			var block = BlockPool.Pool.Rent();
+			block.Bind(fieldItem.GetBlockRoot());
+			// Drop blocks take the field ID where CreateBlock passes a character ID, use the
+			// field's pad, and never scale.
+			block.Init(fieldID, ModelDataLoader.GetModelData(fieldID), pos, fieldItem.GetPad(), false);
+
+			block.IsUsed.Subscribe(isUsed =>
+			{
+				if (!isUsed)
+				{
+					BlockPool.Pool.Return(block);
+					fieldItem.RemoveBlock(block);
+				}
+			});
+
+			fieldItem.AddBlock(block);
+		}
+	}
+
+	public void ShowBlocks(int characterID, int fieldID)
+	{
+		ShowAllBlock(characterID, fieldID);
+	}
+
+	private void HideAllBlock(int fieldID)
+	{
+		var field = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		List<Block> flipBlockList = field.GetNearBlock(CameraManager.Instance.GetPlayingCamTransform().position).Where(s => s.IsActive && s.BlockType == Block.Type.NORMAL).ToList();
+		foreach (var block in flipBlockList)
+		{
+			// Only active NORMAL blocks near the playing camera are returned; blocks further away
+			// stay as they are.
+			block.Return_b(0, true);
+			block.ClearTL();
+		}
+	}
+
+	public void ShowAllBlock(int characterID,int fieldID)
+	{
+		var field = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		List<Block> flipBlockList = field.BlockList.Where(s => s.CharacterID == characterID).ToList();
+		foreach (var block in flipBlockList)
+		{
+			block.Reset_b();
+		}
+	}
+
+	public void HideBlocks(int characterId, int fieldID)
+	{
+		var character = GameManager.Instance.MainSceneController.CharacterController.GetModelByCharacterID(characterId);
+		var fieldItem = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		var duration = 0.3f;
+		int totalBlockNum = ModelDataLoader.GetModelData(fieldID).Sum(s => s.NumBlocks);
+		// The share of this character's blocks in the field's total NumBlocks, clamped to 0..1,
+		// scales the hide time: 100 blocks at a 0.2 share give 100 * 0.2 * 0.01 = 0.2 s.
+		var t = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID).ToList().Count / (float)totalBlockNum;
+		var ratio = Mathf.Clamp(t, 0, 1);
+		duration = fieldItem.BlockList.Count * ratio * 0.01f;
+
+		var blocks = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID).ToArray();
+		foreach (var block in blocks)
+		{
+			block.OffAudio();
+			// Audio is turned off for every block of the character, even those that cannot be
+			// hidden.
+			if (!block.HideBlockable())
+			{
+				continue;
+			}
+
+			block.MoveToCenter(duration).Forget();
+		}
+	}
+
+	public void ScaleBlocksLoop(CharacterModel model)
+	{
+		ScaleBlocks(model.CharacterID, model.FieldID);
+	}
+
+	public void ScaleBlocks(int characterId, int fieldID)
+	{
+		// _isblockScale is never set in this class, so this returns at once unless it is set
+		// elsewhere.
+		if (!_isblockScale) { return; }
+		var blocks = GameManager.Instance.MainSceneController.FieldList[fieldID].BlockList;
+
+		foreach (var block in blocks)
+		{
+			block.Move(block.defPos).Forget();
+		}
+	}
+
+	public Vector3 GetNearBlockPosition(Field field, int characterId, Vector3 pos, int near, int far)
+	{
+		var blocks = field.BlockList.Where(s => s.CharacterID == characterId).ToList();
+		// blocks[0] throws if the character has no blocks on the field; it is also the fallback
+		// when no block lies in the near/far band.
+		Vector3 nearPlayerPos = blocks[0].Transform.position;
+
+		// Keeps only blocks between far and near units behind pos in z.
+		blocks = blocks.Where(s => s.Transform.position.z < pos.z - near && s.Transform.position.z > pos.z - far).ToList();
+		var maxPos = field.MaxZ / 2;
+		var dis = pos.z - maxPos;
+		for (int i = 0; i < blocks.Count; i++)
+		{
+			var targetBlockPos = blocks[i].Transform.position;
+			var targetPlayerDis = Vector3.Distance(pos, targetBlockPos);
+
+			// dis is taken off both sides, so the test is a plain nearest-distance check.
+			if (targetPlayerDis - dis < Vector3.Distance(pos, nearPlayerPos) - dis)
+			{
+				nearPlayerPos = targetBlockPos;
+			}
+		}
+
+		return nearPlayerPos;
+	}
+
+	public async UniTask Move(Block block, GameObject character)
+	{
+		var duration = 0.8f;
+		// SetUpdate(true) runs the tweens on unscaled time, so they still play while timeScale is
+		// 0.
+		await block.Transform.DOJump(character.transform.position, _blockJumpPower, 1, _blockJumpMoveTime).SetEase(Ease.Linear).SetUpdate(true).SetLink(block.Transform.gameObject);
+
+		// The spin is not awaited, so it runs alongside the 0.1 s shrink, and Return comes before
+		// its 0.8 s end.
+		block.Transform.DOLocalRotate(new Vector3(
+			UnityEngine.Random.Range(-720, 720),
+			UnityEngine.Random.Range(-720, 720),
+			UnityEngine.Random.Range(-720, 720)
+			),
+			duration).SetEase(Ease.Linear).SetUpdate(true).SetLink(block.Transform.gameObject);
+
+		await block.Transform.DOScale(new Vector3(0, 0, 0), 0.1f).SetEase(Ease.Linear).SetUpdate(true).SetLink(block.Transform.gameObject);
+
+		block.Return();
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Two pooled ski boards hang on the feet and are shown or hidden together.
+/// </summary>
+public class CharacterSkin : MonoBehaviour
+{
+    [SerializeField] private GameObject _skiBoardPrefab;
+    [SerializeField] private Transform _footLeft;
+    [SerializeField] private Transform _footRight;
+    
+    private GameObject _skiBoardLeft;
+    private GameObject _skiBoardRight;
+
+    /// <summary>
+    /// This must run before Show or Hide, because both use the boards it stores.
+    /// </summary>
+    public void Initialize()
+    {
+        _skiBoardLeft = CreateSkiBoard(_footLeft, -1f);
+        _skiBoardRight = CreateSkiBoard(_footRight, 1f);
+    }
+
+    public void ShowSkiBoard()
+    {
+        _skiBoardLeft.SetActive(true);
+        _skiBoardRight.SetActive(true);
+    }
+
+    public void HideSkiBoard()
+    {
+        _skiBoardLeft.SetActive(false);
+        _skiBoardRight.SetActive(false);
+    }
+
+    /// <summary>
+    /// The direction argument is not used, so both boards come out of the pool with the same
+    /// settings under their foot.
+    /// </summary>
+    private GameObject CreateSkiBoard(Transform root, float direction)
+    {
+        return ObjectPoolManager.Instance.GetObj(ObjectPoolType.SkiBoard, root.transform);
+    }
+}

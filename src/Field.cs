@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using PathCreation;
+using Shared.Database.Game;
+using UnityEngine;
+
+/// <summary>
+/// フィールドのベース
+/// </summary>
+public class Field : MonoBehaviour
+{
+    public virtual void Init(StageContentDTO stageContent)
+    {
+        Depth = stageContent.DepthDistance;
+        Width = stageContent.WidthDistance;
+        EntryShortCutGimmick = stageContent.EntryShortCutGimmick;
+        ExitShortCutGimmick = stageContent.ExitShortCutGimmick;
+        
+        // IsComplexShape is only ever set to true here, so a value of true from the inspector is
+        // kept even when the stage has none of these features.
+        if(stageContent.ExistSpeedUpItem || stageContent.ExistShortCutItem || stageContent.ExistNeedleTrap)
+        {
+            IsComplexShape = true;
+        }
+        
+        // The list is cleared and rebuilt on every Init. If the root is unassigned, the previous
+        // list is kept as it was.
+        SetupSpawnPoint(_speedUpSpawnPointRoot, _speedUpItemSpawnPointList);
+        
+        // Traps start hidden only on stages that have them. Otherwise the trap root keeps its
+        // scene state.
+        if(stageContent.ExistNeedleTrap)
+            HideNeedleTrap();
+        
+        ExistNeedleTrap = stageContent.ExistNeedleTrap;
+        ExistShortCutItem = stageContent.ExistShortCutItem;
+        
+        // Floor bounds come from the children of the first child. Each piece's localScale is
+        // treated as its world size, e.g. x=3 with scale 4 gives 1..5.
+        var child = transform.GetChild(0);
+        // Seeded with the extremes so the first piece sets every bound. With no pieces, Min stays
+        // above Max.
+        MinX = float.MaxValue;
+        MaxX = float.MinValue;
+        MinZ = float.MaxValue;
+        MaxZ = float.MinValue;
+
+        for (int i = 0; i < child.childCount; i++)
+        {
+            var childTransform = child.GetChild(i);
+            var childPosition = childTransform.position;
+            var childLocalScale = childTransform.localScale;
+        
+            MinX = Mathf.Min(MinX, childPosition.x - childLocalScale.x / 2);
+            MaxX = Mathf.Max(MaxX, childPosition.x + childLocalScale.x / 2);
+            MinZ = Mathf.Min(MinZ, childPosition.z - childLocalScale.z / 2);
+            MaxZ = Mathf.Max(MaxZ, childPosition.z + childLocalScale.z / 2);
+        }
+    }
+    
+    private Vector3 _maxPosition;
+    private Vector3 _minPosition;
+    
+    [field: SerializeField] public float Depth { get; private set; }
+    [field: SerializeField] public float Width { get; private set; }
+    
+    [field: SerializeField] public ShortCutGimmick EntryShortCutGimmick { get; private set; }
+    [field: SerializeField] public ShortCutGimmick ExitShortCutGimmick { get; private set; }
+    
+    /// <summary>
+    /// カスタムフィールドで作られているか
+    /// falseの場合は一般StageのarrowBlockが動くだけで良いので、Floor情報を持つ必要がない
+    /// </summary>
+    [field: SerializeField] public bool IsComplexShape { get; private set; }
+
+    public float MinX { get; protected set; }
+    public float MaxX { get; protected set; }
+    public float MinZ { get; protected set; }
+    public float MaxZ { get; protected set; }
+    
+    public bool ExistNeedleTrap { get; private set; }
+    public bool ExistShortCutItem { get; private set; }
+    
+    public UnityEngine.Transform BlockRoot { get; set; }
+
+    public Vector3 GetRandomPosition()
+    {
+        float x;
+        float z;
+
+        // Goals pick from the measured floor bounds. The result always has y = 0.
+        if (!IsGoal)
+        {
+            x = Random.Range(_minPosition.x, _maxPosition.x);
+            z = Random.Range(_minPosition.z, _maxPosition.z);
+        }
+        else
+        {
+            x = Random.Range(MinX, MaxX);
+            z = Random.Range(MinZ, MaxZ);
+        }
+
+        return new Vector3(x, 0, z);
+    }
+    
+    public void CreateSpeedUpItem(ItemBase itemPrefab)
+    {
+        CreateObj(itemPrefab, _speedUpItemSpawnPointList);
+    }
+    
+    public void ShowNeedleTrap()
+    {
+        _needleTrapRoot.gameObject.SetActive(true);
+    }
+
+    public void HideNeedleTrap()
+    {
+        _needleTrapRoot.gameObject.SetActive(false);
+    }
+    
+    private void CreateObj<T>(T obj, List<ItemSpawnPoint> pointList) where T : Component
+    {
+        // With no spawn points, nothing is created.
+        if (pointList.Count <= 0)
+            return;
+        
+        // The integer Random.Range excludes its upper bound, so the index is always valid.
+        var spawnPoint = pointList[Random.Range(0, pointList.Count)];
+
+        // 座標、回転、親を指定して生成
+        T createdObj = Instantiate(obj, spawnPoint.CachedTransform.position, spawnPoint.CachedTransform.rotation, this.transform);
+    }
+
+    /// <summary>
+    /// アイテム出現ポイントをセット
+    /// </summary>
+    private void SetupSpawnPoint(Transform pointRoot, List<ItemSpawnPoint> pointList)
+    {
+        if (pointRoot == null)
+            return;
+
+        pointList.Clear();
+
+        // Only direct children are scanned, and those without an ItemSpawnPoint are skipped.
+        foreach (Transform point in pointRoot)
+        {
+            var spawnPoint = point.GetComponent<ItemSpawnPoint>();
+            if (spawnPoint == null)
+                continue;
+            pointList.Add(spawnPoint);
+        }
+    }
+
+    [SerializeField] private Transform _speedUpSpawnPointRoot;
+    [SerializeField] private Transform _needleTrapRoot;
+    public bool IsGoal;
+    private List<ItemSpawnPoint> _speedUpItemSpawnPointList = new List<ItemSpawnPoint>();
+}

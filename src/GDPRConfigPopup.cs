@@ -1,0 +1,78 @@
+using Shared.Database.Server.Member;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using TMPro;
+using UniRx;
+using Utilities;
+using System;
+
+public class GDPRConfigPopup : BasePopup
+{
+    [SerializeField]
+    private Button _deleteAllMyDataBtn;
+    [SerializeField]
+    private GameObject _disableImageObject;
+    [SerializeField]
+    private TextMeshProUGUI _deleteAllMyDataBtnText;
+    [SerializeField]
+    private Toggle _shareMyDataToggle;
+    [SerializeField]
+    private GameObject _scrollViewContent;
+    public float InputInterval { get; protected set; }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        InputInterval = 0.1f; // 연속 터치 방지 
+        Bind();
+        // Builds the partner list once for each popup instance, after the buttons are bound.
+        SetPartnerLinkList();
+    }
+
+    private void Bind()
+    {
+        _deleteAllMyDataBtn.OnClickAsObservable().ThrottleFirst(TimeSpan.FromSeconds(InputInterval)).Subscribe(_ =>
+        {
+            OnClickDeleteAllMyData();
+        }).AddTo(this);
+
+        // Not throttled, so every change of value, including one set from code, sends an event.
+        _shareMyDataToggle.OnValueChangedAsObservable().Subscribe(isOn =>
+        {
+            OnShareMyDataToggleValueChanged(isOn);
+        }).AddTo(this);
+    }
+
+    private void SetPartnerLinkList()
+    {
+        // Only the PH region gets partner cells; elsewhere the disable overlay is shown and the
+        // list stays empty.
+        if (UserConfig.Service.IsRegion(RegionK.PH)) // 필리핀일경우
+        {
+            foreach (var list in UserConfig.Service.PartnerLinkList)
+            {
+                GameObject partnerLinkCellObject = Instantiate(Resources.Load("Prefab/Prefab_PartnerLinkCell") as GameObject, _scrollViewContent.transform);
+                PartnerLinkCell partnerLinkCell = partnerLinkCellObject.GetComponent<PartnerLinkCell>();
+                // The link is the base URL and the entry's path joined by a slash, so base "a" and
+                // path "b" give "a/b".
+                partnerLinkCell.Init(NetworkManager.Instance.ServerData.langDic.GetText(list.Desc_Nm), string.Format("{0}/{1}", ConstantR.RealBaseUrl, list.URL_Addr));
+            }
+        }
+        else // 필리핀이 아닐경우
+        {
+            _disableImageObject.SetActive(true);
+        }
+    }
+
+    private void OnClickDeleteAllMyData()
+    {
+    }
+
+    private void OnShareMyDataToggleValueChanged(bool isOn)
+    {
+        // PI_OPTION is "1" when sharing is on and "0" when it is off.
+        AnalyticsHelper.SendAppsFlyerEvent(AppsFlyerEventK.PERSONALINFO_AGREE_OR_CHANGE, new Dictionary<string, string> { { "PI_OPTION", isOn ? "1" : "0" } });  
+    }
+}

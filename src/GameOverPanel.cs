@@ -1,0 +1,109 @@
+using System;
+using Cysharp.Threading.Tasks;
+using Shared.Database.Game;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Result panel for a lost stage. Its two buttons each pay coins after a rewarded ad, and next just
+/// invokes NextAction.
+/// </summary>
+public class GameOverPanel : MonoBehaviour
+{
+    public Action NextAction { get; set; }
+    private int _coinCount;
+    [SerializeField] private Button _nextBtn;
+    [SerializeField] private Button _addCoinBtn;
+    [SerializeField] private Button _skipLevelBtn;
+    [SerializeField] private Text _multText;
+    [SerializeField] private Text _multCoinText;
+
+    public void Init(StageOrderDTO dto)
+    {
+        _coinCount = dto.RewardCoin;
+        // The shown amount is the maximum typing count plus 25. Example: a count of 40 shows 65.
+        _multCoinText.text = $"{(GamePrefsManager.MaxTypingCount.Value + 25).ToString()}";
+
+        _addCoinBtn.onClick.AddListener(() =>
+        {
+            // The count is read when the button is clicked, so the dialog, the message and the
+            // floating text all use the same value.
+            var mult = GamePrefsManager.MaxTypingCount.Value;
+            DemoManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground", arg1: mult + 25);
+            // Each click gets its own flag. Only an interstitial that plays during this click sets
+            // it, which then unmutes audio and appends the mute notice.
+            bool isShowAfterAd = false;
+            DemoManager.Instance.CreateObj<BulletBarrage>("BulletBarrage")
+                .Init(() =>
+                {
+                    this.Delay(1f, () =>
+                    {
+                        var msg = $"You got {mult + 25} coins!";
+                        if (isShowAfterAd)
+                        {
+                            msg = $"You got {mult + 25} coins! \n AD Audio Source is mute.";
+                            SoundManager.Instance.SetMuteAudio(false);
+                        }
+
+                        _multText.gameObject.SetActive(true);
+                        _multText.text = msg;
+                        // The button is only disabled after the barrage ends plus one second, so
+                        // taps made before then run the handler again.
+                        _addCoinBtn.interactable = false;
+                    });
+                });
+            EffectManager.Instance.CreateGetCoinText(new Vector2(6, 110), (mult + 25).ToString());
+
+            // The shared DemoManager hooks are overwritten, so the handler from the button pressed
+            // last wins.
+            DemoManager.Instance.InterstitialAction =
+                () =>
+                {
+                    isShowAfterAd = true;
+                    SoundManager.Instance.SetMuteAudio(true);
+                };
+            DemoManager.Instance.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
+            DemoManager.Instance.ShowRewardAd(() => { });
+        });
+
+        _skipLevelBtn.onClick.AddListener(() =>
+        {
+            // Skip reward is level × 10 plus the stage reward. Example: level 7 with 30 coins
+            // gives 100.
+            _multCoinText.text = $"{(_coinCount + GamePrefsManager.Level.Value * 10).ToString()}";
+            var level = GamePrefsManager.Level.Value;
+            DemoManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
+                arg1: level * 10 + _coinCount);
+            bool isShowAfterAd = false;
+            DemoManager.Instance.CreateObj<BulletBarrage>("BulletBarrage")
+                .Init(() =>
+                {
+                    this.Delay(1f, () =>
+                    {
+                        var msg = $"You got {level * 10 + _coinCount} coins!";
+                        if (isShowAfterAd)
+                        {
+                            msg = $"You got {level * 10 + _coinCount} coins!\n AD Audio Source is Mute";
+                            SoundManager.Instance.SetMuteAudio(false);
+                        }
+
+                        _multText.gameObject.SetActive(true);
+                        _multText.text = msg;
+                        _skipLevelBtn.interactable = false;
+                    });
+                });
+            DemoManager.Instance.InterstitialAction =
+                () =>
+                {
+                    isShowAfterAd = true;
+                    SoundManager.Instance.SetMuteAudio(true);
+                };
+            DemoManager.Instance.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
+            DemoManager.Instance.ShowRewardAd(() =>
+            {
+            });
+        });
+
+        _nextBtn.onClick.AddListener(() => { NextAction?.Invoke(); });
+    }
+}

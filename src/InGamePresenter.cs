@@ -1,0 +1,224 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using RunAway.Scripts.Presenters;
+using RunAway.Scripts.Simple;
+using Shared.Database.Game;
+using UniRx;
+using UnityEngine;
+using InfinityCode.PathCreatorEditor;
+using Shared.Database.Static;
+using Shared.Database.User;
+
+public partial class InGamePresenter : MonoBehaviour
+{
+	/// <summary>
+	/// Holds the reactive stage state (stage, cleared, state, autoNext, progress) that the
+	/// subscriptions below read and write.
+	/// </summary>
+	private InGameModel _model;
+	
+	[SerializeField] 
+	private InGameView _view;
+	
+	void Awake()
+	{
+		CutSceneCameraController.Hide();
+		RestrictedPlayerInputController.HideShooterUI();
+		UIReferences.Instance.InfoFieldUI.Show();
+		
+		_model = new InGameModel();
+		// Init runs before the subscriptions, so the first map-load or state value it sets is not
+		// yet observed here.
+		Init();
+		
+		RestrictedPlayerInputController.RestrictShooterTouchEvent(null);
+		RestrictedPlayerInputController.RestrictAutoShootTouchEvent();
+		RestrictedPlayerInputController.RestrictPlayerControlInputEvent();
+
+        // Every subscription is tied to this component with AddTo, so the streams stop when it is
+        // destroyed.
+        GameMasterScript.current.OnMapLoaded
+            .Subscribe(_ =>
+            {
+                // The stage number is read again after each map load because the stage order can
+                // change between maps.
+                _model.stage.Value = GameMasterScript.gmsSingleton.getStageOrderDTO.Depth;
+                PathCreatorEditor.AutoActivateMap();
+            }).AddTo(this);
+        
+        GameMasterScript.current.OnBossClear
+            .Subscribe(_ =>
+            {
+                _model.cleared.Value = true;
+                
+                SoundMaster.Play("Achivement");
+                
+                // Setting Clear drives the state switch below, so the clear panel opens through
+                // that path, not from here.
+                _model.state.Value = InGameState.Clear;
+            }).AddTo(this);
+
+        GameMasterScript.gmsSingleton.OnPlayerDeathEvent
+            .Subscribe(_ =>
+            {
+                _model.state.Value = InGameState.GameOver;
+            }).AddTo(this);
+        
+        GameMasterScript.gmsSingleton.OnPlayerMoveSpeedIncreased
+            .Subscribe(_ =>
+            {
+                _view.ShowStageProgress();
+                // The gauge shows the count from before the increment: the first speed-up shows
+                // 0/N and the second shows 1/N.
+                _view.ChangeProgressGage(_model.currentStageProgress.Value);
+                
+                _model.currentStageProgress.Value = _model.currentStageProgress.Value + 1;
+                
+            }).AddTo(this);
+        
+        // Clear and GameOver both record the time, turn off auto-advance and hide the home panel
+        // after starting their panel sequence.
+        _model.state.Subscribe(state =>
+        {
+            switch (state)
+            {
+                case InGameState.Clear:
+                    MainMenuHolder.systemTimeBackup = DateTime.Now;
+                    
+                    _model.autoNext.Value = false;
+                    ClearAction();
+                    
+                    _view.HideHomePanel();
+                    break;
+                case InGameState.GameOver:
+                    MainMenuHolder.systemTimeBackup = DateTime.Now;
+                    
+                    _model.autoNext.Value = false;
+                    GameOverAction();
+                    
+                    _view.HideHomePanel();
+                    break;
+                default:
+                    break;
+            }
+        }).AddTo(this);
+    }
+
+    void Init()
+    {
+        MapReferences.ActivateCompleteChance(false);
+        
+        _model.stage.Value = GameMasterScript.gmsSingleton.getStageOrderDTO.Depth;
+        _model.readyToProgressNextStage.Value = true;
+        _model.currentStageProgress.Value = 0;
+        
+        _view.Init(GameMasterScript.gmsSingleton.getStageOrderDTO);
+
+		UIReferences.Instance.InGameUI.ShowUITextAsTimer();
+		
+		UIReferences.Instance.InGameUI.ActivateAutoStageTimer();
+		
+		PathCreatorEditor.AutoActivateMap();
+
+        // Both timers use TakeUntilDisable, so they never fire once this component is disabled.
+        Observable.Timer((TimeSpan.FromSeconds(3)))
+            .TakeUntilDisable(this)
+            .Subscribe(_ =>
+            {
+                if (StageChanceButton.Share.isOver())
+                {
+                    StageChanceButton.Share.changeGauge(true);
+
+                }
+                else
+                {
+                    StageChanceButton.Share.changeCannotGauge();
+
+                }
+            });
+
+        // After the ready delay the countdown UI is removed, shooting input is opened to the Rest
+        // touch type, and the stage-start popup runs without waiting for it.
+        Observable.Timer(AdditionalSettings.timeReady)
+            .TakeUntilDisable(this)
+            .Subscribe(_ =>
+            {
+                UIReferences.Instance.InGameUI.HideUITextAsTimer();
+                UIReferences.Instance.InGameUI.DeactivateAutoStageTimer();
+				UIReferences.Instance.InGameUI.HideAutoStageTimer();
+                RestrictedPlayerInputController.RestrictShooterTouchEvent(RestrictedPlayerInputController.RestrictedTouchType.Rest);
+                
+                _view.ShowHomeReturnBtn();
+                
+                UniTask.Void(async() =>
+                {
+                    await StageStartPopup.Share.ShowPro(_model.stage.Value);
+                });
+            });
+    }
+
+    void Bind()
+    {
+    }
+
+
+    void ShowHomePanel()
+    {
+    }
+
+    private void ClearAction()
+    {
+        StartCoroutine(ClearAsync());
+    }
+    
+    IEnumerator GameOverAsync()
+    {
+        yield return StartCoroutine(_view.ShowGameOverPanel(GameMasterScript.gmsSingleton.getStageOrderDTO));
+        
+        UniTask.Void(async () =>
+        {
+            if (GameDataManager.GameData.Config().UseSkinPopupAvailable == false)
+            {
+                return;
+            }
+            
+            // The skin popup shows only on stages whose depth is a multiple of 3, for example 3, 6
+            // and 9, and only when the config allows it.
+            if (GameMasterScript.gmsSingleton.getStageOrderDTO.Depth % 3 == 0)
+            {
+                await _view.ShowNormalSkinPopup();            
+            }
+        });
+    }
+    
+    IEnumerator ClearAsync()
+    {
+        // The panel coroutine finishes first, so the skin popup never overlaps the clear panel's
+        // fade-in.
+        yield return StartCoroutine(_view.ShowClearPanel(GameMasterScript.gmsSingleton.getStageOrderDTO));
+
+        UniTask.Void(async () =>
+        {
+            if (GameDataManager.GameData.Config().UseSkinPopupAvailable == false)
+            {
+                return;
+            }
+            
+            if (GameMasterScript.gmsSingleton.getStageOrderDTO.Depth % 3 == 0)
+            {
+                await _view.ShowNormalSkinPopup();            
+            }
+        });
+    }
+    
+    IEnumerator AutoNextCoroutine()
+    {
+        // After 3 seconds, autoNext is set to true.
+        yield return new WaitForSeconds(3);
+        
+        _model.autoNext.Value = true;
+    }
+}

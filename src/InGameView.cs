@@ -1,0 +1,288 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using RunAway.Scripts.Simple;
+using Shared.Database.User;
+using UI;
+using UI.Heart;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using UniTask = Cysharp.Threading.Tasks.UniTask;
+
+/// <summary>
+/// Shows the stage progress gauge, the clear and game-over panels, and the reward popups. The popup
+/// coroutines wait until the reward is actually granted.
+/// </summary>
+public class InGameView : MonoBehaviour
+{
+    [SerializeField] private HomePanel _homePanel;
+    [SerializeField] private ClearPanel _clearPanel;
+    [SerializeField] private GameOverPanel _gameOverPanel;
+
+    [SerializeField] private GameObject _notiIcon;
+
+    [SerializeField] private GameObject _stageProgressObj;
+    [SerializeField] private Image _stageProgressGage;
+    [SerializeField] private Text _stageProgressText;
+
+    public void Init(StageOrderDTO order)
+    {
+        _stageProgressGage.fillAmount = 0f;
+        // The text starts at 0 out of the stage's FieldCount, for example "0/5".
+        _stageProgressText.text = $"0/{order.FieldCount}";
+    }
+    
+    public void HideHomePanel()
+    {
+        _homePanel.ChangeToButtonGroup();
+        _homePanel.HidePanel();
+    }
+
+    public void ShowInGameStageText()
+    {
+        UIReferences.Instance.TopView.ShowStageInfo();
+    }
+    
+    public void ShowHomeReturnBtn()
+    {
+        UIReferences.Instance.TopView.ShowReturnBtn();
+    }
+
+    public void ShowStageProgress()
+    {
+        _stageProgressObj.SetActive(true);
+    }
+
+    public void ChangeProgressGage(int fieldCount)
+    {
+        _stageProgressText.text = $"{fieldCount}/{GameMasterScript.gmsSingleton.getStageOrderDTO.FieldCount}";
+
+        // A count of zero sets the gauge directly with no tween.
+        if (fieldCount == 0)
+        {
+            _stageProgressGage.fillAmount = 0;
+            return;
+        }
+        
+        // The ratio is the count over FieldCount, for example 2/5 = 0.4, tweened over 0.5s.
+        float ratio = (float)fieldCount / (float)GameMasterScript.gmsSingleton.getStageOrderDTO.FieldCount;
+        
+        // Each call starts a new tween with no kill of the previous one.
+        DOTween.To(() => _stageProgressGage.fillAmount, (x) => _stageProgressGage.fillAmount = x, ratio, 0.5f);
+    }
+    
+    public IEnumerator ShowClearPanel(StageOrderDTO order)
+    {
+        _clearPanel.Init(order);
+
+        SoundMaster.AchievementBeat();
+        
+        yield return StartCoroutine(_clearPanel.FadeInPanel());
+        yield return new WaitForSeconds(0.5f);
+        yield return StartCoroutine(_clearPanel.ShowItem());
+    }
+    
+    public IEnumerator ShowGameOverPanel(StageOrderDTO order)
+    {
+        _gameOverPanel.Init(order);
+
+        yield return StartCoroutine(_gameOverPanel.FadeInPanel());
+    }
+
+    public IEnumerator ShowNormalSkinPopup()
+    {
+        var skin = GameDataManager.GameData.Skin.GetIdRandom();
+        bool isOk = false;
+
+        var userSkin = GameDataManager.GameData.Skin.GetSkinUser(skin);
+
+        // A random skin the user already owns ends the popup at once, so nothing is shown.
+        if (userSkin.IsUnlocked == true)
+        {
+            // With nothing shown, callers waiting on this coroutine continue straight away.
+            yield break;
+        }
+        
+        var popup = UIReferences.Instance.GetModal<NormalSkinPopup>();
+
+
+        // The first callback grants the skin right away. The third callback grants it through an
+        // ad flow.
+        popup.Init(skin,
+            () =>
+            {
+                isOk = true;
+                GameDataManager.GameData.Skin.UnlockSkin(skin);
+                SoundMaster.AchievementBeat();
+                
+                popup.PlayLotteryAnimation(() =>
+                {
+                    popup.HideSelf();
+                });
+            }, null,
+            () =>
+            {
+                UniTask.Void(async () =>
+                {
+                    bool isOkAds = false;
+                    
+                    // The rewarded-review ad is tried first, and the plain ad popup is used only
+                    // when that did not grant the skin.
+                    await GameDataManager.GameData.AdsPopupReview("spin_pack_skins", "Spin In Game",
+                        () =>
+                        {
+                            isOkAds = true;
+                            isOk = true;
+                            
+                            // 받기성공
+                            GameDataManager.GameData.Skin.UnlockSkin(skin);
+                            AdsManager.ShowAds("Skin_Get_Hard", null);
+                            
+                            SoundMaster.AchievementBeat();
+                            
+                            popup.PlayLotteryAnimation(() =>
+                            {
+                                popup.HideSelf();
+                            });        
+                        }, () =>
+                        {
+                        }, false);
+
+                    if (isOkAds == false)
+                    {
+                        await GameDataManager.GameData.AdsPopup("spin_pack_skins", "Spin In Game",() =>
+                        {
+                            isOk = true;
+                            
+                            // 받기성공
+                            GameDataManager.GameData.Skin.UnlockSkin(skin);
+                            popup.PlayLotteryAnimation(() =>
+                            {
+                                popup.HideSelf();
+                            });
+                        });
+                    }
+                });
+                
+            });
+        
+        popup.ShowSelf();
+        
+        // The coroutine waits until a grant path sets isOk, so it stays here while the popup is
+        // closed with no grant.
+        yield return new WaitUntil(() => { return isOk; });
+    }
+
+    public IEnumerator ShowItemPopup()
+    {
+        var skin = GameDataManager.GameData.Skin.GetIdRandom();
+        bool isOk = false;
+
+        var userSkin = GameDataManager.GameData.Skin.GetSkinUser(skin);
+
+        if (userSkin.IsUnlocked == true)
+        {
+            yield break;
+        }
+        
+        var popup = UIReferences.Instance.GetModal<ItemPopup>();
+        popup.Init(skin,
+            () =>
+            {
+                isOk = true;
+                GameDataManager.GameData.Skin.UnlockSkin(skin);
+                // In this grant path, an ad is shown after the unlock.
+                AdsManager.ShowAds("Skin_Get_Continue", null);
+            }, null,
+            () =>
+            {
+                GameDataManager.GameData.Skin.UnlockSkin(skin);
+                isOk = true;
+            });
+        popup.ShowSelf();
+        
+        yield return new WaitUntil(() => { return isOk; });
+        
+        // The particle and lottery effects run after the coroutine has already returned, one
+        // second later.
+        UniTask.Void(async () =>
+        {
+            await UniTask.Delay(1000);
+            
+            await popup.ShowParticle().ToUniTask(this);
+            await popup.LotterySkinCoroutine(skin.Id).ToUniTask(this);
+        });
+    }
+    
+    
+    public IEnumerator ShowReviewPopup()
+    {
+        bool isOk = false;
+        // The review prompt is shown at most once, because the flag is set before the prompt
+        // opens.
+        if (GameDataManager.GameData.Game.IsReview == true)
+        {
+            yield break;
+        }
+
+        yield return new WaitForSeconds(2f);
+
+        GameDataManager.GameData.Game.IsReview = true;
+        
+        UniTask.Void(async () =>
+        {
+            // The wait ends only when ShowReview invokes its callback.
+            await GameDataManager.GameData.ShowReview(() => { isOk = true; }, 0);    
+        });
+        
+        yield return new WaitUntil(() => { return isOk; });
+    }
+
+    public IEnumerator ShowTreasurePopup()
+    {
+        bool isOk = false;
+        
+        yield return new WaitForSeconds(1.5f);
+        
+        UniTask.Void(async () =>
+        {
+            // A random 0.3 to 2.5 second delay comes before the icon pulse.
+            await UniTask.Delay(UnityEngine.Random.Range(300, 2500));
+            SoundMaster.Play("Achivement");
+
+            // Five 0.25s scale tweens are chained by delay to pulse the icon between 0.7 and 0.8
+            // over 1.25s, and the popup opens when the last one completes.
+            _notiIcon.transform.DOScale(Vector3.one * 0.7f, 0.25f);
+            _notiIcon.transform.DOScale(Vector3.one * 0.8f, 0.25f)
+                .SetDelay(0.25f);
+            _notiIcon.transform.DOScale(Vector3.one * 0.7f, 0.25f)
+                .SetDelay(0.5f);
+            _notiIcon.transform.DOScale(Vector3.one * 0.8f, 0.25f)
+                .SetDelay(0.75f);
+            _notiIcon.transform.DOScale(Vector3.one * 0.7f, 0.25f)
+                .SetDelay(1f)
+                .OnComplete(() =>
+                {
+                    // 보물상자가 먼저 나온다면 팝업을 보여줌
+                    
+                    var popup = UIReferences.Instance.GetModal<TressurePopup>();
+                    
+                    
+                    popup.Init(() =>
+                        {
+                            // Opening the treasure box is the only thing that releases the wait
+                            // below.
+                            GameDataManager.GameData.Store.OpenBronzeTreasureBox();
+                            isOk = true;
+
+                        });
+                    popup.ShowSelf();
+                });
+        });
+        
+        yield return new WaitUntil(() => { return isOk; });
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using DG.Tweening;
+using UniRx;
+using UnityEngine;
+
+/// <summary>
+/// バイクギミック
+/// </summary>
+public class MotorcycleGimmick : BaseGimmick
+{
+    /// <summary>
+    /// Root transform of the road, assigned in the inspector. It is kept separate from the
+    /// machinery transform so the road and the moving bike parts can be handled independently.
+    /// </summary>
+    [SerializeField]
+    private Transform _roadRoot;
+    
+    /// <summary>
+    /// バイクギミックのルートトランスフォーム
+    /// 移動する機械部分
+    /// </summary>
+    [field: SerializeField]
+    public Transform MotorcycleMachineryTransform { get; private set; }
+    
+    /// <summary>
+    /// バイクギミック
+    /// </summary>
+    [field: SerializeField]
+    public Transform MotorcycleTransform { get; private set; }
+    
+    /// <summary>
+    /// バイクギミックの移動終了地点
+    /// </summary>
+    [field: SerializeField]
+    public Transform MotorcycleEndTransform { get; private set; }
+
+    /// <summary>
+    /// Smoke effect object, assigned in the inspector. The field comment on the sequence below ties
+    /// it to the bike's movement.
+    /// </summary>
+    [SerializeField]
+    private GameObject _smokeEffectObj;
+    
+    [SerializeField]
+    private Renderer _motorcycleRenderer;
+    
+    private Tween _motorcycleMachineryTween; // 移動Tween
+    /// <summary>
+    /// The movement tween and this sequence are held in separate fields, so each can be handled on
+    /// its own after it starts.
+    /// </summary>
+    private Sequence _motorcycleSequence; // 煙エフェクトとバイクの移動とのシーケンス
+    
+    /// <summary>
+    /// 移動完了時の処理
+    /// </summary>
+    public Action CompleteAction { get; set; }
+    
+    /// <summary>
+    /// バイクの移動制限のある終端Z座標
+    /// </summary>
+    public float MaxPosZ { get; private set; }
+    
+    /// <summary>
+    /// バイクの移動している時のセンターポジZ
+    /// </summary>
+    public float MachineryMoveCenterPosZ { get; private set; }
+
+    /// <inheritdoc />
+    public override void Init(int charaId)
+    {
+    }
+
+    /// <inheritdoc />
+    public override void OnForcedClear()
+    {
+    }
+
+    /// <summary>
+    /// 機械部分の移動
+    /// </summary>
+    public void MoveMotorcycleMachinery()
+    {
+    }
+    
+    /// <summary>
+    /// 機械部分のストップ
+    /// </summary>
+    public void StopMotorcycleMachinery()
+    {
+    }
+
+    public void HideMotorcycle()
+    {
+    }
+
+    public void UpdateRoadLength()
+    {
+    }
+
+    /// <summary>
+    /// ギミック終了
+    /// </summary>
+    public void Complete()
+    {
+    }
+}

@@ -1,0 +1,79 @@
+using DG.Tweening;
+using UnityEngine;
+/// <summary>
+/// Tinted wall that sinks when the player hits it and tells its parent gimmick about any first
+/// contact.
+/// </summary>
+public class ObstacleWall : MonoBehaviour
+{
+  [SerializeField] MeshRenderer _mesh;
+  [SerializeField] GameObject _obj;
+  [SerializeField] GameObject _effect;
+  [SerializeField] GimmickType _gimmickType;
+  bool isCollisionEnter;
+  public bool IsPlayer { get; set; } 
+
+  private void Start()
+  {
+    // Half-transparent red, also written as emission so the wall keeps its tint under lighting.
+    Color _color = new Color(0.8f, 0.1f, 0.1f, 0.5f);
+    _mesh.material.color = _color;
+    _mesh.material.SetColor("_EmissionColor", _color);
+  }
+  void Update()
+  {
+
+  }
+
+  private void OnTriggerEnter(Collider other)
+  {
+    // Only the first trigger contact counts, player or not; later contacts are ignored.
+    if (isCollisionEnter) return;
+    isCollisionEnter = true;
+    
+    if (other.CompareTag(Const.PLAYER_TAG))
+    {
+      PlayerCat playerCat;
+      if(other.TryGetComponent<PlayerCat>(out playerCat))
+        IsPlayer = true;
+      Destruction();
+    }
+
+
+    // Runs for any first contact, not only the player's.
+    if (GimmickType.MowingMachinery == _gimmickType)
+    {
+      var mowingGimmick = GetComponentInParent<MowingGimmick>();
+      mowingGimmick.StopMowingMachinery();
+    }
+    else if (GimmickType.Ship == _gimmickType)
+    {
+      var shipGimmick = GetComponentInParent<ShipGimmick>();
+      shipGimmick.HideSpeedEffect();      
+    }
+  }
+
+  public void Destruction()
+  {
+    var Seq = DOTween.Sequence();
+    Vector3 vec = transform.root.position;
+    // With SetRelative the offset is root position minus 50 on Y, added to the wall's own
+    // position.
+    vec.y = vec.y - 50;
+    Seq.Append(transform
+      .DOMove(vec, 5).SetRelative())
+      .SetLink(transform.root.gameObject)
+        .OnStart(() =>
+        {
+          if (_obj)
+            _obj.SetActive(false);
+
+        })
+        .OnComplete(() =>
+        {
+          if (_effect)
+            _effect.SetActive(true);
+        });
+
+  }
+}

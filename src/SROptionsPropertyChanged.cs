@@ -1,0 +1,4 @@
+/// <summary>
+/// The property is named by string, so renaming a property changes what handlers receive.
+/// </summary>
+public delegate void SROptionsPropertyChanged(object sender, string propertyName);

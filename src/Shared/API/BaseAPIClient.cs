@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace Shared.API
+{
+    public class BaseAPIClient
+    {
+        /// <summary>
+        /// Subclasses override this to set a request timeout; the base value is zero.
+        /// </summary>
+        protected virtual int _timeout
+        {
+            get { return 0; }
+        }
+
+        public virtual IEnumerator Get(string url, Action<DownloadHandler> onSuccess = null, Action onFail = null)
+        {
+            return null;
+        }
+
+        public virtual IEnumerator Post(string url, WWWForm form, Action<DownloadHandler> onSuccess, Action onFail = null)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Override to decide whether a finished request counts as a success; the base always
+        /// answers false.
+        /// </summary>
+        protected virtual bool ValidateResponse(UnityWebRequest req)
+        {
+            return false;
+        }
+
+        protected virtual void OnSuccess(DownloadHandler handler)
+        {
+        }
+
+        protected virtual void OnError(string msg = "")
+        {
+        }
+
+        /// <summary>
+        /// Subclasses override this to set the retry limit; the base value is zero.
+        /// </summary>
+        protected virtual int MAX_RETRY_COUNT
+        {
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// Unlike Get and Post, the retry helpers hand the body over as a string.
+        /// </summary>
+        protected IEnumerator GetWithRetry(string url, Action<string> onSuccess, Action onFail = null)
+        {
+            return null;
+        }
+
+        protected IEnumerator PostWithRetry(string url, WWWForm form, Action<string> onSuccess, Action onFail = null)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+
+namespace Shared.Database
+{
+    public class DataRow : Dictionary<string, object>
+    {
+        public object this[string column]
+        {
+            get
+            {
+                // A missing column yields a fresh object, never null, so callers can't tell it
+                // from a stored value by a null check.
+                return TryGetValue(column, out object value) ? value : new object();
+            }
+
+            set
+            {
+                base[column] = value;
+            }
+        }
+
+        public object Get(string key, object defaultValue)
+        {
+            return TryGetValue(key, out object value) ? value : defaultValue;
+        }
+
+    }
+
+    public class DataTable
+    {
+        public List<string> Columns { get; set; }
+        public List<DataRow> Rows { get; set; }
+
+        public DataRow this[int row]
+        {
+            get
+            {
+                return Rows[row];
+            }
+        }
+
+        public void AddRow(object[] values)
+        {
+            // Values map to Columns by position; more values than columns throws, fewer leaves
+            // later columns absent.
+            Rows.Add(new DataRow());
+            for (var row = 0; row < values.Length; row++)
+                Rows[Rows.Count - 1].Add(Columns[row], values[row]);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the after-gimmick master table, yielding one AfterGimmickDTO per row.
+    /// </summary>
+    public class AfterGimmickDAO : MasterDAO<AfterGimmickDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override AfterGimmickDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared.Database.Game;
+
+/// <summary>
+/// One master-data row per background, keyed by Id.
+/// </summary>
+public class BgDTO : MasterVO
+{
+    public int Id;
+    public string Name;
+}

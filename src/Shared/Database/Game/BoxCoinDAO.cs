@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the coin box master table, yielding BoxCoinDTO rows.
+    /// </summary>
+    public class BoxCoinDAO : MasterDAO<BoxCoinDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override BoxCoinDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

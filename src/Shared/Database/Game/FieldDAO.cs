@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the field master table, yielding one FieldDTO per row.
+    /// </summary>
+    public class FieldDAO : MasterDAO<FieldDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override FieldDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

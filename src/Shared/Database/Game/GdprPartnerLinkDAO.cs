@@ -1,0 +1,22 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the privacy-partner link master table, yielding GdprPartnerLinkDTO
+    /// rows.
+    /// </summary>
+    public class GdprPartnerLinkDAO : MasterDAO<GdprPartnerLinkDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override GdprPartnerLinkDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

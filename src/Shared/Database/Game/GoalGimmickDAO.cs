@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the goal gimmick master table, yielding GoalGimmickDTO rows.
+    /// </summary>
+    public class GoalGimmickDAO : MasterDAO<GoalGimmickDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override GoalGimmickDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the character master table, yielding one NpcDTO per row.
+    /// </summary>
+    public class NpcDAO : MasterDAO<NpcDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override NpcDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the push notification master table, yielding one PushDTO per row.
+    /// </summary>
+    public class PushDAO : MasterDAO<PushDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override PushDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

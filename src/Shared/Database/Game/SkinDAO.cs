@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the skin master table, yielding one SkinDTO per row.
+    /// </summary>
+    public class SkinDAO : MasterDAO<SkinDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override SkinDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

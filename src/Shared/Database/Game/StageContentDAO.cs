@@ -1,0 +1,22 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the stage content master table, yielding StageContentDTO rows per
+    /// stage.
+    /// </summary>
+    public class StageContentDAO : MasterDAO<StageContentDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override StageContentDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

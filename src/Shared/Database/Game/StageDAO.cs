@@ -1,0 +1,21 @@
+using System.Data;
+
+namespace Shared.Database.Game
+{
+    /// <summary>
+    /// Data access object for the stage master table, yielding one StageDTO per row.
+    /// </summary>
+    public class StageDAO : MasterDAO<StageDTO>
+    {
+        public override string TableName => null;
+
+        protected override void SetAllColumn()
+        {
+        }
+
+        protected override StageDTO Row2DTO(DataRow row)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using PathCreation.Examples;
+using UnityEngine;
+
+/// <summary>
+/// Ship obstacle that carries the player to the end of the stage and signals CompleteAction on
+/// arrival.
+/// </summary>
+public class ShipGimmick : BaseGimmick
+{
+    [field: SerializeField] public Transform ShipTransform { get; private set; }
+    [field: SerializeField] public Transform ShipYTransform { get; private set; }
+    [field: SerializeField] public Transform ShipEndTransform { get; private set; }
+    [field: SerializeField] public Transform ShipLastTransform { get; private set; }
+    [SerializeField] List<Renderer> _shipRenderers;
+    [SerializeField] GameObject _speedEffect;
+    public Action CompleteAction { get; set; }
+    public float MachineryMoveCenterPosZ { get; private set; }
+    Tween _yMoveTween;
+
+    public override void Init(int charaId)
+    {
+        base.Init(charaId);
+        MachineryMoveCenterPosZ = ShipTransform.transform.position.z + 10;
+    }
+    public override void OnForcedClear()
+    {
+        // Marked completed before moving, so the ship counts as cleared even before it reaches the
+        // end.
+        this._isCompleted = true;
+        PlayerCatBehaviour.ChangeBoardingState();
+        var playerCat = PlayerCatBehaviour.GetComponent<PlayerCatMovement>();
+        Transform target = ShipTransform.Find("CatBoardingPoint");
+        // Without ClearState the cat is placed at the origin; Y is forced to 9 either way.
+        Vector3 clearPos = !PlayerCatBehaviour.ClearState ? Vector3.zero : target.transform.position;
+        clearPos.y = 9;
+        playerCat.ResetCatPosition(clearPos, ShipTransform);
+
+        float remainDistance = ShipEndTransform.position.z - ShipTransform.position.z;
+        MoveShip(Const.SHIP_MOVE_SPEED * 2);
+
+        // Speed-based: the second argument is units per second, not seconds.
+        ShipTransform
+           .DOMoveZ(remainDistance, remainDistance / Const.MOWING_MOVE_SPEED * 3)
+            .SetSpeedBased(true)
+            .SetEase(Ease.Linear)
+            .SetLink(gameObject)
+            .OnUpdate(() =>
+            {
+                var speed = Const.SHIP_MOVE_SPEED * 4.5f;
+                // Both Min arguments are equal, so the step is speed * deltaTime, for example 4.5
+                // * SHIP_MOVE_SPEED * 0.016 at 60 fps.
+                ShipLastTransform.Translate(Vector3.forward * Mathf.Min(speed * Time.deltaTime, speed * Time.deltaTime));
+
+                // Checked each frame, so Complete can fire repeatedly while the ship stays past
+                // the end.
+                if (ShipEndTransform.position.z <= ShipTransform.position.z)
+                {
+                    Complete();
+                }
+            });
+    }
+
+    public void MoveShip(float moveSpeed)
+    {
+        transform.DORestart();
+        transform.DOKill();
+        // Duration is the last marker's Z divided by moveSpeed; doubling the speed halves the
+        // time.
+        transform.DOMoveZ(transform.position.z + ShipLastTransform.position.z, ShipLastTransform.position.z / moveSpeed)
+            .SetEase(Ease.Linear)
+            .OnUpdate(() =>
+            {
+                ShipLastTransform.DOLocalMoveZ(0, 2);
+            })
+            .SetLink(gameObject)
+            .OnComplete(() =>
+            {
+                // Only a non-clear run completes here; a cleared run completes in OnForcedClear's
+                // per-frame check.
+                if (PlayerCatBehaviour.ClearState == false)
+                    Complete();
+            });
+    }
+
+    public void MoveYStart()
+    {
+        // Finishing the old tween first snaps the ship to its previous Y target before a new one
+        // starts.
+        _yMoveTween.Complete();
+        _yMoveTween.Kill();
+
+        Vector3 endYPos = ShipTransform.transform.position;
+        endYPos.y = 9.5f;
+        // Speed-based, so this value is Y units per second toward 9.5.
+        _yMoveTween = ShipTransform.DOMoveY(endYPos.y, 10f / Const.SHIP_MOVE_SPEED * 3);
+        _yMoveTween.SetSpeedBased(true).SetEase(Ease.Linear);
+        _yMoveTween.SetLink(gameObject);
+        
+        foreach (Renderer _shipRenderer in _shipRenderers)
+        {
+            List<Material> mats = new List<Material>(1);
+            // Shared materials, so every renderer using them sees the same ShipPosition; each
+            // renderer needs at least two materials.
+            _shipRenderer.GetSharedMaterials(mats);
+
+            Vector3 MaterialUp = new Vector3(0, 9.5f, 0);
+            var d = ShipTransform.position - MaterialUp;
+            mats[0].SetVector("ShipPosition", d);
+            mats[1].SetVector("ShipPosition", d);
+        }
+    }
+
+    public void ShowSpeedEffect()
+    {
+        _speedEffect.SetActive(true);
+    }
+
+    public void HideSpeedEffect()
+    {
+        _yMoveTween?.Kill();
+        _yMoveTween?.Complete();
+        _speedEffect.SetActive(false);
+    }
+
+    void Complete()
+    {
+
+        CompleteAction?.Invoke();
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Threading;
+using Constant;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using Game;
+using FENRARA;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+/// <summary>
+/// Pickup the character presses by standing on its button; once pressed, it waits for a rewarded ad
+/// to be ready before offering acquisition.
+/// </summary>
+public class ShortCutItem : ItemBase
+{
+    [SerializeField] private Transform _loadingImageRoot;
+
+    [SerializeField] private Transform _rewardIconRoot;
+
+    [SerializeField] private Transform                               _popRoot;
+    [SerializeField] private Transform _button;
+    private float                     _defaultButtonPositionY;
+    private bool                      _isGotItem;
+
+    private static readonly float _loadingImageRollSpeed = 800.0f;
+    private static readonly float _pressedButtonPositionY = -0.049f;
+    private static readonly float _buttonPushSpeed = 1.5f;
+
+    public bool IsPressedButton { get; private set; }
+    
+    public Vector3 EntryPosition       { get; private set; }
+    public Vector3 EntryPortalPosition { get; private set; }
+    public Vector3 ExitPosition        { get; private set; }
+    public Vector3 ExitPortalPosition  { get; private set; }
+
+    public override ItemType ItemType => ItemType.ShortCut;
+
+    protected override void OnInitialize()
+    {
+        _defaultButtonPositionY = _button.localPosition.y;
+
+        // The four anchor points mirror the pop root's local position across both axes, e.g. (3,
+        // 1) gives entry (3, 1), exit (3, -1), entry portal (-3, 1), exit portal (-3, -1).
+        var centerPositionY = _popRoot.localPosition.y;
+        var centerPositionX = _popRoot.localPosition.x;
+        {
+            var localPosition = new Vector3(centerPositionX, centerPositionY, 0);
+            EntryPosition = localPosition;
+        }
+        {
+            var localPosition = new Vector3(centerPositionX, -centerPositionY, 0);
+            ExitPosition = localPosition;
+        }
+        {
+            var localPosition = new Vector3(-centerPositionX, centerPositionY, 0);
+            EntryPortalPosition = localPosition;
+        }
+        {
+            var localPosition = new Vector3(-centerPositionX, -centerPositionY, 0);
+            ExitPortalPosition = localPosition;
+        }
+    }
+
+    protected override void OnHit(CharacterView view, CharacterModel model)
+    {
+        // Tied to the character's destroy token so the press and the ad wait stop when the
+        // character is destroyed.
+        OnPressedButtonAsync(view.DestroyCancellationToken).Forget();
+    }
+
+    protected override void OnExit(CharacterView view, CharacterModel model)
+    {
+        // Stops the press tween first so the relative return move does not stack with it.
+        _button.DOKill();
+        // Relative move: this adds the stored rest Y to the current Y rather than moving to it.
+        _button.DOLocalMoveY(_defaultButtonPositionY, 2).SetRelative(true);
+        IsPressedButton = false;
+        Hide();
+    }
+
+    public override void OnSucceedToAcquisition()
+    {
+        base.OnSucceedToAcquisition();
+
+        _button.gameObject.SetActive(false);
+
+        _rewardIconRoot.gameObject.SetActive(true);
+    }
+
+    private void Hide()
+    {
+        if (!IsPressedButton)
+        {
+            // The scale is snapped to full before shrinking, so the prompt collapses from full
+            // size even if its pop-in was interrupted.
+            _popRoot.localScale = Vector3.one;
+            _popRoot.DOScale(Vector3.one * 0.01f, 0.25f);
+        }
+    }
+
+    private async UniTask OnPressedButtonAsync(CancellationToken token)
+    {
+        // Re-entering the button while it is already down does not replay the press or start a
+        // second ad wait.
+        if(IsPressedButton)
+            return;
+        
+        _popRoot.DOKill();
+        _popRoot.DOScale(Vector3.one, 0.75f);
+
+        // Speed based, so 1.5 is units per second, not a duration; the pressed flag is set only
+        // after the sink completes.
+        await _button.DOLocalMoveY(_pressedButtonPositionY, _buttonPushSpeed).SetRelative(true).SetSpeedBased().
+        ToUniTask(cancellationToken: token);
+
+        IsPressedButton = true;
+
+        StandByReadyRewardAsync(token).Forget();
+    }
+
+    private async UniTask StandByReadyRewardAsync(CancellationToken token)
+    {
+        var loadingImageRotation = Quaternion.Euler(0, 0, 270);
+        // Each pass spins the loading image a relative 270 degrees at 800 degrees per second, then
+        // checks ad readiness again, so readiness is noticed only between spins.
+        while (!InGameRewardAd.IsReady)
+        {
+            await _loadingImageRoot.DORotateQuaternion(loadingImageRotation, _loadingImageRollSpeed).
+            SetRelative(true).SetSpeedBased().ToUniTask(cancellationToken: token);
+        }
+
+        PlayAcquiringZone(EffectType, CharacterView.Transform);
+
+        _isGotItem = true;
+    }   
+}

@@ -1,0 +1,44 @@
+using System.Threading;
+using Cysharp.Threading.Tasks;
+
+/// <summary>
+/// Item effect whose IsSpeedUp can be set only from inside this class.
+/// </summary>
+public class SpeedUpItemEffect : ItemsEffectBase
+{
+    #region 変数 (コード内変数)
+
+    private float _activeTime;
+
+    #endregion
+
+    #region プロパティ
+
+    public bool IsSpeedUp { get; private set; }
+
+    #endregion
+
+    #region メソッド
+
+    protected override void OnInitialize()
+    {
+    }
+
+    protected override void OnInvokeEffect(ItemBase item)
+    {
+    }
+
+    protected override void OnExpireEffect(ItemBase item)
+    {
+    }
+
+    /// <summary>
+    /// Takes a cancellation token so a pending end wait can be cancelled.
+    /// </summary>
+    protected override UniTask EffectEndCondition(ItemBase item, CancellationToken token)
+    {
+        return default(UniTask);
+    }
+
+    #endregion
+}

@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using PathCreation;
+using UnityEngine;
+using PathCreator = PathCreation.PathCreator;
+using StageDTO        = Shared.Database.Game.StageDTO;
+using StageContentDTO = Shared.Database.Game.StageContentDTO;
+using FieldDTO        = Shared.Database.Game.FieldDTO;
+using GimmickDTO      = Shared.Database.Game.GimmickDTO;
+using GoalGimmickDTO  = Shared.Database.Game.GoalGimmickDTO;
+
+
+/// <summary>
+/// Builds the level for one stage id from database entries, parenting everything it spawns under
+/// _stageRoot.
+/// </summary>
+public class StageManager : GRSingletonMonoBehaviour<StageManager>
+{
+    [SerializeField]
+    Transform _stageRoot;
+
+    public List<Field> FieldList { get; set; }
+    public List<BaseGimmick> GimmickList { get; set; }
+    public BaseGoalGimmick GoalGimmick { get; set; }
+    /// <summary>
+    /// Throws when FieldList is empty, so read it only after at least one field has been created.
+    /// </summary>
+    public int LastFieldLevel => FieldList[^1].fieldLevel;
+    
+    [SerializeField]
+    Material _daySky;
+    [SerializeField]
+    Material _nightSky;
+
+    [SerializeField]
+    GameObject _blueSeaObj;
+    [SerializeField]
+    GameObject _greenSeaObj;
+    
+
+    public void CreateStage(int stageId)
+    {
+        StageDTO stageDto = GameDatabaseManager.GetStageDto(stageId);
+
+        _blueSeaObj.SetActive(stageDto.blueSea);
+        _greenSeaObj.SetActive(stageDto.greenSea);
+
+        // The day sky is used only when neither sea is shown; either sea switches to the night
+        // sky.
+        if(stageDto.blueSea == false && stageDto.greenSea == false)
+        {
+            RenderSettings.skybox = _daySky;
+        }
+        else
+        {
+            RenderSettings.skybox = _nightSky;
+        }
+
+        CreateBg(stageId);
+
+        //  ショートカット用のトラップの追加
+        SetupShortCutGimmick(GameDatabaseManager.GetStageContentDtoList(stageId));
+
+        //　全てのフィールド生成
+        foreach (StageContentDTO stageContentDto in (List<StageContentDTO>) GameDatabaseManager.GetStageContentDtoList(stageId))
+        {
+            // A zero endGimmickId marks a track field; any other value marks the goal entry for
+            // that content row.
+            if (stageContentDto.endGimmickId == 0)
+            {
+                FieldDTO fieldDto = GameDatabaseManager.GetFieldDto(stageContentDto.fieldId);
+
+                GameObject fieldObj = Instantiate(Resources.Load<GameObject>(fieldDto.name), Vector3.zero, Quaternion.identity);
+
+                fieldObj.transform.SetParent(_stageRoot);
+
+                Field field = fieldObj.GetComponent<Field>();
+                field.Initialize(fieldDto);
+
+                // フィールドのギミック
+                foreach (GimmickDTO gimmickDto in (List<GimmickDTO>) GameDatabaseManager.GetGimmickDtoList())
+                {
+                    if (!gimmickDto.fieldId.Contains(fieldDto.fieldId)) continue;
+                    // A gimmick is placed only when this content id is listed in the field's
+                    // existingTrap, so one field prefab can carry traps in some stages and not in
+                    // others.
+                    if (!fieldDto.existingTrap.Contains(stageContentDto.stageContentId)) continue;
+
+                    if (gimmickDto.parentCategory != GimmickDTO.CATEGORY_GIMMICK) continue;
+
+                    // フィールドにギミックを設置したときの処理
+                    switch (gimmickDto.objectParentCategory)
+                    {
+                        case GimmickDTO.CATEGORY_ITEM:
+                            CreateSpeedUpItem(field, stageContentDto, stageDto.stageIndex);
+                            break;
+
+                        case GimmickDTO.CATEGORY_TRAPGIMMICK:
+                            SetupNeedleTrap(field, stageContentDto, stageDto.stageIndex);
+                            break;
+                    }
+                }
+
+                // FieldList must be assigned before CreateStage runs, because it is only added to
+                // here.
+                FieldList.Add(field);
+                
+                // フィールドへの接続不良対策
+                if (FieldList.Count >= 2)
+                {
+                    int index = FieldList.Count - 1;
+                    Field prevField = FieldList[index - 1];
+                    Field currentField = FieldList[index];
+                    prevField.AlignEndpointToStart(currentField);
+                    Debug.Log(prevField.getWayPoint[1].n_wayPointID + " -> " + currentField.getWayPoint[0].n_wayPointID);
+                }
+            }
+            else
+            {
+                foreach (GoalGimmickDTO goalGimmickDto in (List<GoalGimmickDTO>) GameDatabaseManager.GetGoalGimmickDtoList())
+                {
+                    // Every matching goal entry creates a new goal, and GoalGimmick keeps only the
+                    // last one.
+                    if (goalGimmickDto.endGimmickId != stageContentDto.endGimmickId) continue;
+                    if (!goalGimmickDto.fieldId.Contains(stageContentDto.fieldId)) continue;
+                    
+                    var bgm = stageDto.endBgmId;
+
+                    GoalGimmick = ResourcesManager.Instance.CreateGimmick<BaseGoalGimmick>(stageDto.endGimmickPrefabParent);
+                    GoalGimmick.Init(stageDto.stageId, stageDto.endGimmickOptionItemId, bgm);
+                }
+            }
+        }
+    }
+
+    string GetGimmickName(GimmickDTO gimmickDto, int stageIndex)
+    {
+        // Takes the last three characters of gimmicktId as a number, so an id like "g012" gives
+        // 12; a shorter id throws.
+        int gimmickIndex = int.Parse(gimmickDto.gimmicktId.Substring(gimmickDto.gimmicktId.Length - 3));
+        return $"{gimmickDto.objectParentCategory}_{stageIndex}_{gimmickIndex}";
+    }
+
+    string GetFieldName(FieldDTO fieldDto, int stageIndex) => $"{fieldDto.name}_{stageIndex}";
+
+
+    ItemBase GetItemPrefab()
+    {
+        GameObject itemObj = Instantiate(Resources.Load<GameObject>("Prefab/Item/ItemBase"), Vector3.zero, Quaternion.identity);
+        return itemObj.GetComponent<ItemBase>();
+    }
+    
+    Component GetTrapPrefab()
+    {
+        GameObject trapObj = Instantiate(Resources.Load<GameObject>("Prefab/Trap/PathCreatePrefab"), Vector3.zero, Quaternion.identity);
+        return trapObj.GetComponent<PathCreator>();
+    }
+
+    void CreateSpeedUpItem(Field field, StageContentDTO stageContent, int stageIndex)
+    {
+        var item = GetItemPrefab();
+        item.Init("SpeedUpItem");
+
+        var targetField = item.targetField;
+
+        //子供の探索
+        for (int i = 0; i < field.transform.childCount; i++)
+        {
+            Transform child = field.transform.GetChild(i);
+            PathCreator targetPathCreator = child.gameObject.GetComponent<PathCreator>();
+            var targetPathCreatorData = targetPathCreator.path_Parameters;
+
+            if (targetPathCreatorData.n_wayPoint != stageContent.targetWayPoint) continue;
+            targetField.tf_pathCreatorBody = targetPathCreator;
+            targetField.gameObject.SetActive(true);
+        }
+
+        item.transform.SetParent(field.transform);
+    }
+
+    void SetupNeedleTrap(Field field, StageContentDTO stageContent, int stageIndex)
+    {
+        PathCreator path = field.GetWayPointPathCreator(stageContent.targetWayPoint);
+        QueueChecker queueChecker = path.transform.GetComponentInChildren<QueueChecker>();
+        Transform endOfPoint = path.transform.GetComponentInChildren<EndOfPath>().transform;
+
+        NeedleTrap needleTrap = Instantiate(Resources.Load<GameObject>("AwakenNeedleTrap"), path.transform.Find("StartOfPath").position, Quaternion.identity)
+            .GetComponent<NeedleTrap>();
+
+        Transform needle = needleTrap.transform.Find("Needle");
+        BoxCollider needleCol = needle.GetComponent<BoxCollider>();
+
+        // Places the needle between a quarter and the full collider depth along the path; with
+        // size.z 4 the offset falls in 1 to 4.
+        float posOffset = ((Random.value * 10) % (needleCol.size.z * 0.75f)) + (float)(needleCol.size.z * 0.25f);
+
+        Vector3 pos = path.path.GetPointAtDistance(posOffset);
+
+        Quaternion rot = needleTrap.transform.rotation;
+        // Faces the trap along the path by aiming at a point 0.1 further on.
+        rot.SetLookRotation(path.path.GetPointAtDistance(posOffset + 0.1f) - pos);
+
+        needleTrap.transform.SetPositionAndRotation(pos, rot);
+        needleTrap.Init(queueChecker, endOfPoint);
+
+        // Parented only after placement, so the world position set above stays as it is.
+        needleTrap.transform.SetParent(field.transform);
+        needleTrap.gameObject.SetActive(true);
+    }
+
+   
+
+    void SetupShortCutGimmick(List<StageContentDTO> stageContentList)
+    {
+        foreach (StageContentDTO stageContentDto in stageContentList)
+        {
+	        if (!stageContentDto.shortcut) continue;
+            // One shortcut gimmick is spawned for each content row flagged as a shortcut, before
+            // any fields exist.
+            ShortcutGimmick shortcutGimmick = Instantiate(PrefabManager.Instance.GetGimmickObjectPrefab("shg"), _stageRoot).GetComponent<ShortcutGimmick>();
+
+            shortcutGimmick.Init(stageContentDto);
+        }
+    }
+
+    void CreateBg(int stageId)
+    {
+	    foreach (var dto in GameDatabaseManager.GetBgDtoList())
+	    {
+            // Only background rows whose stageId matches this stage are spawned.
+            if (dto.stageId != stageId) continue;
+            
+            BaseBg bgPrefab = PrefabManager.Instance.GetBg(dto.bgName);
+            BaseBg bg = Instantiate(bgPrefab, _stageRoot);
+            
+            bg.Init(dto);
+	    }
+    }
+}

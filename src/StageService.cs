@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Shared.Database.Game;
+using UnityEngine;
+
+public class StageService
+{
+	public StageDTO NowStageDTO;
+
+	public int GameOverCount;
+
+	public int RetryCount;
+
+	private Queue<int> _stageQueue = new Queue<int>();
+
+	public int OverPreparationCount;
+
+	public bool IsFirstStageAfterLaunch;
+
+	public bool ReturnHomeFromInGame;
+
+	public bool ReturnHomeFromSkin;
+
+	private long _startTime;
+
+	public IReadOnlyList<StageDTO> Stages
+	{
+		get
+		{
+			return GameService.Database.Stages;
+		}
+	}
+
+	public IReadOnlyList<StageOrderDTO> StageOrders
+	{
+		get
+		{
+			return GameService.Database.StageOrders;
+		}
+	}
+
+	public bool IsBoostStart { get; set; }
+
+	public float BonusRate { get; set; }
+
+	public void ResetNowStage()
+	{
+	}
+
+	public void SetStartTime()
+	{
+		this._startTime = GameService.Now.ToUnixTimeMilliseconds();
+	}
+
+	/// <summary>
+	/// Play time counts only whole seconds, and runs shorter than one second are ignored. The
+	/// minigame services receive fractional seconds, for example 2500 ms becomes 2.5; player play
+	/// time receives 2.
+	/// </summary>
+	public void SetPlayTime()
+	{
+		long num = GameService.Now.ToUnixTimeMilliseconds() - this._startTime;
+		int num2 = Mathf.FloorToInt((float)(num / 1000L));
+		if (num2 <= 0)
+		{
+			return;
+		}
+		// Designs 1 and 9 are minigames, so their time goes to the minigame and not to player play
+		// time.
+		if (this.NowStageDTO.CustomerDesignId == 1)
+		{
+			GameService.CleanupMinigameService.AddCleanTime((float)(num / 1000f));
+		}
+		else if (this.NowStageDTO.CustomerDesignId == 9)
+		{
+			GameService.SmithMinigameService.AddCalismingTime((float)(num / 1000f));
+		}
+		else
+		{
+			GameService.Player.AddPlayTime(num2);
+		}
+	}
+
+	/// <summary>
+	/// Type 1 plays a fixed stage and type 2 draws a weighted random stage. Both record the stage
+	/// in the recent queue and set IsBoostStart from its BoostType. Any other type is logged and
+	/// returns a blank StageDTO.
+	/// </summary>
+	public StageDTO GetUnlockStageDTOByOrder(StageOrderDTO orderEntity)
+	{
+		switch (orderEntity.Type)
+		{
+		case 1:
+		{
+			StageDTO unlockStageDTO = this.GetUnlockStageDTO(orderEntity.FixedStageId);
+			if (unlockStageDTO == null)
+			{
+				return null;
+			}
+			this.IsBoostStart = unlockStageDTO.BoostType > 0;
+			this.SetStageQueue(unlockStageDTO);
+			return unlockStageDTO;
+		}
+		case 2:
+		{
+			StageDTO unlockStageDTO2 = this.RandomUnlockStageDTO();
+			if (unlockStageDTO2 == null)
+			{
+				return null;
+			}
+			this.IsBoostStart = unlockStageDTO2.BoostType > 0;
+			this.SetStageQueue(unlockStageDTO2);
+			return unlockStageDTO2;
+		}
+		case 3:
+			Debug.LogError("固定ステージタイプ3.。\n未確定");
+			break;
+		}
+		Debug.LogError("存在しないステージタイプが指定されました。");
+		return new StageDTO();
+	}
+
+	private StageDTO GetUnlockStageDTO(int stageId)
+	{
+		try
+		{
+			return (from e in this.Stages
+			where e.Id == stageId
+			select e).First<StageDTO>();
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("アンロックステージが取得できませんでした。\n" + ex.Message);
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Each normal stage (no boost, not type 4) gets weight 10. Boost stages share whatever is left
+	/// of 100 equally. For example, 6 normal stages leave 40, so 4 boost stages get 10 each. Boost
+	/// stages that are recent type-3 fixed stages are left out.
+	/// </summary>
+	private StageDTO RandomUnlockStageDTO()
+	{
+		try
+		{
+			List<StageDTO> list = (from e in this.Stages
+			where e.BoostType == 0 && e.StageType != 4
+			select e).ToList<StageDTO>();
+			List<StageDTO> list2 = (from e in (from e in this.Stages
+			where e.BoostType > 0
+			select e).ToList<StageDTO>()
+			where !this.IsStageOrderIsUnlockRandom(e)
+			select e).ToList<StageDTO>();
+			float num = 10f;
+			float num2 = 100f - (float)(num * (float)list.Count);
+			float num3 = num2 / (float)list2.Count;
+			List<float> list3 = new List<float>();
+			foreach (StageDTO item in list)
+			{
+				list3.Add(num);
+			}
+			foreach (StageDTO item2 in list2)
+			{
+				list3.Add(num3);
+			}
+			// The weight list is built in the same order as the concatenated stage list, so the
+			// index returned by the draw maps to the matching stage.
+			return list.Concat(list2).ToList<StageDTO>()[Extensions.GetWeightedRandomExcluding(list3, null)];
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("アンロック処理が異常です。\n" + ex.Message);
+		}
+		return null;
+	}
+
+	public StageOrderDTO GetStageOrderDTOByPlayerStageNum(int currentStageNum)
+	{
+		return (from e in this.StageOrders
+		where e.OrderNum == currentStageNum
+		select e).First<StageOrderDTO>();
+	}
+
+	/// <summary>
+	/// Returns true when the stage is the fixed stage of a type-3 order and is already in the
+	/// recent queue.
+	/// </summary>
+	private bool IsStageOrderIsUnlockRandom(StageDTO stage)
+	{
+		bool result = false;
+		try
+		{
+			foreach (StageOrderDTO stageOrderDTO in from e in this.StageOrders
+			where e.Type == 3 && e.FixedStageId == stage.Id
+			select e)
+			{
+				if (this._stageQueue.Contains(stageOrderDTO.FixedStageId))
+				{
+					result = true;
+					break;
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("アンロック抽選処理がエラーを起こしました。\n" + ex.Message);
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// When the id is already present, the oldest entry is removed before enqueuing, so a repeat
+	/// does not add to the queue's length.
+	/// </summary>
+	public void SetStageQueue(StageDTO stage)
+	{
+		if (this.IsStageQueueContains(stage))
+		{
+			this._stageQueue.Dequeue();
+		}
+		this._stageQueue.Enqueue(stage.Id);
+	}
+
+	private bool IsStageQueueContains(StageDTO stage)
+	{
+		int count = (from e in this._stageQueue.ToList<int>()
+		where e == stage.Id
+		select e).Count<int>();
+		return count > 0;
+	}
+
+	/// <summary>
+	/// Field, gimmick and after-gimmick lookups log a missing id and return a blank DTO instead of
+	/// throwing.
+	/// </summary>
+	public FieldDTO GetFieldDto(int id)
+	{
+		FieldDTO result;
+		try
+		{
+			result = (from dto in GameService.Database.Fields
+			where dto.Id == id
+			select dto).First<FieldDTO>();
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("id: " + id + " のフィールドが見つかりませんでした。\n" + ex.Message);
+			result = new FieldDTO();
+		}
+		return result;
+	}
+
+	public GimmickDTO GetGimmickDto(int id)
+	{
+		GimmickDTO result;
+		try
+		{
+			result = (from dto in GameService.Database.Gimmicks
+			where dto.Id == id
+			select dto).First<GimmickDTO>();
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("id: " + id + " のギミックが見つかりませんでした。\n" + ex.Message);
+			result = new GimmickDTO();
+		}
+		return result;
+	}
+
+	public AfterGimmickDTO GetAfterGimmickDto(int id)
+	{
+		AfterGimmickDTO result;
+		try
+		{
+			result = (from dto in GameService.Database.AfterGimmicks
+			where dto.Id == id
+			select dto).First<AfterGimmickDTO>();
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("id: " + id + " のアフターギミックが見つかりませんでした。\n" + ex.Message);
+			result = new AfterGimmickDTO();
+		}
+		return result;
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+/// <summary>
+/// キャラクターの行動状態管理
+/// </summary>
+public struct StateArguments
+{
+    public CharacterModel Model { get; }
+    public CharacterController Controller { get; }
+    public NavMeshAgent Agent { get; }
+    public CharacterAnimator Animator { get; }
+    public CharacterView View { get; }
+
+    /// <summary>
+    /// Each state receives the same bundle through Init.
+    /// </summary>
+    public StateArguments(CharacterModel model, CharacterController con, CharacterAnimator animator,
+        CharacterView view, NavMeshAgent agent)
+    {
+        Model = model;
+        Controller = con;
+        Animator = animator;
+        View = view;
+        Agent = agent;
+    }
+}

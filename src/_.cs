@@ -1,0 +1,260 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Threading;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.AI;
+
+public class NormalGoalGimmick : BaseGoalGimmick
+{
+    [SerializeField]
+    private RateCube _rateCube;
+    [SerializeField]
+    private Transform _rateCubeRoot;
+    [SerializeField]
+    private Transform _plugSetTransform;
+    [SerializeField]
+    private Transform _helicopterTransform;
+    [SerializeField]
+    private Transform _propellerTransform;
+    [SerializeField]
+    private GameObject _speedEffect;
+    [SerializeField]
+    private GameObject _startPosEffect;
+    private readonly List<RateCube> _rateCubeList = new List<RateCube>();
+    private float zSpeedRate;
+    private int speedRateIndex;
+    private bool isZMoveHelicopte;
+    private int consumeCount;
+    private int speedEnableCount;
+    private bool speedEffectEnable;
+    private const int MaxCount = 10;
+    public Transform PlugSetTransform => _plugSetTransform;
+    [field: SerializeField]
+    public Transform KickTrn { get; private set; }
+    [field: SerializeField]
+    public Transform StartMoveTrn { get; private set; }
+    public int LastCount { get; private set; }
+    public Vector3 LastRatePosition { get; private set; }
+    public override void Init()
+    {
+        isUse = true;
+        canScoreAdd = true;
+        scaleIndex = field.CurrentScaleIndex;
+        GoalGimmickTrnData gimmick_trn = ((GoalGimmickData)gimmickData).gimmick_trn;
+        // isUse was set to true just above, so the index-1 transforms are never chosen here.
+        StartMoveTrn = isUse ? gimmick_trn.startMoveTrn : gimmick_trn.startMoveTrn_index1;
+        _rateCubeRoot.position = gimmick_trn.node_root.position;
+        _plugSetTransform.SetParent(isUse ? gimmick_trn.plugParent : gimmick_trn.plugParent_index1, false);
+        // Always builds MaxCount cubes as hidden children of the root; calling Init again would
+        // add another ten to the list.
+        for (int i = 0; i < MaxCount; i++)
+        {
+            _rateCubeList.Add(Instantiate(_rateCube, _rateCubeRoot));
+            _rateCubeList[i].gameObject.SetActive(false);
+        }
+    }
+    /// <summary>
+    /// Returns the transform of the first cube whose Level matches, or null when none does; callers
+    /// must handle null.
+    /// </summary>
+    public Transform GetRateCubeDest(int level)
+    {
+        RateCube rateCube = null;
+        for (int i = 0; i < MaxCount; i++)
+        {
+            if (_rateCubeList[i].Level == level)
+            {
+                rateCube = _rateCubeList[i];
+                break;
+            }
+        }
+        if (rateCube == null)
+            return null;
+        return rateCube.transform;
+    }
+}
+public partial class NormalGoalSnowBall : MonoBehaviour
+{
+    private NormalGoalGimmick _goalGimmick;
+    private int _level;
+    private Transform _transform;
+    private bool _isRotate;
+    public void Init(int level, NormalGoalGimmick gimmick)
+    {
+        _level = level;
+        _goalGimmick = gimmick;
+        StartCoroutine(SetMoveSnowBall());
+    }
+    public void Update()
+    {
+    }
+    public IEnumerator SetMoveSnowBall()
+    {
+        transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+        // Growth waits until the goal gimmick reports it is enabled; until then the ball stays at
+        // its 0.2 starting scale.
+        yield return UniTask.WaitUntil(_goalGimmick.IsGimmickEnable).ToCoroutine();
+        _isRotate = true;
+        // Assumes the ball has at least one child, which is the part that rotates.
+        _transform = transform.GetChild(0).gameObject.transform;
+        while (transform.localScale.x < 1f)
+        {
+            // Growth per frame is (3 + level) times deltaTime, so at level 0 the scale climbs by 3
+            // per second and goes from 0.2 to 1 in about 0.27 seconds; higher levels grow faster.
+            float scale = (3 + _level) * Time.deltaTime + transform.localScale.x;
+            transform.localScale = new Vector3(scale, scale, scale);
+            yield return null;
+        }
+        // The loop can overshoot past 1 on its last frame, so the scale is snapped back to exactly
+        // 1 before the clear effect fires.
+        transform.localScale = new Vector3(1f, 1f, 1f);
+        CreateClearEffect();
+    }
+}
+public abstract class ItemBase : MonoBehaviour
+{
+    public abstract ItemType ItemType { get; }
+    protected abstract void OnInitialize();
+    protected abstract void OnHit(CharacterView view, CharacterModel model);
+    protected abstract void OnExit(CharacterView view, CharacterModel model);
+    public virtual void OnSucceedToAcquisition()
+    {
+    }
+    /// <summary>
+    /// OnInitialize runs in Awake, so derived items are set up before any hit or exit callback.
+    /// </summary>
+    private void Awake()
+    {
+        OnInitialize();
+    }
+    public void OnHitCharacter(CharacterView view, CharacterModel model)
+    {
+        OnHit(view, model);
+    }
+    public void OnExitCharacter(CharacterView view, CharacterModel model)
+    {
+        OnExit(view, model);
+    }
+}
+public class ItemSpawnPoint : MonoBehaviour
+{
+    public bool IsSpawnDisabled { get; private set; }
+    public Vector3 SpawnLocalPosition
+    {
+        get
+        {
+            return transform.localPosition;
+        }
+    }
+    public void DisableSpawn()
+    {
+        IsSpawnDisabled = true;
+    }
+}
+public abstract partial class ItemsEffectBase
+{
+    private bool _isStart;
+    private CancellationTokenSource cancellationToken;
+    protected StateArguments StateArguments { get; private set; }
+    protected CharacterModel CharacterModel
+    {
+        get
+        {
+            return StateArguments.Model;
+        }
+    }
+    protected CharacterController CharacterController
+    {
+        get
+        {
+            return StateArguments.Controller;
+        }
+    }
+    protected CharacterAnimator CharacterAnimator
+    {
+        get
+        {
+            return StateArguments.Animator;
+        }
+    }
+    protected CharacterView CharacterView
+    {
+        get
+        {
+            return StateArguments.View;
+        }
+    }
+    protected NavMeshAgent CharacterAgent
+    {
+        get
+        {
+            return StateArguments.Agent;
+        }
+    }
+    protected virtual bool _shouldUpdateEffect { get; }
+    protected abstract void OnInitialize();
+    protected abstract void OnInvokeEffect(ItemBase itemBase);
+    protected abstract void OnExpireEffect(ItemBase itemBase);
+    protected abstract UniTask EffectEndCondition(ItemBase item, CancellationToken token);
+    public void Initialize(StateArguments arg)
+    {
+        StateArguments = arg;
+        OnInitialize();
+    }
+    public void OnInvokeItemEffect(ItemBase item)
+    {
+        // The token source is created once and reused, so a later invoke after a cancel gets a
+        // token that is already cancelled.
+        if (cancellationToken == null)
+            cancellationToken = new CancellationTokenSource();
+        _isStart = true;
+        OnInvokeEffect(item);
+        // The effect's end condition runs detached through Forget, so exceptions from it are not
+        // returned to this caller.
+        StartItemEffect(item, cancellationToken.Token).Forget();
+    }
+    protected void CancelItemEffect(Action onCancel = null)
+    {
+        // Does nothing before the first invoke, and onCancel is then not called either.
+        if (cancellationToken == null)
+            return;
+        cancellationToken.Cancel();
+        _isStart = false;
+        // Expiry is signalled with a null item, so OnExpireEffect overrides must accept null.
+        OnExpireEffect(null);
+        if (onCancel == null)
+            return;
+        onCancel();
+    }
+}
+public partial class NPCCaller
+{
+    private CharacterModel _model;
+    public void TryCall()
+    {
+        // Only characters at level 1 make calls.
+        if (_model.CharacterLevel != 1)
+            return;
+        // This draw is taken but not passed to the calls below.
+        float random = UnityEngine.Random.Range(0f, 1f);
+        for (int i = 0; i < GimmickManager.Instance.AI_CallPoints.Length; i++)
+        {
+            ExceCall(_model.CharacterOwner.CurrentField.CurrentFieldLevel, _model, GimmickManager.Instance.AI_CallPoints[i]);
+        }
+    }
+    private void ForceClearGimmick(CharacterModel model, int fieldLevel)
+    {
+        if (!IsWinningProbabilityDrawing(Instance.DataTable.GoalGimmickData_List[model.SelectGimmickID].win_probability))
+            return;
+        model.CharacterOwner.CurrentField.CurrentGoalGimmick.ForceClearGimmick(3, CharacterType.User);
+    }
+    private bool IsWinningProbabilityDrawing(float probability)
+    {
+        // Without solo PvE mode the draw is 7 minus Random.Range(0, 7), an int from 1 to 7, so the
+        // goal is cleared when that value is at least the table's win_probability; a probability
+        // of 7 wins 1 in 7 draws, and 1 or less always wins.
+        return (!Instance.SoloPvEMode.IsEnable ? (7 - UnityEngine.Random.Range(0, 7)) : (7 - Utility.GetHistoryBasedRandom(Instance.SoloPvEMode.CurrentRoundLossStreak))) >= probability;
+    }
+}

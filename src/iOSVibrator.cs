@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class iOSVibrator : IVibrate
+{
+    /// <summary>
+    /// Nothing needs setting up here, so the call does nothing.
+    /// </summary>
+    public void Initialize()
+    {
+    }
+
+    public void PlayVibrate(VibrateType Type)
+    {
+    }
+
+    public void Release()
+    {
+    }
+}
