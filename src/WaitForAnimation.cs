@@ -6,6 +6,11 @@ public partial class WaitForAnimation : CustomYieldInstruction
     private int m_lastStateHash;
     private int m_layerNo;
 
+    public WaitForAnimation(Animator animator, int hash)
+    {
+        Init(animator, 0, hash);
+    }
+
     private void Init(Animator animator, int layerNo, int hash)
     {
         m_animator = animator;

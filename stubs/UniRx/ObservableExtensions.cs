@@ -1,0 +1,30 @@
+// Stand-in for UniRx's Subscribe and AddTo extensions.
+using System;
+using UnityEngine;
+
+namespace UniRx
+{
+    public static class ObservableExtensions
+    {
+        public static IDisposable Subscribe<T>(this IObservable<T> source) => System.ObservableExtensions.Subscribe(source);
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
+            => System.ObservableExtensions.Subscribe(source, onNext);
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
+            => System.ObservableExtensions.Subscribe(source, onNext, onError);
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
+            => System.ObservableExtensions.Subscribe(source, onNext, onCompleted);
+
+        /// <summary>Disposes the subscription when the object is destroyed.</summary>
+        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
+        {
+            if (!gameObject) { disposable.Dispose(); return disposable; }
+            gameObject.Destroyed += disposable.Dispose;
+            return disposable;
+        }
+
+        public static T AddTo<T>(this T disposable, Component component) where T : IDisposable => disposable.AddTo(component.gameObject);
+    }
+}

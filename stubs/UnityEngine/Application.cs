@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Application: data paths set by the host; OpenURL and Quit print a line.
+using System;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string persistentDataPath { get; set; } = System.IO.Path.GetTempPath();
+        public static string streamingAssetsPath { get; set; } = AppContext.BaseDirectory;
+        public static string version { get; set; } = "1.0.0";
+        public static bool isEditor => false;
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL " + url);
+
+        public static void Quit() => Console.Out.WriteLine("Application.Quit");
+    }
+}

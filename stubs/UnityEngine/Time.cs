@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine.Time: simulated frame time, 1/60 s a frame, never the wall clock.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float timeScale { get; set; } = 1f;
+        public static float deltaTime => unscaledDeltaTime * timeScale;
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float realtimeSinceStartup => unscaledTime;
+        public static int frameCount { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+
+        internal static void Advance(float frame)
+        {
+            frameCount++;
+            unscaledDeltaTime = frame;
+            unscaledTime += frame;
+            time += frame * timeScale;
+        }
+
+        internal static void Reset()
+        {
+            timeScale = 1f;
+            unscaledDeltaTime = 0;
+            time = unscaledTime = 0;
+            frameCount = 0;
+        }
+    }
+}
