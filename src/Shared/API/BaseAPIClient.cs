@@ -17,21 +17,44 @@ namespace Shared.API
 
         public virtual IEnumerator Get(string url, Action<DownloadHandler> onSuccess = null, Action onFail = null)
         {
-            return null;
+            return Send(UnityWebRequest.Get(url), onSuccess, onFail);
         }
 
         public virtual IEnumerator Post(string url, WWWForm form, Action<DownloadHandler> onSuccess, Action onFail = null)
         {
-            return null;
+            return Send(UnityWebRequest.Post(url, form), onSuccess, onFail);
         }
 
         /// <summary>
-        /// Override to decide whether a finished request counts as a success; the base always
-        /// answers false.
+        /// Sends the request; both the callback and the OnSuccess/OnError hook hear how it ended.
+        /// </summary>
+        private IEnumerator Send(UnityWebRequest req, Action<DownloadHandler> onSuccess, Action onFail)
+        {
+            using (req)
+            {
+                req.timeout = _timeout;
+                yield return req.SendWebRequest();
+
+                if (ValidateResponse(req))
+                {
+                    onSuccess?.Invoke(req.downloadHandler);
+                    OnSuccess(req.downloadHandler);
+                }
+                else
+                {
+                    onFail?.Invoke();
+                    OnError(req.error);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Override to decide whether a finished request counts as a success; the base accepts
+        /// one that got its answer without a connection or HTTP error.
         /// </summary>
         protected virtual bool ValidateResponse(UnityWebRequest req)
         {
-            return false;
+            return req.result == UnityWebRequest.Result.Success;
         }
 
         protected virtual void OnSuccess(DownloadHandler handler)

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.IO;
+using System.IO.Compression;
 using UnityEngine.Networking;
 
 namespace Shared.API
@@ -18,20 +20,32 @@ namespace Shared.API
         /// </summary>
         public IEnumerator Get(string url, Action<JsonNode> onSuccess, Action onFail)
         {
-            return null;
+            _onSuccess = onSuccess;
+            _onFail    = onFail;
+            return base.Get(url);
         }
 
         protected override void OnSuccess(DownloadHandler handler)
         {
+            _onSuccess?.Invoke(JsonNode.Parse(GetUnzipData(handler.data)));
         }
 
         protected override void OnError(string msg = "")
         {
+            Debug.LogError("Master data download failed: " + msg);
+            _onFail?.Invoke();
         }
 
+        /// <summary>
+        /// The text of the first file in a zip archive.
+        /// </summary>
         private string GetUnzipData(byte[] binary)
         {
-            return null;
+            using (var archive = new ZipArchive(new MemoryStream(binary)))
+            using (var reader = new StreamReader(archive.Entries[0].Open()))
+            {
+                return reader.ReadToEnd();
+            }
         }
     }
 }

@@ -31,12 +31,11 @@ namespace Shared.Database
         public    T             Value  => Utility.GetRandomCollectionItem(Cache);
 
         /// <summary>
-        /// The three lists are parallel: entry i of each describes the same column. They are never
-        /// created here, so they must exist before Save clears them.
+        /// The three lists are parallel: entry i of each describes the same column.
         /// </summary>
-        protected List<string> _nameList;
-        protected List<string> _attrList;
-        protected List<string> _defaultList;
+        protected List<string> _nameList    = new List<string>();
+        protected List<string> _attrList    = new List<string>();
+        protected List<string> _defaultList = new List<string>();
 
         /// <summary>
         /// データベースからキャッシュにレコードを格納する
@@ -66,6 +65,22 @@ namespace Shared.Database
         /// </summary>
         protected virtual void SetAllColumn()
         { }
+
+        /// <summary>
+        /// One column for each public field of T, in declaration order. Id is the primary key; the
+        /// others may be NULL, so that a column added later can join an existing table.
+        /// </summary>
+        protected void SetFieldColumns()
+        {
+            foreach (var field in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+            {
+                var attr = field.Name == "Id" ? AttrType.PrimaryKey
+                         : field.FieldType == typeof(string) || field.FieldType == typeof(DateTime) ? "TEXT"
+                         : field.FieldType == typeof(float) ? "REAL"
+                         : "INTEGER";
+                SetColumn(field.Name, attr, "NULL");
+            }
+        }
 
         /// <summary>
         /// カラム情報をセットする

@@ -1,13 +1,6 @@
-using BaseScripts;
-using cu = Com.BelneTra.FanaticCoins.Constants;
-
 using Cysharp.Threading.Tasks;
 
 using GN = Shared.Database.Game;
-using GU = Shared.Database.Game.Util;
-using GUM = Shared.Database.Game.Util;
-using GA = Shared.Database.Game.Adapter;
-using Belnetra;
 
 namespace Shared.Database
 {

@@ -4,6 +4,19 @@ namespace Shared.Database
 {
     public class DataRow : Dictionary<string, object>
     {
+        public DataRow()
+        {
+        }
+
+        /// <summary>
+        /// A row of the given columns, each taking the value at its position.
+        /// </summary>
+        public DataRow(List<string> columns, List<object> values)
+        {
+            for (var i = 0; i < values.Count; i++)
+                this[columns[i]] = values[i];
+        }
+
         public object this[string column]
         {
             get

@@ -15,7 +15,7 @@ namespace Shared.Database
             _attrList     = json["Header"]["Attr"].AsArray.Values.Select(n => n.Value).ToList();
             _defaultList  = json["Header"]["DefaultValues"].AsArray.Values.Select(n => n.Value).ToList();
             // Each record's values are reordered through IndexDictionary before they become a DTO.
-            Cache         = json["Records"].AsArray.Values.Select(record => Row2DTO(CreateDataRow(record.Value.Values, json["IndexDictionary"].Values))).ToList();
+            Cache         = json["Records"].AsArray.Values.Select(record => Row2DTO(CreateDataRow(record.AsArray.Values.Select(n => (object)n.Value).ToList(), json["IndexDictionary"].AsIntDictionary))).ToList();
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Shared.Database
                 retList.Add(objs[pair.Value]);
             }
 
-            return new DataRow(retList);
+            return new DataRow(_nameList, retList);
         }
 
         public override void SaveAll()

@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Com.BelneTra.FanaticCoins;
-using Belnetra;
+using Shared.API;
 
 namespace Shared.Database
 {

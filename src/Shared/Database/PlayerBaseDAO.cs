@@ -11,6 +11,10 @@ namespace Shared.Database
         /// </summary>
         public virtual void Init()
         {
+            // The table is made, or gains the columns it lacks, before the rows go in.
+            SetAllColumn();
+            DataBaseManager.Instance.CreateTable(TableName, _nameList, _attrList, _defaultList);
+
             // For single-column tables each cached row is inserted by its own call. Other tables
             // pass all rows in one call.
             if (_isSingleCol)
@@ -43,7 +47,7 @@ namespace Shared.Database
         public int CreateIndex()
         {
             // Row count plus one: with 3 rows this returns 4.
-            var index = DataBaseManager.Instance.Access(TableName).Select(t => (T)t.CreateDTO()).Count();
+            var index = DataBaseManager.Instance.Access(TableName).Select(Row2DTO).Count();
             return ++index;
         }
     }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 
 namespace Shared.Database
 {
@@ -70,10 +73,27 @@ namespace Shared.Database
 			return fullQuery;
 		}
 
+		/// <summary>
+		/// Each row's values as text to bind: null as "NULL", true/false as 1/0, an enum as its number.
+		/// </summary>
 		public static List<List<string>> CreateDataList<T>(List<T> dtoList)
         {
-			// Returns null for any input.
-			return null;
+			return dtoList.Select(dto => ((IEnumerable)dto).Cast<object>().Select(value =>
+				value == null ? "NULL"
+				: value is bool flag ? (flag ? "1" : "0")
+				: value is Enum ? Convert.ToInt32(value).ToString()
+				: Convert.ToString(value, CultureInfo.InvariantCulture)).ToList()).ToList();
+        }
+
+		/// <summary>
+		/// The query's hash tag. It starts with ";" so that SQLite ends the statement there and
+		/// leaves the tag in the tail it does not run.
+		/// </summary>
+		public static string QueryAddHash(string query)
+        {
+			const string QueryHashTag = "<QH>";
+			string hash = Utils.GetSha256Hash(SQLiteHelper.Define.DB_HASH_KEY + QueryHashTag + query + QueryHashTag);
+			return ";" + SQLiteHelper.Define.DB_HASH_TAG + hash + SQLiteHelper.Define.DB_HASH_TAG;
         }
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
-using DarkTonic.MasterAudio;
 using Shared.Master;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ namespace Shared.Database
             public static readonly string DB_HASH_KEY = "YOUR_DB_HASH_KEY";
             public static readonly string DB_HASH_TAG = "<HT>";
             public static readonly string DB_MISUSE_TAG = "<MT>";
-            public static readonly string DatabasePath;
+            public static string DatabasePath => Application.persistentDataPath + "/" + DB_NAME;
             public static readonly int SQLITE_OK = 0;
             public static readonly int SQLITE_ERROR = 1;
             public static readonly int SQLITE_INTERVAL = 1000;
@@ -67,6 +66,9 @@ namespace Shared.Database
 
         [DllImport(dllName: Dllimport, EntryPoint = "sqlite3_column_int", CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.PreserveSig)]
         static extern int _sqlite3_column_int (System.IntPtr stmHandle, int iCol);
+
+        [DllImport(dllName: Dllimport, EntryPoint = "sqlite3_column_int64", CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.PreserveSig)]
+        static extern long _sqlite3_column_int64 (System.IntPtr stmHandle, int iCol);
 
         [DllImport(dllName: Dllimport, EntryPoint = "sqlite3_column_text", CallingConvention = CallingConvention.Cdecl), MethodImpl(MethodImplOptions.PreserveSig)]
         static extern System.IntPtr _sqlite3_column_text (System.IntPtr stmHandle, int iCol);
@@ -208,286 +210,25 @@ namespace Shared.Database
 
         bool IsLackingForColumns(string tableName, List<string> attrList, List<string> nameList)
         {
-            var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
-            var column2 = dataTable.Columns[2]; // sql을 뽑아옴
-            var sql = dataTable.Rows[0][column2];
-            var nameFromDB = new List<string>();
-			var attrFromDB = new List<string>();
-
-			var notNull = false;
-			var uPrimary = false;
-			var primaryA = false;
-			var constraint = false;
-			var collate = false;
-            var notNullF = false;
-            var uPrimaryF = false;
-            var primaryAF = false;
-            var constraintF = false;
-            var collateF = false;
-
-			attrFromDB = Utils.Split(sql.ToString());
-            int attrCount = attrFromDB.Count;
-			for (var i = 0; i < attrCount; i++)
-				if (attrFromDB[i].Equals(")"))
-					attrFromDB.RemoveAt(i--);
-
-            for (int j = 0; j < attrFromDB.Count; j++) 
-            {
-                var attrBool = primaryAF && attrFromDB[j].Equals("AUTOINCREMENT");
-				if (primaryA == false)
-                	primaryA = attrFromDB[j].Equals("PRIMARY");
-                if (attrBool == true)
-					--j;
-            }
-
-            string[] attrsFromDB = new string[attrCount];
-            attrFromDB.CopyTo(attrsFromDB);
-            attrFromDB.Clear();
-            
-            for (int j = 0; j < attrCount; j++)
-            {
-                var attrBool = !primaryA && j == 0;
-				
-                if (attrBool == false)
-				{
-					if (Equals(attrsFromDB[j], "UNIQUE") == true)
-                        uPrimary = true;
-					else if (Equals(attrsFromDB[j], "PRIMARY") == true)
-                        primaryA = true;
-					else if (Equals(attrsFromDB[j], "AUTOINCREMENT") == true)
-                        continue;
-					else if (Equals(attrsFromDB[j], "NOT") == true)
-                        notNull = true; // 이건 NOT NULL 체크하는 거 NULL은 당연히 기본값이라 추가 안해줌
-					else if (Equals(attrsFromDB[j], "NULL") == true)
-                        if (Equals(attrsFromDB[j - 1], "NOT") == false && Equals(attrsFromDB[j - 1], "(") == false)
-                            continue;
-                        else if (Equals(attrsFromDB[j - 2], "COLLATE") == true)
-                            continue;
-                        else if (primaryA == true)
-                            continue;
-                        else if (uPrimary == true)
-                            continue;
-                       
-                        else if (notNull == true)
-                            continue;
-					
-					else if (Equals(attrsFromDB[j], "CONSTRAINT") == true)
-						constraint = true;
-					else if (Equals(attrsFromDB[j], "COLLATE") == true)
-						collate = true;
-					else if (Equals(attrsFromDB[j], "ON") == true)
-						continue;
-					else if (Equals(attrsFromDB[j], "CONFLICT") == true)
-						continue;
-                    else if (attrsFromDB[j].Equals(",") == false)
-                    {
-                        if (Equals(attrsFromDB[j - 1], "NULL") == true)
-                        {
-                            if (Equals(attrsFromDB[j], "NULL") == false)
-                                continue;
-                            attrFromDB.Add(attrsFromDB[j] + " " + attrsFromDB[j]);
-                            continue;
-                        }
-						else
-                            if (Equals(attrsFromDB[j - 1], "NULL") == false)
-							    attrsFromDB[j] = attrsFromDB[j - 1] + " " + attrsFromDB[j];
-                    if (j != attrCount - 1)
-                        if (Equals(attrsFromDB[j + 1], "NOT") == true || Equals(attrsFromDB[j + 1], "NULL") == true)
-                            continue;
-                    
-                    if (notNull == true)
-                    {
-                        attrFromDB.Add("NOT NULL");
-                        notNullF = true;
-                        notNull = false;
-                    }
-                    else if (uPrimary == true)
-                    {
-                        attrFromDB.Add("UNIQUE");
-                        uPrimaryF = true;
-                        uPrimary = false;
-                    }
-                    else if (primaryA == true)
-                    {
-                        attrFromDB.Add("PRIMARY KEY AUTOINCREMENT");
-                        primaryAF = true;
-                        primaryA = false;
-                    }
-                    else if (constraint == true)
-                    {
-                        attrFromDB.Add("CONSTRAINT");
-                        constraintF = true;
-                        constraint = false;
-                    }
-                    else if (collate == true)
-                    {
-                        attrFromDB.Add("COLLATE");
-                        collateF = true;
-                        collate = false;
-                    }
-						else
-							attrFromDB.Add(attrsFromDB[j]);
-                    }
-                }
-            }
-            for (int j = 0; j < nameList.Count; j++)
-                nameFromDB.Add(dataTable.Columns[j]);
-            for (int j = 0; j < attrList.Count; j++)
-            {
-                if (Equals(attrFromDB.Count, attrList.Count))
-                    if (Equals(attrFromDB[j], attrList[j]) == false)
-                        return false;
-                if (Equals(nameFromDB.Count, nameList.Count))
-                    if (Equals(nameFromDB[j], nameList[j]) == false)
-                        return false;
-            }
-
-            return true;
+            // Lacking when a wanted column is not among the table's own columns.
+            var nameFromDB = GetAllData(tableName).Columns;
+            return nameList.Exists(name => nameFromDB.Contains(name) == false);
         }
         bool AlterTable(int prevCnt, string tableName, List<string> attrList, List<string> nameList)
         {
-            var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
-            var column2 = dataTable.Columns[2]; // sql을 뽑아옴
-            var sql = dataTable.Rows[0][column2];
-            var nameFromDB = new List<string>();
-			var attrFromDB = new List<string>();
-
-			var notNull = false;
-			var uPrimary = false;
-			var primaryA = false;
-			var constraint = false;
-			var collate = false;
-            var notNullF = false;
-            var uPrimaryF = false;
-            var primaryAF = false;
-            var constraintF = false;
-            var collateF = false;
-
-			attrFromDB = Utils.Split(sql.ToString());
-            int attrCount = attrFromDB.Count;
-			for (var i = 0; i < attrCount; i++)
-				if (attrFromDB[i].Equals(")"))
-					attrFromDB.RemoveAt(i--);
-
-            for (int j = 0; j < attrFromDB.Count; j++) 
-            {
-                var attrBool = primaryAF && attrFromDB[j].Equals("AUTOINCREMENT");
-				if (primaryA == false)
-                	primaryA = attrFromDB[j].Equals("PRIMARY");
-                if (attrBool == true)
-					--j;
-            }
-
-            string[] attrsFromDB = new string[attrCount];
-            attrFromDB.CopyTo(attrsFromDB);
-            attrFromDB.Clear();
-            
-            for (int j = 0; j < attrCount; j++)
-            {
-                var attrBool = !primaryA && j == 0;
-
-                if (attrBool == false)
-				{
-					if (Equals(attrsFromDB[j], "UNIQUE") == true)
-                        uPrimary = true;
-					else if (Equals(attrsFromDB[j], "PRIMARY") == true)
-                        primaryA = true;
-					else if (Equals(attrsFromDB[j], "AUTOINCREMENT") == true)
-                        continue;
-					else if (Equals(attrsFromDB[j], "NOT") == true)
-                        notNull = true; // 이건 NOT NULL 체크하는 거 NULL은 당연히 기본값이라 추가 안해줌
-					else if (Equals(attrsFromDB[j], "NULL") == true)
-                        if (Equals(attrsFromDB[j - 1], "NOT") == false && Equals(attrsFromDB[j - 1], "(") == false)
-                            continue;
-                        else if (Equals(attrsFromDB[j - 2], "COLLATE") == true)
-                            continue;
-                        else if (primaryA == true)
-                            continue;
-                        else if (uPrimary == true)
-                            continue;
-                       
-                        else if (notNull == true)
-                            continue;
-					
-					else if (Equals(attrsFromDB[j], "CONSTRAINT") == true)
-						constraint = true;
-					else if (Equals(attrsFromDB[j], "COLLATE") == true)
-						collate = true;
-					else if (Equals(attrsFromDB[j], "ON") == true)
-						continue;
-					else if (Equals(attrsFromDB[j], "CONFLICT") == true)
-						continue;
-                    else if (attrsFromDB[j].Equals(",") == false)
-                    {
-                        if (Equals(attrsFromDB[j - 1], "NULL") == true)
-                        {
-                            if (Equals(attrsFromDB[j], "NULL") == false)
-                                continue;
-                            attrFromDB.Add(attrsFromDB[j] + " " + attrsFromDB[j]);
-                            continue;
-                        }
-						else
-                            if (Equals(attrsFromDB[j - 1], "NULL") == false)
-							    attrsFromDB[j] = attrsFromDB[j - 1] + " " + attrsFromDB[j];
-                    if (j != attrCount + prevCnt - 1)
-                        if (Equals(attrsFromDB[j + 1], "NOT") == true || Equals(attrsFromDB[j + 1], "NULL") == true)
-                            continue;
-                    
-                    if (notNull == true)
-                    {
-                        attrFromDB.Add("NOT NULL");
-                        notNullF = true;
-                        notNull = false;
-                    }
-                    else if (uPrimary == true)
-                    {
-                        attrFromDB.Add("UNIQUE");
-                        uPrimaryF = true;
-                        uPrimary = false;
-                    }
-                    else if (primaryA == true)
-                    {
-                        attrFromDB.Add("PRIMARY KEY AUTOINCREMENT");
-                        primaryAF = true;
-                        primaryA = false;
-                    }
-                    else if (constraint == true)
-                    {
-                        attrFromDB.Add("CONSTRAINT");
-                        constraintF = true;
-                        constraint = false;
-                    }
-                    else if (collate == true)
-                    {
-                        attrFromDB.Add("COLLATE");
-                        collateF = true;
-                        collate = false;
-                    }
-						else
-							attrFromDB.Add(attrsFromDB[j]);
-                    }
-                }
-            }
+            // Only the columns the table lacks are added.
+            var nameFromDB = GetAllData(tableName).Columns;
 
 			var res = Define.SQLITE_ERROR;
 			TransactionStart();
-            for (int iter = 0; iter < attrCount;iter++)
+            for (int iter = 0; iter < attrList.Count; iter++)
             {
-				if (Equals(attrList.Count, 0) == true)
-					break;
+                if (nameFromDB.Contains(nameList[iter]))
+                    continue;
 
-                if (iter >= attrFromDB.Count)
-                {
-                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
-                    query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteWithTransaction(query);
-                }
-                else
-                {
-                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[attrCount - iter - 1] + " " + attrList[attrCount - iter - 1];
-                    query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteWithTransaction(query);
-                }
+                string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
+                query += QueryBuilder.QueryAddHash(query);
+                res = ExecuteWithTransaction(query);
                 if (res != Define.SQLITE_OK)
 	                break;
             }
@@ -515,6 +256,9 @@ namespace Shared.Database
         
         public int Prepare(string query, out IntPtr stm)
         {
+            if (DatabasePtr == IntPtr.Zero)
+                Open();
+
             int res = _sqlite3_prepare_v2(DatabasePtr, query, -1, out stm, IntPtr.Zero);
             if (res != Define.SQLITE_OK)
             {
@@ -532,8 +276,8 @@ namespace Shared.Database
             if (DatabasePtr == IntPtr.Zero)
                 Open();
             
-            int res = Define.SQLITE_ERROR;
-            res = _sqlite3_exec(DatabasePtr,"PRAGMA synchronous = 0",IntPtr.Zero,IntPtr.Zero,out IntPtr message);
+            // No PRAGMA synchronous here: SQLite refuses it inside the transaction InsertData opened.
+            int res = Define.SQLITE_OK;
             if (res == Define.SQLITE_OK)
             {
                 int interval = Define.SQLITE_INTERVAL;
@@ -541,7 +285,8 @@ namespace Shared.Database
                 {
                     for (int i = 0; i < dataList[itr].Count; i++)
                     {
-                        int index = _sqlite3_bind_parameter_index(stm, attrList[i] + "_" + itr);
+                        // The one statement is reused for every row, so its names carry the row count.
+                        int index = _sqlite3_bind_parameter_index(stm, attrList[i] + "_" + dataList.Count);
                         if (index == 0)
                             Debug.LogError("Attr => " + attrList[i]);
                         if (dataList[itr][i].Equals("NULL"))
@@ -551,7 +296,8 @@ namespace Shared.Database
                         else
                         {
                             byte[] pUtf = Encoding.UTF8.GetBytes(dataList[itr][i]);
-                            res = _sqlite3_bind_text(stm, index, pUtf, pUtf.Length, IntPtr.Zero);
+                            // -1 (SQLITE_TRANSIENT): SQLite copies the bytes, which may move once the call returns.
+                            res = _sqlite3_bind_text(stm, index, pUtf, pUtf.Length, new IntPtr(-1));
                         }
                         if (res != Define.SQLITE_OK)
                             break;
@@ -581,9 +327,6 @@ namespace Shared.Database
             {
                 Debug.LogError("Pragma Exec ERROR");
             }
-            res = _sqlite3_exec(DatabasePtr, "PRAGMA synchronous = 2", IntPtr.Zero, IntPtr.Zero, out IntPtr message2);
-            if (res != Define.SQLITE_OK)
-                Debug.LogError("Binding Failed && PRAGMA SYNCHRONOUS=2 ERROR!!");
             return res;
         }
         
@@ -641,7 +384,8 @@ namespace Shared.Database
                 int res = _sqlite3_step(StmHandle);
                 if (res != Define.SQLITE_ROW)
                 {
-                    CHelper.LogTest("Sqlite3_Step Error =>", LogPath.Local);
+                    if (res != Define.SQLITE_DONE)
+                        CHelper.LogTest("Sqlite3_Step Error =>" + res, LogPath.Local);
                     break;
                 }
                 
@@ -652,7 +396,7 @@ namespace Shared.Database
                     {
                         case Define.SQLITE_INTEGER:
                             DataTable.Rows[DataTable.Rows.Count - 1].Add(key: DataTable.Columns[i],
-                                value: _sqlite3_column_int(StmHandle, i));
+                                value: _sqlite3_column_int64(StmHandle, i)); // 64-bit, for the time stamps
                             break;
                         case Define.SQLITE_FLOAT:
                             DataTable.Rows[DataTable.Rows.Count - 1].Add(key: DataTable.Columns[i],
@@ -699,7 +443,9 @@ namespace Shared.Database
             if(res != Define.SQLITE_DONE)
                 Debug.LogError("Sqlite TransactionRollBack Failed :" + res + " Query => " + query);
             #endif
-            return ExecuteReset(stm);
+            res = ExecuteReset(stm);
+            Finalize(stm);
+            return res;
         }
 
         public int TransactionCommit(IntPtr stm)
@@ -715,7 +461,9 @@ namespace Shared.Database
             if(res != Define.SQLITE_DONE)
                 Debug.LogError("Sqlite TransactionCommit Failed :" + res + " Query => " + query);
             #endif
-            return ExecuteReset(stm);
+            res = ExecuteReset(stm);
+            Finalize(stm);
+            return res;
         }
 
         public void Finalize(IntPtr stm, bool isHashCheck = false)
@@ -786,6 +534,7 @@ namespace Shared.Database
             
             List<List<string>> dataList = QueryBuilder.CreateDataList(dtoList);
             ParameterBinding(stm, attrList, dataList);
+            Finalize(stm);
 
             fullQuery = "END;";
             fullQuery += QueryBuilder.QueryAddHash(fullQuery);
@@ -794,6 +543,23 @@ namespace Shared.Database
             return res == Define.SQLITE_OK ? Define.SQLITE_OK : res;
         }
         
+        /// <summary>
+        /// Runs one statement whose ? parameters take the values in order; "NULL" binds NULL.
+        /// </summary>
+        public int ExecuteWithValues(string query, List<string> values)
+        {
+            int res = Prepare(query, out IntPtr stm);
+            for (int i = 0; res == Define.SQLITE_OK && i < values.Count; i++)
+            {
+                byte[] pUtf = values[i].Equals("NULL") ? null : Encoding.UTF8.GetBytes(values[i]);
+                res = _sqlite3_bind_text(stm, i + 1, pUtf, pUtf?.Length ?? -1, new IntPtr(-1));
+            }
+            if (res == Define.SQLITE_OK)
+                res = ExecuteSQL(stm) == Define.SQLITE_DONE ? Define.SQLITE_OK : Define.SQLITE_ERROR;
+            Finalize(stm);
+            return res;
+        }
+
         private int ExecuteWithTransaction(string query)
         {
             query += QueryBuilder.QueryAddHash(query);

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class AfterGimmickDAO : MasterDAO<AfterGimmickDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "AfterGimmick";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override AfterGimmickDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

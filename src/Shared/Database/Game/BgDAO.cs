@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class BgDAO : MasterDAO<BgDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Bg";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override BgDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

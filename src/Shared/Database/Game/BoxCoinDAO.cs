@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class BoxCoinDAO : MasterDAO<BoxCoinDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "BoxCoin";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override BoxCoinDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class FieldDAO : MasterDAO<FieldDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Field";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override FieldDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

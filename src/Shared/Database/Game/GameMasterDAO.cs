@@ -1,8 +1,5 @@
-using Shared.Common;
-using Shared.Common.Exceptions;
 using System.Data;
 using Cysharp.Threading.Tasks;
-using Constants;
 
 namespace Shared.Database.Game
 {
@@ -14,15 +11,16 @@ namespace Shared.Database.Game
         /// <summary>
         /// TableName is public, so code outside the DAO can read which table it reads from.
         /// </summary>
-        public override string TableName => null;
+        public override string TableName => "Word";
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         /// <summary>
         /// This converts one DataRow into a WordDTO for the master cache.
         /// </summary>
-        protected override WordDTO Row2DTO(DataRow row) => null;
+        protected override WordDTO Row2DTO(DataRow row) => base.Row2DTO(row);
     }
 
     /// <summary>
@@ -30,12 +28,13 @@ namespace Shared.Database.Game
     /// </summary>
     public class ParameterDAO : MasterDAO<ParameterDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Parameter";
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
-        protected override ParameterDTO Row2DTO(DataRow row) => null;
+        protected override ParameterDTO Row2DTO(DataRow row) => base.Row2DTO(row);
     }
 
     /// <summary>
@@ -44,12 +43,13 @@ namespace Shared.Database.Game
     /// </summary>
     public class AbTestDAO : MasterDAO<AbTestDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "AbTest";
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
-        protected override AbTestDTO Row2DTO(DataRow row) => null;
+        protected override AbTestDTO Row2DTO(DataRow row) => base.Row2DTO(row);
     }
 
     /// <summary>
@@ -58,16 +58,17 @@ namespace Shared.Database.Game
     public class SdkIdsDAO : MasterDAO<SdkIdsDTO>
     {
         /// <summary>テーブル名</summary>
-        public override string TableName => null;
+        public override string TableName => "SdkIds";
 
         /// <summary>
         /// This fills the column list the base class uses when reading SDK id rows.
         /// </summary>
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
-        protected override SdkIdsDTO Row2DTO(DataRow row) => null;
+        protected override SdkIdsDTO Row2DTO(DataRow row) => base.Row2DTO(row);
     }
 
     /// <summary>
@@ -76,11 +77,12 @@ namespace Shared.Database.Game
     /// </summary>
     public class TenjinEventDAO : MasterDAO<TenjinEventDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "TenjinEvent";
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
-        protected override TenjinEventDTO Row2DTO(DataRow row) => null;
+        protected override TenjinEventDTO Row2DTO(DataRow row) => base.Row2DTO(row);
     }
 }

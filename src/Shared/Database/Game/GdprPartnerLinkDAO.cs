@@ -8,15 +8,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class GdprPartnerLinkDAO : MasterDAO<GdprPartnerLinkDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "GdprPartnerLink";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override GdprPartnerLinkDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

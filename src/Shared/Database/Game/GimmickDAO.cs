@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class GimmickDAO : MasterDAO<GimmickDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Gimmick";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override GimmickDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class GoalGimmickDAO : MasterDAO<GoalGimmickDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "GoalGimmick";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override GoalGimmickDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class IapProductDAO : MasterDAO<IapProductDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "IapProduct";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override IapProductDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class NpcDAO : MasterDAO<NpcDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Npc";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override NpcDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

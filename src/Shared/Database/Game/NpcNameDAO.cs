@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class NpcNameDAO : MasterDAO<NpcNameDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "NpcName";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override NpcNameDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

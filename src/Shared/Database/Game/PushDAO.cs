@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class PushDAO : MasterDAO<PushDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Push";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override PushDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

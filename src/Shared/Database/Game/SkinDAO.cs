@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class SkinDAO : MasterDAO<SkinDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Skin";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override SkinDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

@@ -11,4 +11,11 @@ public class SkinDTO : MasterVO
     public int SortOrder;
     public int ReleaseOrder;
     public int Coin;
+    /// <summary>Listing order; 0 or below keeps the skin out of the lists.</summary>
+    public int AppealOrder;
+    public bool IsVersionUnlock;
+    /// <summary>0 for a skin that is not limited.</summary>
+    public int LimitedType;
+    /// <summary>Model under Resources/Skins/SceneModels.</summary>
+    public string ModelName;
 }

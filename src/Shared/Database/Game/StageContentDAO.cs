@@ -8,15 +8,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class StageContentDAO : MasterDAO<StageContentDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "StageContent";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override StageContentDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

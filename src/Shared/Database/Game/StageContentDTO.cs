@@ -17,5 +17,11 @@ namespace Shared.Database.Game
         public int IsShowSpeedup;
         public int IsShowShortcut;
         public int IsShowNeedle;
+        public float DepthDistance;
+        public float WidthDistance;
+        /// <summary>0 on a field row; on the goal row, the goal gimmick's id.</summary>
+        public int endGimmickId;
+        /// <summary>Way point whose path carries this row's item or trap.</summary>
+        public int targetWayPoint;
     }
 }

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class StageDAO : MasterDAO<StageDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "Stage";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override StageDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

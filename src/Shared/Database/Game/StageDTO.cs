@@ -9,5 +9,18 @@ namespace Shared.Database.Game
         public int BgId;
         public string NpcIdList;
         public int GoalGimmickId;
+        /// <summary>Above 0 for a boost stage, which starts the run boosted.</summary>
+        public int BoostType;
+        /// <summary>4 keeps a normal stage out of the random draw.</summary>
+        public int StageType;
+        public int CustomerDesignId;
+        public bool blueSea;
+        public bool greenSea;
+        /// <summary>Suffix of the stage's field and gimmick prefab names.</summary>
+        public int stageIndex;
+        public int endBgmId;
+        /// <summary>Prefab of the goal gimmick.</summary>
+        public string endGimmickPrefabParent;
+        public int endGimmickOptionItemId;
     }
 }

@@ -7,15 +7,16 @@ namespace Shared.Database.Game
     /// </summary>
     public class StageOrderDAO : MasterDAO<StageOrderDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "StageOrder";
 
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         protected override StageOrderDTO Row2DTO(DataRow row)
         {
-            return null;
+            return base.Row2DTO(row);
         }
     }
 }

@@ -18,5 +18,12 @@ namespace Shared.Database.Game
         /// </summary>
         public float AutoAdInterval;
         public int IsNpcEnterGoal;
+        /// <summary>1 plays StageId, 2 draws a random unlocked stage.</summary>
+        public int Type;
+        /// <summary>The player's stage number this slot is played at.</summary>
+        public int OrderNum;
+        public RewardType RewardType;
+        /// <summary>Number of fields to cross, shown as progress.</summary>
+        public int FieldCount;
     }
 }

@@ -7,5 +7,7 @@ namespace Shared.Database.Game
     {
         public int Id;
         public int OrderId;
+        public string TransactionName;
+        public string ValueName;
     }
 }

@@ -1,10 +1,9 @@
+using System;
+using System.Collections.Generic;
 using UniRx;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using System.Data;
-using Shared.Common;
-using Shared.Common.Exceptions;
-using Shared.Common.Policy;
 
 namespace Shared.Database.Player
 {
@@ -114,6 +113,12 @@ namespace Shared.Database.Player
 
         /// <summary>アプリ起動回数</summary>
         public int AppStartCount;
+
+        /// <summary>The day InGamePlayCount was last counted</summary>
+        public DateTime PlayCountUpdatedAt;
+
+        /// <summary>The day AppStartCount was last counted</summary>
+        public DateTime StartUpCountUpdatedAt;
     }
 
     /// <summary>player_skinのDTO</summary>
@@ -131,20 +136,32 @@ namespace Shared.Database.Player
     /// </summary>
     public class PlayerInfoDAO : PlayerBaseDAO<PlayerInfoDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "player_info";
         /// <summary>
         /// default is false, so this table is not marked as single-column.
         /// </summary>
         protected override bool _isSingleCol => default;
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         /// <summary>
-        /// This maps one DataRow into a PlayerInfoDTO. It is the only place a column value becomes
-        /// a field here, so each DTO field needs its column read here.
+        /// This maps one DataRow into a PlayerInfoDTO; each field takes the column of its name.
         /// </summary>
-        protected override PlayerInfoDTO Row2DTO(DataRow row) => null;
+        protected override PlayerInfoDTO Row2DTO(DataRow row) => base.Row2DTO(row);
+
+        /// <summary>
+        /// First launch: one row of default settings. A saved row is kept.
+        /// </summary>
+        public override void Init()
+        {
+            Cache = new List<PlayerInfoDTO>
+            {
+                new PlayerInfoDTO { Id = 1, SeVolume = 1f, BgmVolume = 1f, EnableReview = true, EnableNoti = true, EnableSound = true, EnableVibe = true, IsLaunchFirst = true, CurrentStageNum = 1, PlayerSkinId = 1 }
+            };
+            base.Init();
+        }
     }
 
     /// <summary>
@@ -153,20 +170,30 @@ namespace Shared.Database.Player
     /// </summary>
     public class PlayerAnalyticsDAO : PlayerBaseDAO<PlayerAnalyticsDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "analytics_info";
         /// <summary>
         /// default is false here as well, as for player_info.
         /// </summary>
         protected override bool _isSingleCol => default;
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         /// <summary>
         /// This maps one analytics_info row to its counters. Counter fields are int, so any column
         /// read into them must fit 32 bits.
         /// </summary>
-        protected override PlayerAnalyticsDTO Row2DTO(DataRow row) => null;
+        protected override PlayerAnalyticsDTO Row2DTO(DataRow row) => base.Row2DTO(row);
+
+        /// <summary>
+        /// First launch: one row of zero counters. A saved row is kept.
+        /// </summary>
+        public override void Init()
+        {
+            Cache = new List<PlayerAnalyticsDTO> { new PlayerAnalyticsDTO { Id = 1 } };
+            base.Init();
+        }
     }
 
     /// <summary>
@@ -175,19 +202,29 @@ namespace Shared.Database.Player
     /// </summary>
     public class PlayerSkinDAO : PlayerBaseDAO<PlayerSkinDTO>
     {
-        public override string TableName => null;
+        public override string TableName => "player_skin";
         /// <summary>
         /// default is false, as for the other player tables.
         /// </summary>
         protected override bool _isSingleCol => default;
         protected override void SetAllColumn()
         {
+            SetFieldColumns();
         }
 
         /// <summary>
         /// Each player_skin row becomes one PlayerSkinDTO holding an Id and a SkinId.
         /// </summary>
-        protected override PlayerSkinDTO Row2DTO(DataRow row) => null;
+        protected override PlayerSkinDTO Row2DTO(DataRow row) => base.Row2DTO(row);
+
+        /// <summary>
+        /// First launch: the player owns the first skin. Saved skins are kept.
+        /// </summary>
+        public override void Init()
+        {
+            Cache = new List<PlayerSkinDTO> { new PlayerSkinDTO { Id = 1, SkinId = 1 } };
+            base.Init();
+        }
     }
 
     /// <summary>
@@ -203,11 +240,16 @@ namespace Shared.Database.Player
         public PlayerAnalyticsDAO PlayerAnalytics { get; private set; }
         public PlayerSkinDAO PlayerSkin { get; private set; }
         /// <summary>
-        /// Init is empty, so building this model does not load anything. Records reach the caches
-        /// only through CacheFromDB.
+        /// Makes the three tables and seeds them on first launch; saved rows are kept and cached.
         /// </summary>
         public override void Init()
         {
+            this.PlayerInfo      = new PlayerInfoDAO();
+            this.PlayerAnalytics = new PlayerAnalyticsDAO();
+            this.PlayerSkin      = new PlayerSkinDAO();
+            this.PlayerInfo.Init();
+            this.PlayerAnalytics.Init();
+            this.PlayerSkin.Init();
         }
 
         /// <summary>
@@ -216,12 +258,12 @@ namespace Shared.Database.Player
         public override void CacheFromDB()
         {
             // dbにあるすべてのレコードをキャッシュ
-            this.PlayerInfo.SelectAllCache();
+            this.PlayerInfo.Record2Cache();
             // The tables are cached in a fixed order: player_info, then analytics_info, then
             // player_skin. An exception from an earlier call leaves the later caches unfilled.
-            this.PlayerAnalytics.SelectAllCache();
+            this.PlayerAnalytics.Record2Cache();
             // The player's skins are read as a whole set every time, not one skin at a time.
-            this.PlayerSkin.SelectAllCache();
+            this.PlayerSkin.Record2Cache();
         }
     }
 }

@@ -1,13 +1,7 @@
 using System;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using Shared.Common;
-using Shared.Common.Policy;
 using UniRx;
-using Shared.Common.Exceptions;
-using Shared.Supporter;
-using Scenes.Home;
-using Constants;
 
 namespace Shared.Database.Version
 {
@@ -63,16 +57,22 @@ namespace Shared.Database.Version
         public VersionInfoDAO VersionInfo { get; private set; }
         public ReleasedMasterDAO ReleasedMaster { get; private set; }
 
+        public override void Init()
+        {
+            this.VersionInfo    = new VersionInfoDAO();
+            this.ReleasedMaster = new ReleasedMasterDAO();
+        }
+
         /// <summary>
         /// DBの値をキャッシュ
         /// </summary>
         public override void CacheFromDB()
         {
             // DBにあるすべてのレコードをキャッシュ
-            this.VersionInfo.SelectAllCache();
+            this.VersionInfo.Record2Cache();
             // VersionInfo is cached before ReleasedMaster. If the first call throws, the second
             // table stays uncached for this pass.
-            this.ReleasedMaster.SelectAllCache();
+            this.ReleasedMaster.Record2Cache();
         }
 
         /// <summary>
@@ -80,6 +80,8 @@ namespace Shared.Database.Version
         /// </summary>
         protected override void CacheFromJson(JsonNode json)
         {
+            this.VersionInfo.CacheFromJson(json[this.VersionInfo.TableName]);
+            this.ReleasedMaster.CacheFromJson(json[this.ReleasedMaster.TableName]);
         }
 
         /// <summary>
@@ -87,6 +89,8 @@ namespace Shared.Database.Version
         /// </summary>
         protected override void SaveAllCache()
         {
+            this.VersionInfo.SaveAll();
+            this.ReleasedMaster.SaveAll();
         }
     }
 }
