@@ -17,6 +17,6 @@ public class ABTestService
     /// </summary>
     private bool IsDuringABTest(string key)
     {
-        return AppManager.Instance.Model.AbTestDatabase.All.ToList().Exists(e => e.abTestKey == key && e.endTime > DateTimeOffset.Now && e.startTime < DateTimeOffset.Now);
+        return GameService.Database.AbTest.Values.ToList().Exists(e => e.Keyword == key && e.endTime > DateTimeOffset.Now && e.startTime < DateTimeOffset.Now);
     }
 }

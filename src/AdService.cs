@@ -16,21 +16,13 @@ public class AdService
     private IDisposable _timeoutDisposable;
     #region private method
     /// <summary>
-    /// Looks for IDs matching the SDK ID version and this platform, falls back to the default
-    /// platform, and returns "undefined" if neither exists.
+    /// The ad unit ID of the key's row for this platform, or "undefined" when no row has the key.
     /// </summary>
     private string GetSdkId(string key)
     {
-        var id = AppManager.Instance.Model.SdkIdsDatabase.All.FirstOrDefault(e =>
-            e.version == Define.SDKIDSVERSION && e.platform == Define.GetPlatformName());
+        var id = GameService.Database.SdkIds.Values.FirstOrDefault(e => e.Keyword == key);
 
-        if (id == null)
-        {
-            id = AppManager.Instance.Model.SdkIdsDatabase.All.FirstOrDefault(e =>
-                e.version == Define.SDKIDSVERSION && e.platform == Define.DefaultPlatform);
-        }
-
-        return id == null ? "undefined" : id.toJson().Get(key);
+        return id == null ? "undefined" : Define.GetPlatformName() == "ios" ? id.Ios : id.Android;
     }
 
     #endregion
@@ -50,7 +42,7 @@ public class AdService
     public void OnAppOpenDismissedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
     {
         // The ad is hidden. Pre-load the next ad.
-        MaxSdk.LoadAppOpenAd(AdManager.Instance.AdService.GetSdkId(Define.SdkIdAppOpenOpenAd));
+        MaxSdk.LoadAppOpenAd(GRGameManager.Instance.AdService.GetSdkId(Define.SdkIdAppOpenOpenAd));
     }
 
     public void OnApplicationPause(bool pauseStatus)
@@ -84,10 +76,12 @@ public class AdService
 
     private void ShowMAXBannerBottom(Action failedCB = null)
     {
+        this.MAXBannerAdInstance.Show();
     }
 
     private void HideMAXBannerBannerBottom()
     {
+        this.MAXBannerAdInstance.Hide();
     }
 
     public void ShowRectangleBanner()
@@ -102,10 +96,12 @@ public class AdService
 
     private void ShowMaxRectangleBanner()
     {
+        this.MAXRectangleBannerAdInstance.Show();
     }
 
     private void HideMaxRectangleBanner()
     {
+        this.MAXRectangleBannerAdInstance.Hide();
     }
 
     public void ShowFullScreenAd(Action callback = null)
@@ -170,7 +166,7 @@ public class AdService
     public void ShowRewardVideoAd(Action onSuccess = null, Action onFailed = null, Action onWillShow = null)
     {
         // Ad-free accounts get the reward at once and no ad is shown.
-        if (AppManager.Instance.Model.Account.IsNoAdsAccount())
+        if (GameService.Player.IsNoAdsAccount())
         {
             if (onSuccess != null) onSuccess();
             return;
@@ -210,7 +206,7 @@ public class AdService
 
         if (this.MAXVideoAdInstace.IsReady())
         {
-            AppManager.Instance.MhaLogger.LogABTestEvent(Define.LogBannerPassageShowAdMax);
+            GRGameManager.Instance.AnalyticsService.SendEvent(Define.LogBannerPassageShowAdMax);
             isLoad = true;
 
             this.MAXVideoAdInstace.ShowAds(willShowCB, successCB, failedCB, onClosedCB);

@@ -7,6 +7,7 @@ using Shared.Database.Player;
 using System.Linq;
 using System.Collections.Concurrent;
 using UnityEngine;
+using Firebase.Analytics;
 
 
 /// <summary>
@@ -19,10 +20,10 @@ public class AnalyticsService
     private bool _isLoadRemoteConfig;
 
     private IDisposable _timeoutDisposable;
-    private IReadOnlyList<TenjinEventDTO> _tenjinEvents => AssetManager.Instance.GetMasterData<TenjinEventDTO>();
+    private IReadOnlyList<TenjinEventDTO> _tenjinEvents => GameService.Database.TenjinEvent.Values;
     
     private PlayerAnalyticsDTO _playerAnalytics => UserService.Instance.GetUser<PlayerAnalyticsDTO>();
-    public int AppStartCount => _playerAnalytics.StartUpCount;
+    public int AppStartCount => _playerAnalytics.AppStartCount;
 
     public readonly static string PlayCount = AnalyticsDefine.PlayCount;
     public readonly static string StartUpCount = AnalyticsDefine.StartUpCount;
@@ -81,7 +82,7 @@ public class AnalyticsService
             UserService.Instance.SavePersistent(user =>
             {
                 var dto = user.GetOrAddData<PlayerAnalyticsDTO>();
-                dto.PlayCount = 1;
+                dto.InGamePlayCount = 1;
                 dto.PlayCountUpdatedAt = today;
             });
             // The user property is set after the save, and the fixed value "1" matches the reset.
@@ -92,11 +93,11 @@ public class AnalyticsService
             UserService.Instance.SavePersistent(user =>
             {
                 var dto = user.GetOrAddData<PlayerAnalyticsDTO>();
-                dto.PlayCount += 1;
+                dto.InGamePlayCount += 1;
                 dto.PlayCountUpdatedAt = today;
                 // Set inside the save callback so the property reports the incremented count, e.g.
                 // 3 -> "4".
-                GA4Extensions.SetUserProperty(PlayCount, dto.PlayCount.ToString());
+                GA4Extensions.SetUserProperty(PlayCount, dto.InGamePlayCount.ToString());
             });
         }
     }
@@ -115,7 +116,7 @@ public class AnalyticsService
             UserService.Instance.SavePersistent(user =>
             {
                 var dto = user.GetOrAddData<PlayerAnalyticsDTO>();
-                dto.StartUpCount = 1;
+                dto.AppStartCount = 1;
                 dto.StartUpCountUpdatedAt = today;
             });
             GA4Extensions.SetUserProperty(StartUpCount, "1");
@@ -125,9 +126,9 @@ public class AnalyticsService
             UserService.Instance.SavePersistent(user =>
             {
                 var dto = user.GetOrAddData<PlayerAnalyticsDTO>();
-                dto.StartUpCount += 1;
+                dto.AppStartCount += 1;
                 dto.StartUpCountUpdatedAt = today;
-                GA4Extensions.SetUserProperty(StartUpCount, dto.StartUpCount.ToString());
+                GA4Extensions.SetUserProperty(StartUpCount, dto.AppStartCount.ToString());
             });
         }
     }
@@ -205,12 +206,12 @@ public class AnalyticsService
             // save.
             if (!TimeService.Instance.IsSameDate(lastUpdatedAt, today))
             {
-                dto.StartUpCount = 1;
+                dto.AppStartCount = 1;
                 dto.StartUpCountUpdatedAt = today;
             }
             else
             {
-                dto.StartUpCount += 1;
+                dto.AppStartCount += 1;
                 dto.StartUpCountUpdatedAt = today;
             }
         });
@@ -225,7 +226,7 @@ public class AnalyticsService
         // matching rows each send an event.
         foreach (var tenjinEventDto in _tenjinEvents.Where(e => e.TransactionName == TenjinAnalyticsDefine.TenjinClearEvent))
         {
-            if (orderId == tenjinEventDto.Order)
+            if (orderId == tenjinEventDto.OrderId)
             {
                 Tenjin.getInstance(TenjinAnalyticsDefine.ApiKey).SendEvent(tenjinEventDto.TransactionName, tenjinEventDto.ValueName);
             }
@@ -270,6 +271,38 @@ public class AnalyticsService
     public void SendGimmickCount(int orderId, int count)
     {
     }
+
+    /// <summary>
+    /// GDPR consent to ads and analytics, given to Firebase Analytics' consent mode.
+    /// </summary>
+    public void LogGDPRAdConsent(bool isAdConsent)
+    {
+        FirebaseAnalytics.SetConsent(new Dictionary<ConsentType, ConsentStatus> { { ConsentType.AdStorage, ToStatus(isAdConsent) } });
+    }
+
+    public void LogGDPRAdUserData(bool isAdUserData, bool isAdPersonalisation)
+    {
+        FirebaseAnalytics.SetConsent(new Dictionary<ConsentType, ConsentStatus>
+        {
+            { ConsentType.AdUserData, ToStatus(isAdUserData) },
+            { ConsentType.AdPersonalization, ToStatus(isAdPersonalisation) },
+        });
+    }
+
+    public void LogGDPRAnalyticsConsent(bool isAnalytics)
+    {
+        FirebaseAnalytics.SetConsent(new Dictionary<ConsentType, ConsentStatus> { { ConsentType.AnalyticsStorage, ToStatus(isAnalytics) } });
+    }
+
+    /// <summary>
+    /// Attribution (Tenjin's tracking) may start only with the player's consent.
+    /// </summary>
+    public void ActivateAttributionTracking(bool isActive)
+    {
+        AnalyticsLog("attribution tracking " + (isActive ? "on" : "off"));
+    }
+
+    private static ConsentStatus ToStatus(bool granted) => granted ? ConsentStatus.Granted : ConsentStatus.Denied;
 
     public void SendSkinPossessionCount(int count)
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using Utilities;
 using System;
 
 /// <summary>
@@ -37,6 +36,19 @@ public class ConfirmationOfTermsPopup : BasePopup
         {
             OnClickPrivacyPolicy();
         }).AddTo(this);
+
+        // Agreeing answers the popup; closing it without agreeing answers it too.
+        _agreeAllToggle.OnValueChangedAsObservable().Where(isOn => isOn).Subscribe(_ =>
+        {
+            GameData.Instance.IsAgreePrivacy = true;
+            Hide();
+        }).AddTo(this);
+    }
+
+    public override void Hide(Action HideCB = null)
+    {
+        GameData.Instance.SuccessPrivacy = true;
+        base.Hide(HideCB);
     }
 
     private void OnClickTermsOfUse()

@@ -1,11 +1,9 @@
-using Shared.Database.Server.Member;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using TMPro;
 using UniRx;
-using Utilities;
 using System;
 
 public class GDPRConfigPopup : BasePopup
@@ -49,15 +47,15 @@ public class GDPRConfigPopup : BasePopup
     {
         // Only the PH region gets partner cells; elsewhere the disable overlay is shown and the
         // list stays empty.
-        if (UserConfig.Service.IsRegion(RegionK.PH)) // 필리핀일경우
+        if (GRGameManager.Instance.GDPRService.IsGDPRTimeZone) // 필리핀일경우
         {
-            foreach (var list in UserConfig.Service.PartnerLinkList)
+            foreach (var list in GRGameManager.Instance.GDPRService.GetGDPRPartnerLinks())
             {
                 GameObject partnerLinkCellObject = Instantiate(Resources.Load("Prefab/Prefab_PartnerLinkCell") as GameObject, _scrollViewContent.transform);
                 PartnerLinkCell partnerLinkCell = partnerLinkCellObject.GetComponent<PartnerLinkCell>();
                 // The link is the base URL and the entry's path joined by a slash, so base "a" and
                 // path "b" give "a/b".
-                partnerLinkCell.Init(NetworkManager.Instance.ServerData.langDic.GetText(list.Desc_Nm), string.Format("{0}/{1}", ConstantR.RealBaseUrl, list.URL_Addr));
+                partnerLinkCell.Init(GRGameManager.Instance.WordService.GetText(list.Title), string.Format("{0}/{1}", ConstantR.RealBaseUrl, list.Url));
             }
         }
         else // 필리핀이 아닐경우
@@ -68,6 +66,17 @@ public class GDPRConfigPopup : BasePopup
 
     private void OnClickDeleteAllMyData()
     {
+        GRGameManager.Instance.GDPRService.OpenDeleteAllMyDataMailer();
+    }
+
+    /// <summary>
+    /// Closing the popup confirms the choice: sharing on or off is saved as the player's consent.
+    /// </summary>
+    public override void Hide(Action HideCB = null)
+    {
+        PlayerPrefs.SetInt(GDPRDefine.SetGDPRDataCollectionAllowKey, _shareMyDataToggle.isOn ? 1 : 0);
+        PlayerPrefs.Save();
+        base.Hide(HideCB);
     }
 
     private void OnShareMyDataToggleValueChanged(bool isOn)

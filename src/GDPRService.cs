@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PlayerPrefs = Shared.PlayerPrefs;
+using PlayerPrefs = UnityEngine.PlayerPrefs;
 using System.Net.Mail;
-using Debug = UnityEngine.Debug;
 using Shared.Database.Game;
 
 public class GDPRService
@@ -12,6 +11,12 @@ public class GDPRService
 
     private List<string> _gdprTimeZoneNames;
     private bool _isGDPRTimeZone;
+
+    public GDPRService()
+    {
+        _gdprTimeZoneNames = new List<string>(GDPRDefine.TimeZoneNames);
+        InitIsGDPRTimeZone();
+    }
 
     private void InitIsGDPRTimeZone()
     {
@@ -23,7 +28,7 @@ public class GDPRService
     
     public IReadOnlyList<GdprPartnerLinkDTO> GetGDPRPartnerLinks()
     {
-        List<GdprPartnerLinkDTO> result = new List<GdprPartnerLinkDTO>();
+        List<GdprPartnerLinkDTO> result = new List<GdprPartnerLinkDTO>(GameService.Database.GdprPartnerLink.Values);
 
         return result;
     }
@@ -36,16 +41,16 @@ public class GDPRService
         var mailAdress = GDPRDefine.PartnerLinkMailAdress;
         // Format slot {0} takes the readable app version and {1} the company name; the mail
         // templates must match that order.
-        var subject = string.Format(GDPRDefine.PartnerLinkMailSubject, BuildInfoService.Instance.ReadableAppVersion, GDPRDefine.CompanyName);
-        var body = string.Format(GDPRDefine.PartnerLinkMailBody, OdinServerService.Instance.GetUserID(), GetIDFA());
+        var subject = string.Format(GDPRDefine.PartnerLinkMailSubject, Application.version, GDPRDefine.CompanyName);
+        var body = string.Format(GDPRDefine.PartnerLinkMailBody, Social.localUser.id, GetIDFA());
         OpenMailer(mailAdress, subject, body);
     }
 
     public void OpenDeleteAllMyDataMailer()
     {
         var mailAdress = GDPRDefine.PartnerLinkMailAdress;
-        var subject = string.Format(GDPRDefine.DeleteAllMyDataMailSubject, BuildInfoService.Instance.ReadableAppVersion, GDPRDefine.CompanyName);
-        var body = string.Format(GDPRDefine.DeleteAllMyDataMailBody, OdinServerService.Instance.GetUserID(), GetIDFA());
+        var subject = string.Format(GDPRDefine.DeleteAllMyDataMailSubject, Application.version, GDPRDefine.CompanyName);
+        var body = string.Format(GDPRDefine.DeleteAllMyDataMailBody, Social.localUser.id, GetIDFA());
         OpenMailer(mailAdress, subject, body);
 
     }

@@ -42,6 +42,31 @@ public class GRGameManager : GRSingletonMonoBehaviour<GRGameManager>
         }
     }
 
+    /// <summary>
+    /// The game's start: the app singleton, kept across scenes, with its services, then InitSetting.
+    /// </summary>
+    [RuntimeInitializeOnLoadMethod]
+    static void Boot()
+    {
+        var manager = new GameObject(nameof(GRGameManager)).AddComponent<GRGameManager>();
+        DontDestroyOnLoad(manager.gameObject);
+        manager.PlayerService = new PlayerService();
+        manager.AdService = new AdService();
+        manager.ParameterService = new ParameterService();
+        manager.WordService = new WordService();
+        manager.VersionService = new VersionService();
+        manager.AnalyticsService = new AnalyticsService();
+        manager.ReviewService = new ReviewService();
+        manager.PushService = new PushService();
+        manager.SkinService = new SkinService();
+        manager.StageService = new StageService();
+        manager.GDPRService = new GDPRService();
+        manager.ABTestService = new ABTestService();
+        manager.FirebaseService = new FirebaseService();
+        PrefabManager.Instance.AddResources();
+        manager.StartCoroutine(manager.InitSetting());
+    }
+
     bool isSetting = false;
     public IEnumerator InitSetting()
     {
@@ -57,6 +82,9 @@ public class GRGameManager : GRSingletonMonoBehaviour<GRGameManager>
         isSetting = false;
 
         Application.targetFrameRate = 60;
+        FirebaseService.InitFirebaseSDK();
+        AnalyticsService.InitAnalyticsSDK();
+        AdService.LoadAdOnBoot();
 
         Debug.Log("[GameManager] Master Data Parse end. [Elapsed]" + watch.ElapsedMilliseconds);
         Debug.Log("[GameManager] Master Cache ok.");

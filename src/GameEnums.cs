@@ -40,6 +40,7 @@ public enum AttStatus
     AUTHORIZED,
     DENIED,
     OTHER,
+    NOT_DETERMINED,
 }
 
 public enum AxisOptions

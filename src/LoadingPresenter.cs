@@ -47,7 +47,7 @@ public class LoadingPresenter : MonoBehaviour
         yield return ShowNotificationRequestPopup();
 
         // プログレスバーのアニメーション
-        DOTween.To(() => _progress.fillAmount, x => _progress.fillAmount = x, 1f, 5f).SetEase(Ease.Linear).OnComplete(() => { _progress.fillAmount = 1f; });
+        DOTween.To(() => _progress.fillAmount, x => _progress.fillAmount = x, 1f, 5f).SetEase(Ease.Linear).OnComplete(() => { _progress.fillAmount = 1f; _isCompleteLoad = true; });
 
         // ロード完了待ち
         yield return new WaitUntil(() => _isCompleteLoad is true);
@@ -56,11 +56,12 @@ public class LoadingPresenter : MonoBehaviour
 
         // タイトルに遷移しました
         Debug.Log("タイトル画面に遷移します");
+        gameObject.SetActive(false);
     }
 
     private IEnumerator ShowForceUpdateAppPopup()
     {
-        yield return new WaitUntil(() => Constant.IsForceUpdate);
+        yield return new WaitWhile(() => Constant.IsForceUpdate);
     }
 
     /// <summary>
@@ -75,6 +76,8 @@ public class LoadingPresenter : MonoBehaviour
     // 利用規約を確認するポップアップを表示
     private IEnumerator ShowConfirmationOfTermsPopup()
     {
+        if (GameData.Instance.SuccessPrivacy == false)
+            Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + Popup.ConfirmationOfTermsPopup));
         yield return new WaitUntil(() =>
         {
             if (GameData.Instance.SuccessPrivacy == false)
@@ -102,18 +105,20 @@ public class LoadingPresenter : MonoBehaviour
     // GDPRの設定を受けるポップアップを表示
     private IEnumerator ShowGDPRConfigPopup()
     {
+        if (Constant.IsSetConfigGDPR == false)
+            Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + Popup.GDPRConfigPopup));
         yield return new WaitUntil(() => Constant.IsSetConfigGDPR);
     }
 
     private void SetTenjin()
     {
-        AllAnalyticsService.Instance.LogGDPRAdConsent(Constant.IsAdConsent); // GDPR
-        AllAnalyticsService.Instance.LogGDPRAdUserData(Constant.IsAdUserData, Constant.IsAdPersonalisation); // GDPR
-        AllAnalyticsService.Instance.LogGDPRAnalyticsConsent(Constant.IsAnalytics); // GDPR
+        GRGameManager.Instance.AnalyticsService.LogGDPRAdConsent(Constant.IsAdConsent); // GDPR
+        GRGameManager.Instance.AnalyticsService.LogGDPRAdUserData(Constant.IsAdUserData, Constant.IsAdPersonalisation); // GDPR
+        GRGameManager.Instance.AnalyticsService.LogGDPRAnalyticsConsent(Constant.IsAnalytics); // GDPR
         TenjinSdk.Instance.LogGDPRConsent(Constant.IsAdConsent, Constant.IsAdUserData, Constant.IsAdPersonalisation, Constant.IsAnalytics); // GDPR
 
         // アトリビューション追跡の制御 受け取ったデータを元にTenjinSDKをセットアップ
-        AllAnalyticsService.Instance.ActivateAttributionTracking(Constant.IsSetAttribution);
+        GRGameManager.Instance.AnalyticsService.ActivateAttributionTracking(Constant.IsSetAttribution);
         if (Constant.IsSetAttribution)
         {
             TenjinSdk.Instance.SetupSdk();
@@ -135,6 +140,8 @@ public class LoadingPresenter : MonoBehaviour
 #if UNITY_ANDROID
         yield break;
 #endif
+        if (GameData.Instance.IsCheckedNotification == false)
+            GRGameManager.Instance.PushService.RequestPermission();
         yield return new WaitUntil(() => GameData.Instance.IsCheckedNotification);
         GameData.Instance.Save();
     }

@@ -2,7 +2,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using Utilities;
 using System;
 
 public class PartnerLinkCell : MonoBehaviour

@@ -82,9 +82,9 @@ public class SkinService
 		try
 		{
 			List<SkinDTO> list = this._skins.Where((SkinDTO e) => e.SkinType == (int)type).ToList<SkinDTO>();
-			List<SkinDTO> list2 = list.Where((SkinDTO e) => e.LimitedType == 0 && !this.IsPlayerUnlock(e.SkinId)).ToList<SkinDTO>();
-			List<SkinDTO> list3 = list.Where((SkinDTO e) => e.ReleaseOrder > 0 && !this.IsPlayerUnlock(e.SkinId)).ToList<SkinDTO>();
-			List<SkinDTO> list4 = list.Where((SkinDTO e) => e.ReleaseOrder == 0 && !this.IsPlayerUnlock(e.SkinId)).ToList<SkinDTO>();
+			List<SkinDTO> list2 = list.Where((SkinDTO e) => e.LimitedType == 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
+			List<SkinDTO> list3 = list.Where((SkinDTO e) => e.ReleaseOrder > 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
+			List<SkinDTO> list4 = list.Where((SkinDTO e) => e.ReleaseOrder == 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
 			// Min is only reached when the list is non-empty.
 			if (list2.Count > 0)
 			{
@@ -119,7 +119,7 @@ public class SkinService
 		SkinDTO result;
 		try
 		{
-			result = this._skins.First((SkinDTO e) => e.SkinId == skinId);
+			result = this._skins.First((SkinDTO e) => e.Id == skinId);
 		}
 		catch (Exception ex)
 		{
@@ -134,6 +134,6 @@ public class SkinService
 	/// </summary>
 	public SkinDTO GetLockSkinGacha()
 	{
-		return this._skins.Where((SkinDTO e) => this._playerSkins.Count((PlayerSkinDTO x) => x.SkinId == e.SkinId) == 0).FirstOrDefault<SkinDTO>();
+		return this._skins.Where((SkinDTO e) => this._playerSkins.Count((PlayerSkinDTO x) => x.SkinId == e.Id) == 0).FirstOrDefault<SkinDTO>();
 	}
 }

@@ -93,7 +93,7 @@ public class StageService
 		{
 		case 1:
 		{
-			StageDTO unlockStageDTO = this.GetUnlockStageDTO(orderEntity.FixedStageId);
+			StageDTO unlockStageDTO = this.GetUnlockStageDTO(orderEntity.StageId);
 			if (unlockStageDTO == null)
 			{
 				return null;
@@ -193,10 +193,10 @@ public class StageService
 		try
 		{
 			foreach (StageOrderDTO stageOrderDTO in from e in this.StageOrders
-			where e.Type == 3 && e.FixedStageId == stage.Id
+			where e.Type == 3 && e.StageId == stage.Id
 			select e)
 			{
-				if (this._stageQueue.Contains(stageOrderDTO.FixedStageId))
+				if (this._stageQueue.Contains(stageOrderDTO.StageId))
 				{
 					result = true;
 					break;

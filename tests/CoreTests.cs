@@ -79,7 +79,7 @@ public class CoreTests : EngineTest
     public void HostRunsCommandsAndQuitsAtEndOfInput()
     {
         var script = Path.Combine(DataPath, "play.txt");
-        File.WriteAllLines(script, new[] { "add Canvas/Ring CircleSlider", "call Canvas/Ring CircleSlider.speed 50", "wait 1", "screen" });
+        File.WriteAllLines(script, new[] { "frames 2  # the base scene loads", "add Canvas/Ring CircleSlider", "call Canvas/Ring CircleSlider.speed 50", "wait 1", "screen" });
         var output = new StringWriter();
         var stdout = Console.Out;
         Console.SetOut(output);
@@ -89,6 +89,7 @@ public class CoreTests : EngineTest
             Assert.Equal(0, host.Invoke(null, new object[] { new[] { "--data", DataPath, script } }));
         }
         finally { Console.SetOut(stdout); }
+        Assert.Contains("Scene loaded: Base", output.ToString());
         Assert.Contains("  Ring [CircleSlider]", output.ToString());
         Assert.Contains("progress text=\"49%\"", output.ToString());
     }

@@ -154,6 +154,7 @@ static class Program
             switch (c)
             {
                 case Text x: sb.Append($" text=\"{x.text}\" color={x.color}"); break;
+                case TMPro.TextMeshProUGUI x: sb.Append($" text=\"{x.text}\""); break;
                 case Image x: sb.Append($" image fill={x.fillAmount:0.00} color={x.color}"); break;
                 case Button x: sb.Append(x.IsInteractable() ? " button" : " button(disabled)"); break;
                 case Toggle x: sb.Append(x.isOn ? " toggle=on" : " toggle=off").Append(x.IsInteractable() ? "" : "(disabled)"); break;

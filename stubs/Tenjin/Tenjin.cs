@@ -14,4 +14,10 @@ public class BaseTenjin
     {
         Console.Out.WriteLine($"Tenjin: event {eventName} = {eventValue}");
     }
+
+    public void OptIn() => Console.Out.WriteLine("Tenjin: opt in");
+
+    public void OptOut() => Console.Out.WriteLine("Tenjin: opt out");
+
+    public void Connect() => Console.Out.WriteLine("Tenjin: connect");
 }

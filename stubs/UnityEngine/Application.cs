@@ -3,6 +3,8 @@ using System;
 
 namespace UnityEngine
 {
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
         public static string persistentDataPath { get; set; } = System.IO.Path.GetTempPath();
@@ -10,6 +12,8 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0.0";
         public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
+        /// <summary>This machine is on its own network.</summary>
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL " + url);
 

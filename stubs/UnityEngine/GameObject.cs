@@ -13,13 +13,14 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         internal event Action Destroyed;
         bool active = true;
+        bool asset;
 
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => active && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public Scene scene => SceneManager.GetActiveScene();
 
         public GameObject() : this("New Game Object") { }
@@ -103,6 +104,12 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string tag) => this.tag == tag;
+
+        internal void MakeAsset()
+        {
+            asset = active = true;
+            foreach (var t in transform.SelfAndDescendants()) Engine.Objects.Remove(t.gameObject);
+        }
 
         public void SetActive(bool value)
         {

@@ -10,8 +10,16 @@ namespace UnityEngine
 
         static Resources() { Engine.Resetting += assets.Clear; }
 
-        /// <summary>Registers an asset under its Resources path (what the project's folders hold in Unity).</summary>
-        internal static void Add(string path, Object asset) => assets[path] = asset;
+        /// <summary>
+        /// The stand-in's way in for the game's start: registers an asset under its Resources path
+        /// (what the project's folders hold in Unity). A GameObject leaves the scene and becomes a
+        /// prefab: active, but nothing in it runs until it is instantiated.
+        /// </summary>
+        public static void Add(string path, Object asset)
+        {
+            if (asset is GameObject go) go.MakeAsset();
+            assets[path] = asset;
+        }
 
         public static T Load<T>(string path) where T : Object => assets.TryGetValue(path, out var a) ? a as T : null;
 

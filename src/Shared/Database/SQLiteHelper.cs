@@ -210,25 +210,285 @@ namespace Shared.Database
 
         bool IsLackingForColumns(string tableName, List<string> attrList, List<string> nameList)
         {
-            // Lacking when a wanted column is not among the table's own columns.
-            var nameFromDB = GetAllData(tableName).Columns;
-            return nameList.Exists(name => nameFromDB.Contains(name) == false);
+            var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
+            var column2 = dataTable.Columns[0]; // sql을 뽑아옴
+            var sql = dataTable.Rows[0][column2];
+            var nameFromDB = new List<string>();
+			var attrFromDB = new List<string>();
+
+			var notNull = false;
+			var uPrimary = false;
+			var primaryA = false;
+			var constraint = false;
+			var collate = false;
+            var notNullF = false;
+            var uPrimaryF = false;
+            var primaryAF = false;
+            var constraintF = false;
+            var collateF = false;
+
+			attrFromDB = Utils.Split(sql.ToString());
+            int attrCount = attrFromDB.Count;
+			for (var i = 0; i < attrFromDB.Count; i++)
+				if (attrFromDB[i].Equals(")"))
+					attrFromDB.RemoveAt(i--);
+
+            for (int j = 0; j < attrFromDB.Count; j++) 
+            {
+                var attrBool = primaryAF && attrFromDB[j].Equals("AUTOINCREMENT");
+				if (primaryA == false)
+                	primaryA = attrFromDB[j].Equals("PRIMARY");
+                if (attrBool == true)
+					--j;
+            }
+
+            string[] attrsFromDB = new string[attrCount];
+            attrFromDB.CopyTo(attrsFromDB);
+            attrFromDB.Clear();
+            
+            for (int j = 0; j < attrCount; j++)
+            {
+                var attrBool = !primaryA && j == 0;
+				
+                if (attrBool == false)
+				{
+					if (Equals(attrsFromDB[j], "UNIQUE") == true)
+                        uPrimary = true;
+					else if (Equals(attrsFromDB[j], "PRIMARY") == true)
+                        primaryA = true;
+					else if (Equals(attrsFromDB[j], "AUTOINCREMENT") == true)
+                        continue;
+					else if (Equals(attrsFromDB[j], "NOT") == true)
+                        notNull = true; // 이건 NOT NULL 체크하는 거 NULL은 당연히 기본값이라 추가 안해줌
+					else if (Equals(attrsFromDB[j], "NULL") == true)
+                        if (Equals(attrsFromDB[j - 1], "NOT") == false && Equals(attrsFromDB[j - 1], "(") == false)
+                            continue;
+                        else if (Equals(attrsFromDB[j - 2], "COLLATE") == true)
+                            continue;
+                        else if (primaryA == true)
+                            continue;
+                        else if (uPrimary == true)
+                            continue;
+                       
+                        else if (notNull == true)
+                            continue;
+					
+					else if (Equals(attrsFromDB[j], "CONSTRAINT") == true)
+						constraint = true;
+					else if (Equals(attrsFromDB[j], "COLLATE") == true)
+						collate = true;
+					else if (Equals(attrsFromDB[j], "ON") == true)
+						continue;
+					else if (Equals(attrsFromDB[j], "CONFLICT") == true)
+						continue;
+                    else if (attrsFromDB[j].Equals(",") == false)
+                    {
+                        if (Equals(attrsFromDB[j - 1], "NULL") == true)
+                        {
+                            if (Equals(attrsFromDB[j], "NULL") == false)
+                                continue;
+                            attrFromDB.Add(attrsFromDB[j] + " " + attrsFromDB[j]);
+                            continue;
+                        }
+						else
+                            if (Equals(attrsFromDB[j - 1], "NULL") == false)
+							    attrsFromDB[j] = attrsFromDB[j - 1] + " " + attrsFromDB[j];
+                    if (j != attrCount - 1)
+                        if (Equals(attrsFromDB[j + 1], "NOT") == true || Equals(attrsFromDB[j + 1], "NULL") == true)
+                            continue;
+                    
+                    if (notNull == true)
+                    {
+                        attrFromDB.Add("NOT NULL");
+                        notNullF = true;
+                        notNull = false;
+                    }
+                    else if (uPrimary == true)
+                    {
+                        attrFromDB.Add("UNIQUE");
+                        uPrimaryF = true;
+                        uPrimary = false;
+                    }
+                    else if (primaryA == true)
+                    {
+                        attrFromDB.Add("PRIMARY KEY AUTOINCREMENT");
+                        primaryAF = true;
+                        primaryA = false;
+                    }
+                    else if (constraint == true)
+                    {
+                        attrFromDB.Add("CONSTRAINT");
+                        constraintF = true;
+                        constraint = false;
+                    }
+                    else if (collate == true)
+                    {
+                        attrFromDB.Add("COLLATE");
+                        collateF = true;
+                        collate = false;
+                    }
+						else
+							attrFromDB.Add(attrsFromDB[j]);
+                    }
+                }
+            }
+            nameFromDB.AddRange(GetAllData(tableName).Columns); // the table's own columns
+            for (int j = 0; j < attrList.Count; j++)
+            {
+                if (Equals(attrFromDB.Count, attrList.Count))
+                    if (Equals(attrFromDB[j], attrList[j]) == false)
+                        return false;
+                if (Equals(nameFromDB.Count, nameList.Count))
+                    if (Equals(nameFromDB[j], nameList[j]) == false)
+                        return false;
+            }
+
+            return nameFromDB.Count < nameList.Count; // lacking: fewer columns than wanted
         }
         bool AlterTable(int prevCnt, string tableName, List<string> attrList, List<string> nameList)
         {
-            // Only the columns the table lacks are added.
-            var nameFromDB = GetAllData(tableName).Columns;
+            var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
+            var column2 = dataTable.Columns[0]; // sql을 뽑아옴
+            var sql = dataTable.Rows[0][column2];
+            var nameFromDB = GetAllData(tableName).Columns; // the table's own columns
+			var attrFromDB = new List<string>();
+
+			var notNull = false;
+			var uPrimary = false;
+			var primaryA = false;
+			var constraint = false;
+			var collate = false;
+            var notNullF = false;
+            var uPrimaryF = false;
+            var primaryAF = false;
+            var constraintF = false;
+            var collateF = false;
+
+			attrFromDB = Utils.Split(sql.ToString());
+            int attrCount = attrFromDB.Count;
+			for (var i = 0; i < attrFromDB.Count; i++)
+				if (attrFromDB[i].Equals(")"))
+					attrFromDB.RemoveAt(i--);
+
+            for (int j = 0; j < attrFromDB.Count; j++) 
+            {
+                var attrBool = primaryAF && attrFromDB[j].Equals("AUTOINCREMENT");
+				if (primaryA == false)
+                	primaryA = attrFromDB[j].Equals("PRIMARY");
+                if (attrBool == true)
+					--j;
+            }
+
+            string[] attrsFromDB = new string[attrCount];
+            attrFromDB.CopyTo(attrsFromDB);
+            attrFromDB.Clear();
+            
+            for (int j = 0; j < attrCount; j++)
+            {
+                var attrBool = !primaryA && j == 0;
+
+                if (attrBool == false)
+				{
+					if (Equals(attrsFromDB[j], "UNIQUE") == true)
+                        uPrimary = true;
+					else if (Equals(attrsFromDB[j], "PRIMARY") == true)
+                        primaryA = true;
+					else if (Equals(attrsFromDB[j], "AUTOINCREMENT") == true)
+                        continue;
+					else if (Equals(attrsFromDB[j], "NOT") == true)
+                        notNull = true; // 이건 NOT NULL 체크하는 거 NULL은 당연히 기본값이라 추가 안해줌
+					else if (Equals(attrsFromDB[j], "NULL") == true)
+                        if (Equals(attrsFromDB[j - 1], "NOT") == false && Equals(attrsFromDB[j - 1], "(") == false)
+                            continue;
+                        else if (Equals(attrsFromDB[j - 2], "COLLATE") == true)
+                            continue;
+                        else if (primaryA == true)
+                            continue;
+                        else if (uPrimary == true)
+                            continue;
+                       
+                        else if (notNull == true)
+                            continue;
+					
+					else if (Equals(attrsFromDB[j], "CONSTRAINT") == true)
+						constraint = true;
+					else if (Equals(attrsFromDB[j], "COLLATE") == true)
+						collate = true;
+					else if (Equals(attrsFromDB[j], "ON") == true)
+						continue;
+					else if (Equals(attrsFromDB[j], "CONFLICT") == true)
+						continue;
+                    else if (attrsFromDB[j].Equals(",") == false)
+                    {
+                        if (Equals(attrsFromDB[j - 1], "NULL") == true)
+                        {
+                            if (Equals(attrsFromDB[j], "NULL") == false)
+                                continue;
+                            attrFromDB.Add(attrsFromDB[j] + " " + attrsFromDB[j]);
+                            continue;
+                        }
+						else
+                            if (Equals(attrsFromDB[j - 1], "NULL") == false)
+							    attrsFromDB[j] = attrsFromDB[j - 1] + " " + attrsFromDB[j];
+                    if (j != attrCount + prevCnt - 1)
+                        if (Equals(attrsFromDB[j + 1], "NOT") == true || Equals(attrsFromDB[j + 1], "NULL") == true)
+                            continue;
+                    
+                    if (notNull == true)
+                    {
+                        attrFromDB.Add("NOT NULL");
+                        notNullF = true;
+                        notNull = false;
+                    }
+                    else if (uPrimary == true)
+                    {
+                        attrFromDB.Add("UNIQUE");
+                        uPrimaryF = true;
+                        uPrimary = false;
+                    }
+                    else if (primaryA == true)
+                    {
+                        attrFromDB.Add("PRIMARY KEY AUTOINCREMENT");
+                        primaryAF = true;
+                        primaryA = false;
+                    }
+                    else if (constraint == true)
+                    {
+                        attrFromDB.Add("CONSTRAINT");
+                        constraintF = true;
+                        constraint = false;
+                    }
+                    else if (collate == true)
+                    {
+                        attrFromDB.Add("COLLATE");
+                        collateF = true;
+                        collate = false;
+                    }
+						else
+							attrFromDB.Add(attrsFromDB[j]);
+                    }
+                }
+            }
 
 			var res = Define.SQLITE_ERROR;
 			TransactionStart();
-            for (int iter = 0; iter < attrList.Count; iter++)
+            for (int iter = nameFromDB.Count; iter < nameList.Count;iter++) // only the columns the table lacks, which come last
             {
-                if (nameFromDB.Contains(nameList[iter]))
-                    continue;
+				if (Equals(attrList.Count, 0) == true)
+					break;
 
-                string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
-                query += QueryBuilder.QueryAddHash(query);
-                res = ExecuteWithTransaction(query);
+                if (iter >= attrFromDB.Count)
+                {
+                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
+                    query += QueryBuilder.QueryAddHash(query);
+                    res = ExecuteWithTransaction(query);
+                }
+                else
+                {
+                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[attrCount - iter - 1] + " " + attrList[attrCount - iter - 1];
+                    query += QueryBuilder.QueryAddHash(query);
+                    res = ExecuteWithTransaction(query);
+                }
                 if (res != Define.SQLITE_OK)
 	                break;
             }
@@ -276,8 +536,10 @@ namespace Shared.Database
             if (DatabasePtr == IntPtr.Zero)
                 Open();
             
-            // No PRAGMA synchronous here: SQLite refuses it inside the transaction InsertData opened.
-            int res = Define.SQLITE_OK;
+            int res = Define.SQLITE_ERROR;
+            TransactionCommit(stm); // SQLite sets the safety level only outside a transaction
+            res = _sqlite3_exec(DatabasePtr,"PRAGMA synchronous = 0",IntPtr.Zero,IntPtr.Zero,out IntPtr message);
+            TransactionStart();
             if (res == Define.SQLITE_OK)
             {
                 int interval = Define.SQLITE_INTERVAL;
@@ -327,6 +589,11 @@ namespace Shared.Database
             {
                 Debug.LogError("Pragma Exec ERROR");
             }
+            TransactionCommit(stm);
+            res = _sqlite3_exec(DatabasePtr, "PRAGMA synchronous = 2", IntPtr.Zero, IntPtr.Zero, out IntPtr message2);
+            TransactionStart(); // open again for InsertData's END
+            if (res != Define.SQLITE_OK)
+                Debug.LogError("Binding Failed && PRAGMA SYNCHRONOUS=2 ERROR!!");
             return res;
         }
         

@@ -11,5 +11,11 @@ namespace Firebase.Messaging
             Console.Out.WriteLine("Firebase: messaging token requested");
             return Task.FromResult("local-fcm-token");
         }
+
+        public static Task RequestPermissionAsync()
+        {
+            Console.Out.WriteLine("Firebase: notification permission requested");
+            return Task.CompletedTask;
+        }
     }
 }

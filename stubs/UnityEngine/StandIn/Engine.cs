@@ -35,12 +35,31 @@ namespace UnityEngine.StandIn
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Where(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null)
                 .OrderBy(m => m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType == RuntimeInitializeLoadType.BeforeSceneLoad ? 0 : 1);
-            foreach (var m in methods) m.Invoke(null, null);
+            OnLoop(() => { foreach (var m in methods) m.Invoke(null, null); });
+        }
+
+        /// <summary>
+        /// Runs the work as the frame loop: a task continuation that the game schedules without
+        /// naming a scheduler (ContinueWith) runs at the loop's next drain, not on another thread.
+        /// </summary>
+        static void OnLoop(Action work)
+        {
+            var task = new System.Threading.Tasks.Task(work);
+            task.RunSynchronously(LoopScheduler.Instance);
+            task.GetAwaiter().GetResult();
+        }
+
+        sealed class LoopScheduler : System.Threading.Tasks.TaskScheduler
+        {
+            public static readonly LoopScheduler Instance = new LoopScheduler();
+            protected override void QueueTask(System.Threading.Tasks.Task task) => Post(() => TryExecuteTask(task));
+            protected override bool TryExecuteTaskInline(System.Threading.Tasks.Task task, bool taskWasPreviouslyQueued) => TryExecuteTask(task);
+            protected override IEnumerable<System.Threading.Tasks.Task> GetScheduledTasks() => posted.Count == 0 ? Array.Empty<System.Threading.Tasks.Task>() : null;
         }
 
         public static void Step(int frames = 1)
         {
-            for (int i = 0; i < frames; i++) Frame();
+            for (int i = 0; i < frames; i++) OnLoop(Frame);
         }
 
         public static void RunSeconds(float seconds)

@@ -8,5 +8,7 @@ namespace Shared.Database.Game
         public int Id;
         public string Keyword;
         public int IsTest;
+        public System.DateTime startTime;
+        public System.DateTime endTime;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace Shared.Database.Game
 {
     /// <summary>
@@ -35,6 +36,13 @@ namespace Shared.Database.Game
         public SkinDAO Skin { get; private set; }
         public BoxCoinDAO BoxCoin { get; private set; }
         public GdprPartnerLinkDAO GdprPartnerLink { get; private set; }
+
+        public IReadOnlyList<SkinDTO> Skins => Skin.Values;
+        public IReadOnlyList<StageDTO> Stages => Stage.Values;
+        public IReadOnlyList<StageOrderDTO> StageOrders => StageOrder.Values;
+        public IReadOnlyList<FieldDTO> Fields => Field.Values;
+        public IReadOnlyList<GimmickDTO> Gimmicks => Gimmick.Values;
+        public IReadOnlyList<AfterGimmickDTO> AfterGimmicks => AfterGimmick.Values;
 
         public override void Init()
         {

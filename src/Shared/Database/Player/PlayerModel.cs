@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UniRx;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
@@ -95,6 +96,9 @@ namespace Shared.Database.Player
 
         /// <summary>スキン解放アラート表示回数</summary>
         public int SkinAppealCount;
+
+        /// <summary>Seconds played in stages</summary>
+        public int PlayTime;
     }
 
     /// <summary>analytics_infoのDTO</summary>
@@ -264,6 +268,27 @@ namespace Shared.Database.Player
             this.PlayerAnalytics.Record2Cache();
             // The player's skins are read as a whole set every time, not one skin at a time.
             this.PlayerSkin.Record2Cache();
+        }
+
+        /// <summary>
+        /// The first row of the table whose rows are T; a blank row is added when it has none.
+        /// </summary>
+        public T GetOrAddData<T>() where T : PlayerBaseDTO, new()
+        {
+            var dao = new object[] { this.PlayerInfo, this.PlayerAnalytics, this.PlayerSkin }.OfType<PlayerBaseDAO<T>>().First();
+            if (dao.Values.Count == 0)
+                dao.Add(new T());
+            return dao.Values[0];
+        }
+
+        /// <summary>
+        /// Writes every cached row of the three tables.
+        /// </summary>
+        public void SaveAll()
+        {
+            this.PlayerInfo.SaveAll();
+            this.PlayerAnalytics.SaveAll();
+            this.PlayerSkin.SaveAll();
         }
     }
 }

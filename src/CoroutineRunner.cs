@@ -1,0 +1,6 @@
+/// <summary>
+/// Runs coroutines for plain classes.
+/// </summary>
+public class CoroutineRunner : GRSingletonMonoBehaviour<CoroutineRunner>
+{
+}

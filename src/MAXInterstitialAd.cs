@@ -1,0 +1,6 @@
+/// <summary>
+/// A MAX interstitial ad unit; nothing makes one yet.
+/// </summary>
+public class MAXInterstitialAd
+{
+}

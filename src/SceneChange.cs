@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The scene loader. A scene is the set of root objects that its name brings up; they are made
+/// here when the scene has loaded.
+/// </summary>
+public class SceneChange
+{
+    public static SceneChange Instance { get; } = new SceneChange();
+
+    public AsyncOperation SingleLoad(string sceneName)
+    {
+        return Load(sceneName, LoadSceneMode.Single);
+    }
+
+    public AsyncOperation Load(string sceneName, LoadSceneMode mode)
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
+        return SceneManager.LoadSceneAsync(sceneName, mode);
+    }
+
+    private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        switch (scene.name)
+        {
+            case Common.SceneName.BASE_SCENE:
+                // The progress bar starts empty.
+                new GameObject("Loading").AddComponent<LoadingPresenter>().transform.Find("_progress").GetComponent<Image>().fillAmount = 0f;
+                new GameObject("Auth").AddComponent<AuthController>();
+                new GameObject("Att").AddComponent<AttManager>();
+                break;
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using Shared.Database.Game;
+using Shared.Database.Player;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class ServiceTests : GameTest
+{
+    [Fact]
+    public void StageOrderTypesPickFixedWeightedOrNothing()
+    {
+        Start();
+        var stages = GRGameManager.Instance.StageService;
+        var fixedOrder = GameService.Database.StageOrders.First(o => o.Type == 1);
+        Assert.Equal(fixedOrder.StageId, stages.GetUnlockStageDTOByOrder(fixedOrder).Id);
+        var random = stages.GetUnlockStageDTOByOrder(new StageOrderDTO { Type = 2 });
+        Assert.Contains(random.Id, GameService.Database.Stages.Select(s => s.Id));
+        var blank = stages.GetUnlockStageDTOByOrder(new StageOrderDTO { Type = 7 });
+        Assert.Equal(0, blank.Id);
+        Assert.Contains("存在しないステージタイプ", Output.ToString());
+    }
+
+    [Fact]
+    public void RecentFixedBoostStageIsLeftOutOfTheRandomDraw()
+    {
+        Start();
+        var boost = GameService.Database.Stages.First(s => s.BoostType > 0);
+        GameService.Database.StageOrders.First().Type = 3;
+        GameService.Database.StageOrders.First().StageId = boost.Id;
+        var drawn = Enumerable.Range(0, 20).Select(_ =>
+        {
+            var stages = new StageService();
+            stages.SetStageQueue(boost);
+            return stages.GetUnlockStageDTOByOrder(new StageOrderDTO { Type = 2 }).Id;
+        }).ToList();
+        Assert.DoesNotContain(boost.Id, drawn);
+        Assert.Contains(boost.Id, Enumerable.Range(0, 20).Select(_ => new StageService().GetUnlockStageDTOByOrder(new StageOrderDTO { Type = 2 }).Id));
+    }
+
+    [Fact]
+    public void DailyCountersResetOnANewDateAndCountUpTheSameDay()
+    {
+        Start();
+        var analytics = GRGameManager.Instance.AnalyticsService;
+        analytics.SendPlayCountEvent();
+        analytics.SendPlayCountEvent();
+        Assert.Equal(2, UserService.Instance.GetUser<PlayerAnalyticsDTO>().InGamePlayCount);
+        UserService.Instance.SavePersistent(user => user.GetOrAddData<PlayerAnalyticsDTO>().PlayCountUpdatedAt = DateTime.UtcNow.AddDays(-2));
+        analytics.SendPlayCountEvent();
+        Assert.Equal(1, UserService.Instance.GetUser<PlayerAnalyticsDTO>().InGamePlayCount);
+        Assert.Contains("Firebase: user property play_count = 2", Output.ToString());
+    }
+
+    [Fact]
+    public void RewardVideoPaysWhenReadyAndFailsAfterTheTimeoutWhenNot()
+    {
+        Start();
+        var ads = GRGameManager.Instance.AdService;
+        string result = null;
+        ads.ShowFullScreenAd(() => result = "reward", () => result = "failed");
+        Engine.Step();
+        Assert.Equal("reward", result);
+        // the next video is still loading
+        result = null;
+        ads.ShowFullScreenAd(() => result = "reward", () => result = "failed");
+        Engine.RunSeconds(4.9f);
+        Assert.Null(result);
+        Engine.RunSeconds(0.2f);
+        Assert.Equal("failed", result);
+    }
+
+    [Fact]
+    public void NoAdsAccountGetsTheRewardWithoutAnAd()
+    {
+        Start();
+        Purchasing.GrantForTest(Define.NoAdsProductId);
+        var rewarded = false;
+        GRGameManager.Instance.AdService.ShowRewardVideoAd(() => rewarded = true);
+        Assert.True(rewarded);
+        Assert.DoesNotContain("MAX: show rewarded", Output.ToString());
+    }
+
+    [Fact]
+    public void MailerOpensAMailtoUrlAndRejectsABadAddress()
+    {
+        Start();
+        var gdpr = GRGameManager.Instance.GDPRService;
+        gdpr.OpenContactUsMailer();
+        Assert.Contains("OpenURL mailto:support@runner-games.example?subject=%5BContact%5D%20version%201.0.0", Output.ToString());
+        typeof(GDPRService).GetMethod("OpenMailer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(gdpr, new object[] { "not an address", "s", "b" });
+        Assert.Single(Output.ToString().Split('\n'), l => l.StartsWith("OpenURL mailto:"));
+        Assert.Contains("Exception: System.FormatException", Output.ToString());
+    }
+
+    [Fact]
+    public void ParameterByKeyAndZeroForAnUnknownKey()
+    {
+        Start();
+        Assert.Equal(3f, GRGameManager.Instance.ParameterService.GetParam("ReviewClearCount"));
+        Assert.Equal(0f, GRGameManager.Instance.ParameterService.GetParam("NoSuchKey"));
+    }
+}
