@@ -39,7 +39,12 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var operation = new UnityWebRequestAsyncOperation(this);
-            Task.Run(Run).ContinueWith(_ => StandIn.Engine.Post(operation.Finish));
+            Interlocked.Increment(ref StandIn.Engine.InFlight);
+            Task.Run(Run).ContinueWith(_ =>
+            {
+                StandIn.Engine.Post(operation.Finish);
+                Interlocked.Decrement(ref StandIn.Engine.InFlight);
+            }, TaskScheduler.Default);
             return operation;
         }
 

@@ -19,6 +19,9 @@ namespace UnityEngine.StandIn
         internal static event Action Animating;
 
         static readonly Queue<Action> posted = new Queue<Action>();
+
+        /// <summary>Requests to the network under way; a frame waits for them up to a frame's real time.</summary>
+        internal static int InFlight;
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<Object> PendingDestroy = new List<Object>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
@@ -79,6 +82,8 @@ namespace UnityEngine.StandIn
 
         static void Frame()
         {
+            var until = DateTime.UtcNow.AddSeconds(FrameTime);
+            while (InFlight > 0 && DateTime.UtcNow < until) System.Threading.Thread.Sleep(1);
             Time.Advance(FrameTime);
             Drain();
             foreach (var b in Behaviours.ToList())
