@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a reset engine with a fresh data folder.</summary>
+/// <summary>Each test starts on a reset engine with a fresh data folder; the database is closed after it.</summary>
 public abstract class EngineTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
@@ -22,6 +22,7 @@ public abstract class EngineTest : IDisposable
 
     public virtual void Dispose()
     {
+        Shared.Database.SQLiteHelper.Instance.Close();
         Engine.Reset();
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }

@@ -5,16 +5,10 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-/// <summary>A test on its own database in the fresh data folder; the database is closed after it.</summary>
+/// <summary>A test on its own database in the fresh data folder.</summary>
 public abstract class DataTest : EngineTest
 {
     class Runner : MonoBehaviour { }
-
-    public override void Dispose()
-    {
-        SQLiteHelper.Instance.Close();
-        base.Dispose();
-    }
 
     /// <summary>Runs the coroutine on the frame loop until it ends, for at most about five seconds.</summary>
     protected static void Play(IEnumerator routine)
