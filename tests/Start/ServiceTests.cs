@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Shared.Database.Game;
 using Shared.Database.Player;
+using UniRx;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -100,5 +101,68 @@ public class ServiceTests : GameTest
         Start();
         Assert.Equal(3f, GRGameManager.Instance.ParameterService.GetParam("ReviewClearCount"));
         Assert.Equal(0f, GRGameManager.Instance.ParameterService.GetParam("NoSuchKey"));
+    }
+
+    [Fact]
+    public void TrackingConsentIsNotDeterminedUntilThePopupAsks()
+    {
+        Start();
+        var att = AttManager.I;
+        Assert.Equal(AttStatus.NOT_DETERMINED, att.GetAttStatus());
+        AttStatusDto shown = null;
+        att.AttPopupAsObservable.Subscribe(dto => shown = dto);
+        att.StartCoroutine(att.ShowAttPopup());
+        Assert.True(shown.isAuthorizationTriggered);
+        Assert.Equal(AttStatus.AUTHORIZED, att.GetAttStatus());
+        shown = null;
+        att.StartCoroutine(att.ShowAttPopup());
+        Assert.Null(shown);
+    }
+
+    [Fact]
+    public void RemoteConfigKeepsItsDefaultsWithoutAServer()
+    {
+        Start();
+        var firebase = GRGameManager.Instance.FirebaseService;
+        Assert.Contains("Firebase: remote config fetch failed", Output.ToString());
+        Assert.Equal("", firebase.GetRemoteConfigValue("anything"));
+        Engine.Post(firebase.GetToken);
+        Engine.Step(2);
+        Assert.Contains("Token:local-fcm-token", Output.ToString());
+    }
+
+    [Fact]
+    public void SkinsAreOwnedOnceAndTheGachaPicksTheFirstUnownedRelease()
+    {
+        Start();
+        var skins = GRGameManager.Instance.SkinService;
+        var before = skins.GetPlayerSkinListCount();
+        var gacha = skins.GetGachaSkin(SkinType.Normal);
+        Assert.False(skins.IsPlayerUnlock(gacha.Id));
+        skins.CreatePlayerSkin(gacha.Id);
+        skins.CreatePlayerSkin(gacha.Id);
+        Assert.Equal(before + 1, skins.GetPlayerSkinListCount());
+        Assert.NotEqual(gacha.Id, skins.GetGachaSkin(SkinType.Normal).Id);
+        Assert.Equal(0, skins.GetSkinDTO(999).Id);
+    }
+
+    [Fact]
+    public void PlayTimeCountsWholeSecondsIntoThePlayersData()
+    {
+        Start();
+        var stages = GRGameManager.Instance.StageService;
+        stages.NowStageDTO = GameService.Database.Stages.First(s => s.CustomerDesignId == 0);
+        typeof(StageService).GetField("_startTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .SetValue(stages, GameService.Now.ToUnixTimeMilliseconds() - 2500);
+        stages.SetPlayTime();
+        Assert.Equal(2, GameService.Player.Info.PlayTime);
+    }
+
+    [Fact]
+    public void GdprTimeZoneFlagIsOnUntilAChoiceIsSaved()
+    {
+        Start();
+        Assert.True(GRGameManager.Instance.GDPRService.IsGDPRTimeZone);
+        Assert.Equal(new[] { "Ad network", "Analytics" }, GRGameManager.Instance.GDPRService.GetGDPRPartnerLinks().Select(l => l.Title));
     }
 }
