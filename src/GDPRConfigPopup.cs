@@ -45,9 +45,9 @@ public class GDPRConfigPopup : BasePopup
 
     private void SetPartnerLinkList()
     {
-        // Only the PH region gets partner cells; elsewhere the disable overlay is shown and the
-        // list stays empty.
-        if (GRGameManager.Instance.GDPRService.IsGDPRTimeZone) // 필리핀일경우
+        // Only where the GDPR applies (GDPRService's time-zone flag) are partner cells made;
+        // elsewhere the disable overlay is shown and the list stays empty.
+        if (GRGameManager.Instance.GDPRService.IsGDPRTimeZone)
         {
             foreach (var list in GRGameManager.Instance.GDPRService.GetGDPRPartnerLinks())
             {
@@ -58,7 +58,7 @@ public class GDPRConfigPopup : BasePopup
                 partnerLinkCell.Init(GRGameManager.Instance.WordService.GetText(list.Title), string.Format("{0}/{1}", ConstantR.RealBaseUrl, list.Url));
             }
         }
-        else // 필리핀이 아닐경우
+        else
         {
             _disableImageObject.SetActive(true);
         }
