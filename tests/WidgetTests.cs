@@ -50,10 +50,9 @@ public class WidgetTests : EngineTest
         var pass = Add<SliderValuePass>();
         var text = pass.gameObject.AddComponent<Text>();
         var slider = pass.gameObject.AddComponent<Slider>();
-        slider.maxValue = 10;
-        slider.onValueChanged.AddListener(pass.UpdateProgress);
+        slider.onValueChanged.AddListener(value => pass.UpdateProgress(value * 10));
         Engine.Step();
-        slider.value = 4.9f;
+        slider.value = 0.49f;
         Assert.Equal("4", text.text);
     }
 

@@ -7,7 +7,6 @@ using UnityEngine.StandIn;
 public class MaxSdk : MaxSdkBase
 {
     static readonly HashSet<string> readyRewarded = new HashSet<string>();
-    static readonly HashSet<string> readyAppOpen = new HashSet<string>();
     static readonly List<(int frame, Action action)> pending = new List<(int, Action)>();
 
     static MaxSdk()
@@ -21,7 +20,6 @@ public class MaxSdk : MaxSdkBase
         Engine.Resetting += () =>
         {
             readyRewarded.Clear();
-            readyAppOpen.Clear();
             pending.Clear();
         };
     }
@@ -70,21 +68,6 @@ public class MaxSdk : MaxSdkBase
     public static void LoadAppOpenAd(string adUnitIdentifier)
     {
         Log($"load app open ad {adUnitIdentifier}");
-        NextFrame(() => readyAppOpen.Add(adUnitIdentifier));
-    }
-
-    public static bool IsAppOpenAdReady(string adUnitIdentifier)
-    {
-        var ready = readyAppOpen.Contains(adUnitIdentifier);
-        Log($"app open ad {adUnitIdentifier} ready: {ready}");
-        return ready;
-    }
-
-    public static void ShowAppOpenAd(string adUnitIdentifier)
-    {
-        Log(readyAppOpen.Remove(adUnitIdentifier)
-            ? $"show app open ad {adUnitIdentifier}"
-            : $"show app open ad {adUnitIdentifier}: not ready");
     }
 
     public static void CreateBanner(string adUnitIdentifier, BannerPosition bannerPosition) => Log($"create banner {adUnitIdentifier} at {bannerPosition}");

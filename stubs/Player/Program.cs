@@ -160,7 +160,6 @@ static class Program
                 case Toggle x: sb.Append(x.isOn ? " toggle=on" : " toggle=off").Append(x.IsInteractable() ? "" : "(disabled)"); break;
                 case Slider x: sb.Append($" slider={x.value:0.###}"); break;
                 case InputField x: sb.Append($" input=\"{x.text}\""); break;
-                case CanvasGroup x: sb.Append($" alpha={x.alpha:0.##}"); break;
             }
         }
         Console.Out.WriteLine(sb.ToString());

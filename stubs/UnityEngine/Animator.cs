@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public int layerCount => 1;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         static Animator() { Engine.Animating += Tick; }
 
@@ -103,12 +102,6 @@ namespace UnityEngine
         public bool GetBool(string name) => parameters.TryGetValue(StringToHash(name), out var v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
         public void SetFloat(int id, float value) => parameters[id] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(StringToHash(name), out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(StringToHash(name), out var v) && v is int i ? i : 0;
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
-        public void ResetTrigger(string name) => parameters.Remove(StringToHash(name));
     }
-
-    public class RuntimeAnimatorController : Object { }
 }

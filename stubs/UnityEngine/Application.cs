@@ -10,7 +10,6 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = System.IO.Path.GetTempPath();
         public static string streamingAssetsPath { get; set; } = AppContext.BaseDirectory;
         public static string version { get; set; } = "1.0.0";
-        public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
         /// <summary>This machine is on its own network.</summary>
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;

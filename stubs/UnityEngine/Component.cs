@@ -91,20 +91,5 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
             => StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName, 0).Invoke(this, null));
 
-        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(routine);
-
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(routine);
-
-        public void StopAllCoroutines() => Coroutines.StopAll(this);
-
-        public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Messages.Send(this, methodName);
-        }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -25,30 +25,12 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        internal void Begin() => until = Time.realtimeSinceStartup + waitTime;
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0) Begin();
-                return Time.realtimeSinceStartup < until;
-            }
-        }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
@@ -68,13 +50,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; protected internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        protected internal void Complete()
-        {
-            isDone = true;
-            completed?.Invoke(this);
-        }
+        protected internal void Complete() => isDone = true;
     }
 }

@@ -129,19 +129,10 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/')) { var go = Engine.Find(name); return go && go.activeInHierarchy ? go : null; }
-            return Engine.Objects.FirstOrDefault(o => o && o.activeInHierarchy && o.name == name);
-        }
-
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         public static GameObject FindGameObjectWithTag(string tag)
             => Engine.Objects.FirstOrDefault(o => o && o.activeInHierarchy && o.tag == tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-            => Engine.Objects.Where(o => o && o.activeInHierarchy && o.tag == tag).ToArray();
 
         internal override void DestroyNow()
         {

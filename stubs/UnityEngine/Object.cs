@@ -51,11 +51,6 @@ namespace UnityEngine
             Destroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj) obj.DestroyNow();
-        }
-
         internal virtual void DestroyNow() { destroyed = true; }
 
         public static void DontDestroyOnLoad(Object target)

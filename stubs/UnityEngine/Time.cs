@@ -5,10 +5,8 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => unscaledDeltaTime * timeScale;
-        public static float unscaledDeltaTime { get; private set; }
+        internal static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -16,7 +14,6 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = frame;
-            unscaledTime += frame;
             time += frame * timeScale;
         }
 
@@ -24,7 +21,7 @@ namespace UnityEngine
         {
             timeScale = 1f;
             unscaledDeltaTime = 0;
-            time = unscaledTime = 0;
+            time = 0;
             frameCount = 0;
         }
     }

@@ -48,8 +48,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
         public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -84,22 +82,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => Children[index];
 
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.Children.IndexOf(this);
-
-        public void SetAsLastSibling()
-        {
-            if (parentT == null) return;
-            parentT.Children.Remove(this);
-            parentT.Children.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentT == null) return;
-            parentT.Children.Remove(this);
-            parentT.Children.Insert(0, this);
-        }
-
         /// <summary>Finds a descendant by a slash-separated path of names, active or not.</summary>
         public Transform Find(string path)
         {
@@ -113,12 +95,6 @@ namespace UnityEngine
         }
 
         internal Transform FindChild(string name) => Children.FirstOrDefault(c => c.name == name);
-
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.parentT) if (t == p) return true;
-            return false;
-        }
 
         public IEnumerator GetEnumerator() => Children.ToList().GetEnumerator();
 
@@ -147,10 +123,5 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get; set; }
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
     }
 }

@@ -38,11 +38,6 @@ namespace UnityEngine.StandIn
             }
             var st = source.transform; var t = go.transform;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
-            if (st is RectTransform sr && t is RectTransform tr)
-            {
-                tr.anchoredPosition = sr.anchoredPosition; tr.sizeDelta = sr.sizeDelta;
-                tr.anchorMin = sr.anchorMin; tr.anchorMax = sr.anchorMax; tr.pivot = sr.pivot;
-            }
             foreach (var child in st.Children)
                 CloneTree(child.gameObject, map).transform.SetParent(t, false);
             return go;

@@ -26,11 +26,6 @@ namespace UnityEngine.StandIn
             running.Remove(c);
         }
 
-        public static void Stop(IEnumerator routine)
-        {
-            foreach (var c in running.Where(c => c.Stack.Contains(routine)).ToList()) Stop(c);
-        }
-
         public static void StopAll(Behaviour owner)
         {
             foreach (var c in running.Where(c => c.Owner == owner).ToList()) Stop(c);
@@ -75,7 +70,6 @@ namespace UnityEngine.StandIn
                 if (!moved) { c.Stack.Pop(); continue; }
                 var y = top.Current;
                 if (y is WaitForSeconds w) w.Until = Time.time + w.Seconds;
-                if (y is WaitForSecondsRealtime r) r.Begin();
                 if (y is CustomYieldInstruction cy && Ready(cy)) continue;
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.Stack.Push(nested); continue; }
                 c.Waiting = y;

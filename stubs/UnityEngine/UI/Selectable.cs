@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI controls: Selectable, Button, Toggle, Slider, InputField and CanvasGroup.
+// Stand-in for UnityEngine.UI controls: Selectable, Button, Toggle, Slider and InputField.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -28,32 +28,26 @@ namespace UnityEngine.UI
             set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
         }
 
-        public void SetIsOnWithoutNotify(bool value) => on = value;
     }
 
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float minValue { get; set; } = 0f;
-        public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
         float current;
 
+        /// <summary>Between 0 and 1, the default range.</summary>
         public float value
         {
             get => current;
             set
             {
-                var v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
+                var v = Mathf.Clamp01(value);
                 if (current == v) return;
                 current = v;
                 onValueChanged.Invoke(v);
             }
         }
-
-        public void SetValueWithoutNotify(float value) => current = Mathf.Clamp(value, minValue, maxValue);
     }
 
     public class InputField : Selectable
@@ -62,7 +56,6 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-        public int characterLimit { get; set; }
         string current = "";
 
         public string text
@@ -70,15 +63,5 @@ namespace UnityEngine.UI
             get => current;
             set { var v = value ?? ""; if (current == v) return; current = v; onValueChanged.Invoke(v); }
         }
-    }
-}
-
-namespace UnityEngine
-{
-    public sealed class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
