@@ -43,7 +43,7 @@ static class Program
         }
         foreach (var b in Engine.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).ToList())
             Messages.Send(b, "OnApplicationQuit");
-        PlayerPrefs.Save();
+        PlayerPrefs.Flush();
         return 0;
     }
 

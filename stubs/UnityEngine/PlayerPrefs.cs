@@ -44,7 +44,7 @@ namespace UnityEngine
             File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value.Replace("\n", "\\n")));
         }
 
-        /// <summary>Unity writes prefs on quit; the host calls this at the end of its input.</summary>
+        /// <summary>Unity writes prefs on quit; the host calls this at the end of its input, if any were read.</summary>
         internal static void Flush() { if (values != null) Save(); }
     }
 }
