@@ -1,5 +1,6 @@
-// Stand-in for UniRx's time-based factories and operators (Timer, NextFrame, ThrottleFirst) on the frame clock.
+// Stand-in for UniRx's time-based factories and operators (Timer, NextFrame, ThrottleFirst, Buffer) on the frame clock.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace UniRx
@@ -58,6 +59,34 @@ namespace UniRx
                     lastTime = Time.time;
                     observer.OnNext(value);
                 }, observer.OnError, observer.OnCompleted);
+            });
+        }
+    
+        /// <summary>Emits the values gathered so far each time timeSpan of scaled time has passed in later frames.</summary>
+        public static IObservable<IList<T>> Buffer<T>(this IObservable<T> source, TimeSpan timeSpan)
+        {
+            return System.Reactive.Linq.Observable.Create<IList<T>>(observer =>
+            {
+                var frame = Time.frameCount;
+                var elapsed = 0f;
+                var span = (float)timeSpan.TotalSeconds;
+                var list = new List<T>();
+                var clock = System.ObservableExtensions.Subscribe(EveryUpdate(), _ =>
+                {
+                    if (Time.frameCount <= frame) return;
+                    elapsed += Time.deltaTime;
+                    if (elapsed < span) return;
+                    elapsed -= span;
+                    var full = list;
+                    list = new List<T>();
+                    observer.OnNext(full);
+                });
+                var values = System.ObservableExtensions.Subscribe(source, v => list.Add(v), observer.OnError, () =>
+                {
+                    observer.OnNext(list);
+                    observer.OnCompleted();
+                });
+                return System.Reactive.Disposables.Disposable.Create(() => { clock.Dispose(); values.Dispose(); });
             });
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Cysharp.Threading.Tasks.UniTask: an awaitable whose continuations and delays run on the frame loop.
+// Stand-in for Cysharp.Threading.Tasks.UniTask: an awaitable whose continuations, delays and waits run on the frame loop.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -26,31 +26,77 @@ namespace Cysharp.Threading.Tasks
             p?.Then(() => { if (p.Error != null && !(p.Error is OperationCanceledException)) Debug.LogException(p.Error); });
         }
 
+        /// <summary>Runs an async lambda without awaiting it.</summary>
+        public static void Void(Func<UniTaskVoid> asyncAction) => asyncAction();
+
         /// <summary>Ends after the given time of the frame clock, scaled unless ignoreTimeScale.</summary>
         public static UniTask Delay(int millisecondsDelay, bool ignoreTimeScale = false, CancellationToken cancellationToken = default)
             => Delay(TimeSpan.FromMilliseconds(millisecondsDelay), ignoreTimeScale, cancellationToken);
 
         public static UniTask Delay(TimeSpan delayTimeSpan, bool ignoreTimeScale = false, CancellationToken cancellationToken = default)
         {
-            var p = new UniTaskPromise();
             float left = (float)delayTimeSpan.TotalSeconds;
-            Delays.Add(() =>
+            return Wait(Updates, () => (left -= ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime) <= 0, cancellationToken);
+        }
+
+        /// <summary>Gives the frame loop its turn: ends in the next frame's update.</summary>
+        public static UniTask Yield() => NextFrame(default);
+
+        /// <summary>Ends in the next frame's update.</summary>
+        public static UniTask NextFrame(CancellationToken cancellationToken)
+        {
+            var frame = Time.frameCount;
+            return Wait(Updates, () => Time.frameCount > frame, cancellationToken);
+        }
+
+        /// <summary>Ends at the end of a frame, after every LateUpdate.</summary>
+        public static UniTask WaitForEndOfFrame(CancellationToken cancellationToken = default)
+            => Wait(EndsOfFrame, () => true, cancellationToken);
+
+        /// <summary>Ends in the first frame update in which the predicate holds.</summary>
+        public static UniTask WaitUntil(Func<bool> predicate, CancellationToken cancellationToken = default)
+            => Wait(Updates, predicate, cancellationToken);
+
+        /// <summary>Pending waits: each is told once a frame and answers whether it is over.</summary>
+        static readonly List<Func<bool>> Updates = new List<Func<bool>>(), EndsOfFrame = new List<Func<bool>>();
+
+        static UniTask()
+        {
+            Engine.Updating += () => Tick(Updates);
+            Engine.LateUpdating += () => Tick(EndsOfFrame);
+            Engine.Resetting += () => { Updates.Clear(); EndsOfFrame.Clear(); };
+        }
+
+        static void Tick(List<Func<bool>> waits)
+        {
+            foreach (var wait in waits.ToArray())
+                if (wait()) waits.Remove(wait);
+        }
+
+        /// <summary>Ends once over() answers true when a frame asks; a cancelled token ends it with OperationCanceledException.</summary>
+        static UniTask Wait(List<Func<bool>> waits, Func<bool> over, CancellationToken cancellationToken)
+        {
+            var p = new UniTaskPromise();
+            waits.Add(() =>
             {
-                left -= ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-                if (!cancellationToken.IsCancellationRequested && left > 0) return false;
-                p.Complete(cancellationToken.IsCancellationRequested ? new OperationCanceledException(cancellationToken) : null);
+                try
+                {
+                    if (cancellationToken.IsCancellationRequested) p.Complete(new OperationCanceledException(cancellationToken));
+                    else if (over()) p.Complete();
+                    else return false;
+                }
+                catch (Exception e) { p.Complete(e); }
                 return true;
             });
             return new UniTask(p);
         }
 
-        /// <summary>Pending delays: each is told once a frame and answers whether it is over.</summary>
-        static readonly List<Func<bool>> Delays = new List<Func<bool>>();
-
-        static UniTask()
+        /// <summary>An already cancelled task.</summary>
+        internal static UniTask FromCanceled(CancellationToken cancellationToken)
         {
-            Engine.Updating += () => Delays.RemoveAll(tick => tick());
-            Engine.Resetting += Delays.Clear;
+            var p = new UniTaskPromise();
+            p.Complete(new OperationCanceledException(cancellationToken));
+            return new UniTask(p);
         }
 
         public readonly struct Awaiter : ICriticalNotifyCompletion

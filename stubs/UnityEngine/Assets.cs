@@ -4,4 +4,11 @@ namespace UnityEngine
     public class Sprite : Object { }
 
     public class Texture : Object { }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { }
+
+        public void Release() { }
+    }
 }

@@ -88,6 +88,7 @@ namespace UnityEngine.StandIn
             Drain();
             foreach (var b in Behaviours.ToList())
                 if (b.Live && b.isActiveAndEnabled) b.RunStart();
+            Simulation.Step();
             foreach (var b in Behaviours.ToList())
                 if (b.Live && b.isActiveAndEnabled && b.Started) Messages.Send(b, "Update");
             Coroutines.Resume(false);

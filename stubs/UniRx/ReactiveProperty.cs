@@ -1,0 +1,39 @@
+// Stand-in for UniRx's ReactiveProperty<T>: a value that tells its subscribers the current value, then each change.
+using System;
+using System.Collections.Generic;
+
+namespace UniRx
+{
+    public interface IReadOnlyReactiveProperty<T> : IObservable<T>
+    {
+        T Value { get; }
+    }
+
+    public class ReactiveProperty<T> : IReadOnlyReactiveProperty<T>
+    {
+        readonly System.Reactive.Subjects.Subject<T> changed = new System.Reactive.Subjects.Subject<T>();
+        T value;
+
+        public ReactiveProperty() { }
+
+        public ReactiveProperty(T initialValue) { value = initialValue; }
+
+        /// <summary>Setting an equal value notifies no one.</summary>
+        public T Value
+        {
+            get => value;
+            set
+            {
+                if (EqualityComparer<T>.Default.Equals(this.value, value)) return;
+                this.value = value;
+                changed.OnNext(value);
+            }
+        }
+
+        public IDisposable Subscribe(IObserver<T> observer)
+        {
+            observer.OnNext(value);
+            return changed.Subscribe(observer);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for UniTask's UniTaskExtensions: a continuation after a task, and a task as a coroutine.
+using System;
+using System.Collections;
+
+namespace Cysharp.Threading.Tasks
+{
+    public static class UniTaskExtensions
+    {
+        public static async UniTask ContinueWith(this UniTask task, Action continuationFunction)
+        {
+            await task;
+            continuationFunction();
+        }
+
+        /// <summary>Yields each frame until the task ends; its exception goes to the handler, or is thrown without one.</summary>
+        public static IEnumerator ToCoroutine(this UniTask task, Action<Exception> exceptionHandler = null)
+        {
+            var awaiter = task.GetAwaiter();
+            while (!awaiter.IsCompleted) yield return null;
+            try { awaiter.GetResult(); }
+            catch (Exception e) when (exceptionHandler != null) { exceptionHandler(e); }
+        }
+    }
+}
