@@ -215,4 +215,8 @@ public class AdService
         return isLoad;
     }
     #endregion
+
+    /// <summary>Set by the result panels: runs when a full-screen ad starts and after it closes.</summary>
+    public Action InterstitialAction;
+    public Action InterstitialRelease;
 }

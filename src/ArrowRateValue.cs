@@ -12,4 +12,8 @@ public class ArrowRateValue
     public int _magnifyRate;
     public GameObject _cell;
     public Image _cellOn;
+
+    /// <summary>The roulette colour this multiplier belongs to.</summary>
+    public Color Rate;
+    public int Value => _magnifyRate;
 }

@@ -19,4 +19,14 @@ public class BasePopup : MonoBehaviour
         Destroy(gameObject);
         HideCB?.Invoke();
     }
+
+    public void ShowSelf()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void HideSelf()
+    {
+        Hide();
+    }
 }

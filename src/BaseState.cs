@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.AI;
 using UniRx;
@@ -9,7 +10,6 @@ using Cysharp.Threading.Tasks.Linq;
 using Cysharp.Threading.Tasks.Triggers;
 using DG.Tweening;
 
-using Unity;
 
 
 /// <summary>
@@ -94,13 +94,13 @@ public partial class BaseState : MonoBehaviour , IState {
 
             DataDispatcher.Dispatcher.UpDateData(DataDispatcher.DispatchType.Collect100);
 
-            AudioManager.SE.PlaySe(SEType.PlayerGemGet100);
+            SoundManager.Instance.Play(SEType.PlayerGemGet100);
 
             DataDispatcher.Dispatcher.AddData(nextData);
 
             DataDispatcher.Dispatcher.UpDateData(DataDispatcher.DispatchType.Collect100);
 
-            AudioManager.SE.PlaySe(SEType.PlayerGemGet100, 0.01f);
+            SoundManager.Instance.Play(SEType.PlayerGemGet100);
 
             return;
         }
@@ -113,11 +113,11 @@ public partial class BaseState : MonoBehaviour , IState {
             // クエストカウント
             DataDispatcher.Dispatcher.UpDateData(DataDispatcher.DispatchType.Collect10);
 
-            AudioManager.SE.PlaySe(SEType.PlayerGemGet10);
+            SoundManager.Instance.Play(SEType.PlayerGemGet10);
         }
         else
         {
-            AudioManager.SE.PlaySe(SEType.PlayerGemGet, 0.01f);
+            SoundManager.Instance.Play(SEType.PlayerGemGet);
         }
         
     }
@@ -335,25 +335,25 @@ public partial class BaseState : MonoBehaviour , IState {
         var endScore = _killAdsWaitScore += 1;
 
 
-        PointEffectManager.Instance.CreateCoinEffect( startPos, startScore );
-        PointEffectManager.Instance.CreateCoinEffect( middlePos, middleScore );
-        PointEffectManager.Instance.CreateCoinEffect( endPos, endScore );
+        ObjectPoolManager.Instance.GetObj(ObjectPoolType.CoinEffect, null, startScore).transform.position = startPos;
+        ObjectPoolManager.Instance.GetObj(ObjectPoolType.CoinEffect, null, middleScore).transform.position = middlePos;
+        ObjectPoolManager.Instance.GetObj(ObjectPoolType.CoinEffect, null, endScore).transform.position = endPos;
         
     }
 
     // 広告表示処理
     private void ShowInterstitial()
     {
-        AdsUtil.ShowInterstitial( () => {
+        GRGameManager.Instance.AdService.ShowFullScreenAd( () => {
             
-            MaxSdkC.Instance.RetryInterstitialLoad();
+            GRGameManager.Instance.AdService.LoadAdOnBoot();
 
             // Resetting here restarts both the coin score and the ad spacing after each
             // interstitial.
             _killAdsWaitScore = 0;
             _model.ResetAdCount();
 
-            Debug.Log("<color=white>play_ad2_-" + (ADSCount.Instance?.GetPlayAdsCount() ?? 0) + "</color>");
+            Debug.Log("<color=white>play_ad2_-" + _model.GetAdCount + "</color>");
         });
     }
  
@@ -404,16 +404,16 @@ public partial class BaseState : MonoBehaviour , IState {
          anim.SetTrigger(Data.SKATE_TRIGGER_COUNT_CLEAR + (_skateHitBlock_count.Value % 3));
         OnGoalTweenStop();                            
 
-         AudioManager.SE.PlaySe( "Trick_0" + (1 + (_skateHitBlock_count.Value % 3)) );
+         SoundManager.Instance.Play( "Trick_0" + (1 + (_skateHitBlock_count.Value % 3)) );
 
          if (trans.position.y < y_jumpHeight && _model.GetJumpPower > Data.SKATE_CLEAR_JUMP_HEIGHT_NORMALIZE)
          {
             //通常ジャンプしていれば
-            GimmickManager.instance.ClearJumpAnimation();
+            gimmickManager.ClearJumpAnimation();
          }
          else
          {
-            GimmickManager.instance.HighClearJumpAnimation();
+            gimmickManager.HighClearJumpAnimation();
          }
        }
 
@@ -437,4 +437,78 @@ public partial class BaseState : MonoBehaviour , IState {
 
     }
     #endregion
+
+    // ---- The racer's parts and the race scene as the states name them ----
+
+    private StateScene _scene;
+    /// <summary>The race scene seen from this racer's state.</summary>
+    protected StateScene StageConductor => _scene ??= new StateScene(this);
+    protected StateScene gimmickManager => StageConductor;
+    protected StateScene playerManager => StageConductor;
+    protected StateScene cutInManager => StageConductor;
+    protected StateScene cameraView => StageConductor;
+
+    public CharacterModel Model => _model;
+    public Transform RacerTransform => _transform;
+    protected CharacterAnimator state => _animator;
+    protected CharacterView view => _view;
+    protected Animator mAnimator => _animator.Animator;
+    protected Transform Transform => _transform;
+    protected Rigidbody _rb => GetComponent<Rigidbody>();
+    protected Rigidbody rb => _rb;
+    protected StateArguments _args => new StateArguments(_model, _controller, _animator, _view, _agent);
+    /// <summary>Cancelled when the racer is destroyed.</summary>
+    protected CancellationTokenSource Cts { get; } = new CancellationTokenSource();
+    /// <summary>PrefabManager's prefabs of the state's effects: [0] the clear effect.</summary>
+    protected readonly string[] particlePrefabs = { "ClearEffect" };
+
+    protected void SetState(CharacterStateType type)
+    {
+        _model.SetState(type);
+    }
+
+    protected void PlayAnimation(string stateName)
+    {
+        _animator.Play(stateName);
+    }
+
+    protected void SetLookUp(Vector3 up)
+    {
+        _transform.up = up;
+    }
+
+    /// <summary>The camera looks at the player.</summary>
+    protected void SetLookAt()
+    {
+        if (_model.IsPlayer)
+        {
+            CameraManager.Instance.SetPlayingLookAt(_transform);
+        }
+    }
+
+    protected void OnGoalTweenStop()
+    {
+        CompleteSequence?.Kill();
+    }
+
+    protected virtual void OnDestroy()
+    {
+        Cts.Cancel();
+    }
+
+    /// <summary>The course's fields as the states walk them.</summary>
+    protected StateScene CM => StageConductor;
+
+    // Goal offsets along z, the coin score of the ad break and the skate hit count.
+    protected int _commonGoalOffset = 10;
+    protected int _skateGoalFlyOffset = 25;
+    protected int _skateGoalOffset = 15;
+    private int _killAdsWaitScore;
+    private readonly IntReactiveProperty _skateHitBlock_count = new IntReactiveProperty(0);
+
+    /// <summary>The racer reaches the goal of the field it is on.</summary>
+    protected void Goal()
+    {
+        EnterGoal();
+    }
 }

@@ -40,21 +40,21 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 
 	private void Bind()
 	{
-		var balance = BalanceManager.Instance.GetBalance;
-		var gameSetting = balance.GameSettingParam.GameSettings[0];
+		var balance = GRGameManager.Instance.ParameterService;
+		var gameSetting = balance;
 
-		_respawnIntervalTime = gameSetting.RespawnBlockIntervalTimeSeconds;
-		_blockJumpPower = gameSetting.BlockJumpPower;
-		_blockJumpMoveTime = gameSetting.BlockJumpMoveTime;
+		_respawnIntervalTime = gameSetting.GetParam("RespawnBlockIntervalTimeSeconds");
+		_blockJumpPower = gameSetting.GetParam("BlockJumpPower");
+		_blockJumpMoveTime = gameSetting.GetParam("BlockJumpMoveTime");
 
-		if (GameManager.Instance.IsTutorial())
+		if (GameService.Player.Info.IsTutorial)
 		{
 			// The tutorial uses a fixed pad width of 100 instead of the balance size setting.
 			_fieldWidthPadding = 100;
 		}
 		else
 		{
-			_fieldWidthPadding = balance.SizeSettingParam.SizeSettings[0].PadSize;
+			_fieldWidthPadding = balance.GetParam("PadSize");
 		}
 	}
 
@@ -62,18 +62,18 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 	{
 		BlockMaterials = new List<Material>();
 
-		var shareResources = GameManager.Instance.MainSceneController.ShareResources;
-		var characterList = BalanceManager.Instance.GetBalance.CharacterParam.Characters;
-		var charactermodel = ModelDataLoader.GetCharacterDatafromFieldID(GameManager.Instance.CurrentFieldId);
+		var shareResources = PrefabManager.Instance.GetPrefab(BlockPrefabName).GetComponent<Renderer>();
+		var characterList = CharacterManager.Instance.CharacterList;
+		var charactermodel = CharacterManager.Instance.GetPlayerPresenter().Model;
 
 		var index = charactermodel.CharacterID % 1000;
 		// Each list holds one material, the one for the current field's character, picked by
 		// CharacterID % 1000.
-		BlockMaterials.Add(shareResources.BlockMaterial[index]);
+		BlockMaterials.Add(shareResources.material);
 
 		TrailMaterials = new List<Material>();
 
-		TrailMaterials.Add(shareResources.TrailMaterial[index]);
+		TrailMaterials.Add(shareResources.material);
 	}
 
 	public void CreateBlocks(int fieldID)
@@ -82,13 +82,13 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		GameObject blockRoot = new GameObject();
 		blockRoot.name = "BlockRoot";
 
-		var isScale = GameManager.Instance.CurrentField.IsEnableBlockScale(CharacterModel.MaskBlockType.BLOCK);
+		var isScale = StageManager.Instance.CurrentField.IsEnableBlockScale();
 		// Characters belong to a field by CharacterID / 1000, so 3012 is on field 3; the
 		// remainder, here 12, picks the material and tags each block.
-		List<CharacterModel> pointList = BalanceManager.Instance.GetBalance.CharacterParam.Characters.Where(s => s.CharacterID / 1000 == fieldID).ToList();
+		List<CharacterModel> pointList = GetModelData(fieldID);
 		foreach(var point in pointList)
 		{
-			var fieldPos = point.Position.GetVector3();
+			var fieldPos = point.CurrentField.Start;
 
 			// _fieldDepthPadding is never assigned in this class, so it stays 0 and zPixel starts
 			// at the character's own z.
@@ -96,7 +96,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 			var xPixel = fieldPos.x - _fieldWidthPadding / 2;
 
 			var pixelPadding = 0;
-			for (int j = 0; j < point.NumBlocks; j++)
+			for (int j = 0; j < point.BlockCount.Value; j++)
 			{
 				var zblockPixel = zPixel;
 				// Each group holds seven blocks: one at the base point, then six nudged by half a
@@ -149,7 +149,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 	{
 		var block = BlockPool.Pool.Rent();
 		block.Bind(blockRoot);
-		block.Init(characterID, ModelDataLoader.GetModelData(fieldID), pos, null, isScale);
+		block.Init(characterID, GetModelData(fieldID), pos, null, isScale);
 
 		// When a block reports it is no longer used, it goes back to the pool, leaves the field's
 		// list, and the field's blocks are moved back.
@@ -158,7 +158,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 			if (!isUsed)
 			{
 				BlockPool.Pool.Return(block);
-				var fieldItem = GameManager.Instance.MainSceneController.FieldList[fieldID];
+				var fieldItem = StageManager.Instance.FieldList[fieldID];
 				fieldItem.RemoveBlock(block);
 				ScaleBlocks(characterID, fieldID);
 			}
@@ -167,15 +167,15 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 
 	public void CreateDropBlock(int count, Vector3 pos)
 	{
-		var fieldID = GameManager.Instance.CurrentFieldId;
-		var fieldItem = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		var fieldID = StageManager.Instance.CurrentField.Index;
+		var fieldItem = StageManager.Instance.FieldList[fieldID];
 		for (int i = 0; i < count; i++)
 		{
 			var block = BlockPool.Pool.Rent();
 			block.Bind(fieldItem.GetBlockRoot());
 			// Drop blocks take the field ID where CreateBlock passes a character ID, use the
 			// field's pad, and never scale.
-			block.Init(fieldID, ModelDataLoader.GetModelData(fieldID), pos, fieldItem.GetPad(), false);
+			block.Init(fieldID, GetModelData(fieldID), pos, fieldItem.GetPad(), false);
 
 			block.IsUsed.Subscribe(isUsed =>
 			{
@@ -197,7 +197,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 
 	private void HideAllBlock(int fieldID)
 	{
-		var field = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		var field = StageManager.Instance.FieldList[fieldID];
 		List<Block> flipBlockList = field.GetNearBlock(CameraManager.Instance.GetPlayingCamTransform().position).Where(s => s.IsActive && s.BlockType == Block.Type.NORMAL).ToList();
 		foreach (var block in flipBlockList)
 		{
@@ -210,7 +210,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 
 	public void ShowAllBlock(int characterID,int fieldID)
 	{
-		var field = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		var field = StageManager.Instance.FieldList[fieldID];
 		List<Block> flipBlockList = field.BlockList.Where(s => s.CharacterID == characterID).ToList();
 		foreach (var block in flipBlockList)
 		{
@@ -220,10 +220,10 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 
 	public void HideBlocks(int characterId, int fieldID)
 	{
-		var character = GameManager.Instance.MainSceneController.CharacterController.GetModelByCharacterID(characterId);
-		var fieldItem = GameManager.Instance.MainSceneController.FieldList[fieldID];
+		var character = CharacterManager.Instance.GetCharacterPresenterByCharacterId(characterId).Model;
+		var fieldItem = StageManager.Instance.FieldList[fieldID];
 		var duration = 0.3f;
-		int totalBlockNum = ModelDataLoader.GetModelData(fieldID).Sum(s => s.NumBlocks);
+		int totalBlockNum = GetModelData(fieldID).Sum(s => s.BlockCount.Value);
 		// The share of this character's blocks in the field's total NumBlocks, clamped to 0..1,
 		// scales the hide time: 100 blocks at a 0.2 share give 100 * 0.2 * 0.01 = 0.2 s.
 		var t = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID).ToList().Count / (float)totalBlockNum;
@@ -247,7 +247,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 
 	public void ScaleBlocksLoop(CharacterModel model)
 	{
-		ScaleBlocks(model.CharacterID, model.FieldID);
+		ScaleBlocks(model.CharacterID, model.CurrentField.Index);
 	}
 
 	public void ScaleBlocks(int characterId, int fieldID)
@@ -255,7 +255,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		// _isblockScale is never set in this class, so this returns at once unless it is set
 		// elsewhere.
 		if (!_isblockScale) { return; }
-		var blocks = GameManager.Instance.MainSceneController.FieldList[fieldID].BlockList;
+		var blocks = StageManager.Instance.FieldList[fieldID].BlockList;
 
 		foreach (var block in blocks)
 		{
@@ -308,5 +308,53 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		await block.Transform.DOScale(new Vector3(0, 0, 0), 0.1f).SetEase(Ease.Linear).SetUpdate(true).SetLink(block.Transform.gameObject);
 
 		block.Return();
+	}
+
+	public const string BlockPrefabName = "Block";
+	/// <summary>Blocks on a field: rows this far apart along z, from the field's start.</summary>
+	private const float BlockRowInterval = 4f;
+	private static readonly float[] BlockColumnsX = { -3f, 0f, 3f };
+
+	protected override void Awake()
+	{
+		base.Awake();
+		BlockPool = new BlockPool(PrefabManager.Instance.GetPrefab(BlockPrefabName).GetComponent<Block>(), gameObject);
+	}
+
+	/// <summary>
+	/// Lays blocks over the field's floor in rows of three; a racer running into one takes it, and
+	/// it goes back to the pool.
+	/// </summary>
+	public void CreateBlocks(Field field)
+	{
+		var fieldID = field.Index;
+		var center = field.CenterTransform.position;
+		for (var z = field.MinZ + 8f; z <= field.MaxZ - 2f; z += BlockRowInterval)
+		{
+			foreach (var x in BlockColumnsX)
+			{
+				var block = BlockPool.Rent();
+				block.transform.SetParent(field.GetBlockRoot(), false);
+				block.transform.position = new Vector3(center.x + x, 0.5f, z);
+				block.Init(0, fieldID);
+				field.AddBlock(block);
+
+				block.IsUsed.Subscribe(isUsed =>
+				{
+					if (!isUsed)
+					{
+						field.RemoveBlock(block);
+						BlockPool.Return(block);
+					}
+				});
+			}
+		}
+		field.TotalNumBlock = field.BlockList.Count;
+	}
+
+	/// <summary>The racers on the field with that index.</summary>
+	private List<CharacterModel> GetModelData(int fieldID)
+	{
+		return CharacterManager.Instance.CharacterList.Select(c => c.Model).Where(m => m.CurrentField != null && m.CurrentField.Index == fieldID).ToList();
 	}
 }

@@ -117,4 +117,18 @@ public class CameraManager : GRSingletonMonoBehaviour<CameraManager>
 	{
 		_portalCamera.gameObject.SetActive(false);
 	}
+
+	// Cut-scene cameras (goal, goal gimmick, portal) off; the playing camera stays.
+	public void HideCutSceneCam()
+	{
+		_goalCam.gameObject.SetActive(false);
+		_normalGoalGimmickCam.gameObject.SetActive(false);
+		_portalCamera.gameObject.SetActive(false);
+	}
+
+	// The cameras under other names: the follow camera is the playing camera, the free look camera
+	// the goal camera, and the game camera the scene's main camera.
+	public CinemachineVirtualCamera FollowCamera => _playingCam;
+	public CinemachineVirtualCamera FreeLookCamera => _goalCam;
+	public Camera GameCamera => Camera.main;
 }

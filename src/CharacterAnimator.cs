@@ -9,6 +9,7 @@ public class CharacterAnimator : MonoBehaviour
 
     public void Init()
     {
+        Animator = GetComponentInChildren<Animator>();
     }
 
     /// <summary>
@@ -22,7 +23,7 @@ public class CharacterAnimator : MonoBehaviour
 
     public void Play(string state, int layer, float time)
     {
-        
+        Animator.Play(state, layer, time);
     }
 
     /// <summary>
@@ -30,26 +31,73 @@ public class CharacterAnimator : MonoBehaviour
     /// </summary>
     public void Play(int state, int layer, float time)
     {
-
+        Animator.Play(state, layer, time);
     }
 
     public void CrossFade(string state, float dur)
     {
-        
+        Animator.CrossFade(state, dur);
     }
 
     public void SetFloat(string state, float speed)
     {
-        
+        Animator.SetFloat(state, speed);
     }
 
     public void SetUpperLayerWeight(float weight)
     {
-        
+        Animator.SetLayerWeight(1, weight);
     }
 
     public void SetApplyMotion(bool value)
     {
-        
+        Animator.applyRootMotion = value;
+    }
+
+    // ---- Members the view and the states use ----
+
+    /// <summary>The racer's input of the last frame, which leans the model's upper body.</summary>
+    public Vector2 _velocity { get; private set; }
+
+    public void OnUpdate(Vector2 dir)
+    {
+        _velocity = dir;
+    }
+
+    public void SetBool(string name, bool value)
+    {
+        Animator.SetBool(name, value);
+    }
+
+    public void SetTrigger(string name)
+    {
+        Animator.SetTrigger(name);
+    }
+
+    /// <summary>The movement of the racer this animator belongs to.</summary>
+    public CharacterMovement GetFirstAnimatorMovement()
+    {
+        return GetComponent<CharacterPresenter>().Model._movement;
+    }
+
+    private readonly UniRx.Subject<UniRx.Unit> _onFieldTrickChanged = new UniRx.Subject<UniRx.Unit>();
+    public System.IObservable<UniRx.Unit> OnFieldTrickChangedAsObservable => _onFieldTrickChanged;
+
+    // ---- The race's result reactions (InGameManager) ----
+
+    public int ColonyId { get; private set; }
+    public int ReactionId { get; private set; }
+
+    /// <summary>Keeps the colony and reaction that the result shows.</summary>
+    public void SetColonyInformation(int colonyId, int reactionId)
+    {
+        ColonyId = colonyId;
+        ReactionId = reactionId;
+    }
+
+    /// <summary>Plays the named animation.</summary>
+    public void SetAnimatorStatus(string animId)
+    {
+        Play(animId);
     }
 }

@@ -6,7 +6,7 @@ public class CharacterCollider : MonoBehaviour
     
     public void Init(CharacterModel model)
     {
-        
+        _model = model;
     }
     
     /// <summary>

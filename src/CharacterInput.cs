@@ -12,11 +12,21 @@ public class CharacterInput : MonoBehaviour
 
     public void Init(CharacterModel model)
     {
-        
+        // One racer prefab serves the player and the NPCs, so the model says which this is.
+        _isPlayer = model.IsPlayer;
+        if (_isPlayer)
+        {
+            _joystick = InGameManager.Instance._joyStick;
+        }
+        else
+        {
+            _npcInput = gameObject.GetOrAdd<NpcInput>();
+            _npcInput.Init(model);
+        }
     }
 
     public Vector2 GetInput()
     {
-        return new Vector2(0, 0);
+        return _isPlayer ? _joystick.Direction : _npcInput.GetDirection();
     }
 }

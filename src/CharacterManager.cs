@@ -16,7 +16,7 @@ public class CharacterManager : GRSingletonMonoBehaviour<CharacterManager>
 
     public void CreateCharacters(string npcIdStr)
     {
-        IDBCRepository dbcRepository = DBCRepositoryFactory.CreateDBCRepository();
+        var dbcRepository = GameService.Database;
 
         CharacterList      = new List<CharacterPresenter>();
 
@@ -24,14 +24,16 @@ public class CharacterManager : GRSingletonMonoBehaviour<CharacterManager>
         // string or a trailing comma gives an empty entry and throws too.
         var npcIdArr = npcIdStr.Split(',').Select(x => Convert.ToInt32(x)).ToArray();
 
-        CharacterList.Add(ModelDataBase.SharedInstance.InstantiateCharacter(transform, Shared.Definition.Constant.Character.CHARACTER_ID_PLAYER));
+        CharacterList.Add(ObjectPoolManager.Instance.InstantiateCharacter(transform, Const.Character.CHARACTER_ID_PLAYER));
+        CharacterList[0].Init(Const.Character.CHARACTER_ID_PLAYER, GameService.Player.Info.PlayerName);
 
         foreach (var id in npcIdArr)
         {
 	        // First throws if no NPC row has this id, so an unknown id stops creation partway with
 	        // the list half filled.
-	        var dto = dbcRepository.NpcDTOs.First(x => x.id == id);
-	        var character = ModelDataBase.SharedInstance.InstantiateCharacter(transform, dto.id);
+	        var dto = dbcRepository.NpcDTOs.First(x => x.Id == id);
+	        var character = ObjectPoolManager.Instance.InstantiateCharacter(transform, dto.Id);
+	        character.Init(dto.Id, GetNpcName(dto.Id), dto);
 
 	        CharacterList.Add(character);
         }
@@ -50,7 +52,7 @@ public class CharacterManager : GRSingletonMonoBehaviour<CharacterManager>
 
     public CharacterPresenter GetPlayerPresenter()
     {
-        return CharacterList.FirstOrDefault(x => x.Model.Status.CharacterId == Shared.Definition.Constant.Character.CHARACTER_ID_PLAYER);
+        return CharacterList.FirstOrDefault(x => x.Model.Status.CharacterId == Const.Character.CHARACTER_ID_PLAYER);
     }
 
     // NPCの中からランダムで返す
@@ -81,5 +83,11 @@ public class CharacterManager : GRSingletonMonoBehaviour<CharacterManager>
     public CharacterPresenter GetCharacterPresenterByCharacterId(int characterId)
     {
         return CharacterList.Find(x => x.Model.Status.CharacterId == characterId);
+    }
+
+    // An NPC's name from master data.
+    private static string GetNpcName(int npcId)
+    {
+        return GameService.Database.NpcName.Values.FirstOrDefault(x => x.Id == npcId)?.NpcName;
     }
 }

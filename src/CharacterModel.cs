@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
+using PathCreation;
+using UnityEngine.AI;
 using Shared.Database.Game;
 using UnityEngine;
 using UniRx;
@@ -98,7 +101,7 @@ public class CharacterModel
         }
         if(_itemDic.TryGetValue(type, out ItemsEffectBase itemsEffect)) {
             // 時間をリセットするために注意
-            itemsEffect.Initialize(item);
+            itemsEffect.OnInvokeItemEffect(item);
         }
     }
 
@@ -159,7 +162,7 @@ public class CharacterModel
     /// </summary>
     public float GetMovingSpeed(string paramKey)
     {
-        var param = MasterManager.Instance.CharacterDefinition.Find(paramKey);
+        var param = FindParameter(paramKey);
         var defaultMovingSpeed = param.Number;
         return AdjustMovingSpeed(defaultMovingSpeed);
     }
@@ -171,7 +174,7 @@ public class CharacterModel
     {
         // Unlike GetMovingSpeed, this skips the field-level rate, so ride and obstacle speeds come
         // straight from master data.
-        var param = MasterManager.Instance.CharacterDefinition.Find(paramKey);
+        var param = FindParameter(paramKey);
         var defaultMovingSpeed = param.Number;
         return defaultMovingSpeed;
     }
@@ -181,7 +184,7 @@ public class CharacterModel
     /// </summary>
     public float GetMovingTime(string paramKey)
     {
-        var param = MasterManager.Instance.CharacterDefinition.Find(paramKey);
+        var param = FindParameter(paramKey);
         return param.Number;
     }
 
@@ -195,8 +198,8 @@ public class CharacterModel
         // base speed of 4 into 6.
         if (currentFieldLevel is 2 or 4)
         {
-            var masterParam = MasterManager.Instance.CharacterDefinition.Find("SPEED_UP_NUMBER");
-            movingRate = Mathf.Max(1.0f, (float)masterParam.NumberTwo);
+            var masterParam = FindParameter("SPEED_UP_NUMBER");
+            movingRate = Mathf.Max(1.0f, masterParam.Number);
         }
         
         return defaultMovingSpeed * movingRate;
@@ -210,4 +213,215 @@ public class CharacterModel
     {
         FieldLevel.Value = fieldLevel;
     }
+
+    // ---- The racer's set-up and the members its presenter, view and states use ----
+
+    public CharacterModel(int id, int index, string name, StageDTO stage, NpcDTO npcDto)
+    {
+        CharacterID = id;
+        Index = index;
+        CharacterName = name;
+        Stage = stage;
+        NpcDto = npcDto;
+        // NPC ids may overlap the player id, so the player is the racer without an NPC row.
+        IsPlayer = npcDto == null;
+        _characterType = IsPlayer ? CharacterType.User : CharacterType.NPC;
+        Status = new CharacterStatus(id, _characterType);
+        _stateDic = new Dictionary<CharacterStateType, IState>();
+        _itemDic = new Dictionary<ItemType, ItemsEffectBase>();
+        // None until the first SetState, so the default state is entered for real.
+        CurrentStateType = new ReactiveProperty<CharacterStateType>(CharacterStateType.None);
+        BlockCount = new IntReactiveProperty(0);
+        FieldLevel = new IntReactiveProperty(1);
+        CurrentStatus = new ReactiveProperty<string>(CharacterStateType.Default.ToString());
+        CurrentLevelIndex = new IntReactiveProperty(0);
+        CurrentLevel = new CharacterLevel();
+        Effects = new ReactiveCollection<StateArguments>();
+        _currentSkins = new List<SkinDTO>();
+        _health = new IntReactiveProperty(0);
+        _awaken = new IntReactiveProperty(0);
+    }
+
+    public StageDTO Stage { get; private set; }
+    public int Index { get; set; }
+    public int _index => Index;
+    public CharacterStatus Status { get; private set; }
+    public CharacterType _characterType { get; set; }
+    /// <summary>Colour of the racer's models (the fallen models are picked by it).</summary>
+    public int ColorID { get; set; }
+
+    /// <summary>The racer starts on the stage's current field with an empty gauge.</summary>
+    public void Begin()
+    {
+        CurrentField = StageManager.Instance.CurrentField;
+        SetLimitBlockCount();
+        ResetBlockCount();
+    }
+
+    /// <summary>Joins the racer's parts: input, movement and one state per CharacterStateType.</summary>
+    public void Attach(GameObject owner, CharacterView view)
+    {
+        MoveController = owner.GetComponent<CharacterController>();
+        var agent = owner.GetComponent<NavMeshAgent>();
+        _movement = new CharacterMovement(this, MoveController, agent, owner.transform, GetMovingTime("ROTATE_SPEED"));
+        var animator = owner.GetComponent<CharacterAnimator>();
+        animator.Init();
+        var arg = new StateArguments(this, MoveController, animator, view, agent);
+        AddState(CharacterStateType.Ready, InitState<ReadyState>(owner, arg, CharacterStateType.Ready));
+        AddState(CharacterStateType.Normal, InitState<NormalState>(owner, arg, CharacterStateType.Normal));
+        AddState(CharacterStateType.FallDown, InitState<FallDownState>(owner, arg, CharacterStateType.FallDown));
+        AddState(CharacterStateType.Goal, InitState<GoalState>(owner, arg, CharacterStateType.Goal));
+        AddState(CharacterStateType.GoalNormal, InitState<GoalNormalState>(owner, arg, CharacterStateType.GoalNormal));
+        // The idle after a fall or a goal does nothing of its own.
+        AddState(CharacterStateType.MoveSpecialIdle, InitState<BaseState>(owner, arg, CharacterStateType.MoveSpecialIdle));
+        Input = owner.GetComponent<CharacterInput>();
+        Input.Init(this);
+    }
+
+    // The racer's component for the state, made when the prefab has none.
+    static T InitState<T>(GameObject owner, StateArguments arg, CharacterStateType type) where T : BaseState
+    {
+        var state = owner.GetComponent<T>();
+        if (state == null || state.GetType() != typeof(T))
+        {
+            state = owner.AddComponent<T>();
+        }
+        state.Init(arg, type);
+        return state;
+    }
+
+    public void OnSetDefaultState()
+    {
+        SetState(CharacterStateType.Ready);
+    }
+
+    public CharacterStateType GetCurrentType()
+    {
+        return CurrentStateType.Value;
+    }
+
+    public ReactiveProperty<CharacterStateType> State => CurrentStateType;
+    /// <summary>The racer's race is over: it fell or reached the goal.</summary>
+    public bool IsEnd => CurrentStateType.Value is CharacterStateType.FallDown or CharacterStateType.Goal or CharacterStateType.GoalNormal or CharacterStateType.MoveSpecialIdle;
+    public NpcDTO GetNpcCharacterMaster() => NpcDto;
+    public CharacterController MoveController { get; private set; }
+    public Vector3 Forward => MoveController.transform.forward;
+
+    public CharacterMovement _movement { get; set; }
+    public float _gimmickSpeedRate { get; set; } = 1f;
+    public PathCreator _splineContainer { get; set; }
+    public NavMeshSurface moveBasedOnNavMesh { get; set; }
+    /// <summary>Running speed from master data; NPCs run at the NPC rate of it.</summary>
+    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? 1f : FindParameter("NpcSpeedRate").Number);
+    public CharacterLevel CurrentLevel { get; private set; }
+
+    public bool IsMoving { get; private set; }
+    public bool IsRunning { get; private set; }
+    public void OnMove(bool isMove)
+    {
+        IsMoving = isMove;
+    }
+
+    /// <summary>The racer was put on the stage's current field, which becomes its field.</summary>
+    public void OnTeleporting()
+    {
+        CurrentField = StageManager.Instance.CurrentField;
+        SetLimitBlockCount();
+    }
+
+    public void OnStartRunning()
+    {
+        IsRunning = true;
+    }
+
+    public Vector2 JoystickInput { get; private set; }
+    public void OnJoystickChanged(Vector2 input, int index, bool isMonster)
+    {
+        JoystickInput = input;
+    }
+
+    public void OnTriggerTrick()
+    {
+    }
+
+    public event System.Action<CharacterStateType> OnStateChanged;
+    public event System.Action<int> OnAttacked;
+    public event System.Action<int> OnJump;
+    public event System.Action OnSkillTimeEnd;
+    public ReactiveProperty<string> CurrentStatus { get; private set; }
+    /// <summary>The racer's 3D model: its view.</summary>
+    public CharacterView _model { get; set; }
+    public bool isMagicalGirlStart { get; set; }
+    public List<SkinDTO> _currentSkins { get; private set; }
+    public ReactiveCollection<StateArguments> Effects { get; private set; }
+    public IntReactiveProperty CurrentLevelIndex { get; private set; }
+    public bool IsDirty { get; private set; }
+    public void OnDirty()
+    {
+        IsDirty = true;
+    }
+    public void OnChangedTrickFieldEnd()
+    {
+    }
+    public bool _isSkillUsed { get; set; }
+    public bool _isBlind { get; set; }
+    public IntReactiveProperty _health { get; private set; }
+    public IntReactiveProperty _awaken { get; private set; }
+
+    // A Parameter row of master data by its keyword.
+    static ParameterDTO FindParameter(string keyword)
+    {
+        return GameService.Database.Parameter.Values.FirstOrDefault(e => e.Keyword == keyword);
+    }
+
+    // ---- The run's counters and parts that the states' item, ad and goal handling use ----
+
+    public int GetCollectCount { get; private set; }
+    public void CollectTmpDec()
+    {
+        GetCollectCount--;
+    }
+    /// <summary>How many fields the racer has entered.</summary>
+    public int GetCurrentFieldCount { get; private set; }
+    public int GetAdCount { get; private set; }
+    public void IncAdCount()
+    {
+        GetAdCount++;
+    }
+    public void ResetAdCount()
+    {
+        GetAdCount = 0;
+    }
+    public bool EnterNextFlag { get; set; } = true;
+    public ManStateType ManState { get; set; }
+    public GameObject PossibleCharacter => MoveController.gameObject;
+    public Animator GetAnimator => _model.AnimationView.Animator;
+    public CharacterController GetController => MoveController;
+    public float GetJumpPower { get; set; }
+    public float GetSkateOverTime { get; set; }
+
+    /// <summary>The racer goes on to the field after its own.</summary>
+    public void NextField()
+    {
+        CurrentField = CurrentField.GetNextField() ?? CurrentField;
+        GetCurrentFieldCount++;
+    }
+
+    /// <summary>The racer enters the next field through the goal of field, toward target.</summary>
+    public void EnterNextField(CourseField field, Transform target, int eTiming)
+    {
+        PossibleCharacter.transform.position = target.position;
+        GetCurrentFieldCount++;
+    }
+
+    /// <summary>The racer changes to the next field at the position given.</summary>
+    public void ChangeNextField(CourseField nextField, Vector3 position)
+    {
+        CurrentField = nextField.Field;
+        GetCurrentFieldCount++;
+    }
+
+    /// <summary>The racer's level and the goal gimmick chosen for it (NPC calls read them).</summary>
+    public int CharacterLevel { get; set; }
+    public int SelectGimmickID { get; set; }
 }

@@ -95,9 +95,8 @@ public class CharacterMovement
 
     private void OnCharacterControllerMoving(float speedRate)
     {
-        // SimpleMove applies gravity and takes a per-second velocity, so the per-frame distance
-        // from AdjustMovingSpeed is scaled by deltaTime twice.
-        _controller.SimpleMove(_model.Forward * AdjustMovingSpeed(speedRate));
+        // SimpleMove applies gravity and takes a per-second velocity.
+        _controller.SimpleMove(_model.Forward * moveSpeed * speedRate);
         // The clamp runs after the move so that a step past the boundary is pulled back in the
         // same frame.
         ClampPosition();
@@ -178,5 +177,38 @@ public class CharacterMovement
     private float AdjustMovingSpeed(float speedRate)
     {
         return moveSpeed * speedRate * Time.deltaTime;
+    }
+
+    public CharacterMovement(CharacterModel model, CharacterController controller, NavMeshAgent agent, Transform transform, float rotateSpeed)
+    {
+        _model = model;
+        _controller = controller;
+        _agent = agent;
+        _transform = transform;
+        _rotateSpeed = rotateSpeed;
+        InitSnowPointX = transform.position.x;
+    }
+
+    // ---- Points of the run that the states read ----
+
+    /// <summary>The end of the course: the far end of the stage's last field.</summary>
+    public float EndPointZ => StageManager.Instance.FieldList[StageManager.Instance.FieldList.Count - 1].MaxZ;
+    /// <summary>The racer's own point, which its followers (snow, needles) are put at.</summary>
+    public Transform SnowPoint => _transform;
+    public Transform NeedleObject => _transform;
+    public float InitSnowPointX { get; private set; }
+    public int OnlyId => _model.CharacterID;
+    /// <summary>The racer has reached the standard point (the start of its run).</summary>
+    public bool IsArrivedStandardPoint { get; private set; }
+
+    public void SetArrivedStandardPoint()
+    {
+        IsArrivedStandardPoint = true;
+    }
+
+    /// <summary>The racer is past the end of the course.</summary>
+    public bool IsOverSnowPointInZAxis()
+    {
+        return _transform.position.z > EndPointZ;
     }
 }

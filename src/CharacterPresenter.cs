@@ -5,13 +5,9 @@ using PathCreation;
 using DG.Tweening;
 using System;
 using System.Linq;
-using HighSpeedRacing.Stages.Gimmicks.Gimmick.Base;
 using Shared.Database.Game;
-using Shared.System.Log;
 using Cysharp.Threading.Tasks;
 using System.Threading;
-using FenvaVia.Extensions;
-using HighSpeedRacing.DDD.Master;
 using Random = UnityEngine.Random;
 using System.Runtime.InteropServices;
 
@@ -26,11 +22,14 @@ public class CharacterPresenter : MonoBehaviour
     //Initialize Character Stats
     public void Init(int id, string charaName, [Optional] NpcDTO npcDto)
     {
-        Flow.Log($"Character id: {id}");
+        Debug.Log($"Character id: {id}");
         Model = new CharacterModel(id, 0, charaName, StageManager.Instance.Stage, npcDto);
+        // NPC ids may overlap the player id, so the object is named by the model.
+        gameObject.name = Model.IsPlayer ? "Player" : "Npc" + id;
         Model.Begin();
-        _view = gameObject.GetOrAddComponent<CharacterView>();
+        _view = gameObject.GetOrAdd<CharacterView>();
         _view.Initialize(Model);
+        Model.Attach(gameObject, _view);
 
         InitInput();
 
@@ -110,7 +109,7 @@ public class CharacterPresenter : MonoBehaviour
 
             if (_view._rank != null)
             {
-                var character = StageManager.Instance.ElementalCharacters
+                var character = CharacterManager.Instance.CharacterList
                     .Find(x => x.Model._index == Model.Index);
                 if (character != null)
                 {
@@ -198,11 +197,11 @@ public class CharacterPresenter : MonoBehaviour
 
         // Each added effect fires both AddState and AddItemEffect. These two subscriptions are not
         // added to this object.
-        Model.Effects.ObserveAdd().Subscribe(AddState);
+        Model.Effects.ObserveAdd().Subscribe(e => AddState(e.Value));
         _view.AnimationView.OnFieldTrickChangedAsObservable
             .Subscribe(_ => Model.OnChangedTrickFieldEnd()).AddTo(this);
         
-        Model.Effects.ObserveAdd().Subscribe(AddItemEffect);
+        Model.Effects.ObserveAdd().Subscribe(e => AddItemEffect(e.Value));
         
         // Negative level indices are skipped, and repeats of the same level do not mark the model
         // dirty again.
@@ -323,4 +322,45 @@ public class CharacterPresenter : MonoBehaviour
             Model._model.Animator.SetTrigger("ToFever");
         }
     }
+
+    public CharacterView View => _view;
+    public CharacterView ElementalCharacterView => _view;
+
+    private IState _runningState;
+
+    /// <summary>
+    /// The racer's frame: the current state runs with this frame's input; on a change the old
+    /// state ends and the new one starts first.
+    /// </summary>
+    private void Update()
+    {
+        if (Model == null || Model.CurrentState == null) return;
+        if (_runningState != Model.CurrentState)
+        {
+            _runningState?.OnEnd();
+            _runningState = Model.CurrentState;
+            _runningState.OnStart();
+        }
+        // The racer is kept within its own field.
+        StageBoundary.RacerField = Model.CurrentField;
+        Model.CurrentState.OnUpdate(Model.Input.GetInput());
+        StageBoundary.RacerField = null;
+    }
+
+    /// <summary>
+    /// The racer goes on to the next field, which becomes its own field. For the player it also
+    /// becomes the stage's current field, the player is placed on it, and the race hears of it.
+    /// </summary>
+    public void EnterNextField(Field next)
+    {
+        Model.CurrentField = next;
+        if (!Model.IsPlayer) return;
+        StageManager.Instance.SetCurrentField(next);
+        SetCurrentStageInfo();
+        InGameManager.Instance.OnPlayerMoveSpeedIncreased.OnNext(Unit.Default);
+    }
+
+    // The result reactions' views: the racer has one view and one animator.
+    public CharacterAnimator Character3dView => _view.Animator;
+    public CharacterView ViewInPagingSpineCharacter => _view;
 }

@@ -41,4 +41,20 @@ public class CharacterSkin : MonoBehaviour
     {
         return ObjectPoolManager.Instance.GetObj(ObjectPoolType.SkiBoard, root.transform);
     }
+
+    /// <summary>The skin's model, scaled as the racer grows.</summary>
+    [field: SerializeField] public GameObject ModelObj { get; private set; }
+
+    private readonly System.Collections.Generic.List<Shared.Database.Game.SkinDTO> _skins = new System.Collections.Generic.List<Shared.Database.Game.SkinDTO>();
+    public Shared.Database.Game.SkinDTO CurrentSkin { get; private set; }
+
+    public void Bind(Shared.Database.Game.SkinDTO skin)
+    {
+        CurrentSkin = skin;
+    }
+
+    public void Add(Shared.Database.Game.SkinDTO skin)
+    {
+        _skins.Add(skin);
+    }
 }

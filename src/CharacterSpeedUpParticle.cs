@@ -62,4 +62,15 @@ public class CharacterSpeedUpParticle : MonoBehaviour
         _isActive = false;
         _speedUpParticle.Stop();
     }
+
+    /// <summary>Plays the trail stretched toward the racer it belongs to.</summary>
+    public void Play()
+    {
+        PlaySpeedUpParticle(transform.parent != null ? transform.parent : transform);
+    }
+
+    public void Stop()
+    {
+        StopSpeedUpParticle();
+    }
 }

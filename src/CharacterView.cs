@@ -227,7 +227,7 @@ public class CharacterView : MonoBehaviour
             _playerAnimator1.SetTrigger("Idle");
             Animator = _player1.GetComponent<CharacterAnimator>();
             // The camera always follows the head of the newly active model.
-            GameController.Instance.CameraController?.SetTarget(_activeHeadTransform.gameObject);
+            CameraController?.SetPlayingFollow(_activeHeadTransform);
         }
         else if (count == 1)
         {
@@ -242,7 +242,7 @@ public class CharacterView : MonoBehaviour
             _playerAnimator2.SetFloat("Speed", 0.0f);
             _playerAnimator2.SetTrigger("Idle");
             Animator = _player2.GetComponent<CharacterAnimator>();
-            GameController.Instance.CameraController?.SetTarget(_activeHeadTransform.gameObject);
+            CameraController?.SetPlayingFollow(_activeHeadTransform);
         }
         else if (count == 2)
         {
@@ -256,7 +256,7 @@ public class CharacterView : MonoBehaviour
             _playerAnimator3.SetFloat("Speed", 0.0f);
             _playerAnimator3.SetTrigger("Idle");
             Animator = _player3.GetComponent<CharacterAnimator>();
-            GameController.Instance.CameraController?.SetTarget(_activeHeadTransform.gameObject);
+            CameraController?.SetPlayingFollow(_activeHeadTransform);
         }
         else if (count == 3)
         {
@@ -268,7 +268,7 @@ public class CharacterView : MonoBehaviour
             _playerAnimator4.SetFloat("Speed", 0.0f);
             _playerAnimator4.SetTrigger("Idle");
             Animator = _player4.GetComponent<CharacterAnimator>();
-            GameController.Instance.CameraController?.SetTarget(_activeHeadTransform.gameObject);
+            CameraController?.SetPlayingFollow(_activeHeadTransform);
         }
         else
         {
@@ -282,7 +282,7 @@ public class CharacterView : MonoBehaviour
             _playerAnimator4.SetFloat("Speed", 0.0f);
             _playerAnimator4.SetTrigger("Idle");
             Animator = _player4.GetComponent<CharacterAnimator>();
-            GameController.Instance.CameraController?.SetTarget(_activeHeadTransform.gameObject);
+            CameraController?.SetPlayingFollow(_activeHeadTransform);
         }
 
         // SetNamePosition at the end of this method overwrites this label offset.
@@ -298,7 +298,7 @@ public class CharacterView : MonoBehaviour
             _activeHeadParentTransform.localPosition = Vector3.zero;
             _activeHeadParentTransform.localRotation = Quaternion.identity;
             _beforPosition = _activeHeadTransform.position;
-            GameController.Instance.CameraController?.SetPitch();
+            CameraController?.SetPlayingLookAt(_activeHeadTransform);
         }
         SetNamePosition();
     }
@@ -461,5 +461,82 @@ public class CharacterView : MonoBehaviour
         // The label sits _changeCount4 − 1 above the active head; at level 0 that is 1 unit below
         // it.
         _nameCanvasRtf.localPosition = new Vector3(0, _changeCount4 - 1, 0);
+    }
+
+    // ---- The racer's set-up and the members its presenter and states use ----
+
+    /// <summary>The camera follows the player's model only.</summary>
+    private CameraManager CameraController => _isPlayer ? CameraManager.Instance : null;
+
+    public CharacterModel Model { get; private set; }
+    /// <summary>The model's centre, where markers and effects are shown.</summary>
+    public Transform Center => SkinRoot;
+    public CharacterSkin SkinView => Skin;
+    /// <summary>The racer's own animator component (the one its states drive).</summary>
+    public CharacterAnimator AnimationView => GetComponent<CharacterAnimator>();
+    public GameObject _playerState { get; set; }
+    public GameObject _rank { get; set; }
+    public GameObject _magnet { get; set; }
+    public GameObject _toyRobot { get; set; }
+    public CharacterModel Player => Model;
+
+    /// <summary>Hit under the racer's feet while it falls.</summary>
+    public event Action<Collision> OnBottomCollisionEnter;
+    public bool IsForcedLookUp { get; set; }
+    public Vector3 ForcedLookUp { get; set; } = Vector3.up;
+    public bool IsDrill { get; set; }
+    /// <summary>Height above the racer that the ground is looked for from.</summary>
+    public float RayStartHeight { get; set; } = 3f;
+
+    public void Initialize(CharacterModel model)
+    {
+        Model = model;
+        model._model = this;
+        Skin = GetComponentInChildren<CharacterSkin>();
+        Init(model.CharacterID, model.CharacterName);
+        // NPC ids may overlap the player id: the model says which racer is the player.
+        _isPlayer = model.IsPlayer;
+        SetPlayerName(model.CharacterName);
+        ChangeModel(0);
+    }
+
+    public bool IsQuickTouch { get; private set; }
+    public void InitQuickTouch()
+    {
+        IsQuickTouch = true;
+    }
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        OnBottomCollisionEnter?.Invoke(collision);
+    }
+
+    // ---- The race's result reactions (InGameManager) ----
+
+    public int ColonyId { get; private set; }
+    public int ReactionId { get; private set; }
+
+    /// <summary>Keeps the colony and reaction that the result shows.</summary>
+    public void SetColonyInformationForExtensions(int colonyId, int reactionId)
+    {
+        ColonyId = colonyId;
+        ReactionId = reactionId;
+    }
+
+    /// <summary>Plays the named animation through the racer's animator.</summary>
+    public void SetSecondSkeletonAnimationStatus(string animId, Spine.MixBlend mixBlend, bool loop, int trackIndex)
+    {
+        Animator.Play(animId);
+    }
+
+    public void GoalAnimation()
+    {
+        Animator.Play("Goal");
+    }
+
+    /// <summary>Moves the view to the given local x and y.</summary>
+    public void Move(Vector2 position)
+    {
+        transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -55,8 +56,8 @@ public class ClearPanel : MonoBehaviour
     public void Init(StageOrderDTO order)
     {
         _isRewarded = false;
-        _coinCount = order.RewardCoin;
-        _coinText.text = $"{order.RewardCoin}";
+        _coinCount = order.Coin;
+        _coinText.text = $"{order.Coin}";
 
         switch (order.RewardType)
         {
@@ -81,14 +82,14 @@ public class ClearPanel : MonoBehaviour
             bool isShowAfterAd = false;
             this.Delay(1f, (() =>
             {
-                var barrage = DemoManager.Instance.CreateObj<BulletBarrage>("BulletBarrage");
+                var barrage = ObjectPoolManager.Instance.CreateObj<BulletBarrage>("BulletBarrage");
                 // The multiplier is divided by ten, then rounded up. Example: 50 coins with a
                 // value of 15 gives ceil(51.5) = 52.
                 int rouletteGetCoin = (int) Math.Ceiling(_coinCount + rouletteMult / 10.0);
                 string getCoinStr = rouletteGetCoin.ToString();
-                DemoManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
+                ObjectPoolManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
                     arg1: rouletteGetCoin);
-                EffectManager.Instance.CreateGetCoinText(new Vector2(470, 120), getCoinStr);
+                ObjectPoolManager.Instance.CreateGetCoinText(new Vector2(470, 120), getCoinStr);
 
                 barrage.Init();
                 barrage.AddLastAction(() =>
@@ -111,14 +112,14 @@ public class ClearPanel : MonoBehaviour
             
             // Each click replaces these shared DemoManager hooks, so only the latest handler mutes
             // and unmutes audio.
-            DemoManager.Instance.InterstitialAction =
+            GRGameManager.Instance.AdService.InterstitialAction =
                 () =>
                 {
                     isShowAfterAd = true;
                     SoundManager.Instance.SetMuteAudio(true);
                 };
-            DemoManager.Instance.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
-            DemoManager.Instance.ShowRewardAd(() =>
+            GRGameManager.Instance.AdService.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
+            GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
             {
                 // 広告視聴完了時
                 DisableRewardBtn();
@@ -228,7 +229,7 @@ public class ClearPanel : MonoBehaviour
     {
         // The weights add up to 100, so they read as percentages across the six shuffled colour
         // slots (30, 40, 10, 10, 9, 1).
-        int index = RandomTool.GetProbabilityIndex(new[] {30, 40, 10, 10, 9, 1});
+        int index = Extensions.GetWeightedRandomExcluding(new List<float> {30, 40, 10, 10, 9, 1}, null);
         var data = _magnifyRateList.Find(value => value.Rate == _colorList[index]);
         return data.Value;
     }
@@ -240,5 +241,19 @@ public class ClearPanel : MonoBehaviour
         {
             duration = 0.4f
         });
+    }
+
+    /// <summary>The panel opens.</summary>
+    public IEnumerator FadeInPanel()
+    {
+        gameObject.SetActive(true);
+        yield return null;
+    }
+
+    /// <summary>The stage's reward coins show.</summary>
+    public IEnumerator ShowItem()
+    {
+        _coinText.gameObject.SetActive(true);
+        yield return null;
     }
 }

@@ -22,4 +22,23 @@ public static class Constant
     public static bool IsAdPersonalisation => IsDataCollectionAllowed;
     public static bool IsAnalytics => IsDataCollectionAllowed;
     public static bool IsSetAttribution => IsDataCollectionAllowed;
+
+    /// <summary>Seconds after a load during which the home reward button's checks are skipped.</summary>
+    public static float DisableTime = 1f;
+
+    /// <summary>Animator state names of the racers.</summary>
+    public static class Tag
+    {
+        public const string IDLE = "Idle";
+        public const string START = "Start";
+        public const string RUNDY = "Run";
+    }
+
+    /// <summary>Tags of the objects racers touch.</summary>
+    public enum TagName
+    {
+        WallL,
+        WallR,
+        Item,
+    }
 }

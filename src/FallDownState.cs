@@ -29,7 +29,7 @@ public class FallDownState : BaseState
             SetLookUp(view.ForcedLookUp);
         }
 
-        AudioManager.Instance.PlayDrillShake();
+        SoundManager.Instance.Play(AudioName.SE_DRILL_SHAKE);
         // The animator is disabled and the body set upright so the tween alone drives the fall.
         mAnimator.enabled = false;
         Transform.up = Vector3.up;
@@ -37,7 +37,7 @@ public class FallDownState : BaseState
 
         // Fall time scales with distance at 20 units per second, e.g. 10 units down takes 0.5 s.
         var duration = (transform.position - pos).magnitude / 20.0f;
-        AudioManager.Instance.PlaySE(AudioName.SE_GAMEOVER_FALLDOWN);
+        SoundManager.Instance.Play(AudioName.SE_GAMEOVER_FALLDOWN);
         // Kinematic during the tween so physics does not fight DOMove; released once the sequence
         // ends.
         _rb.isKinematic = true;
@@ -76,4 +76,16 @@ public class FallDownState : BaseState
             transform.position.y - view.RayStartHeight, transform.position.z);
     }
 
+    /// <summary>The fallen models by colour, shown when the fall ends (the drill ones for a drill racer).</summary>
+    public GameObject[] fallDownModels = new GameObject[0];
+    public GameObject[] fallDownModelsDrill = new GameObject[0];
+
+    /// <summary>The player's fall ends its race.</summary>
+    public override void OnEnd()
+    {
+        if (_model.IsPlayer)
+        {
+            InGameManager.Instance.GameOver();
+        }
+    }
 }

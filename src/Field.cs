@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using PathCreation;
 using Shared.Database.Game;
 using UnityEngine;
+using UnityEngine.AI;
 
 /// <summary>
 /// フィールドのベース
@@ -154,4 +155,83 @@ public class Field : MonoBehaviour
     [SerializeField] private Transform _needleTrapRoot;
     public bool IsGoal;
     private List<ItemSpawnPoint> _speedUpItemSpawnPointList = new List<ItemSpawnPoint>();
+
+    // Placement: where racers start, the middle, the path along the field and the nav mesh.
+    [SerializeField] private Transform _startTransform;
+    [SerializeField] private Transform _centerTransform;
+    [SerializeField] private PathCreator _curve;
+    [SerializeField] private NavMeshSurface _navMeshSurface;
+    [SerializeField] private bool _isFloor = true;
+
+    /// <summary>Where racers stand when they enter this field.</summary>
+    public Vector3 Start => _startTransform.position;
+    public Transform CenterTransform => _centerTransform;
+    public PathCreator Curve => _curve;
+    public NavMeshSurface NavMeshSurface => _navMeshSurface;
+    /// <summary>A floor field is run on with the CharacterController; other fields through the nav mesh.</summary>
+    public bool IsFloor => _isFloor;
+
+    /// <summary>Position in the stage's field list, from 0.</summary>
+    public int Index => StageManager.Instance.FieldList.IndexOf(this);
+    /// <summary>The field's level: its place in the stage, from 1.</summary>
+    public int fieldLevel => Index + 1;
+    public int FieldLevel() => fieldLevel;
+    public int CurrentScaleIndex { get; set; }
+
+    /// <summary>The blocks still on this field.</summary>
+    public List<Block> BlockList { get; } = new List<Block>();
+    /// <summary>How many blocks the field was built with.</summary>
+    public int TotalNumBlock { get; set; }
+
+    /// <summary>The field's way points: [0] where it is entered, [1] where it ends.</summary>
+    public WayPoint[] getWayPoint => GetComponentsInChildren<WayPoint>(true);
+
+    public Field GetNextField()
+    {
+        var list = StageManager.Instance.FieldList;
+        var index = list.IndexOf(this);
+        return index >= 0 && index + 1 < list.Count ? list[index + 1] : null;
+    }
+
+    /// <summary>
+    /// Moves next so that its entry way point sits on this field's end way point; its floor bounds
+    /// move with it.
+    /// </summary>
+    public void AlignEndpointToStart(Field next)
+    {
+        var delta = getWayPoint[1].transform.position - next.getWayPoint[0].transform.position;
+        next.transform.position += delta;
+        next.MinX += delta.x;
+        next.MaxX += delta.x;
+        next.MinZ += delta.z;
+        next.MaxZ += delta.z;
+    }
+
+    public PathCreator GetWayPointPathCreator(int wayPointId)
+    {
+        foreach (var wayPoint in getWayPoint)
+        {
+            if (wayPoint.n_wayPointID == wayPointId) return wayPoint.GetComponent<PathCreator>();
+        }
+        return null;
+    }
+
+    public Transform GetBlockRoot() => BlockRoot != null ? BlockRoot : transform;
+    public Transform GetPad() => _centerTransform;
+    public void AddBlock(Block block) => BlockList.Add(block);
+    public void RemoveBlock(Block block) => BlockList.Remove(block);
+
+    /// <summary>The field's blocks within 20 units of pos, nearest first.</summary>
+    public List<Block> GetNearBlock(Vector3 pos)
+    {
+        var list = BlockList.FindAll(b => Vector3.Distance(b.transform.position, pos) <= 20f);
+        list.Sort((a, b) => Vector3.Distance(a.transform.position, pos).CompareTo(Vector3.Distance(b.transform.position, pos)));
+        return list;
+    }
+
+    /// <summary>Blocks on a plain field never scale.</summary>
+    public bool IsEnableBlockScale() => false;
+
+    /// <summary>Whether pos lies over this field's floor.</summary>
+    public bool Contains(Vector3 pos) => pos.x >= MinX && pos.x <= MaxX && pos.z >= MinZ && pos.z <= MaxZ;
 }

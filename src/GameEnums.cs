@@ -55,6 +55,8 @@ public enum CharacterMovementType
     CharacterController,
     NavMeshMoving,
     NavMeshDestination,
+    ByCharacterController,
+    ByNavMeshAgent,
 }
 
 public enum CharacterStateType
@@ -85,6 +87,23 @@ public enum CharacterStateType
     BridgeOnly,
     SlopeJump,
     Trampoline,
+    None,
+    FieldGimmickLift,
+    ReturnStartPosition,
+    Fever,
+    TS,
+    Invincible,
+    MuscleStone,
+    Magnet,
+    ToyRobot,
+    TV,
+    Default,
+    Awaken,
+    Weak,
+    Gimmick,
+    MoveSpecialIdle,
+    Walk,
+    Skate,
 }
 
 public enum ColorEnum
@@ -142,6 +161,7 @@ public enum GimmickType
     Ship,
     Motorcycle,
     BridgeOnly,
+    MowingMachinery,
 }
 
 public enum GoalGimmickType
@@ -156,6 +176,11 @@ public enum InGameState
     Win,
     Lose,
     GoalGimmick,
+    START,
+    PLAYING,
+    Clear,
+    GameOver,
+    Fever,
 }
 
 public enum InterType
@@ -178,6 +203,8 @@ public enum ItemType
     SnowBallPiece,
     NeedleTrap,
     CallOpponent,
+    Shoes,
+    Max,
 }
 
 public enum JoystickType
@@ -244,6 +271,8 @@ public enum RewardType
     SkipLevel,
     SpeedUp,
     ShortCut,
+    AD,
+    Win,
 }
 
 public enum SceneName

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Cysharp.Threading.Tasks;
 using Shared.Database.Game;
 using UnityEngine;
@@ -20,20 +21,20 @@ public class GameOverPanel : MonoBehaviour
 
     public void Init(StageOrderDTO dto)
     {
-        _coinCount = dto.RewardCoin;
+        _coinCount = dto.Coin;
         // The shown amount is the maximum typing count plus 25. Example: a count of 40 shows 65.
-        _multCoinText.text = $"{(GamePrefsManager.MaxTypingCount.Value + 25).ToString()}";
+        _multCoinText.text = $"{(PlayerPrefs.GetInt("MaxTypingCount") + 25).ToString()}";
 
         _addCoinBtn.onClick.AddListener(() =>
         {
             // The count is read when the button is clicked, so the dialog, the message and the
             // floating text all use the same value.
-            var mult = GamePrefsManager.MaxTypingCount.Value;
-            DemoManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground", arg1: mult + 25);
+            var mult = PlayerPrefs.GetInt("MaxTypingCount");
+            ObjectPoolManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground", arg1: mult + 25);
             // Each click gets its own flag. Only an interstitial that plays during this click sets
             // it, which then unmutes audio and appends the mute notice.
             bool isShowAfterAd = false;
-            DemoManager.Instance.CreateObj<BulletBarrage>("BulletBarrage")
+            ObjectPoolManager.Instance.CreateObj<BulletBarrage>("BulletBarrage")
                 .Init(() =>
                 {
                     this.Delay(1f, () =>
@@ -52,30 +53,30 @@ public class GameOverPanel : MonoBehaviour
                         _addCoinBtn.interactable = false;
                     });
                 });
-            EffectManager.Instance.CreateGetCoinText(new Vector2(6, 110), (mult + 25).ToString());
+            ObjectPoolManager.Instance.CreateGetCoinText(new Vector2(6, 110), (mult + 25).ToString());
 
             // The shared DemoManager hooks are overwritten, so the handler from the button pressed
             // last wins.
-            DemoManager.Instance.InterstitialAction =
+            GRGameManager.Instance.AdService.InterstitialAction =
                 () =>
                 {
                     isShowAfterAd = true;
                     SoundManager.Instance.SetMuteAudio(true);
                 };
-            DemoManager.Instance.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
-            DemoManager.Instance.ShowRewardAd(() => { });
+            GRGameManager.Instance.AdService.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
+            GRGameManager.Instance.AdService.ShowRewardVideoAd(() => { });
         });
 
         _skipLevelBtn.onClick.AddListener(() =>
         {
             // Skip reward is level × 10 plus the stage reward. Example: level 7 with 30 coins
             // gives 100.
-            _multCoinText.text = $"{(_coinCount + GamePrefsManager.Level.Value * 10).ToString()}";
-            var level = GamePrefsManager.Level.Value;
-            DemoManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
+            _multCoinText.text = $"{(_coinCount + GameService.Player.Info.CurrentStageNum * 10).ToString()}";
+            var level = GameService.Player.Info.CurrentStageNum;
+            ObjectPoolManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
                 arg1: level * 10 + _coinCount);
             bool isShowAfterAd = false;
-            DemoManager.Instance.CreateObj<BulletBarrage>("BulletBarrage")
+            ObjectPoolManager.Instance.CreateObj<BulletBarrage>("BulletBarrage")
                 .Init(() =>
                 {
                     this.Delay(1f, () =>
@@ -92,18 +93,25 @@ public class GameOverPanel : MonoBehaviour
                         _skipLevelBtn.interactable = false;
                     });
                 });
-            DemoManager.Instance.InterstitialAction =
+            GRGameManager.Instance.AdService.InterstitialAction =
                 () =>
                 {
                     isShowAfterAd = true;
                     SoundManager.Instance.SetMuteAudio(true);
                 };
-            DemoManager.Instance.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
-            DemoManager.Instance.ShowRewardAd(() =>
+            GRGameManager.Instance.AdService.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
+            GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
             {
             });
         });
 
         _nextBtn.onClick.AddListener(() => { NextAction?.Invoke(); });
+    }
+
+    /// <summary>The panel opens.</summary>
+    public IEnumerator FadeInPanel()
+    {
+        gameObject.SetActive(true);
+        yield return null;
     }
 }

@@ -1,9 +1,7 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Game.Core.InGame;
-using Game.Core.InGame.MoveObject;
 using UnityEngine;
-using Game.Core.EffectPool;
 using Game.Util;
 using UniRx;
 
@@ -20,8 +18,8 @@ public class GoalNormalState : BaseState
         _goalGimmick = (NormalGoalGimmick)_args.Gimmick;
         gimmickManager.UpdateBestSpeed(playerManager.CurrentSpeed);
         cutInManager.IsGoal = true;
-        AudioManager.Instance.StopLoopSE();
-        AudioManager.Instance.PlaySE(AudioName.SE_GOAL_CHEERS);
+        SoundManager.Instance.StopLoopSE();
+        SoundManager.Instance.Play(AudioName.SE_GOAL_CHEERS);
         rb.velocity = Vector3.zero;
         SetLookAt();
         NormalGoal();
@@ -29,7 +27,7 @@ public class GoalNormalState : BaseState
     private void NormalGoal()
     {
         MiddleAction();
-        AudioManager.Instance.PlaySE(AudioName.SE_GOAL_NORMAL);
+        SoundManager.Instance.Play(AudioName.SE_GOAL_NORMAL);
         CreateClearEffect();
         // The max-speed cut-in is chosen only when isMax is set; otherwise the best-speed cut-in
         // plays.
@@ -68,8 +66,8 @@ public class GoalNormalState : BaseState
     private void CreateClearEffect()
     {
         cameraView.GoalCutIn();
-        var effects = EffectPool.Instance.Get(1,
-            prefab: particlePrefabs[0]).GetComponentsInChildren<ParticleSystem>();
+        var effects = ObjectPoolManager.Instance.Get(
+            particlePrefabs[0], transform).GetComponentsInChildren<ParticleSystem>();
         // The second particle system in the pooled clear effect is stopped immediately, so only
         // the others play.
         effects[1].Stop();
@@ -77,5 +75,14 @@ public class GoalNormalState : BaseState
 
     private void Consume()
     {
+    }
+
+    /// <summary>The player's goal ends its race with the clear.</summary>
+    public override void OnEnd()
+    {
+        if (_model.IsPlayer)
+        {
+            InGameManager.Instance.Clear();
+        }
     }
 }

@@ -1,12 +1,9 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Game.Core.InGame;
-using Game.Core.InGame.MoveObject;
-using Game.Core.UI.InGame;
 using UnityEngine;
 using UniRx;
 using Game.Util;
-using Game.Core.EffectPool;
 
 public class GoalState : BaseState
 {
@@ -15,8 +12,8 @@ public class GoalState : BaseState
         base.OnStart();
         gimmickManager.UpdateBestSpeed(playerManager.CurrentSpeed);
         cutInManager.IsGoal = true;
-        AudioManager.Instance.StopLoopSE();
-        AudioManager.Instance.PlaySE(AudioName.SE_GOAL_CHEERS);
+        SoundManager.Instance.StopLoopSE();
+        SoundManager.Instance.Play(AudioName.SE_GOAL_CHEERS);
         rb.velocity = Vector3.zero;
         GoalAsync().Forget();
     }
@@ -30,7 +27,7 @@ public class GoalState : BaseState
         SetLookAt();
         CreateClearEffect();
         await UniTask.Delay(1360);
-        AudioManager.Instance.PlaySE(AudioName.SE_GOAL_NORMAL);
+        SoundManager.Instance.Play(AudioName.SE_GOAL_NORMAL);
         await AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetDepertuatedEnum()).GetAnimationLength();
         AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetDepertuatedEnum());
         DOVirtual.Float(Time.timeScale, 0.6f, 0.5f, val => Time.timeScale = val);
@@ -42,9 +39,17 @@ public class GoalState : BaseState
     private void CreateClearEffect()
     {
         cameraView.GoalCutIn();
-        var effects = EffectPool.Instance.Get(1,
-            prefab: particlePrefabs[0]).GetComponentsInChildren<ParticleSystem>();
+        var effects = ObjectPoolManager.Instance.Get(
+            particlePrefabs[0], transform).GetComponentsInChildren<ParticleSystem>();
         effects[1].Stop();
     }
 
+    /// <summary>The player's goal ends its race with the clear.</summary>
+    public override void OnEnd()
+    {
+        if (_model.IsPlayer)
+        {
+            InGameManager.Instance.Clear();
+        }
+    }
 }

@@ -3,6 +3,7 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UniRx.Triggers;
 
 /// <summary>
 /// Home screen. It shows the stage name, keeps the player name, and switches between home, skins
@@ -21,14 +22,21 @@ public class HomePanel : MonoBehaviour
     [SerializeField] private GameObject _inGameStageTextObj;
     [SerializeField] private Text _inGameStageText;
     [SerializeField] private Button _homeReturnBtn;
+    // The main scene's skin, setting and useful panels.
+    [SerializeField] private GameObject _usefulPanel;
+    [SerializeField] private GameObject _skinPanel;
+    [SerializeField] private GameObject _optionPanel;
+    [SerializeField] private GameObject _buttonDemoEffectList;
     private bool _isShowStartAds;
     private bool _isShowStartAdsOnHome;
     private bool _isHomeReturn;
 
     public void Init(StageOrderDTO order)
     {
-        _stageLevelText.text = order.StageNameType.Name + "-" + DemoManager.Instance.GetLevelDTOInfo().StageName;
+        _stageLevelText.text = GRGameManager.Instance.WordService.GetText("Stage") + "-" + GameService.Player.Info.CurrentStageNum;
         Bind();
+        // The saved name fills the field.
+        _nameInputField.text = GameService.Player.Info.PlayerName;
     }
 
     private void Bind()
@@ -39,10 +47,10 @@ public class HomePanel : MonoBehaviour
         // before the first value arrives.
         var targetFilter = _notiIcon.GetOrAdd<ComponentActiveFilterAutoZero>();
         targetFilter.AddFilter();
-        GamePrefsManager.OtherNotiActive.SubscribeWithState(_notiIcon, (value, trn) =>
+        Observable.Return(PlayerPrefs.GetInt("OtherNotiActive") == 1).SubscribeWithState(_notiIcon, (value, trn) =>
         {
             // Once the option data is cleared, the icon is toggled directly instead of fading.
-            if (DataManager.IsDataCleared(typeof(OtherOptionType)))
+            if (PlayerPrefs.HasKey("OtherNotiActive") == false)
             {
                 trn.SetActive(value);
             }
@@ -58,10 +66,8 @@ public class HomePanel : MonoBehaviour
         _nameInputField.onEndEdit.AddListener(name =>
         {
             _inputFieldNameText.text = name;
-            DataManager
-                .GetRecord<GeneralConfigType>(GeneralConfigType.USER_NAME)
-                .UpdateRecordValue(name);
-            StaticKeyboardManager.Instance.SetUserName(name);
+            GameService.Player.Info.PlayerName = name;
+            GameService.Player.Save();
         });
     }
 
@@ -105,7 +111,7 @@ public class HomePanel : MonoBehaviour
             _homeReturnBtn.onClick.AddListener(() =>
             {
                 gameObject.SetActive(false);
-                DemoManager.Instance.usefulPanel.gameObject.SetActive(true);
+                _usefulPanel.SetActive(true);
                 _skinBtn.interactable = false;
 
                 _homeReturnBtn.gameObject.SetActive(false);
@@ -114,37 +120,37 @@ public class HomePanel : MonoBehaviour
                 {
                     // While the skin panel is open, a press only closes that panel and stays on
                     // the useful panel.
-                    if (DemoManager.Instance.skinPanel.isActiveAndEnabled)
+                    if (_skinPanel.activeInHierarchy)
                     {
-                        DemoManager.Instance.skinPanel.OnClickCloseBtn();
+                        _skinPanel.SetActive(false);
                         return;
                     }
 
 
-                    if (StaticKeyboardManager.Instance.buttonDemoEffectList.isActiveAndEnabled)
-                        StaticKeyboardManager.Instance.buttonDemoEffectList.Close();
+                    if (_buttonDemoEffectList.activeInHierarchy)
+                        _buttonDemoEffectList.SetActive(false);
 
-                    DemoManager.Instance.usefulPanel.gameObject.SetActive(false);
-                    DemoManager.Instance.homePanel.gameObject.SetActive(true);
+                    _usefulPanel.SetActive(false);
+                    gameObject.SetActive(true);
                     _skinBtn.interactable = true;
-                    DemoManager.Instance.homePanel.SetEvents();
+                    SetEvents();
 
                     _homeReturnBtn.gameObject.SetActive(false);
                 });
             });
 
-            DemoManager.Instance.usefulPanel.ResetWindow();
+            _usefulPanel.SetActive(false);
             // If the skin panel is already active, it is not shown again, but the return button
             // rewiring above still applies.
-            if (DemoManager.Instance.skinPanel.gameObject.activeInHierarchy) return;
-            DemoManager.Instance.skinPanel.Show((ui) =>
+            if (_skinPanel.activeInHierarchy) return;
+            _skinPanel.SetActive(true); _skinPanel.OnDisableAsObservable().First().Subscribe((ui) =>
             {
                 _skinBtn.interactable = true;
                 _homeReturnBtn.gameObject.SetActive(false);
-                DemoManager.Instance.homePanel.SetEvents();
+                SetEvents();
             });
         });
-        _settingBtn.onClick.AddListener(() => { DemoManager.Instance.optionPanel.ShowPanel(); });
+        _settingBtn.onClick.AddListener(() => { _optionPanel.SetActive(true); });
     }
 
 
@@ -157,17 +163,29 @@ public class HomePanel : MonoBehaviour
         if (_isHomeReturn)
         { // ホームからスタートする場合
             _isHomeReturn = false;
-            MaximumCocoContainer.Instance.maximumCocoPanel.TriggerProgress(_inputFieldNameText.text, "HOME", _isShowStartAds);
+            InGameManager.Instance.TriggerProgress(_inputFieldNameText.text, "HOME", _isShowStartAds);
             return;
         }
         // Start ads are shown at most once for each HomePanel instance.
         if (_isShowStartAdsOnHome == false)
         {
             _isShowStartAdsOnHome = true;
-            DemoManager.Instance.ShowStartAds();
+            InGameManager.Instance.ShowStartAds();
         }
 
         _startBtn.interactable = false;
-        MaximumCocoContainer.Instance.maximumCocoPanel.TriggerProgress(_inputFieldNameText.text, "HOME", _isShowStartAds);
+        InGameManager.Instance.TriggerProgress(_inputFieldNameText.text, "HOME", _isShowStartAds);
+    }
+
+    /// <summary>The home buttons come back, ready for the next start.</summary>
+    public void ChangeToButtonGroup()
+    {
+        _startBtn.interactable = true;
+        _skinBtn.interactable = true;
+    }
+
+    public void HidePanel()
+    {
+        gameObject.SetActive(false);
     }
 }

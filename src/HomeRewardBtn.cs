@@ -34,15 +34,15 @@ public class HomeRewardBtn : MonoBehaviour
             .AddTo(this);
         
         Observable.EveryUpdate()
-            .Where(_ => InGameProcessor.IsBoostTime)
-            .Subscribe(_ => _boostText.text = Math.Floor(InGameProcessor.BoostTime).ToString("0"))
+            .Where(_ => InGameManager.Instance.IsBoostTime)
+            .Subscribe(_ => _boostText.text = Math.Floor(InGameManager.Instance.BoostTime).ToString("0"))
             .AddTo(this);
         
         _rewardBtn.OnClickAsObservable().Subscribe(_ =>
         {
             if (_isReadyReward == false)
             {
-                InGameProcessor.StartBoost();
+                InGameManager.Instance.StartBoost();
                 BoostStartAction?.Invoke();
                 return;
             }
@@ -55,7 +55,7 @@ public class HomeRewardBtn : MonoBehaviour
         }).AddTo(this);
         
         _activeImageTrn.gameObject.SetActive(false);
-        InGameProcessor.IsReadyBoost.Subscribe(x =>
+        InGameManager.Instance.IsReadyBoost.Subscribe(x =>
         {
             if (x is true)
             {
@@ -70,7 +70,7 @@ public class HomeRewardBtn : MonoBehaviour
     
     private void CheckReadyReward()
     {
-        var isReady = InGameProcessor.RemainSecondReward == 0;
+        var isReady = InGameManager.Instance.RemainSecondReward == 0;
         // Only act on a change of state, so the spinner subscription is created once per not-ready
         // period.
         if (isReady == _isReadyReward)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Shared.Database.Game;
 using Shared.Database.Game.UI;
@@ -43,7 +44,7 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
     void ClearAction()
     {
 	    // Throws if no player is in CharacterList.
-	    var playerPresenter = CharacterManager.SharedInstance.GetPlayerPresenter();
+	    var playerPresenter = CharacterManager.Instance.GetPlayerPresenter();
 	    var characterView = playerPresenter.View;
 	    var character3dView = playerPresenter.Character3dView;
 
@@ -57,17 +58,17 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
 
     void LoseAction()
     {
-	    foreach (var character in CharacterManager.SharedInstance.CharacterList)
+	    foreach (var character in CharacterManager.Instance.CharacterList)
 	    {
 		    // This is inside the loop, so the sound plays once for each racer.
-		    var soundDto = StateManager.SoundMasterState.GetEseSoundDTOById(11);     // ゴール再生
-		    SoundManager.SharedInstance.PlayEseSound(soundDto.name);
+		    var soundDto = AudioName.SE_GOAL_NORMAL;     // ゴール再生
+		    SoundManager.Instance.Play(soundDto);
 
 		    if (character.Model.Status.CharacterId == Const.Character.CHARACTER_ID_PLAYER)
 		    {
 			    var viewCharacter      = character.View;
 			    var position           = viewCharacter.transform.localPosition;
-			    var playerMovement    = viewCharacter.gameObject.GetComponent<CharacterMovementView>();
+			    var playerMovement    = viewCharacter.gameObject.GetComponent<CharacterView>();
 
 			    // Moves the player 10 units right only while it is left of x = 280. The 3D view
 			    // below is moved 10 on each call with no limit.
@@ -76,7 +77,7 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
 				    playerMovement.Move(new Vector2(position.x + 10f, position.y));
 			    }
 
-			    var dto = DBCRepositoryFactory.CreateDBCRepository().GetCharacterDTO(character.Model.Status.CharacterId);
+			    var dto = GameService.Database.NpcDTOs.First(x => x.Id == character.Model.Status.CharacterId);
 			    viewCharacter.SetColonyInformationForExtensions(dto.colony_id, dto.reaction_id);
 			    viewCharacter.SetSecondSkeletonAnimationStatus(Const.AnimId.CUSTOM_MOVE, Spine.MixBlend.Setup, true, 0);
 
@@ -95,7 +96,7 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
 		    if (character.ViewInPagingSpineCharacter != null)
 		    {
 			    var characterView = character.ViewInPagingSpineCharacter;
-			    var dto           = DBCRepositoryFactory.CreateDBCRepository().GetCharacterDTO(character.Model.Status.CharacterId);
+			    var dto           = GameService.Database.NpcDTOs.First(x => x.Id == character.Model.Status.CharacterId);
 			    characterView.SetColonyInformationForExtensions(dto.colony_id, dto.reaction_id);
 			    characterView.SetSecondSkeletonAnimationStatus(Const.AnimId.CUSTOM_MOVE, Spine.MixBlend.Setup, true, 0);
 
@@ -116,5 +117,103 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
     {
         return CurrentInGameState.Value == InGameState.START ||
                 CurrentInGameState.Value == InGameState.PLAYING;
+    }
+
+    public Subject<Unit> OnMapLoaded { get; } = new Subject<Unit>();
+    public Subject<Unit> OnBossClear { get; } = new Subject<Unit>();
+    public Subject<Unit> OnPlayerDeathEvent { get; } = new Subject<Unit>();
+    public Subject<Unit> OnPlayerMoveSpeedIncreased { get; } = new Subject<Unit>();
+
+    /// <summary>
+    /// The player's stage order is read first, so the UI can show it when it wakes. Stage numbers
+    /// past the last order keep playing the last order.
+    /// </summary>
+    protected override void Awake()
+    {
+        base.Awake();
+        var stageService = GRGameManager.Instance.StageService;
+        var info = GameService.Player.Info;
+        if (info.CurrentStageNum < 1)
+        {
+            info.CurrentStageNum = 1;
+        }
+        var lastOrderNum = stageService.StageOrders.Max(e => e.OrderNum);
+        SetCurrentStageOrder(stageService.GetStageOrderDTOByPlayerStageNum(Math.Min(info.CurrentStageNum, lastOrderNum)));
+    }
+
+    // Builds the stage of the order and its racers, then waits for the start.
+    void Start()
+    {
+        var stageService = GRGameManager.Instance.StageService;
+        var stage = stageService.GetUnlockStageDTOByOrder(_order);
+        stageService.NowStageDTO = stage;
+        StageManager.Instance.CreateStage(stage.Id);
+        CharacterManager.Instance.CreateCharacters(stage.NpcIdList);
+        SetInGameState(InGameState.Ready);
+        OnMapLoaded.OnNext(Unit.Default);
+    }
+
+    /// <summary>The start ad, where the stage order asks for one.</summary>
+    public void ShowStartAds()
+    {
+        if (_order.IsShowStartAds == 1)
+        {
+            GRGameManager.Instance.AdService.ShowFullScreenAd();
+        }
+    }
+
+    /// <summary>
+    /// The race starts: every racer runs. The home start passes showAds for the home-return ad.
+    /// </summary>
+    public void TriggerProgress(string playerName, string from, bool showAds)
+    {
+        Debug.Log($"[InGame] start {playerName} from {from}");
+        if (showAds && _order.IsShowStartAdsOnHome == 1)
+        {
+            GRGameManager.Instance.AdService.ShowFullScreenAd();
+        }
+        foreach (var c in CharacterManager.Instance.CharacterList)
+        {
+            c.Model.SetState(CharacterStateType.Normal);
+        }
+        SetInGameState(InGameState.PLAYING);
+    }
+
+    public void Clear()
+    {
+        SetInGameState(InGameState.Clear);
+        OnBossClear.OnNext(Unit.Default);
+    }
+
+    public void GameOver()
+    {
+        SetInGameState(InGameState.GameOver);
+        OnPlayerDeathEvent.OnNext(Unit.Default);
+    }
+
+    /// <summary>After a clear: the next stage of the stage order, kept in player data.</summary>
+    public void NextStage()
+    {
+        GameService.Player.Info.CurrentStageNum++;
+        GameService.Player.Save();
+        SceneChange.Instance.SingleLoad("Main");
+    }
+
+    /// <summary>After a game over: the same stage again.</summary>
+    public void RetryStage()
+    {
+        SceneChange.Instance.SingleLoad("Main");
+    }
+
+    // The home reward button's boost: the next race starts boosted.
+    public ReactiveProperty<bool> IsReadyBoost { get; } = new ReactiveProperty<bool>(true);
+    public bool IsBoostTime => GRGameManager.Instance.StageService.IsBoostStart;
+    public float BoostTime { get; private set; }
+    public int RemainSecondReward { get; private set; }
+
+    public void StartBoost()
+    {
+        GRGameManager.Instance.StageService.IsBoostStart = true;
+        IsReadyBoost.Value = false;
     }
 }

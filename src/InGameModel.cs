@@ -1,4 +1,5 @@
 using Shared.Database.Game;
+using UniRx;
 
 /// <summary>
 /// Outside code can change ResultType only through SetResultType; Order and Stage are set only
@@ -13,6 +14,14 @@ public class InGameModel
     public StageOrderDTO Order { get; private set; }
 
     public StageDTO Stage { get; private set; }
+
+    // Reactive stage state that InGamePresenter reads and writes.
+    public IntReactiveProperty stage = new IntReactiveProperty();
+    public BoolReactiveProperty cleared = new BoolReactiveProperty();
+    public ReactiveProperty<InGameState> state = new ReactiveProperty<InGameState>();
+    public BoolReactiveProperty autoNext = new BoolReactiveProperty();
+    public BoolReactiveProperty readyToProgressNextStage = new BoolReactiveProperty();
+    public IntReactiveProperty currentStageProgress = new IntReactiveProperty();
 
     #endregion
 

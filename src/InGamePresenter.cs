@@ -25,9 +25,9 @@ public partial class InGamePresenter : MonoBehaviour
 	
 	void Awake()
 	{
-		CutSceneCameraController.Hide();
+		CameraManager.Instance.HideCutSceneCam();
 		RestrictedPlayerInputController.HideShooterUI();
-		UIReferences.Instance.InfoFieldUI.Show();
+		_view.gameObject.SetActive(true);
 		
 		_model = new InGameModel();
 		// Init runs before the subscriptions, so the first map-load or state value it sets is not
@@ -40,34 +40,34 @@ public partial class InGamePresenter : MonoBehaviour
 
         // Every subscription is tied to this component with AddTo, so the streams stop when it is
         // destroyed.
-        GameMasterScript.current.OnMapLoaded
+        InGameManager.Instance.OnMapLoaded
             .Subscribe(_ =>
             {
                 // The stage number is read again after each map load because the stage order can
                 // change between maps.
-                _model.stage.Value = GameMasterScript.gmsSingleton.getStageOrderDTO.Depth;
+                _model.stage.Value = GameService.Player.Info.CurrentStageNum;
                 PathCreatorEditor.AutoActivateMap();
             }).AddTo(this);
         
-        GameMasterScript.current.OnBossClear
+        InGameManager.Instance.OnBossClear
             .Subscribe(_ =>
             {
                 _model.cleared.Value = true;
                 
-                SoundMaster.Play("Achivement");
+                SoundManager.Instance.Play("Achivement");
                 
                 // Setting Clear drives the state switch below, so the clear panel opens through
                 // that path, not from here.
                 _model.state.Value = InGameState.Clear;
             }).AddTo(this);
 
-        GameMasterScript.gmsSingleton.OnPlayerDeathEvent
+        InGameManager.Instance.OnPlayerDeathEvent
             .Subscribe(_ =>
             {
                 _model.state.Value = InGameState.GameOver;
             }).AddTo(this);
         
-        GameMasterScript.gmsSingleton.OnPlayerMoveSpeedIncreased
+        InGameManager.Instance.OnPlayerMoveSpeedIncreased
             .Subscribe(_ =>
             {
                 _view.ShowStageProgress();
@@ -111,15 +111,15 @@ public partial class InGamePresenter : MonoBehaviour
     {
         MapReferences.ActivateCompleteChance(false);
         
-        _model.stage.Value = GameMasterScript.gmsSingleton.getStageOrderDTO.Depth;
+        _model.stage.Value = GameService.Player.Info.CurrentStageNum;
         _model.readyToProgressNextStage.Value = true;
         _model.currentStageProgress.Value = 0;
         
-        _view.Init(GameMasterScript.gmsSingleton.getStageOrderDTO);
+        _view.Init(InGameManager.Instance.Order);
 
-		UIReferences.Instance.InGameUI.ShowUITextAsTimer();
+		_view.ShowUITextAsTimer();
 		
-		UIReferences.Instance.InGameUI.ActivateAutoStageTimer();
+		_view.ActivateAutoStageTimer();
 		
 		PathCreatorEditor.AutoActivateMap();
 
@@ -146,9 +146,9 @@ public partial class InGamePresenter : MonoBehaviour
             .TakeUntilDisable(this)
             .Subscribe(_ =>
             {
-                UIReferences.Instance.InGameUI.HideUITextAsTimer();
-                UIReferences.Instance.InGameUI.DeactivateAutoStageTimer();
-				UIReferences.Instance.InGameUI.HideAutoStageTimer();
+                _view.HideUITextAsTimer();
+                _view.DeactivateAutoStageTimer();
+				_view.HideAutoStageTimer();
                 RestrictedPlayerInputController.RestrictShooterTouchEvent(RestrictedPlayerInputController.RestrictedTouchType.Rest);
                 
                 _view.ShowHomeReturnBtn();
@@ -173,21 +173,26 @@ public partial class InGamePresenter : MonoBehaviour
     {
         StartCoroutine(ClearAsync());
     }
+
+    private void GameOverAction()
+    {
+        StartCoroutine(GameOverAsync());
+    }
     
     IEnumerator GameOverAsync()
     {
-        yield return StartCoroutine(_view.ShowGameOverPanel(GameMasterScript.gmsSingleton.getStageOrderDTO));
+        yield return StartCoroutine(_view.ShowGameOverPanel(InGameManager.Instance.Order));
         
         UniTask.Void(async () =>
         {
-            if (GameDataManager.GameData.Config().UseSkinPopupAvailable == false)
+            if (PlayerPrefs.GetInt("UseSkinPopupAvailable") == 0)
             {
                 return;
             }
             
             // The skin popup shows only on stages whose depth is a multiple of 3, for example 3, 6
             // and 9, and only when the config allows it.
-            if (GameMasterScript.gmsSingleton.getStageOrderDTO.Depth % 3 == 0)
+            if (GameService.Player.Info.CurrentStageNum % 3 == 0)
             {
                 await _view.ShowNormalSkinPopup();            
             }
@@ -198,16 +203,16 @@ public partial class InGamePresenter : MonoBehaviour
     {
         // The panel coroutine finishes first, so the skin popup never overlaps the clear panel's
         // fade-in.
-        yield return StartCoroutine(_view.ShowClearPanel(GameMasterScript.gmsSingleton.getStageOrderDTO));
+        yield return StartCoroutine(_view.ShowClearPanel(InGameManager.Instance.Order));
 
         UniTask.Void(async () =>
         {
-            if (GameDataManager.GameData.Config().UseSkinPopupAvailable == false)
+            if (PlayerPrefs.GetInt("UseSkinPopupAvailable") == 0)
             {
                 return;
             }
             
-            if (GameMasterScript.gmsSingleton.getStageOrderDTO.Depth % 3 == 0)
+            if (GameService.Player.Info.CurrentStageNum % 3 == 0)
             {
                 await _view.ShowNormalSkinPopup();            
             }

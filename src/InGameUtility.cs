@@ -7,8 +7,8 @@ public class InGameUtility
     public static void PlayInGameRewardVideoAd(RewardType rewardType, Action onSuccess = null, Action onFailed = null)
     {
         // Popup name is built from the enum name, e.g. RewardType.Win gives "PopUpWin".
-        var button = new FullScreenButton("PopUpList", "PopUp" + rewardType);
-        button.SetAd(rewardType.ToString(), () =>
+        var button = GRGameManager.Instance.AdService;
+        button.ShowRewardVideoAd(() =>
         {
             onSuccess?.Invoke();
         }, onFailed);

@@ -5,8 +5,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using RunAway.Scripts.Simple;
 using Shared.Database.User;
-using UI;
-using UI.Heart;
+using Shared.Database.Game;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,6 +32,12 @@ public class InGameView : MonoBehaviour
         _stageProgressGage.fillAmount = 0f;
         // The text starts at 0 out of the stage's FieldCount, for example "0/5".
         _stageProgressText.text = $"0/{order.FieldCount}";
+        _homePanel.Init(order);
+        // The result panels wait hidden; the race's owner decides where next leads.
+        _clearPanel.gameObject.SetActive(false);
+        _gameOverPanel.gameObject.SetActive(false);
+        _clearPanel.NextAction = InGameManager.Instance.NextStage;
+        _gameOverPanel.NextAction = InGameManager.Instance.RetryStage;
     }
     
     public void HideHomePanel()
@@ -43,12 +48,41 @@ public class InGameView : MonoBehaviour
 
     public void ShowInGameStageText()
     {
-        UIReferences.Instance.TopView.ShowStageInfo();
+        _homePanel.ShowInGameStageText();
     }
     
     public void ShowHomeReturnBtn()
     {
-        UIReferences.Instance.TopView.ShowReturnBtn();
+        _homePanel.ShowHomeReturnBtn();
+    }
+
+    // The ready timer on screen, and whether the auto stage timer runs.
+    [SerializeField] private GameObject _timerObj;
+    private bool _isAutoStageTimerActive;
+
+    public void ShowUITextAsTimer()
+    {
+        _timerObj.SetActive(true);
+    }
+
+    public void HideUITextAsTimer()
+    {
+        _timerObj.SetActive(false);
+    }
+
+    public void ActivateAutoStageTimer()
+    {
+        _isAutoStageTimerActive = true;
+    }
+
+    public void DeactivateAutoStageTimer()
+    {
+        _isAutoStageTimerActive = false;
+    }
+
+    public void HideAutoStageTimer()
+    {
+        _timerObj.SetActive(false);
     }
 
     public void ShowStageProgress()
@@ -58,7 +92,7 @@ public class InGameView : MonoBehaviour
 
     public void ChangeProgressGage(int fieldCount)
     {
-        _stageProgressText.text = $"{fieldCount}/{GameMasterScript.gmsSingleton.getStageOrderDTO.FieldCount}";
+        _stageProgressText.text = $"{fieldCount}/{InGameManager.Instance.Order.FieldCount}";
 
         // A count of zero sets the gauge directly with no tween.
         if (fieldCount == 0)
@@ -68,7 +102,7 @@ public class InGameView : MonoBehaviour
         }
         
         // The ratio is the count over FieldCount, for example 2/5 = 0.4, tweened over 0.5s.
-        float ratio = (float)fieldCount / (float)GameMasterScript.gmsSingleton.getStageOrderDTO.FieldCount;
+        float ratio = (float)fieldCount / (float)InGameManager.Instance.Order.FieldCount;
         
         // Each call starts a new tween with no kill of the previous one.
         DOTween.To(() => _stageProgressGage.fillAmount, (x) => _stageProgressGage.fillAmount = x, ratio, 0.5f);
@@ -78,7 +112,7 @@ public class InGameView : MonoBehaviour
     {
         _clearPanel.Init(order);
 
-        SoundMaster.AchievementBeat();
+        SoundManager.Instance.Play("AchievementBeat");
         
         yield return StartCoroutine(_clearPanel.FadeInPanel());
         yield return new WaitForSeconds(0.5f);
@@ -94,19 +128,19 @@ public class InGameView : MonoBehaviour
 
     public IEnumerator ShowNormalSkinPopup()
     {
-        var skin = GameDataManager.GameData.Skin.GetIdRandom();
+        var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         bool isOk = false;
 
-        var userSkin = GameDataManager.GameData.Skin.GetSkinUser(skin);
+        var userSkin = GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
         // A random skin the user already owns ends the popup at once, so nothing is shown.
-        if (userSkin.IsUnlocked == true)
+        if (userSkin == true)
         {
             // With nothing shown, callers waiting on this coroutine continue straight away.
             yield break;
         }
         
-        var popup = UIReferences.Instance.GetModal<NormalSkinPopup>();
+        var popup = Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + Popup.NormalSkinPopup)).GetComponent<NormalSkinPopup>();
 
 
         // The first callback grants the skin right away. The third callback grants it through an
@@ -115,8 +149,8 @@ public class InGameView : MonoBehaviour
             () =>
             {
                 isOk = true;
-                GameDataManager.GameData.Skin.UnlockSkin(skin);
-                SoundMaster.AchievementBeat();
+                GRGameManager.Instance.SkinService.CreatePlayerSkin(skin.Id);
+                SoundManager.Instance.Play("AchievementBeat");
                 
                 popup.PlayLotteryAnimation(() =>
                 {
@@ -131,17 +165,17 @@ public class InGameView : MonoBehaviour
                     
                     // The rewarded-review ad is tried first, and the plain ad popup is used only
                     // when that did not grant the skin.
-                    await GameDataManager.GameData.AdsPopupReview("spin_pack_skins", "Spin In Game",
+                    GRGameManager.Instance.AdService.ShowRewardVideoAd(
                         () =>
                         {
                             isOkAds = true;
                             isOk = true;
                             
                             // 받기성공
-                            GameDataManager.GameData.Skin.UnlockSkin(skin);
-                            AdsManager.ShowAds("Skin_Get_Hard", null);
+                            GRGameManager.Instance.SkinService.CreatePlayerSkin(skin.Id);
+                            GRGameManager.Instance.AdService.ShowFullScreenAd();
                             
-                            SoundMaster.AchievementBeat();
+                            SoundManager.Instance.Play("AchievementBeat");
                             
                             popup.PlayLotteryAnimation(() =>
                             {
@@ -149,16 +183,16 @@ public class InGameView : MonoBehaviour
                             });        
                         }, () =>
                         {
-                        }, false);
+                        });
 
                     if (isOkAds == false)
                     {
-                        await GameDataManager.GameData.AdsPopup("spin_pack_skins", "Spin In Game",() =>
+                        GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
                         {
                             isOk = true;
                             
                             // 받기성공
-                            GameDataManager.GameData.Skin.UnlockSkin(skin);
+                            GRGameManager.Instance.SkinService.CreatePlayerSkin(skin.Id);
                             popup.PlayLotteryAnimation(() =>
                             {
                                 popup.HideSelf();
@@ -178,28 +212,28 @@ public class InGameView : MonoBehaviour
 
     public IEnumerator ShowItemPopup()
     {
-        var skin = GameDataManager.GameData.Skin.GetIdRandom();
+        var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         bool isOk = false;
 
-        var userSkin = GameDataManager.GameData.Skin.GetSkinUser(skin);
+        var userSkin = GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
-        if (userSkin.IsUnlocked == true)
+        if (userSkin == true)
         {
             yield break;
         }
         
-        var popup = UIReferences.Instance.GetModal<ItemPopup>();
+        var popup = Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + Popup.ItemPopup)).GetComponent<ItemPopup>();
         popup.Init(skin,
             () =>
             {
                 isOk = true;
-                GameDataManager.GameData.Skin.UnlockSkin(skin);
+                GRGameManager.Instance.SkinService.CreatePlayerSkin(skin.Id);
                 // In this grant path, an ad is shown after the unlock.
-                AdsManager.ShowAds("Skin_Get_Continue", null);
+                GRGameManager.Instance.AdService.ShowFullScreenAd();
             }, null,
             () =>
             {
-                GameDataManager.GameData.Skin.UnlockSkin(skin);
+                GRGameManager.Instance.SkinService.CreatePlayerSkin(skin.Id);
                 isOk = true;
             });
         popup.ShowSelf();
@@ -223,19 +257,19 @@ public class InGameView : MonoBehaviour
         bool isOk = false;
         // The review prompt is shown at most once, because the flag is set before the prompt
         // opens.
-        if (GameDataManager.GameData.Game.IsReview == true)
+        if (PlayerPrefs.GetInt("IsReview") == 1)
         {
             yield break;
         }
 
         yield return new WaitForSeconds(2f);
 
-        GameDataManager.GameData.Game.IsReview = true;
+        PlayerPrefs.SetInt("IsReview", 1);
         
         UniTask.Void(async () =>
         {
             // The wait ends only when ShowReview invokes its callback.
-            await GameDataManager.GameData.ShowReview(() => { isOk = true; }, 0);    
+            GRGameManager.Instance.ReviewService.ManualReview(false); isOk = true;    
         });
         
         yield return new WaitUntil(() => { return isOk; });
@@ -251,7 +285,7 @@ public class InGameView : MonoBehaviour
         {
             // A random 0.3 to 2.5 second delay comes before the icon pulse.
             await UniTask.Delay(UnityEngine.Random.Range(300, 2500));
-            SoundMaster.Play("Achivement");
+            SoundManager.Instance.Play("Achivement");
 
             // Five 0.25s scale tweens are chained by delay to pulse the icon between 0.7 and 0.8
             // over 1.25s, and the popup opens when the last one completes.
@@ -268,14 +302,14 @@ public class InGameView : MonoBehaviour
                 {
                     // 보물상자가 먼저 나온다면 팝업을 보여줌
                     
-                    var popup = UIReferences.Instance.GetModal<TressurePopup>();
+                    var popup = Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + nameof(TressurePopup))).GetComponent<TressurePopup>();
                     
                     
                     popup.Init(() =>
                         {
                             // Opening the treasure box is the only thing that releases the wait
                             // below.
-                            GameDataManager.GameData.Store.OpenBronzeTreasureBox();
+                            GameService.Player.Info.Coin += GameService.Database.BoxCoin.Values[0].Coin; GameService.Player.Save();
                             isOk = true;
 
                         });

@@ -1,4 +1,3 @@
-using Shared.Manager;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,8 +31,28 @@ public class ItemPopup : BasePopup
     public void Init(SkinDTO skin)
     {
         // 스킨 미리보기 렌더텍스쳐
-        Global.Service.CursorLicenseSkinViewer.CursorSkin(skin.Shop_Item_Code);
+        Debug.Log($"[ItemPopup] preview {skin.ModelName}");
         CreateRenderTexture();
+    }
+
+    /// <summary>Previews the skin; get answers onGet and close answers onClose (no ad button here).</summary>
+    public void Init(SkinDTO skin, Action onGet, Action onClose, Action onAd)
+    {
+        Init(skin);
+        GetBtn.onClick.AddListener(() => onGet?.Invoke());
+        CloseBtn.onClick.AddListener(() => onClose?.Invoke());
+    }
+
+    public IEnumerator ShowParticle()
+    {
+        yield return new WaitForSeconds(0.5f);
+    }
+
+    /// <summary>The lottery lands on the given skin.</summary>
+    public IEnumerator LotterySkinCoroutine(int skinId)
+    {
+        yield return new WaitForSeconds(1f);
+        Debug.Log($"[ItemPopup] skin {skinId}");
     }
 
     public IEnumerator ShowAnimation(Action callBack)

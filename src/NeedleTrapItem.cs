@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Trap item that keeps a list of character ids.
@@ -29,6 +30,16 @@ public class NeedleTrapItem : ItemBase
 
     protected override void OnInitialize()
     {
+    }
+
+    public QueueChecker QueueChecker { get; private set; }
+    public Transform EndOfPoint { get; private set; }
+
+    /// <summary>The trap's path: where racers queue and where the path ends.</summary>
+    public void Init(QueueChecker queueChecker, Transform endOfPoint)
+    {
+        QueueChecker = queueChecker;
+        EndOfPoint = endOfPoint;
     }
 
     protected override void OnHit(CharacterView view, CharacterModel model)

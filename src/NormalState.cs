@@ -143,6 +143,10 @@ public class NormalState : BaseState
 
     private void Move(Vector2 dir)
     {
+        // The racer runs forward (+z), steered sideways by the input, and keeps to the course.
+        _movement.Move(new Vector2(dir.x, 1f));
+        CheckCourse();
+
         var mainCharacter = StageConductor.instance.MainCharacter;
         var snowBehaviour = StageConductor.instance.SnowBehaviour;
 
@@ -170,4 +174,28 @@ public class NormalState : BaseState
     }
     #endregion
 
+    /// <summary>
+    /// Off the floor the racer falls. At the end of its own field a racer goes on to the next field;
+    /// at the end of the last field it reaches the goal.
+    /// </summary>
+    private void CheckCourse()
+    {
+        var field = _model.CurrentField;
+        if (!_controller.isGrounded && _transform.position.y < field.Start.y - 0.5f)
+        {
+            SetState(CharacterStateType.FallDown);
+            return;
+        }
+        if (_transform.position.z < field.MaxZ - 0.01f) return;
+
+        var next = field.GetNextField();
+        if (next == null)
+        {
+            SetState(CharacterStateType.Goal);
+        }
+        else
+        {
+            GetComponent<CharacterPresenter>().EnterNextField(next);
+        }
+    }
 }

@@ -73,7 +73,7 @@ public class NpcInput : MonoBehaviour
     public Vector2 GetDirection()
     {
         // フィーバー中は常に移動
-        if (GameController.Instance.StateManager.InGameState == InGameState.Fever)
+        if (InGameManager.Instance.CurrentInGameState.Value == InGameState.Fever)
         {
             // During Fever, state is ignored and the random forward move is used.
             return GetGondoraDirection();

@@ -33,8 +33,8 @@ public class ObstacleWall : MonoBehaviour
     
     if (other.CompareTag(Const.PLAYER_TAG))
     {
-      PlayerCat playerCat;
-      if(other.TryGetComponent<PlayerCat>(out playerCat))
+      CharacterPresenter playerCat;
+      if(other.TryGetComponent<CharacterPresenter>(out playerCat))
         IsPlayer = true;
       Destruction();
     }

@@ -16,6 +16,8 @@ public class PrefabManager
         var gdprPopup = Build<GDPRConfigPopup>(nameof(Popup.GDPRConfigPopup));
         gdprPopup.transform.Find("_disableImageObject").gameObject.SetActive(false);
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
+        AddStagePrefabs();
+        AddCharacterPrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -24,6 +26,183 @@ public class PrefabManager
         prefab.SetActive(false);
         prefab.AddComponent<RectTransform>();
         prefab.AddComponent<T>();
+        return prefab;
+    }
+
+    /// <summary>A prefab by name (what ObjectPoolManager hands out and the stage loads).</summary>
+    public GameObject GetPrefab(string name)
+    {
+        return Resources.Load<GameObject>(name);
+    }
+
+    public GameObject GetGimmickObjectPrefab(string name)
+    {
+        return GetPrefab(name);
+    }
+
+    public BaseBg GetBg(string name)
+    {
+        return GetPrefab(name).GetComponent<BaseBg>();
+    }
+
+    /// <summary>
+    /// The stage's prefabs: fields by FieldDTO name, the block, the goal gimmick by
+    /// StageDTO.endGimmickPrefabParent, the shortcut portal, backgrounds by BgDTO name and the pooled
+    /// effects by ObjectPoolType name.
+    /// </summary>
+    private void AddStagePrefabs()
+    {
+        Resources.Add("FieldStraight", BuildField<Field>("FieldStraight", 12f, 40f));
+        Resources.Add("FieldCurve", BuildField<Field>("FieldCurve", 12f, 40f));
+        Resources.Add("FieldWide", BuildField<Field>("FieldWide", 15f, 50f));
+        Resources.Add("FieldGoal", BuildField<Goal>("FieldGoal", 12f, 20f));
+        Resources.Add("FieldHole", BuildHoleField());
+        Resources.Add(BlockManager.BlockPrefabName, BuildBlock());
+        Resources.Add("GoalNormal", BuildGoal());
+        Resources.Add("shg", Build3D<ShortCutGimmick>("shg"));
+        foreach (var bg in new[] { "BgMountain", "BgCity", "BgBeach" })
+        {
+            Resources.Add(bg, Build3D<BaseBg>(bg));
+        }
+        foreach (ObjectPoolType type in System.Enum.GetValues(typeof(ObjectPoolType)))
+        {
+            var obj = new GameObject(type.ToString());
+            obj.SetActive(false);
+            if (type == ObjectPoolType.CharacterState) Child(obj.transform, "Text", Vector3.zero).gameObject.AddComponent<TextMesh>();
+            Resources.Add(type.ToString(), obj);
+        }
+    }
+
+    private static GameObject Build3D<T>(string name) where T : Component
+    {
+        var prefab = new GameObject(name);
+        prefab.SetActive(false);
+        prefab.AddComponent<T>();
+        return prefab;
+    }
+
+    private static Transform Child(Transform parent, string name, Vector3 localPosition)
+    {
+        var child = new GameObject(name).transform;
+        child.SetParent(parent, false);
+        child.localPosition = localPosition;
+        return child;
+    }
+
+    /// <summary>
+    /// A field: its first child holds the floor (a solid box whose scale is its size, top at y 0),
+    /// then the entry and end way points; the Field's own references are its placeholders.
+    /// </summary>
+    private static GameObject BuildField<T>(string name, float width, float depth) where T : Field
+    {
+        var prefab = new GameObject(name);
+        prefab.SetActive(false);
+        var floorRoot = Child(prefab.transform, "Floor", Vector3.zero);
+        var floor = Child(floorRoot, "FloorBox", new Vector3(0f, -0.5f, 0f));
+        floor.localScale = new Vector3(width, 1f, depth);
+        floor.gameObject.AddComponent<BoxCollider>();
+        Child(prefab.transform, "EntryPoint", new Vector3(0f, 0f, -depth / 2f)).gameObject.AddComponent<WayPoint>().n_wayPointID = 1;
+        Child(prefab.transform, "EndPoint", new Vector3(0f, 0f, depth / 2f)).gameObject.AddComponent<WayPoint>().n_wayPointID = 2;
+        prefab.AddComponent<T>();
+        prefab.transform.Find("_startTransform").localPosition = new Vector3(0f, 0f, -depth / 2f + 3f);
+        prefab.transform.Find("_centerTransform").localPosition = Vector3.zero;
+        return prefab;
+    }
+
+    /// <summary>A block: a unit trigger box a racer runs through.</summary>
+    private static GameObject BuildBlock()
+    {
+        var prefab = new GameObject(BlockManager.BlockPrefabName);
+        prefab.SetActive(false);
+        prefab.AddComponent<MeshRenderer>();
+        prefab.AddComponent<BoxCollider>().isTrigger = true;
+        prefab.AddComponent<Block>();
+        return prefab;
+    }
+
+    /// <summary>
+    /// The goal: a trigger across the course at its origin (set on the last field's end) and a
+    /// floor beyond it.
+    /// </summary>
+    private static GameObject BuildGoal()
+    {
+        var prefab = new GameObject("GoalNormal");
+        prefab.SetActive(false);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0f);
+        trigger.size = new Vector3(16f, 4f, 4f);
+        var floor = Child(prefab.transform, "Floor", new Vector3(0f, -0.5f, 10f));
+        floor.localScale = new Vector3(12f, 1f, 20f);
+        floor.gameObject.AddComponent<BoxCollider>();
+        prefab.AddComponent<NormalGoalGimmick>();
+        return prefab;
+    }
+
+    // The racer and its effects.
+    private void AddCharacterPrefabs()
+    {
+        Resources.Add(ObjectPoolManager.CharacterPrefabName, BuildCharacter());
+        Resources.Add("ClearEffect", BuildClearEffect());
+    }
+
+    /// <summary>
+    /// The racer: controller (feet at its position), agent (off until a nav mesh field), a kinematic
+    /// body, animator, input, skin, view, one component per state, and the presenter.
+    /// </summary>
+    private static GameObject BuildCharacter()
+    {
+        var prefab = new GameObject(ObjectPoolManager.CharacterPrefabName);
+        prefab.SetActive(false);
+        var controller = prefab.AddComponent<CharacterController>();
+        controller.center = new Vector3(0f, 1f, 0f);
+        prefab.AddComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+        var body = prefab.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        body.useGravity = false;
+        prefab.AddComponent<Animator>();
+        prefab.AddComponent<CharacterAnimator>();
+        prefab.AddComponent<CharacterInput>();
+        prefab.AddComponent<NpcInput>();
+        Child(prefab.transform, "Skin", Vector3.zero).gameObject.AddComponent<CharacterSkin>();
+        prefab.AddComponent<CharacterView>();
+        prefab.AddComponent<ReadyState>();
+        prefab.AddComponent<NormalState>();
+        var fallDown = prefab.AddComponent<FallDownState>();
+        fallDown.fallDownModels = new[] { Child(prefab.transform, "FallDownModel", Vector3.zero).gameObject };
+        fallDown.fallDownModelsDrill = new[] { Child(prefab.transform, "FallDownModelDrill", Vector3.zero).gameObject };
+        fallDown.fallDownModels[0].SetActive(false);
+        fallDown.fallDownModelsDrill[0].SetActive(false);
+        prefab.AddComponent<GoalState>();
+        prefab.AddComponent<GoalNormalState>();
+        prefab.AddComponent<CharacterPresenter>();
+        return prefab;
+    }
+
+    /// <summary>The goal's clear effect: two particle systems (the second is stopped when shown).</summary>
+    private static GameObject BuildClearEffect()
+    {
+        var prefab = new GameObject("ClearEffect");
+        prefab.SetActive(false);
+        Child(prefab.transform, "Confetti", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
+        Child(prefab.transform, "Sparkle", Vector3.zero).gameObject.AddComponent<ParticleSystem>();
+        return prefab;
+    }
+
+    /// <summary>
+    /// A field with a hole in its floor: a wide right lane (x -2..6, the start on it) and a narrow
+    /// left lane (x -6..-4.5); a racer steered into the gap between them falls.
+    /// </summary>
+    private static GameObject BuildHoleField()
+    {
+        var prefab = BuildField<Field>("FieldHole", 12f, 40f);
+        var floorRoot = prefab.transform.GetChild(0);
+        var right = floorRoot.Find("FloorBox");
+        right.localPosition = new Vector3(2f, -0.5f, 0f);
+        right.localScale = new Vector3(8f, 1f, 40f);
+        var left = Child(floorRoot, "FloorBoxLeft", new Vector3(-5.25f, -0.5f, 0f));
+        left.localScale = new Vector3(1.5f, 1f, 40f);
+        left.gameObject.AddComponent<BoxCollider>();
         return prefab;
     }
 }

@@ -13,5 +13,11 @@ public class RateCube : MonoBehaviour
     
     public void Init(int index)
     {
+        Level = index;
+        Rate = 1f + index * 0.1f;
+        _rateText.text = "x" + Rate.ToString("0.0");
     }
+
+    /// <summary>The cube's place in the goal's row, from 0.</summary>
+    public int Level { get; private set; }
 }

@@ -23,4 +23,11 @@ public class ReadyState : BaseState
 
         StageConductor.instance.Generate();
     }
+
+    /// <summary>The racer waits at the start of the stage, idle.</summary>
+    private async UniTask StageIntroStart()
+    {
+        PlayAnimation(Constant.Tag.IDLE);
+        await UniTask.Yield();
+    }
 }

@@ -32,6 +32,18 @@ public class SceneChange
                 new GameObject("Auth").AddComponent<AuthController>();
                 new GameObject("Att").AddComponent<AttManager>();
                 break;
+            // The main scene: loaded by the loading flow, reloaded from the home panel.
+            case Constant.SceneName.Start:
+            case "Main":
+                new GameObject("InGameManager").AddComponent<InGameManager>();
+                new GameObject("StageManager").AddComponent<StageManager>();
+                new GameObject("CharacterManager").AddComponent<CharacterManager>();
+                new GameObject("BlockManager").AddComponent<BlockManager>();
+                new GameObject("CameraManager").AddComponent<CameraManager>();
+                new GameObject("NavMeshManager").AddComponent<NavMeshManager>();
+                new GameObject("ObjectPoolManager").AddComponent<ObjectPoolManager>();
+                new GameObject("InGame").AddComponent<InGamePresenter>();
+                break;
         }
     }
 }

@@ -1,9 +1,6 @@
 using Cysharp.Threading.Tasks;
-using EllaLin.Utilities;
 using EllaLin.Utilities.Constant;
 using DG.Tweening;
-using Game;
-using Game.Timer;
 using UnityEngine;
 
 public class ShortCutGimmick : MonoBehaviour
@@ -14,6 +11,20 @@ public class ShortCutGimmick : MonoBehaviour
 
     public Vector3 DoorwayPointPosition => _doorwayPoint.localPosition;
     public Vector3 PortalPointPosition  => _portalPoint.localPosition;
+
+    /// <summary>The cameras, as this portal names them.</summary>
+    private CameraManager ApplicationObjects => CameraManager.Instance;
+
+    /// <summary>The stage content row that asked for this portal.</summary>
+    public Shared.Database.Game.StageContentDTO StageContent { get; private set; }
+
+    /// <summary>Becomes the row's portal, hidden until a racer takes the shortcut.</summary>
+    public void Init(Shared.Database.Game.StageContentDTO stageContent)
+    {
+        StageContent = stageContent;
+        stageContent.EntryShortCutGimmick = this;
+        Hide();
+    }
     
     public void Show()
     {

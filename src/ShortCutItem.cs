@@ -1,12 +1,8 @@
 using System;
 using System.Threading;
-using Constant;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Game;
-using FENRARA;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Pickup the character presses by standing on its button; once pressed, it waits for a rewarded ad
@@ -66,7 +62,7 @@ public class ShortCutItem : ItemBase
     {
         // Tied to the character's destroy token so the press and the ad wait stop when the
         // character is destroyed.
-        OnPressedButtonAsync(view.DestroyCancellationToken).Forget();
+        OnPressedButtonAsync(view.GetCancellationTokenOnDestroy()).Forget();
     }
 
     protected override void OnExit(CharacterView view, CharacterModel model)
@@ -124,13 +120,13 @@ public class ShortCutItem : ItemBase
         var loadingImageRotation = Quaternion.Euler(0, 0, 270);
         // Each pass spins the loading image a relative 270 degrees at 800 degrees per second, then
         // checks ad readiness again, so readiness is noticed only between spins.
-        while (!InGameRewardAd.IsReady)
+        while (!GRGameManager.Instance.AdService.IsRewardReady())
         {
             await _loadingImageRoot.DORotateQuaternion(loadingImageRotation, _loadingImageRollSpeed).
             SetRelative(true).SetSpeedBased().ToUniTask(cancellationToken: token);
         }
 
-        PlayAcquiringZone(EffectType, CharacterView.Transform);
+        PlayAcquiringZone(EffectType, CharacterView.transform);
 
         _isGotItem = true;
     }   

@@ -21,6 +21,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
     public List<Field> FieldList { get; set; }
     public List<BaseGimmick> GimmickList { get; set; }
     public BaseGoalGimmick GoalGimmick { get; set; }
+    /// <summary>The points where NPCs make their calls.</summary>
+    [field: SerializeField] public Transform[] AI_CallPoints { get; private set; } = new Transform[0];
     /// <summary>
     /// Throws when FieldList is empty, so read it only after at least one field has been created.
     /// </summary>
@@ -40,6 +42,9 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
     public void CreateStage(int stageId)
     {
         StageDTO stageDto = GameDatabaseManager.GetStageDto(stageId);
+        Stage = stageDto;
+        FieldList = new List<Field>();
+        GimmickList = new List<BaseGimmick>();
 
         _blueSeaObj.SetActive(stageDto.blueSea);
         _greenSeaObj.SetActive(stageDto.greenSea);
@@ -74,7 +79,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                 fieldObj.transform.SetParent(_stageRoot);
 
                 Field field = fieldObj.GetComponent<Field>();
-                field.Initialize(fieldDto);
+                field.Init(stageContentDto);
 
                 // フィールドのギミック
                 foreach (GimmickDTO gimmickDto in (List<GimmickDTO>) GameDatabaseManager.GetGimmickDtoList())
@@ -113,6 +118,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                     prevField.AlignEndpointToStart(currentField);
                     Debug.Log(prevField.getWayPoint[1].n_wayPointID + " -> " + currentField.getWayPoint[0].n_wayPointID);
                 }
+
+                BlockManager.Instance.CreateBlocks(field);
             }
             else
             {
@@ -125,11 +132,14 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                     
                     var bgm = stageDto.endBgmId;
 
-                    GoalGimmick = ResourcesManager.Instance.CreateGimmick<BaseGoalGimmick>(stageDto.endGimmickPrefabParent);
+                    GoalGimmick = ObjectPoolManager.Instance.CreateGimmick<BaseGoalGimmick>(stageDto.endGimmickPrefabParent);
                     GoalGimmick.Init(stageDto.stageId, stageDto.endGimmickOptionItemId, bgm);
                 }
             }
         }
+
+        SetCurrentField(FieldList[0]);
+        NavMeshManager.Instance.SetupNavMesh();
     }
 
     string GetGimmickName(GimmickDTO gimmickDto, int stageIndex)
@@ -183,8 +193,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
         QueueChecker queueChecker = path.transform.GetComponentInChildren<QueueChecker>();
         Transform endOfPoint = path.transform.GetComponentInChildren<EndOfPath>().transform;
 
-        NeedleTrap needleTrap = Instantiate(Resources.Load<GameObject>("AwakenNeedleTrap"), path.transform.Find("StartOfPath").position, Quaternion.identity)
-            .GetComponent<NeedleTrap>();
+        NeedleTrapItem needleTrap = Instantiate(Resources.Load<GameObject>("AwakenNeedleTrap"), path.transform.Find("StartOfPath").position, Quaternion.identity)
+            .GetComponent<NeedleTrapItem>();
 
         Transform needle = needleTrap.transform.Find("Needle");
         BoxCollider needleCol = needle.GetComponent<BoxCollider>();
@@ -216,7 +226,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
 	        if (!stageContentDto.shortcut) continue;
             // One shortcut gimmick is spawned for each content row flagged as a shortcut, before
             // any fields exist.
-            ShortcutGimmick shortcutGimmick = Instantiate(PrefabManager.Instance.GetGimmickObjectPrefab("shg"), _stageRoot).GetComponent<ShortcutGimmick>();
+            ShortCutGimmick shortcutGimmick = Instantiate(PrefabManager.Instance.GetGimmickObjectPrefab("shg"), _stageRoot).GetComponent<ShortCutGimmick>();
 
             shortcutGimmick.Init(stageContentDto);
         }
@@ -234,5 +244,22 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
             
             bg.Init(dto);
 	    }
+    }
+
+    /// <summary>Master data for building the stage.</summary>
+    StageService GameDatabaseManager => GRGameManager.Instance.StageService;
+
+    /// <summary>The stage being played.</summary>
+    public StageDTO Stage { get; private set; }
+    /// <summary>The stage's index in master data (the suffix of its prefab names).</summary>
+    public int StageIndex => Stage.stageIndex;
+    /// <summary>The field the player is on.</summary>
+    public Field CurrentField { get; private set; }
+    /// <summary>Scales every racer's speed.</summary>
+    public float _gameSpeed = 1f;
+
+    public void SetCurrentField(Field field)
+    {
+        CurrentField = field;
     }
 }

@@ -285,4 +285,33 @@ public class StageService
 		}
 		return result;
 	}
+
+	/// <summary>
+	/// Stage building lookups (StageManager's master data): the stage, its content rows in order,
+	/// and the gimmick, goal gimmick and background tables.
+	/// </summary>
+	public StageDTO GetStageDto(int id)
+	{
+		return Stages.First(dto => dto.Id == id);
+	}
+
+	public List<StageContentDTO> GetStageContentDtoList(int stageId)
+	{
+		return GameService.Database.StageContent.Values.Where(dto => dto.StageId == stageId).OrderBy(dto => dto.Id).ToList();
+	}
+
+	public List<GimmickDTO> GetGimmickDtoList()
+	{
+		return GameService.Database.Gimmicks.ToList();
+	}
+
+	public List<GoalGimmickDTO> GetGoalGimmickDtoList()
+	{
+		return GameService.Database.GoalGimmick.Values.ToList();
+	}
+
+	public List<BgDTO> GetBgDtoList()
+	{
+		return GameService.Database.Bg.Values.ToList();
+	}
 }

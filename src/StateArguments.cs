@@ -24,4 +24,12 @@ public struct StateArguments
         View = view;
         Agent = agent;
     }
+
+    /// <summary>The effect state this bundle announces when it is added to a racer's effects.</summary>
+    public CharacterStateType Added { get; set; }
+    /// <summary>The gimmick the racer is riding, or the goal gimmick it reached.</summary>
+    public MonoBehaviour Gimmick => Model.CurrentGimmick != null ? Model.CurrentGimmick : Model.NormalGoalGimmick;
+
+    /// <summary>The NPC caller that moves an NPC racer on.</summary>
+    public NPCCaller NPC { get; set; }
 }

@@ -74,6 +74,28 @@ public class NormalGoalGimmick : BaseGoalGimmick
             return null;
         return rateCube.transform;
     }
+
+    // Snow effects the goal state shows at once; none on the plain goal.
+    [System.NonSerialized] public NormalGoalSnowBall smallSnowFlow;
+    [System.NonSerialized] public NormalGoalSnowBall bigSnowFlow;
+
+    public bool IsAnimalShown { get; private set; }
+
+    public bool IsGimmickEnable() => isUse;
+
+    public void CompleteShowAnimal()
+    {
+        IsAnimalShown = true;
+    }
+
+    /// <summary>A racer crossing the goal line reaches the goal: its state becomes Goal.</summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        var presenter = other.GetComponentInParent<CharacterPresenter>();
+        if (presenter == null || presenter.Model == null) return;
+        presenter.Model.NormalGoalGimmick = this;
+        presenter.Model.SetState(CharacterStateType.Goal);
+    }
 }
 public partial class NormalGoalSnowBall : MonoBehaviour
 {
@@ -112,6 +134,17 @@ public partial class NormalGoalSnowBall : MonoBehaviour
         transform.localScale = new Vector3(1f, 1f, 1f);
         CreateClearEffect();
     }
+
+    public void ForcedShow()
+    {
+        gameObject.SetActive(true);
+        transform.localScale = Vector3.one;
+    }
+
+    private void CreateClearEffect()
+    {
+        ObjectPoolManager.Instance.GetObj(ObjectPoolType.ItemGetEffect, transform);
+    }
 }
 public abstract class ItemBase : MonoBehaviour
 {
@@ -129,8 +162,38 @@ public abstract class ItemBase : MonoBehaviour
     {
         OnInitialize();
     }
+
+    // Consumption and what the item carries, as the states read them.
+    private bool _isConsumed;
+    public bool GetIsConsumed() => _isConsumed;
+    public void SetIsConsumed() => _isConsumed = true;
+    public virtual object GetNextItemData() => null;
+    public virtual UniTask Collect()
+    {
+        SetIsConsumed();
+        gameObject.SetActive(false);
+        return UniTask.CompletedTask;
+    }
+
+    /// <summary>The path the item stands on.</summary>
+    public ItemTargetField targetField => GetComponentInChildren<ItemTargetField>(true);
+    public string ItemName { get; private set; }
+    public void Init(string itemName)
+    {
+        ItemName = itemName;
+    }
+    /// <summary>The racer that last stepped on the item.</summary>
+    protected CharacterView CharacterView { get; private set; }
+    /// <summary>The effect shown when the item is acquired.</summary>
+    public virtual ObjectPoolType EffectType => ObjectPoolType.ItemGetEffect;
+    /// <summary>Shows the acquisition effect on the target.</summary>
+    protected void PlayAcquiringZone(ObjectPoolType effectType, Transform target)
+    {
+        ObjectPoolManager.Instance.GetObj(effectType, target);
+    }
     public void OnHitCharacter(CharacterView view, CharacterModel model)
     {
+        CharacterView = view;
         OnHit(view, model);
     }
     public void OnExitCharacter(CharacterView view, CharacterModel model)
@@ -152,6 +215,8 @@ public class ItemSpawnPoint : MonoBehaviour
     {
         IsSpawnDisabled = true;
     }
+
+    public Transform CachedTransform => transform;
 }
 public abstract partial class ItemsEffectBase
 {
@@ -228,6 +293,14 @@ public abstract partial class ItemsEffectBase
             return;
         onCancel();
     }
+
+    /// <summary>Waits for the effect's end condition, then expires it.</summary>
+    private async UniTask StartItemEffect(ItemBase item, CancellationToken token)
+    {
+        await EffectEndCondition(item, token);
+        _isStart = false;
+        OnExpireEffect(item);
+    }
 }
 public partial class NPCCaller
 {
@@ -239,22 +312,22 @@ public partial class NPCCaller
             return;
         // This draw is taken but not passed to the calls below.
         float random = UnityEngine.Random.Range(0f, 1f);
-        for (int i = 0; i < GimmickManager.Instance.AI_CallPoints.Length; i++)
+        for (int i = 0; i < StageManager.Instance.AI_CallPoints.Length; i++)
         {
-            ExceCall(_model.CharacterOwner.CurrentField.CurrentFieldLevel, _model, GimmickManager.Instance.AI_CallPoints[i]);
+            ExceCall(_model.CurrentField.FieldLevel(), _model, StageManager.Instance.AI_CallPoints[i]);
         }
     }
     private void ForceClearGimmick(CharacterModel model, int fieldLevel)
     {
-        if (!IsWinningProbabilityDrawing(Instance.DataTable.GoalGimmickData_List[model.SelectGimmickID].win_probability))
+        if (!IsWinningProbabilityDrawing(GRGameManager.Instance.ParameterService.GetParam("GoalGimmickWinProbability")))
             return;
-        model.CharacterOwner.CurrentField.CurrentGoalGimmick.ForceClearGimmick(3, CharacterType.User);
+        StageManager.Instance.GoalGimmick.ForceClearGimmick(3, CharacterType.User);
     }
     private bool IsWinningProbabilityDrawing(float probability)
     {
         // Without solo PvE mode the draw is 7 minus Random.Range(0, 7), an int from 1 to 7, so the
         // goal is cleared when that value is at least the table's win_probability; a probability
         // of 7 wins 1 in 7 draws, and 1 or less always wins.
-        return (!Instance.SoloPvEMode.IsEnable ? (7 - UnityEngine.Random.Range(0, 7)) : (7 - Utility.GetHistoryBasedRandom(Instance.SoloPvEMode.CurrentRoundLossStreak))) >= probability;
+        return (7 - UnityEngine.Random.Range(0, 7)) >= probability;
     }
 }

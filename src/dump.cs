@@ -142,4 +142,34 @@ public class BaseGoalGimmick : MonoBehaviour
 	// Methods
 
 	public virtual void Init() { }
+
+	// State the goal variants share.
+	protected bool isUse;
+	protected bool canScoreAdd;
+	protected int scaleIndex;
+	/// <summary>The field the goal ends.</summary>
+	protected Field field;
+	protected object gimmickData;
+
+	public int StageId { get; private set; }
+	public int OptionItemId { get; private set; }
+	public int BgmId { get; private set; }
+
+	/// <summary>
+	/// Sets the goal up for the stage and places it where the stage's last field ends.
+	/// </summary>
+	public virtual void Init(int stageId, int optionItemId, int bgmId)
+	{
+		StageId = stageId;
+		OptionItemId = optionItemId;
+		BgmId = bgmId;
+		field = StageManager.Instance.FieldList[^1];
+		transform.position = field.getWayPoint[1].transform.position;
+	}
+
+	/// <summary>Clears the goal at once for a racer.</summary>
+	public virtual void ForceClearGimmick(int count, CharacterType type)
+	{
+		canScoreAdd = false;
+	}
 }

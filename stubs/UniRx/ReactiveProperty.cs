@@ -9,10 +9,11 @@ namespace UniRx
         T Value { get; }
     }
 
-    public class ReactiveProperty<T> : IReadOnlyReactiveProperty<T>
+    public class ReactiveProperty<T> : IReadOnlyReactiveProperty<T>, IDisposable
     {
         readonly System.Reactive.Subjects.Subject<T> changed = new System.Reactive.Subjects.Subject<T>();
         T value;
+        bool disposed;
 
         public ReactiveProperty() { }
 
@@ -32,8 +33,21 @@ namespace UniRx
 
         public IDisposable Subscribe(IObserver<T> observer)
         {
+            if (disposed)
+            {
+                observer.OnCompleted();
+                return System.Reactive.Disposables.Disposable.Empty;
+            }
             observer.OnNext(value);
             return changed.Subscribe(observer);
+        }
+
+        /// <summary>Completes the subscribers; later subscribers are completed at once.</summary>
+        public void Dispose()
+        {
+            if (disposed) return;
+            disposed = true;
+            changed.OnCompleted();
         }
     }
 }

@@ -27,6 +27,7 @@ namespace UnityEngine
         bool played;
 
         public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
         public int layerCount => 1;
 
         static Animator() { Engine.Animating += Tick; }
@@ -103,5 +104,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
         public void SetFloat(int id, float value) => parameters[id] = value;
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
+        public void SetLayerWeight(int layerIndex, float weight) { }
     }
 }

@@ -7,6 +7,8 @@ namespace UnityEngine
     {
         [SerializeField] List<Material> m_Materials = new List<Material>();
 
+        [field: SerializeField] public bool enabled { get; set; } = true;
+
         /// <summary>The first material; a blank one is made if the renderer has none.</summary>
         public Material material
         {

@@ -39,11 +39,11 @@ public class MasterDataTests : DataTest
         var master = Read();
         Assert.Equal(new[] { 1, 2, 3 }, master.Stage.Values.Select(s => s.Id));
         Assert.Equal(new[] { 1, 2, 3, 4 }, master.StageOrder.Values.Select(o => o.OrderNum));
-        Assert.Equal(11, master.StageContent.Values.Count);
+        Assert.Equal(13, master.StageContent.Values.Count);
         Assert.All(master.Stage.Values, s => Assert.Single(master.StageContent.Values, c => c.StageId == s.Id && c.endGimmickId > 0));
         Assert.Equal(new[] { 4, 3, 3 }, new[] { SkinType.Normal, SkinType.Item, SkinType.Special }.Select(t => master.Skin.Values.Count(s => s.SkinType == (int)t)));
         var stage = master.Stage.Values[2];
-        Assert.Equal((1, "2,3", true, "GoalNormal"), (stage.BoostType, stage.NpcIdList, stage.greenSea, stage.endGimmickPrefabParent));
+        Assert.Equal((1, "3,4", true, "GoalNormal"), (stage.BoostType, stage.NpcIdList, stage.greenSea, stage.endGimmickPrefabParent));
         Assert.Equal((45.5f, RewardType.GachaSkin), (master.StageOrder.Values[2].AutoAdInterval, master.StageOrder.Values[2].RewardType));
         Assert.Equal(1.5f, master.Parameter.Values.Single(p => p.Keyword == "ItemSpeedUpRate").Number);
         Assert.True(master.Skin.Values[0].IsVersionUnlock);

@@ -80,6 +80,8 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
+        public void SetLookRotation(Vector3 view) => this = LookRotation(view);
+
         // Z axis along forward, Y axis as near to upwards as it can be.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {

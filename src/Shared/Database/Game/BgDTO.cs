@@ -7,4 +7,8 @@ public class BgDTO : MasterVO
 {
     public int Id;
     public string Name;
+    /// <summary>The stage this background belongs to.</summary>
+    public int stageId;
+
+    public string bgName => Name;
 }

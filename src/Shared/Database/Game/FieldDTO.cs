@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 namespace Shared.Database.Game
 {
     /// <summary>
@@ -7,5 +9,12 @@ namespace Shared.Database.Game
     {
         public int Id;
         public string Name;
+
+        /// <summary>Comma-separated stage content ids whose field gets its traps.</summary>
+        public string ExistingTrap;
+
+        public int fieldId => Id;
+        public string name => Name;
+        public List<int> existingTrap => string.IsNullOrEmpty(ExistingTrap) ? new List<int>() : ExistingTrap.Split(',').Select(int.Parse).ToList();
     }
 }

@@ -43,6 +43,7 @@ namespace Shared.Database.Game
         public IReadOnlyList<FieldDTO> Fields => Field.Values;
         public IReadOnlyList<GimmickDTO> Gimmicks => Gimmick.Values;
         public IReadOnlyList<AfterGimmickDTO> AfterGimmicks => AfterGimmick.Values;
+        public IReadOnlyList<NpcDTO> NpcDTOs => Npc.Values;
 
         public override void Init()
         {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 namespace Shared.Database.Game
 {
     /// <summary>
@@ -17,5 +19,10 @@ namespace Shared.Database.Game
         public string objectParentCategory;
         /// <summary>Text id ending in three digits, e.g. "g012".</summary>
         public string gimmicktId;
+
+        /// <summary>Comma-separated ids of the fields the gimmick may be placed on.</summary>
+        public string FieldIds;
+
+        public List<int> fieldId => string.IsNullOrEmpty(FieldIds) ? new List<int>() : FieldIds.Split(',').Select(int.Parse).ToList();
     }
 }

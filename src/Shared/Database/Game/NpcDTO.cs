@@ -16,4 +16,10 @@ public class NpcDTO : MasterVO
     public float ChangeDirectionSpeed;
     public float ChaseProbability;
     public int NextGimmickMoveLimit;
+
+    public float GetMoveSpeed() => MoveSpeed;
+
+    // The reaction the racer shows on the result.
+    public int colony_id;
+    public int reaction_id;
 }

@@ -23,5 +23,17 @@ namespace Shared.Database.Game
         public int endGimmickId;
         /// <summary>Way point whose path carries this row's item or trap.</summary>
         public int targetWayPoint;
+
+
+        // The row as the stage builder and Field read it.
+        public int stageContentId => Id;
+        public int fieldId => FieldId;
+        public bool shortcut => IsShowShortcut != 0;
+        public bool ExistSpeedUpItem => IsShowSpeedup != 0;
+        public bool ExistShortCutItem => IsShowShortcut != 0;
+        public bool ExistNeedleTrap => IsShowNeedle != 0;
+        /// <summary>The shortcut portals made for this row, if any.</summary>
+        public ShortCutGimmick EntryShortCutGimmick { get; set; }
+        public ShortCutGimmick ExitShortCutGimmick { get; set; }
     }
 }

@@ -22,5 +22,9 @@ namespace Shared.Database.Game
         /// <summary>Prefab of the goal gimmick.</summary>
         public string endGimmickPrefabParent;
         public int endGimmickOptionItemId;
+
+
+        /// <summary>The stage's id, as the stage builder names it.</summary>
+        public int stageId => Id;
     }
 }

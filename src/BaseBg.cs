@@ -1,0 +1,16 @@
+using Shared.Database.Game;
+using UnityEngine;
+
+/// <summary>
+/// A background piece of a stage, made from its Bg master row.
+/// </summary>
+public class BaseBg : MonoBehaviour
+{
+    public BgDTO Dto { get; private set; }
+
+    public virtual void Init(BgDTO dto)
+    {
+        Dto = dto;
+        gameObject.name = dto.Name;
+    }
+}

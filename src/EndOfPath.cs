@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the end of a way-point path.
+/// </summary>
+public class EndOfPath : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Placement data of a goal gimmick.
+/// </summary>
+public class GoalGimmickData
+{
+    public GoalGimmickTrnData gimmick_trn;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Sound effect names of the racers' pickups.
+/// </summary>
+public static class SEType
+{
+    public const string PlayerGemGet = "PlayerGemGet";
+    public const string PlayerGemGet10 = "PlayerGemGet10";
+    public const string PlayerGemGet100 = "PlayerGemGet100";
+}

@@ -1,0 +1,17 @@
+namespace Shared.Database.Game.UI.InGameHeader
+{
+    /// <summary>
+    /// The countdown shown in the in-game header after the single countdown.
+    /// </summary>
+    public class StartMultipleCountDirection
+    {
+        public static StartMultipleCountDirection StartMultipleCountController { get; } = new StartMultipleCountDirection();
+
+        public bool IsStarted { get; private set; }
+
+        public void StartCountDirection()
+        {
+            IsStarted = true;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The beam skins of the TV effect.
+/// </summary>
+public enum TVSkinId
+{
+    Default,
+}
