@@ -94,12 +94,13 @@ public class Block : MonoBehaviour
         _trail = GetComponent<TrailRenderer>();
     }
 
-    /// <summary>A racer running into the block takes it into its block gauge.</summary>
+    /// <summary>A racer running into the block takes it into its block gauge, up to the gauge's limit.</summary>
     private void OnTriggerEnter(Collider other)
     {
         if (IsUsed == null || !IsUsed.Value) return;
         var presenter = other.GetComponentInParent<CharacterPresenter>();
         if (presenter == null || presenter.Model == null) return;
+        if (presenter.Model.BlockCount.Value >= presenter.Model.LimitBlockCount) return;
         presenter.Model.IncreaseBlockCount();
         SetUsed(false);
     }

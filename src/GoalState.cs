@@ -30,7 +30,7 @@ public class GoalState : BaseState
         SoundManager.Instance.Play(AudioName.SE_GOAL_NORMAL);
         await AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetDepertuatedEnum()).GetAnimationLength();
         AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetDepertuatedEnum());
-        DOVirtual.Float(Time.timeScale, 0.6f, 0.5f, val => Time.timeScale = val);
+        DOVirtual.Float(Time.timeScale, 0.6f, 0.5f, val => Time.timeScale = val).SetLink(gameObject);
         // Time is slowed to 0.6 and the character switches to special idle once the result screen
         // is shown.
         SetState(CharacterStateType.MoveSpecialIdle);

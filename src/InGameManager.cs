@@ -144,6 +144,8 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
     // Builds the stage of the order and its racers, then waits for the start.
     void Start()
     {
+        // The last goal's slow motion ends with its race.
+        Time.timeScale = 1f;
         var stageService = GRGameManager.Instance.StageService;
         var stage = stageService.GetUnlockStageDTOByOrder(_order);
         stageService.NowStageDTO = stage;

@@ -71,11 +71,10 @@ public partial class InGamePresenter : MonoBehaviour
             .Subscribe(_ =>
             {
                 _view.ShowStageProgress();
-                // The gauge shows the count from before the increment: the first speed-up shows
-                // 0/N and the second shows 1/N.
-                _view.ChangeProgressGage(_model.currentStageProgress.Value);
-                
+                // The count goes up first, so the gauge shows the fields passed: 1/N on the second field.
                 _model.currentStageProgress.Value = _model.currentStageProgress.Value + 1;
+                
+                _view.ChangeProgressGage(_model.currentStageProgress.Value);
                 
             }).AddTo(this);
         
