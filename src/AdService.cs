@@ -12,6 +12,8 @@ public class AdService
     private MAXVideoAd MAXVideoAdInstace;
     private MAXAppOpenAd MAXAppOpenAdInstance;
     public bool IsMaxInitialized;
+    // The debug menu's switch for interstitials.
+    public bool IsShowInterstitialAds = true;
     #endregion
     private IDisposable _timeoutDisposable;
     #region private method

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-using Shared.Define;
-using Shared.Database.Player;
+using System;
 
 /// <summary>
 /// Debug switches kept in PlayerPrefs; each setter saves immediately so the value persists if the
@@ -25,7 +24,7 @@ public static class DebugService
         // GetManualDiffTime parses it back.
         PlayerPrefs.SetString(ManualDiffTimeKey, manualDiffTIme.ToString());
 
-        GameRepository.Save();
+        PlayerPrefs.Save();
     }
     
     // --------------------------------
@@ -43,7 +42,7 @@ public static class DebugService
         set
         {
             PlayerPrefs.SetInt(IsSkipPurchaseKey, value ? 1 : 0);
-            GameRepository.Save();
+            PlayerPrefs.Save();
         }
     }
 
@@ -60,7 +59,7 @@ public static class DebugService
         set
         {
             PlayerPrefs.SetInt(IsDebugRemoveAdModeKey, value ? 1 : 0);
-            GameRepository.Save();
+            PlayerPrefs.Save();
         }
     }
     
@@ -75,7 +74,7 @@ public static class DebugService
         set
         {
             PlayerPrefs.SetInt(IsForceUpdateMasterKey, value ? 1 : 0);
-            GameRepository.Save();
+            PlayerPrefs.Save();
         }
     }
     
@@ -91,7 +90,7 @@ public static class DebugService
         set
         {
             PlayerPrefs.SetString(MasterEnvKey, value);
-            GameRepository.Save();
+            PlayerPrefs.Save();
         }
     }
     
@@ -99,6 +98,16 @@ public static class DebugService
     /// <summary>
     /// 保存されている時間の取得
     /// </summary>
+    /// <summary>
+    /// The manual clock: the game's time shifted by the saved offset (seconds). Setting it turns
+    /// manual time on.
+    /// </summary>
+    public static DateTime ManualTime
+    {
+        get => TimeService.Instance.GetJstDateTime();
+        set => SetManualDateTime(true, (long)(value - TimeService.Instance.GetRealJstDateTime()).TotalSeconds);
+    }
+
     public static long GetManualDiffTime()
     {
         var manualDiffTimeString = PlayerPrefs.GetString(ManualDiffTimeKey);

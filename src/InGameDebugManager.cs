@@ -23,7 +23,7 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
         // ステージを指定しない場合はそのギミックを返す
         if (!_isGimmickSpecify)
         {
-            return gimmickDto.name;
+            return gimmickDto.Name;
         }
 
         var sizeLetter = GimmickSizeType.L.ToString();
@@ -196,6 +196,8 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
 
     [Header("おためし走り時のフィールド指定")]
     [SerializeField] bool _isFieldSpecify;
+    // Whether the field override is on (StageManager reads the item switches only then).
+    public bool IsFieldSpecify => _isFieldSpecify;
     [Header("ステージ順のフィールド")]
     [SerializeField] Field[] _fieldArr;
 

@@ -16,6 +16,9 @@ public class PrefabManager
         var gdprPopup = Build<GDPRConfigPopup>(nameof(Popup.GDPRConfigPopup));
         gdprPopup.transform.Find("_disableImageObject").gameObject.SetActive(false);
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
+#if DEBUG_MENU
+        Resources.Add("Prefab/DebugMenu", BuildDebugMenu());
+#endif
         AddStagePrefabs();
         AddCharacterPrefabs();
     }
@@ -28,6 +31,63 @@ public class PrefabManager
         prefab.AddComponent<T>();
         return prefab;
     }
+
+#if DEBUG_MENU
+    /// <summary>
+    /// The debug menu: MainMenu with its button and its pages as children, each page's list under
+    /// its root (named {Page}_Menu once awake); the time page holds the manual clock page.
+    /// </summary>
+    private static GameObject BuildDebugMenu()
+    {
+        var prefab = Build<DebugMenu.MainMenu>("DebugMenu");
+        var main = prefab.GetComponent<DebugMenu.MainMenu>();
+        DebugPageList(main);
+        var pages = new System.Collections.Generic.List<DebugMenu.Menu>();
+        foreach (var type in new[] { typeof(DebugMenu.Ad), typeof(DebugMenu.InGame), typeof(DebugMenu.Player), typeof(DebugMenu.Time), typeof(DebugMenu.MasterData), typeof(DebugMenu.Crashlytics) })
+        {
+            var page = new GameObject(type.Name);
+            page.AddComponent<RectTransform>();
+            page.transform.SetParent(prefab.transform, false);
+            pages.Add((DebugMenu.Menu)page.AddComponent(type));
+            DebugPageList(pages[^1]);
+        }
+        var time = pages.Find(p => p is DebugMenu.Time);
+        var clock = new GameObject("settable_execution");
+        clock.AddComponent<RectTransform>();
+        clock.transform.SetParent(time.Root.transform, false);
+        var manual = clock.AddComponent<DebugMenu.ManualTimeMenu>();
+        DebugPageList(manual);
+        SetSerialized(time, "_manualTimeMenu", manual);
+        // The blank placeholder the time page got before the clock page was set.
+        var placeholder = time.transform.Find("_manualTimeMenu").gameObject;
+        placeholder.SetActive(false);
+        placeholder.transform.SetParent(null);
+        Object.Destroy(placeholder);
+        SetSerialized(main, "<Menus>k__BackingField", pages.ToArray());
+        return prefab;
+    }
+
+    /// <summary>A page's list object under its root, where the page finds it.</summary>
+    private static void DebugPageList(DebugMenu.Menu page)
+    {
+        var list = new GameObject("list");
+        list.AddComponent<RectTransform>();
+        list.transform.SetParent(page.Root.transform, false);
+        list.AddComponent<DebugMenu.DebugListView>();
+    }
+
+    /// <summary>A serialized field's value, as the inspector sets it.</summary>
+    private static void SetSerialized(Component c, string field, object value)
+    {
+        for (var t = c.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            if (f == null) continue;
+            f.SetValue(c, value);
+            return;
+        }
+    }
+#endif
 
     /// <summary>A prefab by name (what ObjectPoolManager hands out and the stage loads).</summary>
     public GameObject GetPrefab(string name)

@@ -31,6 +31,13 @@ public class SceneChange
                 new GameObject("Loading").AddComponent<LoadingPresenter>().transform.Find("_progress").GetComponent<Image>().fillAmount = 0f;
                 new GameObject("Auth").AddComponent<AuthController>();
                 new GameObject("Att").AddComponent<AttManager>();
+#if DEBUG_MENU
+                // The debug menu: its button stays on screen, its pages start hidden.
+                var debugMenu = Object.Instantiate(Resources.Load<GameObject>("Prefab/DebugMenu"));
+                debugMenu.name = "DebugMenu";
+                Object.DontDestroyOnLoad(debugMenu);
+                debugMenu.GetComponent<DebugMenu.MainMenu>().Init();
+#endif
                 break;
             // The main scene: loaded by the loading flow, reloaded from the home panel.
             case Constant.SceneName.Start:

@@ -74,7 +74,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
             {
                 FieldDTO fieldDto = GameDatabaseManager.GetFieldDto(stageContentDto.fieldId);
 
-                GameObject fieldObj = Instantiate(Resources.Load<GameObject>(fieldDto.name), Vector3.zero, Quaternion.identity);
+                GameObject fieldObj = Instantiate(Resources.Load<GameObject>(InGameDebugManager.Instance.GetFieldName(fieldDto, stageDto.stageIndex)), Vector3.zero, Quaternion.identity);
 
                 fieldObj.transform.SetParent(_stageRoot);
 
@@ -96,10 +96,13 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                     switch (gimmickDto.objectParentCategory)
                     {
                         case GimmickDTO.CATEGORY_ITEM:
+                            // The debug manager's field override may turn the item off.
+                            if (InGameDebugManager.Instance.IsFieldSpecify && !InGameDebugManager.Instance.ShouldSpeedUpItem(stageDto.stageIndex, stageContentDto)) break;
                             CreateSpeedUpItem(field, stageContentDto, stageDto.stageIndex);
                             break;
 
                         case GimmickDTO.CATEGORY_TRAPGIMMICK:
+                            if (InGameDebugManager.Instance.IsFieldSpecify && !InGameDebugManager.Instance.ShouldNeedleTrap(stageDto.stageIndex, stageContentDto)) break;
                             SetupNeedleTrap(field, stageContentDto, stageDto.stageIndex);
                             break;
                     }

@@ -9,13 +9,21 @@ public class TimeService
 
     public long GetUnixTimeSeconds()
     {
-        return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ManualDiffSeconds;
     }
 
+    /// <summary>The date in Japan, moved by the debug menu's manual clock when it is on.</summary>
     public DateTime GetJstDateTime()
+    {
+        return GetRealJstDateTime().AddSeconds(ManualDiffSeconds);
+    }
+
+    public DateTime GetRealJstDateTime()
     {
         return DateTime.UtcNow.AddHours(9);
     }
+
+    long ManualDiffSeconds => DebugService.IsManualDateTime() ? DebugService.GetManualDiffTime() : 0;
 
     public bool IsSameDate(DateTime a, DateTime b)
     {

@@ -1,4 +1,3 @@
-using GameDevWare.Serialization;
 using UnityEngine;
 
 namespace DebugMenu
@@ -31,11 +30,11 @@ namespace DebugMenu
 #else
 			if (isOn)
 			{
-				AdManager.Instance.ShowDefaultHeader();
+				GRGameManager.Instance.AdService.ShowRectangleBanner();
 			}
 			else
 			{
-				AdManager.Instance.HideDefaultHeader();
+				GRGameManager.Instance.AdService.HideRectangleBanner();
 			}
 #endif
         }
@@ -46,11 +45,11 @@ namespace DebugMenu
 #else
 			if (isOn)
 			{
-				AdManager.Instance.ShowDefaultFooter();
+				GRGameManager.Instance.AdService.ShowBannerBottom();
 			}
 			else
 			{
-				AdManager.Instance.HideDefaultFooter();
+				GRGameManager.Instance.AdService.HideBannerBottom();
 			}
 #endif
         }
@@ -64,18 +63,19 @@ namespace DebugMenu
             {
                 InstanceObject = this,
                 MethodName = "PrintLog",
-                Args = new object[] { "ShowAd", "Interstitial" },
+                Args = new object[] { "ShowAd Interstitial" },
                 InstanceType = GetType()
             };
             PostEvent(eventdfd);
         
-            AdManager.Instance.Inter.Show(_ =>
+            GRGameManager.Instance.AdService.ShowFullScreenAd(() =>
             {
                 var nativedfd = new DebugForDelegate
                 {
-                    InstanceObject = AdManager.Instance.MapleManager.InterstitialAd,
-                    MethodName = "OnClose",
-                    InstanceType = AdManager.Instance.MapleManager.InterstitialAd.GetType()
+                    InstanceObject = this,
+                    MethodName = "PrintLog",
+                    Args = new object[] { "OnClose Interstitial" },
+                    InstanceType = GetType()
                 };
                 PostEvent(nativedfd);
             });
@@ -95,6 +95,7 @@ namespace DebugMenu
                 InstanceType = GetType()
             };
             PostEvent(eventdfd);
+            GRGameManager.Instance.AdService.ShowAppOpenAd();
 #endif
         }
 
@@ -102,7 +103,7 @@ namespace DebugMenu
         {
 #if UNITY_EDITOR
 #else
-			AdManager.Instance.IsShowInterstitialAds = isOn;
+			GRGameManager.Instance.AdService.IsShowInterstitialAds = isOn;
 #endif
         }
 
@@ -115,17 +116,18 @@ namespace DebugMenu
             {
                 InstanceObject = this,
                 MethodName = "PrintLog",
-                Args = new object[] { "ShowAd", "RewardVideo" },
+                Args = new object[] { "ShowAd RewardVideo" },
                 InstanceType = GetType()
             };
             PostEvent(eventdfd);
             var dfd = new DebugForDelegate
             {
-                InstanceObject = AdManager.Instance.Reward,
-                MethodName = "OnClose",
-                InstanceType = AdManager.Instance.Reward.GetType()
+                InstanceObject = this,
+                MethodName = "PrintLog",
+                Args = new object[] { "OnClose RewardVideo" },
+                InstanceType = GetType()
             };
-            AdManager.Instance.Reward.Show(_ =>
+            GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
             {
                 PostEvent(dfd);
             });

@@ -19,6 +19,7 @@ namespace DebugMenu {
         }
 
         private void SendTestCrash() {
+            Firebase.Crashlytics.Crashlytics.LogException(new System.Exception("Test crash from the debug menu"));
         }
     }
 }

@@ -1,8 +1,5 @@
 using System.Linq;
-using CalsaVik.Tools;
-using CalsaVik.DaisyGarden.Database;
 using UnityEngine.SceneManagement;
-using CalsaVik.DaisyGarden;
 
 namespace DebugMenu
 {
@@ -44,17 +41,16 @@ namespace DebugMenu
 
         private void SetClear()
         {
-            if (GamePlay.Scene != null)
+            if (InGameManager.Instance != null)
             {
                 // Victory is forced only while the game is Playing, so finished games keep their
                 // result.
-                if (GamePlay.State == EnumGameState.Playing) {
+                if (InGameManager.Instance.CurrentInGameState.Value == InGameState.PLAYING) {
                     // Only the first non-NPC character counts as the player; nothing changes when
                     // none exists.
-                    var player = GamePlay.Scene.Characters.FirstOrDefault(c => !c.IsNpc);
+                    var player = CharacterManager.Instance.CharacterList.FirstOrDefault(c => c.Model.IsPlayer);
                     if (player != null) {
-                        player.Model.Victory = true;
-                        GamePlay.State = EnumGameState.Success;
+                        InGameManager.Instance.Clear();
                     }
                 }
             }
@@ -62,37 +58,34 @@ namespace DebugMenu
 
         private void SetGameOver()
         {
-            if (GamePlay.Scene != null)
+            if (InGameManager.Instance != null)
             {
                 // Unlike clear, the state becomes Failed even when no NPC is found to mark as
                 // winner.
-                if (GamePlay.State == EnumGameState.Playing) {
-                    var npc = GamePlay.Scene.Characters.FirstOrDefault(c => c.IsNpc);
-                    if (npc != null) {
-                        npc.Model.Victory = true;
-                    }
-                    GamePlay.State = EnumGameState.Failed;
+                if (InGameManager.Instance.CurrentInGameState.Value == InGameState.PLAYING) {
+                    var npc = CharacterManager.Instance.CharacterList.FirstOrDefault(c => !c.Model.IsPlayer);
+                    InGameManager.Instance.GameOver();
                 }
             }
         }
 
         private void SetPlayerToLastField()
         {
-            if (GamePlay.Board != null)
+            if (StageManager.Instance != null)
             {
                 // Only Board is null-checked here; Scene is dereferenced without a guard.
-                var player = GamePlay.Scene.Characters.FirstOrDefault(character => !character.IsNpc);
+                var player = CharacterManager.Instance.CharacterList.FirstOrDefault(character => character.Model.IsPlayer);
 
                 if (player != null)
                 {
                     // LastOrDefault yields null on an empty path, which skips the move.
-                    var lastStep = GamePlay.Board.PathPoints.LastOrDefault();
+                    var lastStep = StageManager.Instance.FieldList.LastOrDefault();
                     if (lastStep != null)
                     {
-                        player.Model.MoveTo(lastStep);
+                        player.transform.position = lastStep.getWayPoint[0].transform.position;
                         // Moving alone does not trigger the tile; executing the cell applies its
                         // landing effect.
-                        player.Model.CurrentTile?.ExecuteCell(player);
+                        player.EnterNextField(lastStep);
                     }
                 }
             }
@@ -100,19 +93,19 @@ namespace DebugMenu
 
         private void SetNpcToLastField()
         {
-            if (GamePlay.Board != null)
+            if (StageManager.Instance != null)
             {
-                var npc = GamePlay.Scene.Characters.FirstOrDefault(character => character.IsNpc);
+                var npc = CharacterManager.Instance.CharacterList.FirstOrDefault(character => !character.Model.IsPlayer);
 
                 if (npc != null)
                 {
-                    var lastStep = GamePlay.Board.PathPoints.LastOrDefault();
+                    var lastStep = StageManager.Instance.FieldList.LastOrDefault();
                     if (lastStep != null)
                     {
-                        npc.Model.MoveTo(lastStep);
+                        npc.transform.position = lastStep.getWayPoint[0].transform.position;
                         // Same order as for the player: move first, so CurrentTile refers to the
                         // last tile.
-                        npc.Model.CurrentTile?.ExecuteCell(npc);
+                        npc.EnterNextField(lastStep);
                     }
                 }
             }
@@ -120,10 +113,11 @@ namespace DebugMenu
 
         private void SetMaxBlock()
         {
-            if (GamePlay.Board != null)
+            if (StageManager.Instance != null)
             {
                 // Each press adds ten blocks; repeated presses accumulate.
-                GamePlay.Board.MaxBlock += 10;
+                var player = CharacterManager.Instance.CharacterList.FirstOrDefault(c => c.Model.IsPlayer);
+                player?.Model.SetBlockCount(player.Model.BlockCount.Value + 10);
             }
         }
     }

@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine.UI;
-using GameDevWare.Serialization;
 
 namespace DebugMenu
 {
@@ -17,12 +16,32 @@ namespace DebugMenu
         [SerializeField]
         private Button _btn;
 
+        /// <summary>The button opens this page; the page lists a button for each sub-page.</summary>
         public void Init()
 		{
+            _btn.onClick.AddListener(Show);
+            var items = new System.Collections.Generic.List<DebugItem>();
+            foreach (var menu in Menus)
+            {
+                var page = menu;
+                page.Hide();
+                items.Add(new DebugButtonItem(page.GetType().Name, () => string.Empty, () =>
+                {
+                    Hide();
+                    page.Root.SetActive(true);
+                    page.Show();
+                }, this));
+            }
+            list.Init(items);
+            Hide();
         }
 
         public override void Show()
         {
+            // One page at a time: the others close.
+            foreach (var menu in Menus)
+                menu.Hide();
+            Root.SetActive(true);
             base.Show();
         }
     }

@@ -12,8 +12,8 @@ namespace DebugMenu
         public override void Show()
         {
             base.Show();
-            // Each opening restarts from the real clock, not from the last manual time.
-            UpdateTime(DateTime.Now);
+            // Each opening restarts from the game's clock.
+            UpdateTime(TimeService.Instance.GetJstDateTime());
         }
 
         /// <summary>
@@ -22,42 +22,43 @@ namespace DebugMenu
         /// </summary>
         private void UpdateTime(DateTime Now)
         {
+            _items.Clear();
             void OnChange(bool plus)
             {
                 // AddYears clamps the day, so Feb 29 plus one year becomes Feb 28.
                 Now = Now.AddYears(plus ? 1 : -1);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
                 UpdateTime(Now);
             }
             void DayChange(bool plus)
             {
                 Now = Now.AddDays(plus ? 1 : -1);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
                 UpdateTime(Now);
             }
             void MonthChange(bool plus)
             {
                 // AddMonths also clamps: Jan 31 plus one month gives Feb 28 or 29.
                 Now = Now.AddMonths(plus ? 1 : -1);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
                 UpdateTime(Now);
             }
             void HourChange(bool plus)
             {
                 Now = Now.AddHours(plus ? 1 : -1);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
                 UpdateTime(Now);
             }
             void MinuteChange(bool plus)
             {
                 Now = Now.AddMinutes(plus ? 1 : -1);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
                 UpdateTime(Now);
             }
             void SecondChange(bool plus)
             {
                 Now = Now.AddSeconds(plus ? 1 : -1);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
                 UpdateTime(Now);
             }
 
@@ -66,7 +67,7 @@ namespace DebugMenu
                 // One tick is 100 ns, so a = 1 shifts by 1000 ticks, which is 0.1 ms; this handler
                 // does not redraw.
                 Now = Now.AddTicks(a * 1000);
-                ManualTimeSystem.Instance.ManualTime = Now;
+                DebugService.ManualTime = Now;
             }
 
             // Labels embed the value at build time, which is why each change rebuilds the rows.
@@ -83,6 +84,7 @@ namespace DebugMenu
             _items.Add(hour);
             _items.Add(minute);
             _items.Add(second);
+            list.Init(_items);
         }
     }
 }

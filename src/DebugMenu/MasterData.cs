@@ -1,6 +1,4 @@
-using CalsaVik.Tools;
 using Cysharp.Threading.Tasks;
-using CalsaVik.DaisyGarden.Settings;
 
 namespace DebugMenu
 {
@@ -15,12 +13,15 @@ namespace DebugMenu
             var download = new DebugListItem("MasterDataの取更新をチェックする", false, (_) => { DownloadMasterData(string.Empty); });
             var apply = new DebugListItem("ダウンロードしたMasterDataをロードして反映する", false, _ =>
             {
+                GR.TableUtil.Instance.Apply();
             });
             var resetvers = new DebugListItem("MasterDataVersionをリセットする", false, _ =>
             {
+                GR.TableUtil.Instance.ResetVersion();
             });
             var destroy = new DebugListItem("ダウンロードファイルの破棄", false, _ =>
             {
+                GR.TableUtil.Instance.DeleteFiles();
             });
 
             _items.Add(download);
@@ -32,7 +33,7 @@ namespace DebugMenu
             _masterEnv = new DebugItem("", EnumFont.Normaltext16PixcelLineSpacing16Stroke, false) { IsHeader = true };
             _masterVer = new DebugItem("", EnumFont.Normaltext16PixcelLineSpacing16Stroke, false) { IsHeader = true };
             // The chosen environment takes effect only after a restart, as the label says.
-            _masterEnv.UpdateText($"現在の設定値: {MasterDataSettings.Env}， 再起動後に適用");
+            _masterEnv.UpdateText($"現在の設定値: {DebugService.MasterEnv}， 再起動後に適用");
         }
 
         public override void Show()
@@ -42,7 +43,7 @@ namespace DebugMenu
 
         private void SetMasterEnv()
         {
-            _masterEnv.UpdateText($"現在の設定値: {MasterDataSettings.Env}, 再起動後に適用");
+            _masterEnv.UpdateText($"現在の設定値: {DebugService.MasterEnv}, 再起動後に適用");
         }
 
         private void SetMasterVersion()
@@ -53,6 +54,12 @@ namespace DebugMenu
 
         private void DownloadMasterData(string env)
         {
+            StartCoroutine(GR.TableUtil.Instance.Download());
+        }
+
+        private string GetVersions()
+        {
+            return GR.TableUtil.Instance.GetVersions();
         }
     }
 }

@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Com.BelneTra.FanaticCoins;
-using Belnetra;
-using BaseScripts;
+using System.Collections.Generic;
+using System.Reflection;
 
 
 #if DEBUG_MENU
@@ -12,6 +11,7 @@ namespace DebugMenu
     public class Menu : MonoBehaviour
     {
         protected DebugListView list;
+        protected List<DebugItem> _items = new List<DebugItem>();
         [field: SerializeField]
         public GameObject Root { get; private set; }
         public string Title { get; protected set; } = "デバッグメニュー";
@@ -38,12 +38,25 @@ namespace DebugMenu
             Root = root;
         }
 
+        /// <summary>Fills the page's rows; the opener shows its root.</summary>
         public virtual void Show()
         {
+            // Pages that add to _items get their rows built from them.
+            if (_items.Count > 0)
+                list.Init(_items);
+            list.UpdateAllItem();
         }
 
         public virtual void Hide()
         {
+            Root.SetActive(false);
+        }
+
+        /// <summary>Calls the posted method on its instance.</summary>
+        protected void PostEvent(DebugForDelegate e)
+        {
+            e.InstanceType.GetMethod(e.MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(e.InstanceObject, e.Args);
         }
 
         protected virtual DebugListView CreateList()

@@ -1,7 +1,8 @@
 #if DEBUG_MENU
 
 using System.Collections.Generic;
-using Com.BelneTra.FanaticCoins;
+using System.Linq;
+using UnityEngine;
 
 namespace DebugMenu
 {
@@ -15,13 +16,13 @@ namespace DebugMenu
             var items = new List<DebugItem>
             {
                 new DebugTitleItem("Player", this),
-                new DebugInputFieldItem("CoinNum", (int _) => $"値:{Main.GameVariable.currentCoinNum}",
+                new DebugInputFieldItem("CoinNum", (int _) => $"値:{GameService.Player.Info.Coin}",
                                AddCoin, this, maxCharacters: 6),
-                new DebugInputFieldItem("currentStageNum", (int _) => $"値:{Main.GameVariable.currentStageNum}",
+                new DebugInputFieldItem("currentStageNum", (int _) => $"値:{GameService.Player.Info.CurrentStageNum}",
                                SetCurrentStageNum, this, maxCharacters: 5),
-                new DebugButtonItem("次のステージに移動", () => $"{Constants.STAGE_NAME(Main.GameVariable.currentStageNum + 1)}へ", NextStage, this),
+                new DebugButtonItem("次のステージに移動", () => $"{GRGameManager.Instance.WordService.GetText("Stage")}-{GameService.Player.Info.CurrentStageNum + 1}へ", NextStage, this),
                 new DebugButtonItem("リトライ", () => $"現在のステージに戻る", RetryGame, this),
-                new DebugButtonItem("PrevStage", () => $"{Constants.STAGE_NAME(Main.GameVariable.currentStageNum - 1)}へ", PrevStage, this),
+                new DebugButtonItem("PrevStage", () => $"{GRGameManager.Instance.WordService.GetText("Stage")}-{GameService.Player.Info.CurrentStageNum - 1}へ", PrevStage, this),
             };
             list.Init(items);
         }
@@ -34,43 +35,46 @@ namespace DebugMenu
             list.UpdateAllItem();
         }
 
+        // The last stage order of master data.
+        private static int StageNum => GRGameManager.Instance.StageService.StageOrders.Max(e => e.OrderNum);
+
         private void PrevStage()
         {
-            if (Main.GameVariable.currentStageNum <= 1)
-                UI.Instance.systemWindow.Show("現在のステージが1未満になります。", new List<BaseScripts.SystemButtonData>() { new BaseScripts.SystemButtonData("OK", null) });
+            if (GameService.Player.Info.CurrentStageNum <= 1)
+                Debug.LogWarning("現在のステージが1未満になります。");
             else
             {
-                Main.GameVariable.currentStageNum--;
-                if (Main.GameVariable.currentStageNum < 1)
-                    Main.GameVariable.currentStageNum = 1;
+                GameService.Player.Info.CurrentStageNum--;
+                if (GameService.Player.Info.CurrentStageNum < 1)
+                    GameService.Player.Info.CurrentStageNum = 1;
 
-                GameManager.Instance.RestartGame();
+                InGameManager.Instance.RetryStage();
                 list.UpdateAllItem();
             }
         }
 
         private void RetryGame()
         {
-            GameManager.Instance.RestartGame();
+            InGameManager.Instance.RetryStage();
             list.UpdateAllItem();
         }
 
         private void NextStage()
         {
-            if (Main.GameVariable.currentStageNum >= Constants.STAGE_NUM)
-                Main.GameVariable.currentStageNum = 0;
+            if (GameService.Player.Info.CurrentStageNum >= StageNum)
+                GameService.Player.Info.CurrentStageNum = 0;
 
-            Main.GameVariable.currentStageNum++;
+            GameService.Player.Info.CurrentStageNum++;
 
-            GameManager.Instance.RestartGame();
+            InGameManager.Instance.RetryStage();
             list.UpdateAllItem();
         }
 
         private void AddCoin(int val)
         {
-            Main.GameVariable.currentCoinNum += val;
-            Main.GameVariable.coinNum = Main.GameVariable.currentCoinNum;
-            UI.Instance.headerController.SetCoinText(Main.GameVariable.coinNum);
+            GameService.Player.Info.Coin += val;
+            GameService.Player.Save();
+            list.UpdateAllItem();
         }
 
         /// <summary>
@@ -83,11 +87,11 @@ namespace DebugMenu
 
             if (val < 1)
                 nextStageNum = 1;
-            else if (val > Constants.STAGE_NUM)
-                nextStageNum = Constants.STAGE_NUM;
+            else if (val > StageNum)
+                nextStageNum = StageNum;
 
-            Main.GameVariable.currentStageNum = nextStageNum;
-            GameManager.Instance.RestartGame();
+            GameService.Player.Info.CurrentStageNum = nextStageNum;
+            InGameManager.Instance.RetryStage();
 
             list.UpdateAllItem();
         }

@@ -18,11 +18,11 @@ namespace DebugMenu
 
             if (!_manualTimeMenu && Root != null)
             {
-                if (Root.GetComponentInChildren<DebugManualTimeScaleMenu>(true) is Menu m && m)
+                if (Root.GetComponentInChildren<ManualTimeMenu>(true) is Menu m && m)
                     _manualTimeMenu = m;
                 else
                 {
-                    _manualTimeMenu = new GameObject($"{name}_manualMenu").AddComponent<DebugManualTimeScaleMenu>();
+                    _manualTimeMenu = new GameObject($"{name}_manualMenu").AddComponent<ManualTimeMenu>();
                     _manualTimeMenu.SetRoot(Root.transform.Find("settable_execution").gameObject);
                 }
             }
@@ -34,37 +34,37 @@ namespace DebugMenu
                 // +0.1
                 new DebugButtonItem("+0.1", () => string.Empty, () =>
                 {
-                    UIManager.Instance.tool.updateTimer.timeScale += 0.1f;
+                    UnityEngine.Time.timeScale += 0.1f;
                 }, this, interactable: ! Application.isMobilePlatform),
 
                 // +0.01
                 new DebugButtonItem("+0.01", () => string.Empty, () =>
                 {
-                    UIManager.Instance.tool.updateTimer.timeScale += 0.01f;
+                    UnityEngine.Time.timeScale += 0.01f;
                 }, this, interactable: !Application.isMobilePlatform),
 
                 // -0.01
                 new DebugButtonItem("-0.01", () => string.Empty, () =>
                 {
-                    UIManager.Instance.tool.updateTimer.timeScale -= 0.01f;
+                    UnityEngine.Time.timeScale -= 0.01f;
                 }, this, interactable: !Application.isMobilePlatform),
 
                 // -0.1
                 new DebugButtonItem("-0.1", () => string.Empty , () =>
                 {
-                    UIManager.Instance.tool.updateTimer.timeScale -= 0.1f;
+                    UnityEngine.Time.timeScale -= 0.1f;
                 }, this, interactable: !Application.isMobilePlatform),
 
                 // 0.0 に設定
                 new DebugButtonItem("0.0", () => string.Empty, () =>
                 {
-                    UIManager.Instance.tool.updateTimer.timeScale = 0f;
+                    UnityEngine.Time.timeScale = 0f;
                 }, this),
 
                 // 正常に戻す
                 new DebugButtonItem("Normal", () => string.Empty, () =>
                 {
-                    UIManager.Instance.tool.updateTimer.timeScale = UIManager.Instance.tool.updateTimer.initTimeScale;
+                    UnityEngine.Time.timeScale = 1f;
                     list.UpdateAllItem();
                     _manualTimeMenu?.Root.SetActive(false);
                     list.ForceUpdateLayout();

@@ -11,6 +11,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; set; } = AppContext.BaseDirectory;
         public static string version { get; set; } = "1.0.0";
         public static int targetFrameRate { get; set; } = -1;
+        public static bool isMobilePlatform => false;
         /// <summary>This machine is on its own network.</summary>
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 

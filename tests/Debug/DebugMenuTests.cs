@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class DebugMenuTests : GameTest
+{
+    const string Home = "InGame/_view/_homePanel";
+    const string Main = "DebugMenu/MainMenu_Menu";
+
+    /// <summary>A first launch through the consent popups to the home panel over stage 1.</summary>
+    static void FirstLaunch()
+    {
+        Start(3);
+        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
+        Engine.RunSeconds(1);
+        Click("GDPRConfigPopup(Clone)/_closeBtn");
+        Engine.RunSeconds(8);
+    }
+
+    /// <summary>A first launch, then a name typed and start pressed.</summary>
+    static void StartRace()
+    {
+        FirstLaunch();
+        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
+        name.text = "Bob";
+        name.onEndEdit.Invoke("Bob");
+        Click(Home + "/_startBtn");
+        Engine.RunSeconds(1);
+    }
+
+    static readonly string[] Pages = { "Ad", "InGame", "Player", "Time", "MasterData", "Crashlytics" };
+
+    /// <summary>The menu's button, then the main page's row for the page; returns the page's list path.</summary>
+    static string Open(string page)
+    {
+        Click("DebugMenu/_btn");
+        Click($"{Main}/list/item{Array.IndexOf(Pages, page)}");
+        return $"DebugMenu/{page}/{page}_Menu/list";
+    }
+
+    static string Text(string path) => Find(path).GetComponent<Text>().text;
+    static void Flip(string path) => Find(path).GetComponent<Toggle>().isOn ^= true;
+    static void Type(string path, string text)
+    {
+        var input = Find(path).GetComponent<InputField>();
+        input.text = text;
+        input.onEndEdit.Invoke(text);
+    }
+
+    readonly string masterUrl = GRGameSettings.Instance.MasterUrl;
+
+    public override void Dispose()
+    {
+        GRGameSettings.Instance.MasterUrl = masterUrl;
+        base.Dispose();
+    }
+
+    static int StageNum => GameService.Player.Info.CurrentStageNum;
+
+    [Fact]
+    public void TheButtonOpensTheMainPageWhichMovesBetweenThePages()
+    {
+        FirstLaunch();
+        Assert.True(Find("DebugMenu/_btn").activeInHierarchy);
+        Assert.False(Find(Main).activeSelf);
+        Assert.All(Pages, p => Assert.False(Find($"DebugMenu/{p}/{p}_Menu").activeSelf));
+        Click("DebugMenu/_btn");
+        Assert.Equal(Pages, Enumerable.Range(0, 6).Select(i => Text($"{Main}/list/item{i}").Trim()));
+        var ad = Open("Ad");
+        Assert.True(Find(ad).activeInHierarchy);
+        Assert.False(Find(Main).activeSelf);
+        Open("Crashlytics");
+        Assert.False(Find(ad).activeInHierarchy);
+        Assert.True(Find("DebugMenu/Crashlytics/Crashlytics_Menu").activeSelf);
+    }
+
+    [Fact]
+    public void AdPageShowsAndHidesTheBannersAndPlaysTheAds()
+    {
+        FirstLaunch();
+        var list = Open("Ad");
+        Flip(list + "/item0");
+        Flip(list + "/item1");
+        Flip(list + "/item0");
+        Flip(list + "/item1");
+        Flip(list + "/item2");
+        Flip(list + "/item3");
+        Engine.RunSeconds(1);
+        Flip(list + "/item4");
+        var log = Output.ToString();
+        foreach (var line in new[] { "MAX: show MREC", "MAX: show banner", "MAX: hide MREC", "MAX: hide banner", "MAX: load app open ad", "ShowAd RewardVideo", "MAX: show rewarded ad", "OnClose Interstitial" })
+            Assert.Contains(line, log);
+    }
+
+    [Fact]
+    public void InGamePageMovesTheRacersFillsTheGaugeAndForcesGameOver()
+    {
+        StartRace();
+        var list = Open("InGame");
+        var (player, npc, fields) = (CharacterManager.Instance.CharacterList[0], CharacterManager.Instance.CharacterList[1], StageManager.Instance.FieldList);
+        var blocks = player.Model.BlockCount.Value;
+        Flip(list + "/item4");
+        Assert.Equal(blocks + 10, player.Model.BlockCount.Value);
+        Flip(list + "/item1");
+        Flip(list + "/item2");
+        Assert.True(player.Model.CurrentField == fields[^1] && npc.Model.CurrentField == fields[^1]);
+        Assert.Equal(fields[^1].getWayPoint[0].transform.position.z, npc.transform.position.z, 1);
+        Flip(list + "/item3");
+        Engine.RunSeconds(3);
+        Assert.True(Find("InGame/_view/_gameOverPanel").activeSelf);
+    }
+
+    [Fact]
+    public void InGamePageForcesAClear()
+    {
+        StartRace();
+        Flip(Open("InGame") + "/item0");
+        Engine.RunSeconds(3);
+        Assert.Equal(InGameState.Clear, InGameManager.Instance.CurrentInGameState.Value);
+        Assert.True(Find("InGame/_view/_clearPanel").activeSelf);
+    }
+
+    [Fact]
+    public void PlayerPageAddsCoinsAndRestartsTheRaceOnTheStageSet()
+    {
+        FirstLaunch();
+        var list = Open("Player");
+        Type(list + "/item1", "abc");
+        Type(list + "/item1", "50");
+        Assert.Equal(50, GameService.Player.Info.Coin);
+        Assert.Equal("CoinNum 値:50", Text(list + "/item1"));
+        Type(list + "/item2", "3");
+        Engine.RunSeconds(2);
+        Assert.Equal("STAGE-3", Text(Home + "/_stageLevelText"));
+        Click(list + "/item5");
+        Engine.RunSeconds(2);
+        Assert.Equal("STAGE-2", Text(Home + "/_stageLevelText"));
+        Click(list + "/item3");
+        Engine.RunSeconds(2);
+        Click(list + "/item4");
+        Engine.RunSeconds(2);
+        Assert.Equal((3, "STAGE-3"), (StageNum, Text(Home + "/_stageLevelText")));
+    }
+
+    [Fact]
+    public void TimePageChangesTheTimeScaleAndItsToggleShowsTheManualClockKeptAcrossRuns()
+    {
+        FirstLaunch();
+        var list = Open("Time");
+        Click(list + "/item1");
+        Assert.Equal(1.1f, UnityEngine.Time.timeScale, 3);
+        Click(list + "/item6");
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
+        const string clock = "DebugMenu/Time/Time_Menu/settable_execution/ManualTimeMenu_Menu";
+        Assert.False(Find(clock).activeSelf);
+        Flip(list + "/item7");
+        Assert.True(Find(clock).activeSelf);
+        var today = TimeService.Instance.GetJstDateTime().Date;
+        Click(clock + "/list/item2/plus");
+        Assert.Equal(today.AddDays(1), TimeService.Instance.GetJstDateTime().Date);
+        Restart(10);
+        Assert.Equal(today.AddDays(1), TimeService.Instance.GetJstDateTime().Date);
+    }
+
+    [Fact]
+    public void MasterDataPageDownloadsFromTheMasterUrlAppliesResetsAndDeletes()
+    {
+        FirstLaunch();
+        var master = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Shared", "MasterData", "master.json")));
+        master["Game"]["Word"]["Records"][0][2] = "SERVED";
+        var port = FreePort();
+        using var listener = new HttpListener();
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        var paths = new List<string>();
+        // Answers each master by its name, zipped.
+        _ = Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                var name = context.Request.Url.Segments.Last();
+                lock (paths) paths.Add(context.Request.Url.AbsolutePath);
+                var zip = new MemoryStream();
+                using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                using (var entry = archive.CreateEntry(name + ".json").Open())
+                    entry.Write(Encoding.UTF8.GetBytes(master[name].ToJsonString()));
+                context.Response.OutputStream.Write(zip.ToArray());
+                context.Response.Close();
+            }
+        });
+        GRGameSettings.Instance.MasterUrl = $"http://127.0.0.1:{port}/master";
+        var list = Open("MasterData");
+        Flip(list + "/item0");
+        for (var i = 0; i < 300 && !Output.ToString().Contains("master data downloaded"); i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+        lock (paths) Assert.Equal(new[] { "/master/Version", "/master/Game" }, paths);
+        Flip(list + "/item1");
+        Assert.Equal("SERVED", GameService.Database.Word.Values[0].Text);
+        Flip(list + "/item2");
+        Assert.True(DebugService.IsForceUpdateMaster);
+        Flip(list + "/item3");
+        Assert.False(File.Exists(Shared.Database.SQLiteHelper.Define.DatabasePath));
+    }
+
+    [Fact]
+    public void CrashlyticsPageSendsTheTestCrashToTheStandIn()
+    {
+        FirstLaunch();
+        Flip(Open("Crashlytics") + "/item0");
+        Assert.Contains("Firebase: crashlytics exception Exception: Test crash from the debug menu", Output.ToString());
+    }
+
+    [Fact]
+    public void TheManualClockStepsAcrossAMonthEnd()
+    {
+        FirstLaunch();
+        DebugService.ManualTime = new DateTime(2027, 1, 31, 12, 0, 0);
+        var list = Open("Time");
+        Flip(list + "/item7");
+        const string clock = "DebugMenu/Time/Time_Menu/settable_execution/ManualTimeMenu_Menu/list";
+        Click(clock + "/item2/plus");
+        Assert.Equal(new DateTime(2027, 2, 1), TimeService.Instance.GetJstDateTime().Date);
+        Assert.Equal(("月 ☆☆2☆☆", "日 ☆☆1☆☆"), (Text(clock + "/item1"), Text(clock + "/item2")));
+        Click(clock + "/item2/minus");
+        Click(clock + "/item1/plus");
+        Assert.Equal(new DateTime(2027, 2, 28), TimeService.Instance.GetJstDateTime().Date);
+    }
+
+    [Fact]
+    public void TheStageNumberStopsAtOneAndWrapsPastTheLast()
+    {
+        FirstLaunch();
+        var list = Open("Player");
+        Click(list + "/item5");
+        Engine.RunSeconds(2);
+        Assert.Contains("現在のステージが1未満になります。", Output.ToString());
+        Assert.Equal(1, StageNum);
+        Type(list + "/item2", "99");
+        Engine.RunSeconds(2);
+        Assert.Equal(4, StageNum);
+        Click(list + "/item3");
+        Engine.RunSeconds(2);
+        Assert.Equal((1, "STAGE-1"), (StageNum, Text(Home + "/_stageLevelText")));
+    }
+
+    static int FreePort()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+}
