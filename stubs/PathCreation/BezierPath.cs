@@ -29,6 +29,10 @@ namespace PathCreation
             AutoSetAllControlPoints();
         }
 
+        /// <summary>A path through the transforms' positions.</summary>
+        public BezierPath(IEnumerable<Transform> transforms, bool isClosed = false, PathSpace space = PathSpace.xyz)
+            : this(transforms.Select(t => t.position), isClosed, space) { }
+
         /// <summary>The library's default path: an S-curve 4 units wide around the centre.</summary>
         internal BezierPath(Vector3 centre)
         {

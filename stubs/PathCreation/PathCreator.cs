@@ -8,6 +8,9 @@ namespace PathCreation
         BezierPath bezier;
         VertexPath vertexPath;
 
+        /// <summary>Raised when the path changes.</summary>
+        public event System.Action pathUpdated;
+
         /// <summary>The path in world space; rebuilt when bezierPath is replaced.</summary>
         public VertexPath path => vertexPath ?? (vertexPath = new VertexPath(bezierPath, transform));
 
@@ -15,7 +18,7 @@ namespace PathCreation
         public BezierPath bezierPath
         {
             get => bezier ?? (bezier = new BezierPath(Vector3.zero));
-            set { bezier = value; vertexPath = null; }
+            set { bezier = value; vertexPath = null; pathUpdated?.Invoke(); }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace PathCreation
         public readonly float length;
 
         readonly Transform transform;
-        readonly Vector3[] localPoints, localNormals;
+        readonly Vector3[] localPoints, localTangents, localNormals;
         /// <summary>Each vertex's distance along the path as a fraction of the length.</summary>
         readonly float[] times;
 
@@ -41,10 +41,45 @@ namespace PathCreation
             for (int i = 0; i < n; i++) times[i] = length > 0 ? cumulative[i] / length : 0;
             for (int i = 0; i < n; i++)
                 if (tangents[i] == Vector3.zero) tangents[i] = (localPoints[Math.Min(i + 1, n - 1)] - localPoints[Math.Max(i - 1, 0)]).normalized;
+            localTangents = tangents.ToArray();
             localNormals = RotationMinimisingNormals(localPoints, tangents);
         }
 
         public Vector3 GetPointAtDistance(float dst, EndOfPathInstruction endOfPathInstruction = EndOfPathInstruction.Loop)
+        {
+            var (prev, next, between) = Locate(dst, endOfPathInstruction);
+            return Vector3.Lerp(GetPoint(prev), GetPoint(next), between);
+        }
+
+        /// <summary>Facing along the path, with its normal as up, in world space.</summary>
+        public Quaternion GetRotationAtDistance(float dst, EndOfPathInstruction endOfPathInstruction = EndOfPathInstruction.Loop)
+        {
+            var (prev, next, between) = Locate(dst, endOfPathInstruction);
+            var direction = Vector3.Lerp(localTangents[prev], localTangents[next], between);
+            var normal = Vector3.Lerp(localNormals[prev], localNormals[next], between);
+            return Quaternion.LookRotation(transform.rotation * direction, transform.rotation * normal);
+        }
+
+        /// <summary>The distance along the path of its point closest to a world point.</summary>
+        public float GetClosestDistanceAlongPath(Vector3 worldPoint)
+        {
+            float minSqrDst = float.MaxValue, closest = 0;
+            for (int i = 0; i + 1 < localPoints.Length; i++)
+            {
+                Vector3 a = GetPoint(i), ab = GetPoint(i + 1) - a;
+                float along = ab.sqrMagnitude > 0 ? Mathf.Clamp01(Vector3.Dot(worldPoint - a, ab) / ab.sqrMagnitude) : 0;
+                float sqrDst = (a + ab * along - worldPoint).sqrMagnitude;
+                if (sqrDst < minSqrDst)
+                {
+                    minSqrDst = sqrDst;
+                    closest = Mathf.Lerp(times[i], times[i + 1], along) * length;
+                }
+            }
+            return closest;
+        }
+
+        /// <summary>The vertices either side of a distance and the fraction of the way between them.</summary>
+        (int prev, int next, float between) Locate(float dst, EndOfPathInstruction endOfPathInstruction)
         {
             float t = length > 0 ? dst / length : 0;
             switch (endOfPathInstruction)
@@ -69,7 +104,7 @@ namespace PathCreation
                 if (t <= times[mid]) next = mid; else prev = mid;
             }
             var between = times[next] > times[prev] ? (t - times[prev]) / (times[next] - times[prev]) : 0;
-            return Vector3.Lerp(GetPoint(prev), GetPoint(next), between);
+            return (prev, next, between);
         }
 
         /// <summary>The normal at a vertex, in world space.</summary>

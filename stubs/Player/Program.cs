@@ -121,10 +121,11 @@ static class Program
         var member = typeAndMethod.Substring(dot + 1);
         var field = type.GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         var property = type.GetProperty(member);
-        if ((field != null || property?.SetMethod != null) && args.Length == 1)
+        var valueType = field?.FieldType ?? property?.PropertyType;
+        if ((field != null || property?.SetMethod != null) && (args.Length == 1 || valueType.IsArray))
         {
             // a serialized value (or the object's tag), set as the inspector does
-            var value = Convert.ChangeType(args[0], field?.FieldType ?? property.PropertyType, CultureInfo.InvariantCulture);
+            var value = valueType.IsArray ? Values(valueType.GetElementType(), args) : Value(valueType, args[0]);
             if (field != null) field.SetValue(target, value); else property.SetValue(target, value);
             return;
         }
@@ -134,6 +135,28 @@ static class Program
         var result = method.Invoke(target, values);
         if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
         else if (method.ReturnType != typeof(void)) Console.Out.WriteLine("= " + result);
+    }
+
+    /// <summary>An inspector value from text: an enum by name, a vector as x,y,z, an object or its component by path, else converted.</summary>
+    static object Value(Type type, string text)
+        => type.IsEnum ? Enum.Parse(type, text)
+            : type == typeof(Vector3) ? Vector(text)
+            : type == typeof(GameObject) ? Need(text)
+            : typeof(Component).IsAssignableFrom(type) ? Need(text).GetComponent(type) ?? throw new InvalidOperationException("no " + type.Name + " on " + text)
+            : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+
+    static Vector3 Vector(string text)
+    {
+        var v = text.Split(',').Select(Float).ToArray();
+        return new Vector3(v[0], v[1], v[2]);
+    }
+
+    /// <summary>An inspector array: one element a word.</summary>
+    static Array Values(Type element, string[] texts)
+    {
+        var array = Array.CreateInstance(element, texts.Length);
+        for (int i = 0; i < texts.Length; i++) array.SetValue(Value(element, texts[i]), i);
+        return array;
     }
 
     static void Screen(GameObject only)

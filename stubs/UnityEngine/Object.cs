@@ -51,6 +51,12 @@ namespace UnityEngine
             Destroy(obj);
         }
 
+        /// <summary>Removes the object at once, as an editor script does.</summary>
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (obj) obj.DestroyNow();
+        }
+
         internal virtual void DestroyNow() { destroyed = true; }
 
         public static void DontDestroyOnLoad(Object target)

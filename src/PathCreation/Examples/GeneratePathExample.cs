@@ -14,6 +14,12 @@ namespace PathCreation.Examples
 
         void Start()
         {
+            if (waypoints.Length > 0)
+            {
+                // A new bezier path through the waypoints, given to the creator.
+                BezierPath bezierPath = new BezierPath(waypoints, closedLoop, PathSpace.xyz);
+                GetComponent<PathCreator>().bezierPath = bezierPath;
+            }
         }
     }
 }

@@ -13,6 +13,13 @@ namespace PathCreation.Examples
 
         void Start()
         {
+            foreach (Transform t in spawnPoints)
+            {
+                var path = Instantiate(pathPrefab, t.position, t.rotation);
+                var follower = Instantiate(followerPrefab);
+                follower.pathCreator = path;
+                path.transform.parent = t;
+            }
         }
     }
 }
