@@ -12,6 +12,7 @@ using UnityEngine;
 
         public void PlayVibrate(VibrateType Type)
         {
+            Handheld.Vibrate();
         }
 
         public void Release()

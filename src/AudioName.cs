@@ -7,4 +7,6 @@ public static class AudioName
     public const string SE_DRILL_SHAKE = "SE_DRILL_SHAKE";
     public const string SE_GOAL_CHEERS = "SE_GOAL_CHEERS";
     public const string SE_GOAL_NORMAL = "SE_GOAL_NORMAL";
+    public const string Picked = "Picked";
+    public const string StageBgm = "StageBgm";
 }

@@ -250,12 +250,14 @@ public class CharacterModel
     /// <summary>Colour of the racer's models (the fallen models are picked by it).</summary>
     public int ColorID { get; set; }
 
-    /// <summary>The racer starts on the stage's current field with an empty gauge.</summary>
+    /// <summary>The racer starts on the stage's current field with an empty gauge; the player in its chosen skin.</summary>
     public void Begin()
     {
         CurrentField = StageManager.Instance.CurrentField;
         SetLimitBlockCount();
         ResetBlockCount();
+        // The player wears the skin chosen on the skin screen.
+        if (IsPlayer) _currentSkins.Add(GRGameManager.Instance.SkinService.GetSkinDTO(GameService.Player.Info.PlayerSkinId));
     }
 
     /// <summary>Joins the racer's parts: input, movement and one state per CharacterStateType.</summary>

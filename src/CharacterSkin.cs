@@ -48,9 +48,14 @@ public class CharacterSkin : MonoBehaviour
     private readonly System.Collections.Generic.List<Shared.Database.Game.SkinDTO> _skins = new System.Collections.Generic.List<Shared.Database.Game.SkinDTO>();
     public Shared.Database.Game.SkinDTO CurrentSkin { get; private set; }
 
+    private GameObject _wornModel;
+
+    /// <summary>The racer wears the skin: its model goes under the model object, in place of the one before.</summary>
     public void Bind(Shared.Database.Game.SkinDTO skin)
     {
         CurrentSkin = skin;
+        if (_wornModel != null) Destroy(_wornModel);
+        _wornModel = Instantiate(Resources.Load<GameObject>("Skins/SceneModels/" + skin.ModelName), ModelObj.transform);
     }
 
     public void Add(Shared.Database.Game.SkinDTO skin)

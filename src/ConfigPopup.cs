@@ -1,10 +1,7 @@
-using Shared.Manager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UniRx;
-using Assets.SimpleZip;
-using ConfigRai;
 using System;
 
 
@@ -83,6 +80,8 @@ public class ConfigPopup : BasePopup
         // subscriptions already end with this object through AddTo(this).
         _onClickDataSetting?.OnCompleted();
         _onClickDataSetting?.Dispose();
+        _onDispose.OnNext(Unit.Default);
+        _onDispose.OnCompleted();
     }
 
     private void OnClickTermsofUse()
@@ -97,12 +96,40 @@ public class ConfigPopup : BasePopup
 
     private void OnClickContactUs()
     {
-        // Only logs an analytics event and opens no page.
         AnalyticsHelper.SendFirebaseEvent(FirebaseEventK.BTN_CONTACT_US);
+        GRGameManager.Instance.GDPRService.OpenContactUsMailer();
     }
 
     public override void Hide(Action HideCB = null)
     {
+        _onCancel.OnNext(Unit.Default);
         base.Hide(HideCB);
+    }
+
+    // ---- What the settings panel that opens this popup subscribes to ----
+
+    [SerializeField]
+    private Button _quitBtn;
+    private readonly Subject<Unit> _onQuitGame = new Subject<Unit>();
+    private readonly Subject<Unit> _onCancel = new Subject<Unit>();
+    private readonly Subject<Unit> _onDispose = new Subject<Unit>();
+    /// <summary>Runs once the opener has subscribed, before the popup's first frame.</summary>
+    public Action OpenCallBack;
+    public IObservable<Unit> OnQuitGame => _onQuitGame;
+    /// <summary>The popup was closed with its close button.</summary>
+    public IObservable<Unit> OnCancel => _onCancel;
+    /// <summary>The popup is gone.</summary>
+    public IObservable<Unit> OnDispose => _onDispose;
+
+    private void Start()
+    {
+        _quitBtn.onClick.AddListener(() => _onQuitGame.OnNext(Unit.Default));
+        OpenCallBack?.Invoke();
+    }
+
+    public void SetIsDisableButton(bool isDisableDataSetting, bool isDisableQuit)
+    {
+        _dataSettingBtn.interactable = !isDisableDataSetting;
+        _quitBtn.interactable = !isDisableQuit;
     }
 }

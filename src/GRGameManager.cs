@@ -78,6 +78,7 @@ public class GRGameManager : GRSingletonMonoBehaviour<GRGameManager>
         yield return null;
 
         yield return StartCoroutine(LoadMasterDataAsync(CustomAction.NullCallBack));
+        PrefabManager.Instance.AddSkinModels();
 
         isSetting = false;
 

@@ -313,3 +313,27 @@ public enum WeatherType
     Night,
     Rain,
 }
+
+public enum GameMode
+{
+    Normal,
+    Beginner,
+    Lobby,
+}
+
+/// <summary>The player's sound setting, as the settings toggle it.</summary>
+public enum Sound
+{
+    Sound,
+}
+
+/// <summary>The player's vibration setting, as the settings toggle it.</summary>
+public enum Vibe
+{
+    Vibe,
+}
+
+public enum FadeType
+{
+    NoFade,
+}

@@ -3,7 +3,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UniRx.Triggers;
 
 /// <summary>
 /// Home screen. It shows the stage name, keeps the player name, and switches between home, skins
@@ -22,11 +21,12 @@ public class HomePanel : MonoBehaviour
     [SerializeField] private GameObject _inGameStageTextObj;
     [SerializeField] private Text _inGameStageText;
     [SerializeField] private Button _homeReturnBtn;
-    // The main scene's skin, setting and useful panels.
+    // The main scene's useful panel.
     [SerializeField] private GameObject _usefulPanel;
-    [SerializeField] private GameObject _skinPanel;
-    [SerializeField] private GameObject _optionPanel;
     [SerializeField] private GameObject _buttonDemoEffectList;
+    // The main scene's skin and setting panels, which the in-game view holds.
+    private SkinView _skinPanel;
+    private SettingPanel _optionPanel;
     private bool _isShowStartAds;
     private bool _isShowStartAdsOnHome;
     private bool _isHomeReturn;
@@ -120,9 +120,9 @@ public class HomePanel : MonoBehaviour
                 {
                     // While the skin panel is open, a press only closes that panel and stays on
                     // the useful panel.
-                    if (_skinPanel.activeInHierarchy)
+                    if (_skinPanel.isActiveAndEnabled)
                     {
-                        _skinPanel.SetActive(false);
+                        _skinPanel.OnClickCloseBtn();
                         return;
                     }
 
@@ -142,15 +142,15 @@ public class HomePanel : MonoBehaviour
             _usefulPanel.SetActive(false);
             // If the skin panel is already active, it is not shown again, but the return button
             // rewiring above still applies.
-            if (_skinPanel.activeInHierarchy) return;
-            _skinPanel.SetActive(true); _skinPanel.OnDisableAsObservable().First().Subscribe((ui) =>
+            if (_skinPanel.gameObject.activeInHierarchy) return;
+            _skinPanel.Show((ui) =>
             {
                 _skinBtn.interactable = true;
                 _homeReturnBtn.gameObject.SetActive(false);
                 SetEvents();
             });
         });
-        _settingBtn.onClick.AddListener(() => { _optionPanel.SetActive(true); });
+        _settingBtn.onClick.AddListener(() => { _optionPanel.Show(); });
     }
 
 
@@ -182,6 +182,12 @@ public class HomePanel : MonoBehaviour
     {
         _startBtn.interactable = true;
         _skinBtn.interactable = true;
+    }
+
+    public void SetPanels(SkinView skinPanel, SettingPanel optionPanel)
+    {
+        _skinPanel = skinPanel;
+        _optionPanel = optionPanel;
     }
 
     public void HidePanel()

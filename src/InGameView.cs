@@ -20,6 +20,8 @@ public class InGameView : MonoBehaviour
     [SerializeField] private HomePanel _homePanel;
     [SerializeField] private ClearPanel _clearPanel;
     [SerializeField] private GameOverPanel _gameOverPanel;
+    [SerializeField] private SkinView _skinView;
+    [SerializeField] private SettingPanel _settingPanel;
 
     [SerializeField] private GameObject _notiIcon;
 
@@ -32,6 +34,10 @@ public class InGameView : MonoBehaviour
         _stageProgressGage.fillAmount = 0f;
         // The text starts at 0 out of the stage's FieldCount, for example "0/5".
         _stageProgressText.text = $"0/{order.FieldCount}";
+        // The skin and setting panels wait hidden until the home panel opens them.
+        _skinView.gameObject.SetActive(false);
+        _settingPanel.Hide();
+        _homePanel.SetPanels(_skinView, _settingPanel);
         _homePanel.Init(order);
         // The result panels wait hidden; the race's owner decides where next leads.
         _clearPanel.gameObject.SetActive(false);

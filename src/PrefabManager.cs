@@ -16,6 +16,7 @@ public class PrefabManager
         var gdprPopup = Build<GDPRConfigPopup>(nameof(Popup.GDPRConfigPopup));
         gdprPopup.transform.Find("_disableImageObject").gameObject.SetActive(false);
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
+        Resources.Add("Prefab/Popup/" + Popup.ConfigPopup, Build<ConfigPopup>(nameof(Popup.ConfigPopup)));
         AddStagePrefabs();
         AddCharacterPrefabs();
     }
@@ -70,6 +71,15 @@ public class PrefabManager
             obj.SetActive(false);
             if (type == ObjectPoolType.CharacterState) Child(obj.transform, "Text", Vector3.zero).gameObject.AddComponent<TextMesh>();
             Resources.Add(type.ToString(), obj);
+        }
+    }
+
+    /// <summary>The skins' models by the Skin rows' ModelName (read once master data is loaded); no backdrops.</summary>
+    public void AddSkinModels()
+    {
+        foreach (var skin in GameService.Database.Skins)
+        {
+            Resources.Add("Skins/SceneModels/" + skin.ModelName, Build3D<MeshRenderer>(skin.ModelName));
         }
     }
 

@@ -1,4 +1,3 @@
-using Gacha;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,9 +6,7 @@ using UniRx;
 using Cysharp.Threading.Tasks;
 using UI.Popup;
 using AppUtils;
-using UI.Gacha;
 using System.Linq;
-using Utilities.UI;
 using Logger = AppUtils.Logger;
 
 public class SettingPanel : MonoBehaviour
@@ -19,6 +16,14 @@ public class SettingPanel : MonoBehaviour
 
     void Start()
     {
+        // Players in the GDPR time zone get the GDPR flow.
+        _settingBtn.onClick.AddListener(() =>
+        {
+            if (GRGameManager.Instance.GDPRService.IsGDPRTimeZone)
+                ShowGDPRConfigPopup();
+            else
+                ShowConfigPopup();
+        });
     }
 
     public void Show()
@@ -40,7 +45,7 @@ public class SettingPanel : MonoBehaviour
             var popup = this.ShowMessage(new ConfigMsg(), "DataSetting");
             popup.OpenCallBack += () =>
             {
-                popup.OnDataSetting.Subscribe(_ =>
+                popup.OnClickDataSetting.Subscribe(_ =>
                 {
                     if(CanvasManager.GetStageID() == 0 || UserData.GameMode == GameMode.Lobby)
                     {
@@ -48,6 +53,7 @@ public class SettingPanel : MonoBehaviour
                         CanvasManager.SetLeaderBoard(true);
                         CanvasManager.PushCanvas(SceneName.dorbetorAccountInfoPanel);
 #endif
+                        Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + Popup.GDPRConfigPopup));
                     }
                     else
                     {
@@ -109,8 +115,8 @@ public class SettingPanel : MonoBehaviour
                     
                     popup2.OnCancel.Subscribe(_ =>
                     {
-                        AudioManager.Instance.StopBgm(true);
-                        AudioManager.Instance.PlayBgm(AudioNames.StageBgm);
+                        SoundManager.Instance.StopBgm(true);
+                        SoundManager.Instance.PlayBgm(AudioName.StageBgm);
                     });
                 };
             }).AddTo(this);
@@ -169,8 +175,8 @@ public class SettingPanel : MonoBehaviour
                 
                 popup2.OnCancel.Subscribe(_ =>
                 {
-                    AudioManager.Instance.StopBgm(true);
-                    AudioManager.Instance.PlayBgm(AudioNames.StageBgm);
+                    SoundManager.Instance.StopBgm(true);
+                    SoundManager.Instance.PlayBgm(AudioName.StageBgm);
                 });
 
             };
@@ -186,7 +192,7 @@ public class SettingPanel : MonoBehaviour
             var popup = this.ShowMessage(new ConfigMsg(), "DataSetting");
             popup.OpenCallBack += () =>
             {
-                popup.OnDataSetting.Subscribe(_ =>
+                popup.OnClickDataSetting.Subscribe(_ =>
                 {
                     if(CanvasManager.GetStageID() == 0 || UserData.GameMode == GameMode.Lobby)
                     {
@@ -194,6 +200,7 @@ public class SettingPanel : MonoBehaviour
                         CanvasManager.SetLeaderBoard(true);
                         CanvasManager.PushCanvas(SceneName.dorbetorAccountInfoPanel);
 #endif
+                        Instantiate(Resources.Load<GameObject>("Prefab/Popup/" + Popup.GDPRConfigPopup));
                     }
                     else
                     {
@@ -254,8 +261,8 @@ public class SettingPanel : MonoBehaviour
                     
                     popup2.OnCancel.Subscribe(_ =>
                     {
-                        AudioManager.Instance.StopBgm(true);
-                        AudioManager.Instance.PlayBgm(AudioNames.StageBgm);
+                        SoundManager.Instance.StopBgm(true);
+                        SoundManager.Instance.PlayBgm(AudioName.StageBgm);
                     });
 
                 };
@@ -315,8 +322,8 @@ public class SettingPanel : MonoBehaviour
                 
                 popup2.OnCancel.Subscribe(_ =>
                 {
-                    AudioManager.Instance.StopBgm(true);
-                    AudioManager.Instance.PlayBgm(AudioNames.StageBgm);
+                    SoundManager.Instance.StopBgm(true);
+                    SoundManager.Instance.PlayBgm(AudioName.StageBgm);
                 });
 
             };

@@ -3,18 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
-using Data;
 using Shared.Database.Game;
-using UI.Gacha;
 using UI.Popup;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities;
-using Utilities.Analytics;
-using Utilities.RecordUtils;
+using UtilsRecord;
 using Debug = UnityEngine.Debug;
-using Logger = Utilities.Logger;
 
 /// <summary>
 /// Skin picker screen with three tabs (normal, special, item) and a coin label. Init must run
@@ -94,7 +89,7 @@ public class SkinView : MonoBehaviour
         }
         _normalTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                       {
-                                                          AudioManager.Instance.PlaySe(AudioNames.Picked);
+                                                          SoundManager.Instance.Play(AudioName.Picked);
                                                           
                                                           var isTutorial = UserData.GetInt(UserKeys.isTutorial);
                                                           // With tutorial step 6 saved, the normal tab waits
@@ -118,13 +113,13 @@ public class SkinView : MonoBehaviour
         
         _specialTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                        {
-                                                           AudioManager.Instance.PlaySe(AudioNames.Picked);
+                                                           SoundManager.Instance.Play(AudioName.Picked);
                                                            UpdateSpecialSkinView(skin);
                                                        });
         
         _itemTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                     {
-                                                        AudioManager.Instance.PlaySe(AudioNames.Picked);
+                                                        SoundManager.Instance.Play(AudioName.Picked);
                                                         UpdateItemView(skin);
                                                     });
         // Starts on the normal tab, so only its underline is shown.
@@ -141,7 +136,7 @@ public class SkinView : MonoBehaviour
         // Resets the scroller's y to 0 so a newly filled list starts at the top; x and z are kept.
         _scrollView.Scroller.localPosition = new Vector3(_scrollView.Scroller.localPosition.x, 0, _scrollView.Scroller.localPosition.z);
         
-        _scrollView.UpdateData(User.Current.GetSkinList(skin.Type));
+        _scrollView.UpdateData(User.Current.GetSkinList(SkinData.SkinType.Normal));
         
         // Beginner mode maps to "beginnerskin", Normal to "skin", and every other mode to
         // "hardskin".
@@ -160,7 +155,7 @@ public class SkinView : MonoBehaviour
         _itemUnderOutLine.SetActive(false);
         _scrollView.Scroller.localPosition = new Vector3(_scrollView.Scroller.localPosition.x, 0, _scrollView.Scroller.localPosition.z);
         
-        _scrollView.UpdateData(User.Current.GetSkinList(skin.Type));
+        _scrollView.UpdateData(User.Current.GetSkinList(SkinData.SkinType.Special));
         var currentSkinAssetBundleName = UserData.GameMode == GameMode.Beginner? "beginnerskin" : UserData.GameMode == GameMode.Normal ? "skin" : "hardskin";
         UserData.SetString(UserKeys.UsingSkinAssetBundleName, currentSkinAssetBundleName);
         
@@ -209,5 +204,32 @@ public class SkinView : MonoBehaviour
         // Returns the first table entry whose Id appears in the list; First throws when nothing
         // matches, including on an empty list.
         return AssetProvider.Data.GetTable<SkinData>().Data.Values.Select(x => x as SkinData).First(x => list.Any(dto => dto.Id == x.Id));
+    }
+
+    // ---- The main scene's skin panel: opened from home, previewing the chosen skin ----
+
+    private readonly SkinSceneModel _sceneModel = new SkinSceneModel();
+    private Action<SkinView> _onClose;
+    private bool _isInit;
+
+    /// <summary>Opens on the normal tab with the player's skin; onClose runs when it closes.</summary>
+    public void Show(Action<SkinView> onClose)
+    {
+        _onClose = onClose;
+        gameObject.SetActive(true);
+        var skin = GRGameManager.Instance.SkinService.GetSkinDTO(GameService.Player.Info.PlayerSkinId);
+        if (_isInit == false)
+        {
+            _isInit = true;
+            Init(skin, _sceneModel.SetSkin);
+        }
+        _sceneModel.SetSkin(skin);
+        UpdateNormalSkinView(skin);
+    }
+
+    public void OnClickCloseBtn()
+    {
+        gameObject.SetActive(false);
+        _onClose?.Invoke(this);
     }
 }

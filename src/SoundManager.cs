@@ -34,4 +34,30 @@ public class SoundManager : GRSingletonMonoBehaviour<SoundManager>
     {
         Debug.Log("[Sound] stop loop");
     }
+
+    /// <summary>Toggles the player's sound setting (kept in player data); on, clips play again.</summary>
+    public OptionResult TrySetOption(Sound option)
+    {
+        GameService.Player.Info.EnableSound = !GameService.Player.Info.EnableSound;
+        GameService.Player.Save();
+        return new OptionResult { isOn = GameService.Player.Info.EnableSound };
+    }
+
+    /// <summary>Toggles the player's vibration setting (kept in player data), which the vibrator obeys.</summary>
+    public OptionResult TrySetOption(Vibe option)
+    {
+        GameService.Player.Info.EnableVibe = !GameService.Player.Info.EnableVibe;
+        GameService.Player.Save();
+        return new OptionResult { isOn = GameService.Player.Info.EnableVibe };
+    }
+
+    public void StopBgm(bool isFade)
+    {
+        Debug.Log("[Sound] stop bgm");
+    }
+
+    public void PlayBgm(string clipName)
+    {
+        Play(clipName);
+    }
 }

@@ -4,7 +4,7 @@ public static class VibratorFactory
 {
     public static IVibrate GetVibrator()
     {
-        // Always returns the no-op vibrator, whatever the platform.
-        return new EmptyVibrator();
+        // The no-op vibrator while the player's vibration setting is off.
+        return GameService.Player.Info.EnableVibe ? new AndroidVibrator() : new EmptyVibrator();
     }
 }

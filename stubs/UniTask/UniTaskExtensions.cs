@@ -20,5 +20,17 @@ namespace Cysharp.Threading.Tasks
             try { awaiter.GetResult(); }
             catch (Exception e) when (exceptionHandler != null) { exceptionHandler(e); }
         }
+
+        /// <summary>Runs without being awaited; only an exception reaches the handler.</summary>
+        public static void Forget(this UniTask task, Action<Exception> exceptionHandler, bool handleExceptionOnMainThread = true)
+        {
+            Run(task, exceptionHandler);
+        }
+
+        static async void Run(UniTask task, Action<Exception> exceptionHandler)
+        {
+            try { await task; }
+            catch (Exception e) { exceptionHandler?.Invoke(e); }
+        }
     }
 }

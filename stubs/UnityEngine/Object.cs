@@ -84,5 +84,11 @@ namespace UnityEngine
             return Engine.Objects.Where(o => o && o.activeInHierarchy)
                 .SelectMany(o => o.components).OfType<T>().ToArray();
         }
+
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
+            if (!includeInactive) return FindObjectsOfType<T>();
+            return Engine.Objects.Where(o => o).SelectMany(o => o.components).OfType<T>().ToArray();
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources: assets handed in by path at start, loaded back by path.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -24,5 +25,12 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => assets.TryGetValue(path, out var a) ? a as T : null;
 
         public static Object Load(string path) => assets.TryGetValue(path, out var a) ? a : null;
+
+        /// <summary>Loaded objects of the type: the scene's, inactive ones too, and the assets'.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            var inAssets = assets.Values.OfType<GameObject>().SelectMany(g => g.GetComponentsInChildren<T>(true));
+            return Object.FindObjectsOfType<T>(true).Concat(inAssets).ToArray();
+        }
     }
 }

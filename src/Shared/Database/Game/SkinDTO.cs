@@ -18,4 +18,8 @@ public class SkinDTO : MasterVO
     public int LimitedType;
     /// <summary>Model under Resources/Skins/SceneModels.</summary>
     public string ModelName;
+    /// <summary>The skin's kind as the skin screen lists it.</summary>
+    public global::SkinData.SkinType Type => (global::SkinData.SkinType)SkinType;
+    /// <summary>The id the player's chosen skin is saved by.</summary>
+    public int AssetId => Id;
 }

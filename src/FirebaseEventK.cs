@@ -1,0 +1,7 @@
+/// <summary>
+/// Names of the events sent to Firebase Analytics.
+/// </summary>
+public enum FirebaseEventK
+{
+    BTN_CONTACT_US,
+}

@@ -1,0 +1,7 @@
+namespace UI.Popup
+{
+    /// <summary>Opens the settings popup.</summary>
+    public class ConfigMsg : PopupMsg
+    {
+    }
+}
