@@ -19,6 +19,7 @@ public class PrefabManager
 #if DEBUG_MENU
         Resources.Add("Prefab/DebugMenu", BuildDebugMenu());
 #endif
+        Resources.Add("Prefab/Popup/" + Popup.ConfigPopup, Build<ConfigPopup>(nameof(Popup.ConfigPopup)));
         AddStagePrefabs();
         AddCharacterPrefabs();
     }
@@ -130,6 +131,15 @@ public class PrefabManager
             obj.SetActive(false);
             if (type == ObjectPoolType.CharacterState) Child(obj.transform, "Text", Vector3.zero).gameObject.AddComponent<TextMesh>();
             Resources.Add(type.ToString(), obj);
+        }
+    }
+
+    /// <summary>The skins' models by the Skin rows' ModelName (read once master data is loaded); no backdrops.</summary>
+    public void AddSkinModels()
+    {
+        foreach (var skin in GameService.Database.Skins)
+        {
+            Resources.Add("Skins/SceneModels/" + skin.ModelName, Build3D<MeshRenderer>(skin.ModelName));
         }
     }
 
