@@ -13,7 +13,7 @@ public class ArrowRateValue
     public GameObject _cell;
     public Image _cellOn;
 
-    /// <summary>The roulette colour this multiplier belongs to.</summary>
-    public Color Rate;
+    /// <summary>The roulette colour this multiplier belongs to: its cell's colour.</summary>
+    public Color Rate => _cellOn.color;
     public int Value => _magnifyRate;
 }

@@ -311,8 +311,8 @@ public class CharacterModel
     public float _gimmickSpeedRate { get; set; } = 1f;
     public PathCreator _splineContainer { get; set; }
     public NavMeshSurface moveBasedOnNavMesh { get; set; }
-    /// <summary>Running speed from master data; NPCs run at the NPC rate of it.</summary>
-    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? 1f : FindParameter("NpcSpeedRate").Number);
+    /// <summary>Running speed from master data; NPCs run at the NPC rate of it, the player at the boost's rate while boosted.</summary>
+    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : FindParameter("NpcSpeedRate").Number);
     public CharacterLevel CurrentLevel { get; private set; }
 
     public bool IsMoving { get; private set; }

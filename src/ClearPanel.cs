@@ -84,8 +84,8 @@ public class ClearPanel : MonoBehaviour
             {
                 var barrage = ObjectPoolManager.Instance.CreateObj<BulletBarrage>("BulletBarrage");
                 // The multiplier is divided by ten, then rounded up. Example: 50 coins with a
-                // value of 15 gives ceil(51.5) = 52.
-                int rouletteGetCoin = (int) Math.Ceiling(_coinCount + rouletteMult / 10.0);
+                // value of 15 gives ceil(75.0) = 75.
+                int rouletteGetCoin = (int) Math.Ceiling(_coinCount * rouletteMult / 10.0);
                 string getCoinStr = rouletteGetCoin.ToString();
                 ObjectPoolManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
                     arg1: rouletteGetCoin);
@@ -122,6 +122,8 @@ public class ClearPanel : MonoBehaviour
             GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
             {
                 // 広告視聴完了時
+                // The roulette's coins are paid once: the ad's close reports success again.
+                if (_rewardBtn.interactable) AddCoin((int) Math.Ceiling(_coinCount * rouletteMult / 10.0));
                 DisableRewardBtn();
             });
         });
@@ -250,10 +252,20 @@ public class ClearPanel : MonoBehaviour
         yield return null;
     }
 
-    /// <summary>The stage's reward coins show.</summary>
+    /// <summary>The stage's reward coins show and go to the player's coins.</summary>
     public IEnumerator ShowItem()
     {
         _coinText.gameObject.SetActive(true);
+        AddCoin(_coinCount);
         yield return null;
     }
+
+    private static void AddCoin(int coin)
+    {
+        GameService.Player.Info.Coin += coin;
+        GameService.Player.Save();
+    }
+
+    /// <summary>The roulette's rows (scene data).</summary>
+    public List<ArrowRateValue> MagnifyRateList => _magnifyRateList;
 }

@@ -48,8 +48,8 @@ public class GameOverPanel : MonoBehaviour
 
                         _multText.gameObject.SetActive(true);
                         _multText.text = msg;
-                        // The button is only disabled after the barrage ends plus one second, so
-                        // taps made before then run the handler again.
+                        // The ad's reward has disabled the button already; taps before it came
+                        // ran the handler again, but pay once.
                         _addCoinBtn.interactable = false;
                     });
                 });
@@ -64,7 +64,13 @@ public class GameOverPanel : MonoBehaviour
                     SoundManager.Instance.SetMuteAudio(true);
                 };
             GRGameManager.Instance.AdService.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
-            GRGameManager.Instance.AdService.ShowRewardVideoAd(() => { });
+            GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
+            {
+                // Paid once: the ad's close reports success again.
+                if (!_addCoinBtn.interactable) return;
+                _addCoinBtn.interactable = false;
+                AddCoin(mult + 25);
+            });
         });
 
         _skipLevelBtn.onClick.AddListener(() =>
@@ -102,10 +108,19 @@ public class GameOverPanel : MonoBehaviour
             GRGameManager.Instance.AdService.InterstitialRelease = () => { SoundManager.Instance.SetMuteAudio(false); };
             GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
             {
+                if (!_skipLevelBtn.interactable) return;
+                _skipLevelBtn.interactable = false;
+                AddCoin(level * 10 + _coinCount);
             });
         });
 
         _nextBtn.onClick.AddListener(() => { NextAction?.Invoke(); });
+    }
+
+    private static void AddCoin(int coin)
+    {
+        GameService.Player.Info.Coin += coin;
+        GameService.Player.Save();
     }
 
     /// <summary>The panel opens.</summary>

@@ -35,6 +35,9 @@ public class HomePanel : MonoBehaviour
     {
         _stageLevelText.text = GRGameManager.Instance.WordService.GetText("Stage") + "-" + GameService.Player.Info.CurrentStageNum;
         Bind();
+        // The reward button's boost starts the race boosted.
+        _rewardBtn.BoostStartAction = OnClickStartButton;
+        _rewardBtn.Init();
         // The saved name fills the field.
         _nameInputField.text = GameService.Player.Info.PlayerName;
     }

@@ -178,6 +178,7 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
         {
             c.Model.SetState(CharacterStateType.Normal);
         }
+        StartBoostTime();
         SetInGameState(InGameState.PLAYING);
     }
 
@@ -211,11 +212,31 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
     public ReactiveProperty<bool> IsReadyBoost { get; } = new ReactiveProperty<bool>(true);
     public bool IsBoostTime => GRGameManager.Instance.StageService.IsBoostStart;
     public float BoostTime { get; private set; }
-    public int RemainSecondReward { get; private set; }
+    // Whole seconds until the home reward button offers its reward ad instead of a free boost.
+    public int RemainSecondReward => Mathf.Max(0, Mathf.CeilToInt(_order.AutoAdInterval - _sceneTime));
+    private float _sceneTime;
 
     public void StartBoost()
     {
         GRGameManager.Instance.StageService.IsBoostStart = true;
         IsReadyBoost.Value = false;
+    }
+
+    /// <summary>A boosted start runs the boost's seconds from the start; the racers' speed reads it.</summary>
+    private void StartBoostTime()
+    {
+        BoostTime = IsBoostTime ? GRGameManager.Instance.ParameterService.GetParam("BoostTime") : 0f;
+    }
+
+    public float BoostSpeedRate => IsBoostTime ? GRGameManager.Instance.ParameterService.GetParam("BoostSpeedRate") : 1f;
+
+    void Update()
+    {
+        _sceneTime += Time.deltaTime;
+        if (!IsBoostTime || CurrentInGameState.Value != InGameState.PLAYING) return;
+        BoostTime -= Time.deltaTime;
+        if (BoostTime > 0f) return;
+        BoostTime = 0f;
+        GRGameManager.Instance.StageService.IsBoostStart = false;
     }
 }

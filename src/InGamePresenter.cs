@@ -184,7 +184,7 @@ public partial class InGamePresenter : MonoBehaviour
         
         UniTask.Void(async () =>
         {
-            if (PlayerPrefs.GetInt("UseSkinPopupAvailable") == 0)
+            if (PlayerPrefs.GetInt("UseSkinPopupAvailable", 1) == 0)
             {
                 return;
             }
@@ -206,7 +206,7 @@ public partial class InGamePresenter : MonoBehaviour
 
         UniTask.Void(async () =>
         {
-            if (PlayerPrefs.GetInt("UseSkinPopupAvailable") == 0)
+            if (PlayerPrefs.GetInt("UseSkinPopupAvailable", 1) == 0)
             {
                 return;
             }

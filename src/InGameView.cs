@@ -37,6 +37,7 @@ public class InGameView : MonoBehaviour
         _clearPanel.gameObject.SetActive(false);
         _gameOverPanel.gameObject.SetActive(false);
         _clearPanel.NextAction = InGameManager.Instance.NextStage;
+        PrefabManager.Instance.SetUpClearPanel(_clearPanel);
         _gameOverPanel.NextAction = InGameManager.Instance.RetryStage;
     }
     
@@ -131,7 +132,7 @@ public class InGameView : MonoBehaviour
         var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         bool isOk = false;
 
-        var userSkin = GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
+        var userSkin = skin == null || GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
         // A random skin the user already owns ends the popup at once, so nothing is shown.
         if (userSkin == true)
@@ -215,7 +216,7 @@ public class InGameView : MonoBehaviour
         var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         bool isOk = false;
 
-        var userSkin = GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
+        var userSkin = skin == null || GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
         if (userSkin == true)
         {

@@ -18,6 +18,7 @@ public class PrefabManager
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
         AddStagePrefabs();
         AddCharacterPrefabs();
+        AddResultPrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -204,5 +205,65 @@ public class PrefabManager
         left.localScale = new Vector3(1.5f, 1f, 40f);
         left.gameObject.AddComponent<BoxCollider>();
         return prefab;
+    }
+
+    /// <summary>
+    /// The result panels' and in-game popups: the skin, item and treasure popups, the dark
+    /// background and coin barrage the panels create, and the floating coin text.
+    /// </summary>
+    private void AddResultPrefabs()
+    {
+        Resources.Add("Prefab/Popup/" + Popup.NormalSkinPopup, Build<NormalSkinPopup>(nameof(Popup.NormalSkinPopup)));
+        Resources.Add("Prefab/Popup/" + Popup.ItemPopup, Build<ItemPopup>(nameof(Popup.ItemPopup)));
+        Resources.Add("Prefab/Popup/" + nameof(TressurePopup), Build<TressurePopup>(nameof(TressurePopup)));
+        Resources.Add("TouchDarkBackground", Build<TouchDarkBackground>("TouchDarkBackground"));
+        Resources.Add("BulletBarrage", Build<BulletBarrage>("BulletBarrage"));
+        Resources.Add("GetCoinText", Build<Text>("GetCoinText"));
+    }
+
+    // The roulette's six colours, as the clear panel shuffles them, and each colour's multiplier (tenths).
+    private static readonly Color32[] RouletteColors =
+    {
+        new Color32(56, 96, 237, 255), new Color32(42, 171, 42, 255), new Color32(243, 200, 45, 255),
+        new Color32(237, 100, 0, 255), new Color32(235, 30, 100, 255), new Color32(100, 0, 193, 255)
+    };
+    private static readonly int[] RouletteRates = { 15, 20, 25, 30, 40, 50 };
+
+    /// <summary>
+    /// The clear panel's scene data: the reward button's label, the cell template, the roulette's
+    /// six cells and a row for each cell (its colour and multiplier).
+    /// </summary>
+    public void SetUpClearPanel(ClearPanel panel)
+    {
+        var label = new GameObject("Text");
+        label.AddComponent<RectTransform>();
+        label.transform.SetParent(panel.transform.Find("_rewardBtn"), false);
+        label.AddComponent<Text>().text = "Get";
+        var template = panel.transform.Find("_rateCellObj").gameObject;
+        template.AddComponent<Image>();
+        template.SetActive(false);
+        var wheel = panel.transform.Find("_bonusRouletteParentTrn");
+        for (int i = 0; i < RouletteColors.Length; i++)
+        {
+            var cell = new GameObject("Cell" + i);
+            cell.AddComponent<RectTransform>();
+            cell.transform.SetParent(wheel, false);
+            var cellOn = cell.AddComponent<Image>();
+            cellOn.color = RouletteColors[i];
+            panel.MagnifyRateList.Add(new ArrowRateValue { _cell = cell, _cellOn = cellOn, _magnifyRate = RouletteRates[i] });
+        }
+    }
+
+    private readonly System.Collections.Generic.Dictionary<string, Material> _materials = new System.Collections.Generic.Dictionary<string, Material>();
+
+    /// <summary>A material by name (e.g. the ad flag's cloth), made once.</summary>
+    public Material GetMaterial(string name)
+    {
+        if (!_materials.TryGetValue(name, out var material))
+        {
+            material = new Material { name = name };
+            _materials[name] = material;
+        }
+        return material;
     }
 }

@@ -1,0 +1,216 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class ResultTests : GameTest
+{
+    const string Home = "InGame/_view/_homePanel";
+    const string ClearPanelPath = "InGame/_view/_clearPanel";
+    const string GameOverPanelPath = "InGame/_view/_gameOverPanel";
+
+    /// <summary>A first launch through the consent popups to the home panel over stage 1.</summary>
+    static void FirstLaunch()
+    {
+        Start(3);
+        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
+        Engine.RunSeconds(1);
+        Click("GDPRConfigPopup(Clone)/_closeBtn");
+        Engine.RunSeconds(8);
+    }
+
+    static void StartRace()
+    {
+        FirstLaunch();
+        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
+        name.text = "Bob";
+        name.onEndEdit.Invoke("Bob");
+        Click(Home + "/_startBtn");
+    }
+
+    static string Text(string path) => Find(path).GetComponent<Text>().text;
+    static int Coin => GameService.Player.Info.Coin;
+
+    /// <summary>A press as the host makes it: a disabled button cannot be pressed.</summary>
+    static void Press(string path)
+    {
+        var button = Find(path).GetComponent<Button>();
+        if (button.IsInteractable()) button.onClick.Invoke();
+    }
+
+    static void RunUntil(Func<bool> done, float seconds)
+    {
+        for (var i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
+        Assert.True(done());
+    }
+
+    static void PressOften(string path)
+    {
+        Click(path);
+        Click(path);
+        for (var i = 0; i < 5; i++)
+        {
+            Engine.Step();
+            Press(path);
+        }
+    }
+
+    [Fact]
+    public void AClearShowsAndPaysTheStageCoinsAndTheRouletteMultipliesThemOnceForKeeps()
+    {
+        StartRace();
+        RunUntil(() => Find(ClearPanelPath).activeSelf, 20);
+        Engine.RunSeconds(1);
+        Assert.Equal("50", Text(ClearPanelPath + "/_coinText"));
+        Assert.Equal(50, Coin);
+        Assert.Equal(6, Find(ClearPanelPath + "/_cellParentTrn").transform.childCount);
+        Click(ClearPanelPath + "/_rewardBtn");
+        // The goal's slow motion (0.6) still runs: the barrage and its message take 5 s.
+        Engine.RunSeconds(5);
+        PressOften(ClearPanelPath + "/_rewardBtn");
+        Engine.RunSeconds(1);
+        Assert.Contains("rewarded ad", Output.ToString());
+        var reward = Coin - 50;
+        Assert.Contains(reward, new[] { 15, 20, 25, 30, 40, 50 }.Select(rate => 50 * rate / 10));
+        Assert.Equal($"You got {reward} coins!", Text(ClearPanelPath + "/_getCoinText"));
+        Assert.False(Find(ClearPanelPath + "/_rewardBtn").GetComponent<Button>().interactable);
+        Click(ClearPanelPath + "/_nextBtn");
+        Engine.RunSeconds(1);
+        Assert.Equal("STAGE-2", Text(Home + "/_stageLevelText"));
+        Restart(7);
+        Assert.Equal(50 + reward, Coin);
+    }
+
+    [Fact]
+    public void TheRouletteRateIsTheMultiplierOfTheRowWhoseCellHasTheDrawnColour()
+    {
+        StartRace();
+        RunUntil(() => Find(ClearPanelPath).activeSelf, 20);
+        Engine.RunSeconds(1);
+        var rows = Find(ClearPanelPath).GetComponent<ClearPanel>().MagnifyRateList;
+        // The cells' colours move one row on, so each colour now answers with another multiplier.
+        var colours = rows.Select(r => r._cellOn.color).ToList();
+        for (var i = 0; i < rows.Count; i++) rows[i]._cellOn.color = colours[(i + 1) % rows.Count];
+        // The draw picks a slot of the shuffled roulette; the slot's cell shows the drawn colour.
+        UnityEngine.Random.InitState(5);
+        var slot = Extensions.GetWeightedRandomExcluding(new System.Collections.Generic.List<float> { 30, 40, 10, 10, 9, 1 }, null);
+        var drawn = Find(ClearPanelPath + "/_cellParentTrn").transform.GetChild(slot).GetComponent<Image>().color;
+        var rate = rows.Single(r => r._cellOn.color == drawn).Value;
+        UnityEngine.Random.InitState(5);
+        Click(ClearPanelPath + "/_rewardBtn");
+        Engine.RunSeconds(3);
+        Assert.Equal(50 + 50 * rate / 10, Coin);
+    }
+
+    [Fact]
+    public void GameOverAddCoinAndSkipLevelEachPlayTheAdAndPayOnceThenNextReplays()
+    {
+        StartRace();
+        Engine.RunSeconds(5.5f);
+        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
+        stick.OnPointerDown(new PointerEventData { position = new Vector2(-100, 0) });
+        Engine.RunSeconds(0.4f);
+        stick.OnPointerUp(new PointerEventData());
+        RunUntil(() => Find(GameOverPanelPath).activeSelf, 6);
+        PressOften(GameOverPanelPath + "/_addCoinBtn");
+        Assert.Equal(25, Coin);
+        PressOften(GameOverPanelPath + "/_skipLevelBtn");
+        Assert.Equal(25 + 1 * 10 + 50, Coin);
+        Engine.RunSeconds(3);
+        Assert.Equal(85, Coin);
+        Assert.Equal("You got 60 coins!", Text(GameOverPanelPath + "/_multText"));
+        Click(GameOverPanelPath + "/_nextBtn");
+        Engine.Step(2);
+        Assert.Equal("STAGE-1", Text(Home + "/_stageLevelText"));
+    }
+
+    /// <summary>A clear at the given stage (straight through the race owner), then the panel's wait.</summary>
+    static void ClearAt(int stage)
+    {
+        GameService.Player.Info.CurrentStageNum = stage;
+        GameService.Player.Save();
+        Restart(7);
+        InGameManager.Instance.Clear();
+        Engine.RunSeconds(2);
+    }
+
+    [Fact]
+    public void EveryThirdStageTheSkinPopupOffersAMissingSkinAndTakingItUnlocksIt()
+    {
+        FirstLaunch();
+        ClearAt(2);
+        Assert.Null(Engine.Find("NormalSkinPopup(Clone)"));
+        ClearAt(3);
+        var skin = Find("NormalSkinPopup(Clone)").GetComponent<NormalSkinPopup>().Skin;
+        Assert.False(GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id));
+        Click("NormalSkinPopup(Clone)/_getBtn");
+        Assert.True(GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id));
+        Engine.RunSeconds(2);
+        Assert.Null(Engine.Find("NormalSkinPopup(Clone)"));
+        // With every skin owned, nothing is offered.
+        foreach (var s in GameService.Database.Skins) GRGameManager.Instance.SkinService.CreatePlayerSkin(s.Id);
+        ClearAt(6);
+        Assert.True(Find(ClearPanelPath).activeSelf);
+        Assert.Null(Engine.Find("NormalSkinPopup(Clone)"));
+    }
+
+    [Fact]
+    public void TheItemReviewAndTreasurePopupsWorkWhenCalledAndPayIntoPlayerData()
+    {
+        FirstLaunch();
+        var view = Find("InGame/_view").GetComponent<InGameView>();
+        view.StartCoroutine(view.ShowItemPopup());
+        Engine.Step();
+        var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
+        Find("ItemPopup(Clone)").GetComponent<ItemPopup>().GetBtn.onClick.Invoke();
+        Assert.True(GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id));
+        view.StartCoroutine(view.ShowReviewPopup());
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("IsReview"));
+        view.StartCoroutine(view.ShowTreasurePopup());
+        RunUntil(() => Engine.Find("TressurePopup(Clone)") != null, 6);
+        Click("TressurePopup(Clone)/_openBtn");
+        Assert.Equal(GameService.Database.BoxCoin.Values[0].Coin, Coin);
+    }
+
+    [Fact]
+    public void TheHomeRewardButtonStartsABoostedRaceThatCountsDownThenOffersTheAd()
+    {
+        FirstLaunch();
+        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
+        name.text = "Bob";
+        name.onEndEdit.Invoke("Bob");
+        Click(Home + "/_rewardBtn/_rewardBtn");
+        Assert.Equal(InGameState.PLAYING, InGameManager.Instance.CurrentInGameState.Value);
+        Assert.True(GRGameManager.Instance.StageService.IsBoostStart);
+        Engine.RunSeconds(1.5f);
+        Assert.Equal("1", Text(Home + "/_rewardBtn/_boostText"));
+        Engine.RunSeconds(2);
+        Assert.False(GRGameManager.Instance.StageService.IsBoostStart);
+        var racers = CharacterManager.Instance.CharacterList;
+        Assert.True(racers[0].transform.position.z > racers[1].transform.position.z + 5f);
+        // Once the reward countdown ends, the button plays the reward ad instead and waits.
+        Restart(7);
+        Engine.RunSeconds(InGameManager.Instance.Order.AutoAdInterval + 1);
+        Assert.True(Find(Home + "/_rewardBtn/_activeImageTrn").activeSelf);
+        Assert.False(Find(Home + "/_rewardBtn/_loadingImageTrn").activeSelf);
+        Click(Home + "/_rewardBtn/_rewardBtn");
+        Assert.False(GRGameManager.Instance.StageService.IsBoostStart);
+        Assert.False(Find(Home + "/_rewardBtn/_rewardBtn").GetComponent<Button>().interactable);
+        Assert.Contains("show rewarded ad", Output.ToString());
+    }
+
+    [Fact]
+    public void TheAdsFlagPutsTheClothOfItsIdOnItsRenderers()
+    {
+        Start(3);
+        var flag = new GameObject("Flag").AddComponent<AdsFlag>();
+        var renderer = flag.gameObject.AddComponent<MeshRenderer>();
+        typeof(AdsFlag).GetField("_renderers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(flag, new System.Collections.Generic.List<Renderer> { renderer });
+        flag.Init(3);
+        Assert.Equal("Cloth_3", renderer.material.name);
+    }
+}
