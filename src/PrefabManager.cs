@@ -214,7 +214,10 @@ public class PrefabManager
     private void AddResultPrefabs()
     {
         Resources.Add("Prefab/Popup/" + Popup.NormalSkinPopup, Build<NormalSkinPopup>(nameof(Popup.NormalSkinPopup)));
-        Resources.Add("Prefab/Popup/" + Popup.ItemPopup, Build<ItemPopup>(nameof(Popup.ItemPopup)));
+        var itemPopup = Build<ItemPopup>(nameof(Popup.ItemPopup));
+        itemPopup.GetComponent<ItemPopup>().GetBtn.name = "GetBtn";
+        itemPopup.GetComponent<ItemPopup>().CloseBtn.name = "CloseBtn";
+        Resources.Add("Prefab/Popup/" + Popup.ItemPopup, itemPopup);
         Resources.Add("Prefab/Popup/" + nameof(TressurePopup), Build<TressurePopup>(nameof(TressurePopup)));
         Resources.Add("TouchDarkBackground", Build<TouchDarkBackground>("TouchDarkBackground"));
         Resources.Add("BulletBarrage", Build<BulletBarrage>("BulletBarrage"));

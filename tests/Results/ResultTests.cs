@@ -165,7 +165,7 @@ public class ResultTests : GameTest
         view.StartCoroutine(view.ShowItemPopup());
         Engine.Step();
         var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
-        Find("ItemPopup(Clone)").GetComponent<ItemPopup>().GetBtn.onClick.Invoke();
+        Click("ItemPopup(Clone)/GetBtn");
         Assert.True(GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id));
         view.StartCoroutine(view.ShowReviewPopup());
         Engine.RunSeconds(2.5f);
