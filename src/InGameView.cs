@@ -134,7 +134,7 @@ public class InGameView : MonoBehaviour
 
         var userSkin = skin == null || GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
-        // A random skin the user already owns ends the popup at once, so nothing is shown.
+        // With no skin missing (or the skin owned), the popup ends at once, so nothing is shown.
         if (userSkin == true)
         {
             // With nothing shown, callers waiting on this coroutine continue straight away.
