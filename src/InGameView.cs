@@ -43,6 +43,7 @@ public class InGameView : MonoBehaviour
         _clearPanel.gameObject.SetActive(false);
         _gameOverPanel.gameObject.SetActive(false);
         _clearPanel.NextAction = InGameManager.Instance.NextStage;
+        PrefabManager.Instance.SetUpClearPanel(_clearPanel);
         _gameOverPanel.NextAction = InGameManager.Instance.RetryStage;
     }
     
@@ -137,9 +138,9 @@ public class InGameView : MonoBehaviour
         var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         bool isOk = false;
 
-        var userSkin = GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
+        var userSkin = skin == null || GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
-        // A random skin the user already owns ends the popup at once, so nothing is shown.
+        // With no skin missing (or the skin owned), the popup ends at once, so nothing is shown.
         if (userSkin == true)
         {
             // With nothing shown, callers waiting on this coroutine continue straight away.
@@ -221,7 +222,7 @@ public class InGameView : MonoBehaviour
         var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         bool isOk = false;
 
-        var userSkin = GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
+        var userSkin = skin == null || GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id);
 
         if (userSkin == true)
         {
