@@ -511,4 +511,23 @@ public partial class BaseState : MonoBehaviour , IState {
     {
         EnterGoal();
     }
+    /// <summary>The racer gets on an after-gimmick it reached: the gimmick's ride state takes over.</summary>
+    public void EnterAfterGimmick(BaseAfterGimmick gimmick)
+    {
+        switch (gimmick)
+        {
+            case Gondora gondora: _model.CurrentGondora = gondora; break;
+            case SlopeJump slopeJump: _model.CurrentSlopeJump = slopeJump; break;
+            case Trampoline trampoline: _model.CurrentTrampoline = trampoline; break;
+        }
+        gimmick.Ride(_model);
+        SetState(gimmick.StateType);
+    }
+
+    // The ride states' names for the racer: its arguments and its body (root rigidbody and transform).
+    protected StateArguments arg => _args;
+    protected BaseState MainState => this;
+    public Rigidbody RootRigidbody => _rb;
+    public Transform RootTransform => _transform;
+    public void ChangeState(CharacterStateType type) => SetState(type);
 }

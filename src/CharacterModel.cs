@@ -274,6 +274,9 @@ public class CharacterModel
         AddState(CharacterStateType.GoalNormal, InitState<GoalNormalState>(owner, arg, CharacterStateType.GoalNormal));
         // The idle after a fall or a goal does nothing of its own.
         AddState(CharacterStateType.MoveSpecialIdle, InitState<BaseState>(owner, arg, CharacterStateType.MoveSpecialIdle));
+        AddState(CharacterStateType.Gondora, InitState<GondoraState>(owner, arg, CharacterStateType.Gondora));
+        AddState(CharacterStateType.SlopeJump, InitState<SlopeJumpState>(owner, arg, CharacterStateType.SlopeJump));
+        AddState(CharacterStateType.Trampoline, InitState<TrampolineState>(owner, arg, CharacterStateType.Trampoline));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -424,4 +427,12 @@ public class CharacterModel
     /// <summary>The racer's level and the goal gimmick chosen for it (NPC calls read them).</summary>
     public int CharacterLevel { get; set; }
     public int SelectGimmickID { get; set; }
+
+    /// <summary>The after-gimmick rides' values: the slope jump's power and landing time (Parameter rows).</summary>
+    public CharacterModel Config => this;
+    public float SlopeJumpPower => GetMovingTime("SlopeJumpPower");
+    public float SlopeJumpDuration => GetMovingTime("SlopeJumpDuration");
+    public bool IsJump { get; set; }
+    /// <summary>What the racer stands on: the trampoline it rides, if any.</summary>
+    public Component[] CurrentStairs => CurrentTrampoline != null ? new Component[] { CurrentTrampoline } : new Component[0];
 }

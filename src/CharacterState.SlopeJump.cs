@@ -5,7 +5,6 @@ using System.Threading;
 using Story.Service;
 using UnityEngine;
 using DG.Tweening;
-using Script.Map;
 
 /// <summary>
 /// ジャンプ台用ステート
@@ -29,6 +28,7 @@ public class SlopeJumpState : BaseState
 
     public override void OnStart()
     {
+        _slopeJump = arg.Model.CurrentSlopeJump;
         _ = SlopeJumpAsync(arg.Controller.GetCancellationTokenOnDestroy());
     }
 
@@ -56,5 +56,6 @@ public class SlopeJumpState : BaseState
 
         // 終了時の処理
         arg.Model.IsJump = false;
+        _slopeJump.Land(transform, _slopeJumpDuration);
     }
 }

@@ -1,7 +1,6 @@
 using Story.Service.Chara;
 using System.Collections;
 using DG.Tweening;
-using Script.Map;
 using UnityEngine;
 
 // トランポリンジャンプ時に呼ばれる
@@ -49,6 +48,7 @@ public class TrampolineState : BaseState
         var myTransform = transform;
 
         const float TrampolineSpeed = 100f;
+        var startPos = myTransform.position;
 
         // Nudge the character backward until the controller actually moves, then copy its position
         // onto this transform.
@@ -57,7 +57,7 @@ public class TrampolineState : BaseState
             arg.Controller
                 .Move(arg.Controller.transform.forward * -1f * (TrampolineSpeed * Time.deltaTime));
 
-            if (arg.Controller.transform.position != myTransform.position)
+            if (arg.Controller.transform.position != startPos)
             {
                 myTransform.position = arg.Controller.transform.position;
                 break;

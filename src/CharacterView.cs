@@ -539,4 +539,11 @@ public class CharacterView : MonoBehaviour
     {
         transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
     }
+
+    /// <summary>The racer's model turns to face the direction given.</summary>
+    public void TurnView(Vector3 direction)
+    {
+        direction.y = 0f;
+        if (direction != Vector3.zero) SkinRoot.rotation = Quaternion.LookRotation(direction);
+    }
 }

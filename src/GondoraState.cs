@@ -1,7 +1,6 @@
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
-using UnityUtils;
 
 /// <summary>
 /// Movement state for the gondola: free steering until a Warehouse trigger is entered, then a slow
@@ -9,7 +8,7 @@ using UnityUtils;
 /// </summary>
 public class GondoraState : BaseState
 {
-    private Gondora _gondora;
+    private Gondora _gondora => _model.CurrentGondora;
     
     private bool _isCarrying;
     private float _carrySpeed;
@@ -19,7 +18,6 @@ public class GondoraState : BaseState
     public override void Init(StateArguments arg,CharacterStateType type)
     {
         base.Init(arg, type);
-        _gondora = (Gondora)arg.Character;
     }
     
     public override void OnStart()

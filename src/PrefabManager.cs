@@ -18,6 +18,7 @@ public class PrefabManager
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
         AddStagePrefabs();
         AddCharacterPrefabs();
+        AddAfterGimmickPrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -136,6 +137,8 @@ public class PrefabManager
         floor.localScale = new Vector3(12f, 1f, 20f);
         floor.gameObject.AddComponent<BoxCollider>();
         prefab.AddComponent<NormalGoalGimmick>();
+        // The rate cubes' row starts past the line, on the goal's floor.
+        prefab.transform.Find("_rateCubeRoot").localPosition = new Vector3(0f, 0f, 4f);
         return prefab;
     }
 
@@ -203,6 +206,48 @@ public class PrefabManager
         var left = Child(floorRoot, "FloorBoxLeft", new Vector3(-5.25f, -0.5f, 0f));
         left.localScale = new Vector3(1.5f, 1f, 40f);
         left.gameObject.AddComponent<BoxCollider>();
+        return prefab;
+    }
+
+    // The after-gimmicks by AfterGimmick master name; StageManager places one at a field's end.
+    private void AddAfterGimmickPrefabs()
+    {
+        var gondora = BuildAfterGimmick<Gondora>("Gondora", AfterGimmickType.Gondora, 6f);
+        // The box hangs over the racers' heads; its collider is what the rider boards.
+        var box = gondora.transform.Find("_boxTrn");
+        box.localPosition = new Vector3(0f, 3f, 3f);
+        box.localScale = new Vector3(4f, 1f, 4f);
+        box.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        box.tag = "Warehouse";
+        gondora.transform.Find("_exitDoorTrn").localPosition = new Vector3(0f, 0f, 6f);
+        Resources.Add("Gondora", gondora);
+
+        var slopeJump = BuildAfterGimmick<SlopeJump>("SlopeJump", AfterGimmickType.SlopeJump, 6f);
+        slopeJump.transform.Find("<MiddleTrn>k__BackingField").localPosition = new Vector3(0f, 6f, 4f);
+        slopeJump.transform.Find("<EndTrn>k__BackingField").localPosition = new Vector3(0f, 0f, 8f);
+        Resources.Add("SlopeJump", slopeJump);
+
+        var trampoline = BuildAfterGimmick<Trampoline>("Trampoline", AfterGimmickType.Trampoline, 6f);
+        trampoline.tag = "Trampoline";
+        Resources.Add("Trampoline", trampoline);
+    }
+
+    /// <summary>
+    /// An after-gimmick: a trigger across the course at its start (where a racer gets on) and its
+    /// end point 2 past its depth, on the next field.
+    /// </summary>
+    private static GameObject BuildAfterGimmick<T>(string name, AfterGimmickType type, float depth) where T : BaseAfterGimmick
+    {
+        var prefab = new GameObject(name);
+        prefab.SetActive(false);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0.5f);
+        trigger.size = new Vector3(16f, 2f, 1f);
+        var gimmick = prefab.AddComponent<T>();
+        typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.AfterGimmickType)).SetValue(gimmick, type);
+        typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.Depth)).SetValue(gimmick, depth);
+        gimmick.EndTransform.localPosition = new Vector3(0f, 0f, depth + 2f);
         return prefab;
     }
 }

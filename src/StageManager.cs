@@ -45,6 +45,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
         Stage = stageDto;
         FieldList = new List<Field>();
         GimmickList = new List<BaseGimmick>();
+        AfterGimmickList.Clear();
 
         _blueSeaObj.SetActive(stageDto.blueSea);
         _greenSeaObj.SetActive(stageDto.greenSea);
@@ -104,6 +105,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                             break;
                     }
                 }
+
+                CreateAfterGimmick(field, stageContentDto);
 
                 // FieldList must be assigned before CreateStage runs, because it is only added to
                 // here.
@@ -231,6 +234,24 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
             shortcutGimmick.Init(stageContentDto);
         }
     }
+
+    /// <summary>
+    /// The field's after-gimmick (the AfterGimmick master row's prefab, if built) ends the field: its
+    /// depth runs up to the field's end way point.
+    /// </summary>
+    void CreateAfterGimmick(Field field, StageContentDTO stageContentDto)
+    {
+        if (stageContentDto.AfterGimmickId == 0) return;
+        GameObject prefab = PrefabManager.Instance.GetGimmickObjectPrefab(GameDatabaseManager.GetAfterGimmickDto(stageContentDto.AfterGimmickId).Name);
+        if (prefab == null) return;
+        BaseAfterGimmick gimmick = Instantiate(prefab, field.transform).GetComponent<BaseAfterGimmick>();
+        gimmick.transform.localPosition = field.getWayPoint[1].transform.localPosition - new Vector3(0f, 0f, gimmick.Depth);
+        gimmick.gameObject.SetActive(true);
+        AfterGimmickList.Add(gimmick);
+    }
+
+    /// <summary>The stage's after-gimmicks, field by field.</summary>
+    public List<BaseAfterGimmick> AfterGimmickList { get; } = new List<BaseAfterGimmick>();
 
     void CreateBg(int stageId)
     {

@@ -88,11 +88,39 @@ public class NormalGoalGimmick : BaseGoalGimmick
         IsAnimalShown = true;
     }
 
-    /// <summary>A racer crossing the goal line reaches the goal: its state becomes Goal.</summary>
+    /// <summary>Placed for the stage, the goal builds its rate cubes from its own transforms (hidden).</summary>
+    public override void Init(int stageId, int optionItemId, int bgmId)
+    {
+        base.Init(stageId, optionItemId, bgmId);
+        gimmickData = new GoalGimmickData { gimmick_trn = new GoalGimmickTrnData { startMoveTrn = StartMoveTrn, node_root = _rateCubeRoot, plugParent = transform } };
+        _rateCube.gameObject.SetActive(false);
+        Init();
+    }
+
+    /// <summary>
+    /// The rate cubes stand in a row past the goal, one a level (x1.0, x1.1, ... x1.9); the racer's
+    /// blocks pick its cube: one block or none the first, ten or more the last.
+    /// </summary>
+    public RateCube ShowRateCubes(int blockCount)
+    {
+        LastCount = Mathf.Clamp(blockCount, 1, MaxCount);
+        for (int i = 0; i < MaxCount; i++)
+        {
+            _rateCubeList[i].Init(i);
+            _rateCubeList[i].transform.localPosition = new Vector3(0f, 0f, i * 2f);
+            _rateCubeList[i].gameObject.SetActive(true);
+        }
+        Transform cube = GetRateCubeDest(LastCount - 1);
+        LastRatePosition = cube.position;
+        return cube.GetComponent<RateCube>();
+    }
+
+    /// <summary>A racer crossing the goal line reaches the goal: its state becomes Goal; the player's blocks show its rate.</summary>
     private void OnTriggerEnter(Collider other)
     {
         var presenter = other.GetComponentInParent<CharacterPresenter>();
         if (presenter == null || presenter.Model == null) return;
+        if (presenter.Model.IsPlayer) ShowRateCubes(presenter.Model.BlockCount.Value);
         presenter.Model.NormalGoalGimmick = this;
         presenter.Model.SetState(CharacterStateType.Goal);
     }

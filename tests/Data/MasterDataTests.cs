@@ -37,9 +37,9 @@ public class MasterDataTests : DataTest
         Play(version.Download(null));
 
         var master = Read();
-        Assert.Equal(new[] { 1, 2, 3 }, master.Stage.Values.Select(s => s.Id));
-        Assert.Equal(new[] { 1, 2, 3, 4 }, master.StageOrder.Values.Select(o => o.OrderNum));
-        Assert.Equal(13, master.StageContent.Values.Count);
+        Assert.Equal(new[] { 1, 2, 3, 4 }, master.Stage.Values.Select(s => s.Id));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, master.StageOrder.Values.Select(o => o.OrderNum));
+        Assert.Equal(16, master.StageContent.Values.Count);
         Assert.All(master.Stage.Values, s => Assert.Single(master.StageContent.Values, c => c.StageId == s.Id && c.endGimmickId > 0));
         Assert.Equal(new[] { 4, 3, 3 }, new[] { SkinType.Normal, SkinType.Item, SkinType.Special }.Select(t => master.Skin.Values.Count(s => s.SkinType == (int)t)));
         var stage = master.Stage.Values[2];

@@ -64,7 +64,7 @@ public class StartTests : GameTest
     {
         Start();
         Assert.True(GRGameManager.Instance.HasMasterCashe);
-        Assert.Equal(3, GameService.Database.Stages.Count);
+        Assert.Equal(4, GameService.Database.Stages.Count);
         Assert.Equal(1, GameService.Player.Info.CurrentStageNum);
         Assert.Contains("MAX: load rewarded ad android-rewarded", Output.ToString());
     }
