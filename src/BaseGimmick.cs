@@ -62,4 +62,14 @@ public class BaseGimmick : MonoBehaviour
     {
         return 0;
     }
+
+    /// <summary>How far the racer has used the gimmick up, 0 to 1.</summary>
+    public UniRx.ReactiveProperty<float> ProgressBar { get; } = new UniRx.ReactiveProperty<float>(0f);
+
+    /// <summary>The gimmick is done: the object it hides goes.</summary>
+    public virtual void Close()
+    {
+        _isCompleted = true;
+        if (SafeInfo != null) SafeInfo.gameObject.SetActive(false);
+    }
 }

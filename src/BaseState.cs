@@ -530,4 +530,9 @@ public partial class BaseState : MonoBehaviour , IState {
     public Rigidbody RootRigidbody => _rb;
     public Transform RootTransform => _transform;
     public void ChangeState(CharacterStateType type) => SetState(type);
+    public StateScene GamePlayInitializer => StageConductor;
+    /// <summary>The racer (its view) as the ride states name it.</summary>
+    protected CharacterView Character => _view;
+    /// <summary>The racer's animation state machine.</summary>
+    protected CharacterAnimator Machine => _animator;
 }

@@ -9,7 +9,7 @@ using BridgeOnly;
 /// </summary>
 public class BridgeOnlyState : BaseState
 {
-    private float moveSpeed => _model.MoveSpeed * GameManager.PLAYER_SPEED_RATIO;
+    private float moveSpeed => _model.MoveSpeed * InGameManager.PLAYER_SPEED_RATIO;
     private float _consumeDistanceParam;
     private float _consumeDistance;
     private int _consumeCount;
@@ -20,12 +20,13 @@ public class BridgeOnlyState : BaseState
     public override void Init(StateArguments arg, CharacterStateType type)
     {
         base.Init(arg, type);
-        Bind();
     }
 
     public override void OnStart()
     {
-        // The plank count restarts on each entry while the config values from Init are kept.
+        // The bridge is the one the racer got on, so it is read when the state starts.
+        Bind();
+        // The plank count restarts on each entry.
         _consumeCount = 0;
     }
 
@@ -46,7 +47,7 @@ public class BridgeOnlyState : BaseState
         _consumeDistanceParam = bridgeOnlyConfig.ConsumeDistanceParam;
         _consumeDistance = bridgeOnlyConfig.ConsumeDistance;
         _maxConsumeCount = bridgeOnlyConfig.ConsumeCount;
-        _gimmick = CM.individualField.TryGetGimmickFromLayer(Data.BRIDGE_GIMMICK_LAYER, Vector3.forward, Data.BRIDGE_ONLY_MAX_CHECK_DIST) as BridgeOnlyGimmick;
+        _gimmick = _model.CurrentBridgeOnlyGimmick;
 
         _gimmickStartPosZ = _gimmick.transform.localPosition.z;
        
@@ -90,7 +91,7 @@ public class BridgeOnlyState : BaseState
     /// <param name="dir"></param>
     private void Move(Vector2 dir)
     {
-        _model.SetSpeedValue(dir.x, moveSpeed, GameManager.PLAYER_SPEED_ACCELE_RATIO);
+        _model.SetSpeedValue(dir.x, moveSpeed, InGameManager.PLAYER_SPEED_ACCELE_RATIO);
 
         // Holding no direction gives zero movement even if the model speed has not slowed to zero
         // yet.

@@ -100,4 +100,20 @@ public class CharacterAnimator : MonoBehaviour
     {
         Play(animId);
     }
+
+    // ---- The side-steering rides' animation: run while turning, else stop ----
+
+    /// <summary>The animation state now playing.</summary>
+    public int GetAnimState() => Animator.GetCurrentAnimatorStateInfo(0).shortNameHash;
+    public void SetAnimState(int state)
+    {
+        if (GetAnimState() != state) Animator.Play(state, 0, 0f);
+    }
+    public void Turn(Vector2 dir)
+    {
+        transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0f, 1f));
+    }
+    public void Run() => Play(Constant.Tag.RUNDY);
+    public bool CanIdle() => !Animator.GetCurrentAnimatorStateInfo(0).IsName(Constant.Tag.IDLE);
+    public void Stop() => Play(Constant.Tag.IDLE);
 }

@@ -277,6 +277,8 @@ public class CharacterModel
         AddState(CharacterStateType.Gondora, InitState<GondoraState>(owner, arg, CharacterStateType.Gondora));
         AddState(CharacterStateType.SlopeJump, InitState<SlopeJumpState>(owner, arg, CharacterStateType.SlopeJump));
         AddState(CharacterStateType.Trampoline, InitState<TrampolineState>(owner, arg, CharacterStateType.Trampoline));
+        AddState(CharacterStateType.Motorcycle, InitState<MotorcycleState>(owner, arg, CharacterStateType.Motorcycle));
+        AddState(CharacterStateType.BridgeOnly, InitState<BridgeOnlyState>(owner, arg, CharacterStateType.BridgeOnly));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -435,4 +437,16 @@ public class CharacterModel
     public bool IsJump { get; set; }
     /// <summary>What the racer stands on: the trampoline it rides, if any.</summary>
     public Component[] CurrentStairs => CurrentTrampoline != null ? new Component[] { CurrentTrampoline } : new Component[0];
+
+    /// <summary>The racer's speed on a ride that it steers sideways: it speeds up while steered, else slows.</summary>
+    public float MoveSpeed => _finalSpeed;
+    public float Speed { get; private set; }
+    public void SetSpeedValue(float dirX, float maxSpeed, float accelRatio)
+    {
+        Speed = Mathf.Lerp(Speed, dirX != 0 ? maxSpeed : 0f, accelRatio);
+    }
+    public void ResetDefaultSpeed()
+    {
+        Speed = 0f;
+    }
 }

@@ -60,4 +60,10 @@ public class CourseField
         }
         return null;
     }
+
+    /// <summary>The field's config of a gimmick kind (plain values: the field sets none of its own).</summary>
+    public T GetGimmickConfig<T>() where T : new()
+    {
+        return new T();
+    }
 }

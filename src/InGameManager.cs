@@ -218,4 +218,8 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
         GRGameManager.Instance.StageService.IsBoostStart = true;
         IsReadyBoost.Value = false;
     }
+
+    /// <summary>The player's speed on a ride, as a rate of its running speed, and how fast it gets there.</summary>
+    public const float PLAYER_SPEED_RATIO = 1f;
+    public const float PLAYER_SPEED_ACCELE_RATIO = 0.2f;
 }

@@ -20,6 +20,7 @@ public class InGameView : MonoBehaviour
     [SerializeField] private HomePanel _homePanel;
     [SerializeField] private ClearPanel _clearPanel;
     [SerializeField] private GameOverPanel _gameOverPanel;
+    [SerializeField] private UI_GamePlay _gamePlay;
 
     [SerializeField] private GameObject _notiIcon;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;
@@ -69,11 +70,20 @@ public class MotorcycleGimmick : BaseGimmick
     /// <inheritdoc />
     public override void Init(int charaId)
     {
+        base.Init(charaId);
+        MaxPosZ = MotorcycleEndTransform.position.z;
+        MachineryMoveCenterPosZ = MotorcycleMachineryTransform.position.z;
+        _smokeEffectObj.SetActive(false);
+        MotorcycleTransform.gameObject.SetActive(true);
+        ProgressBar.Value = 0f;
+        UpdateRoadLength();
     }
 
     /// <inheritdoc />
     public override void OnForcedClear()
     {
+        base.OnForcedClear();
+        Complete();
     }
 
     /// <summary>
@@ -81,6 +91,17 @@ public class MotorcycleGimmick : BaseGimmick
     /// </summary>
     public void MoveMotorcycleMachinery()
     {
+        StopMotorcycleMachinery();
+        _smokeEffectObj.SetActive(true);
+        // The machinery runs on to the end at a racer's running speed, the smoke with it.
+        var speed = GameService.Database.Parameter.Values.First(e => e.Keyword == "MOVE_SPEED").Number;
+        _motorcycleMachineryTween = MotorcycleMachineryTransform
+            .DOMoveZ(MaxPosZ, Mathf.Max(0f, MaxPosZ - MotorcycleMachineryTransform.position.z) / speed)
+            .SetEase(Ease.Linear);
+        _motorcycleSequence = DOTween.Sequence()
+            .Append(_motorcycleMachineryTween)
+            .OnComplete(() => _smokeEffectObj.SetActive(false));
+        MachineryMoveCenterPosZ = MotorcycleMachineryTransform.position.z;
     }
     
     /// <summary>
@@ -88,14 +109,19 @@ public class MotorcycleGimmick : BaseGimmick
     /// </summary>
     public void StopMotorcycleMachinery()
     {
+        _motorcycleSequence?.Kill();
+        _motorcycleMachineryTween?.Kill();
+        _smokeEffectObj.SetActive(false);
     }
 
     public void HideMotorcycle()
     {
+        MotorcycleTransform.gameObject.SetActive(false);
     }
 
     public void UpdateRoadLength()
     {
+        RoadLength = Mathf.RoundToInt(MaxPosZ - _roadRoot.position.z);
     }
 
     /// <summary>
@@ -103,5 +129,18 @@ public class MotorcycleGimmick : BaseGimmick
     /// </summary>
     public void Complete()
     {
+        _isCompleted = true;
+        StopMotorcycleMachinery();
+        HideMotorcycle();
+        CompleteAction?.Invoke();
+    }
+
+    /// <summary>A racer reaches the bike: it gets on and the machinery starts.</summary>
+    public override void Action(BaseState state)
+    {
+        state.Model.CurrentMotorcycleGimmick = this;
+        Init(state.Model.CharacterID);
+        MoveMotorcycleMachinery();
+        state.Model.SetState(CharacterStateType.Motorcycle);
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using MoreMountains.NiceVibrations;
 using UnityEngine;
 using UnityUtils;
 
@@ -38,6 +37,7 @@ public class MotorcycleState : BaseState
     {
         // Bind resets the step limit to 4 each time the state starts; consumed count and distance
         // are reset only by CompleteAction.
+        _gimmick = _model.CurrentMotorcycleGimmick;
         _gimmickStartPosZ = Character.transform.position.z;
         _maxConsumeCount = 4;
     }
@@ -138,7 +138,7 @@ public class MotorcycleState : BaseState
                 }
             }
 
-            MMVibrationManager.Haptic(HapticTypes.RigidImpact);
+            VibratorFactory.GetVibrator().PlayVibrate(VibrateType.Heavy);
         }
     }
 
@@ -179,6 +179,6 @@ public class MotorcycleState : BaseState
         // Counters are cleared before the state change so the next start begins from zero.
         _consumeCount = 0;
         _consumeDistanceParam = 0;
-        base.MainState.ChangeState(CharacterStateType.Idle);
+        base.MainState.ChangeState(CharacterStateType.Normal);
     }
 }

@@ -230,6 +230,25 @@ public class PrefabManager
         var trampoline = BuildAfterGimmick<Trampoline>("Trampoline", AfterGimmickType.Trampoline, 6f);
         trampoline.tag = "Trampoline";
         Resources.Add("Trampoline", trampoline);
+
+        // The field gimmicks of these rides, by Gimmick master name: a trigger where a racer gets on.
+        var motorcycle = Build3D<MotorcycleGimmick>("Motorcycle");
+        var onTrigger = motorcycle.AddComponent<BoxCollider>();
+        onTrigger.isTrigger = true;
+        onTrigger.center = new Vector3(0f, 1f, 0.5f);
+        onTrigger.size = new Vector3(16f, 2f, 1f);
+        var bike = motorcycle.GetComponent<MotorcycleGimmick>();
+        typeof(BaseGimmick).GetProperty(nameof(BaseGimmick.GimmickType)).SetValue(bike, GimmickType.Motorcycle);
+        bike.MotorcycleEndTransform.localPosition = new Vector3(0f, 0f, 10f);
+        Resources.Add("Motorcycle", motorcycle);
+
+        var bridge = Build3D<BridgeOnlyGimmick>("Bridge");
+        var bridgeTrigger = bridge.AddComponent<BoxCollider>();
+        bridgeTrigger.isTrigger = true;
+        bridgeTrigger.center = new Vector3(0f, 1f, 0.5f);
+        bridgeTrigger.size = new Vector3(16f, 2f, 1f);
+        typeof(BaseGimmick).GetProperty(nameof(BaseGimmick.GimmickType)).SetValue(bridge.GetComponent<BridgeOnlyGimmick>(), GimmickType.BridgeOnly);
+        Resources.Add("Bridge", bridge);
     }
 
     /// <summary>

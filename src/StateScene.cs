@@ -26,6 +26,9 @@ public class StateScene
     public SnowBehaviour SnowBehaviour => _snowBehaviour ??= CreateChild("SnowBehaviour").AddComponent<SnowBehaviour>();
     public Transform ExitRotator => _exitRotator ??= CreateChild("ExitRotator").transform;
     public StateScene StageItemHandlerController => this;
+    /// <summary>The race's in-game UI (its gimmick counters).</summary>
+    public StateScene GamePlayInitializer => this;
+    public GameObject GameInstanceGroupObject => UnityEngine.Object.FindObjectOfType<InGamePresenter>().gameObject;
 
     /// <summary>The stage is built (StageManager builds it before the racers come).</summary>
     public bool IsCompleted { get; private set; }
