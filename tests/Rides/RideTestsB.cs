@@ -126,4 +126,33 @@ public class RideTestsB : GameTest
         Assert.Equal(1.9f, goal.ShowRateCubes(25).Rate, 3);
         Assert.Equal(goal.GetRateCubeDest(9).position, goal.LastRatePosition);
     }
+
+    /// <summary>A field gimmick of these rides put on the course just ahead of the player, as its placement would.</summary>
+    static T PutAhead<T>(string prefab) where T : BaseGimmick
+    {
+        var gimmick = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)).GetComponent<T>();
+        gimmick.transform.position = Racers[0].transform.position + Vector3.forward * 2f;
+        gimmick.gameObject.SetActive(true);
+        gimmick.Action((BaseState)Racers[0].Model.CurrentState);
+        return gimmick;
+    }
+
+    [Fact]
+    public void RulesTheMotorcycleGaugeRunsOutInFourStepsAndTheBridgeEndsWhenItsPlanksRunOut()
+    {
+        StartRace(1);
+        Engine.RunSeconds(1);
+        var bike = PutAhead<MotorcycleGimmick>("Motorcycle");
+        Assert.Equal(CharacterStateType.Motorcycle, Racers[0].Model.GetCurrentType());
+        RunUntil(() => Racers[0].Model.GetCurrentType() == CharacterStateType.Normal, 1);
+        Assert.True(bike.IsCompleted && !bike.MotorcycleTransform.gameObject.activeSelf);
+
+        var bridge = PutAhead<BridgeOnlyGimmick>("Bridge");
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(CharacterStateType.BridgeOnly, Racers[0].Model.GetCurrentType()); // no steering: no way on
+        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
+        stick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(60, 0) });
+        RunUntil(() => Racers[0].Model.GetCurrentType() == CharacterStateType.Normal, 1);
+        Assert.True(bridge.IsCompleted && bridge.ConsumedCount >= new BridgeOnly.BridgeOnlyConfig().ConsumeCount);
+    }
 }
