@@ -276,6 +276,11 @@ public class CharacterModel
         AddState(CharacterStateType.GoalNormal, InitState<GoalNormalState>(owner, arg, CharacterStateType.GoalNormal));
         // The idle after a fall or a goal does nothing of its own.
         AddState(CharacterStateType.MoveSpecialIdle, InitState<BaseState>(owner, arg, CharacterStateType.MoveSpecialIdle));
+        AddState(CharacterStateType.Gondora, InitState<GondoraState>(owner, arg, CharacterStateType.Gondora));
+        AddState(CharacterStateType.SlopeJump, InitState<SlopeJumpState>(owner, arg, CharacterStateType.SlopeJump));
+        AddState(CharacterStateType.Trampoline, InitState<TrampolineState>(owner, arg, CharacterStateType.Trampoline));
+        AddState(CharacterStateType.Motorcycle, InitState<MotorcycleState>(owner, arg, CharacterStateType.Motorcycle));
+        AddState(CharacterStateType.BridgeOnly, InitState<BridgeOnlyState>(owner, arg, CharacterStateType.BridgeOnly));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -426,4 +431,24 @@ public class CharacterModel
     /// <summary>The racer's level and the goal gimmick chosen for it (NPC calls read them).</summary>
     public int CharacterLevel { get; set; }
     public int SelectGimmickID { get; set; }
+
+    /// <summary>The after-gimmick rides' values: the slope jump's power and landing time (Parameter rows).</summary>
+    public CharacterModel Config => this;
+    public float SlopeJumpPower => GetMovingTime("SlopeJumpPower");
+    public float SlopeJumpDuration => GetMovingTime("SlopeJumpDuration");
+    public bool IsJump { get; set; }
+    /// <summary>What the racer stands on: the trampoline it rides, if any.</summary>
+    public Component[] CurrentStairs => CurrentTrampoline != null ? new Component[] { CurrentTrampoline } : new Component[0];
+
+    /// <summary>The racer's speed on a ride that it steers sideways: it speeds up while steered, else slows.</summary>
+    public float MoveSpeed => _finalSpeed;
+    public float Speed { get; private set; }
+    public void SetSpeedValue(float dirX, float maxSpeed, float accelRatio)
+    {
+        Speed = Mathf.Lerp(Speed, dirX != 0 ? maxSpeed : 0f, accelRatio);
+    }
+    public void ResetDefaultSpeed()
+    {
+        Speed = 0f;
+    }
 }

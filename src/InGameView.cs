@@ -22,6 +22,7 @@ public class InGameView : MonoBehaviour
     [SerializeField] private GameOverPanel _gameOverPanel;
     [SerializeField] private SkinView _skinView;
     [SerializeField] private SettingPanel _settingPanel;
+    [SerializeField] private UI_GamePlay _gamePlay;
 
     [SerializeField] private GameObject _notiIcon;
 

@@ -23,6 +23,7 @@ public class PrefabManager
         AddStagePrefabs();
         AddCharacterPrefabs();
         AddResultPrefabs();
+        AddAfterGimmickPrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -207,6 +208,8 @@ public class PrefabManager
         floor.localScale = new Vector3(12f, 1f, 20f);
         floor.gameObject.AddComponent<BoxCollider>();
         prefab.AddComponent<NormalGoalGimmick>();
+        // The rate cubes' row starts past the line, on the goal's floor.
+        prefab.transform.Find("_rateCubeRoot").localPosition = new Vector3(0f, 0f, 4f);
         return prefab;
     }
 
@@ -338,5 +341,66 @@ public class PrefabManager
             _materials[name] = material;
         }
         return material;
+    }
+
+    // The after-gimmicks by AfterGimmick master name; StageManager places one at a field's end.
+    private void AddAfterGimmickPrefabs()
+    {
+        var gondora = BuildAfterGimmick<Gondora>("Gondora", AfterGimmickType.Gondora, 6f);
+        // The box hangs over the racers' heads; its collider is what the rider boards.
+        var box = gondora.transform.Find("_boxTrn");
+        box.localPosition = new Vector3(0f, 3f, 3f);
+        box.localScale = new Vector3(4f, 1f, 4f);
+        box.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        box.tag = "Warehouse";
+        gondora.transform.Find("_exitDoorTrn").localPosition = new Vector3(0f, 0f, 6f);
+        Resources.Add("Gondora", gondora);
+
+        var slopeJump = BuildAfterGimmick<SlopeJump>("SlopeJump", AfterGimmickType.SlopeJump, 6f);
+        slopeJump.transform.Find("<MiddleTrn>k__BackingField").localPosition = new Vector3(0f, 6f, 4f);
+        slopeJump.transform.Find("<EndTrn>k__BackingField").localPosition = new Vector3(0f, 0f, 8f);
+        Resources.Add("SlopeJump", slopeJump);
+
+        var trampoline = BuildAfterGimmick<Trampoline>("Trampoline", AfterGimmickType.Trampoline, 6f);
+        trampoline.tag = "Trampoline";
+        Resources.Add("Trampoline", trampoline);
+
+        // The field gimmicks of these rides, by Gimmick master name: a trigger where a racer gets on.
+        var motorcycle = Build3D<MotorcycleGimmick>("Motorcycle");
+        var onTrigger = motorcycle.AddComponent<BoxCollider>();
+        onTrigger.isTrigger = true;
+        onTrigger.center = new Vector3(0f, 1f, 0.5f);
+        onTrigger.size = new Vector3(16f, 2f, 1f);
+        var bike = motorcycle.GetComponent<MotorcycleGimmick>();
+        typeof(BaseGimmick).GetProperty(nameof(BaseGimmick.GimmickType)).SetValue(bike, GimmickType.Motorcycle);
+        bike.MotorcycleEndTransform.localPosition = new Vector3(0f, 0f, 10f);
+        Resources.Add("Motorcycle", motorcycle);
+
+        var bridge = Build3D<BridgeOnlyGimmick>("Bridge");
+        var bridgeTrigger = bridge.AddComponent<BoxCollider>();
+        bridgeTrigger.isTrigger = true;
+        bridgeTrigger.center = new Vector3(0f, 1f, 0.5f);
+        bridgeTrigger.size = new Vector3(16f, 2f, 1f);
+        typeof(BaseGimmick).GetProperty(nameof(BaseGimmick.GimmickType)).SetValue(bridge.GetComponent<BridgeOnlyGimmick>(), GimmickType.BridgeOnly);
+        Resources.Add("Bridge", bridge);
+    }
+
+    /// <summary>
+    /// An after-gimmick: a trigger across the course at its start (where a racer gets on) and its
+    /// end point 2 past its depth, on the next field.
+    /// </summary>
+    private static GameObject BuildAfterGimmick<T>(string name, AfterGimmickType type, float depth) where T : BaseAfterGimmick
+    {
+        var prefab = new GameObject(name);
+        prefab.SetActive(false);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0.5f);
+        trigger.size = new Vector3(16f, 2f, 1f);
+        var gimmick = prefab.AddComponent<T>();
+        typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.AfterGimmickType)).SetValue(gimmick, type);
+        typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.Depth)).SetValue(gimmick, depth);
+        gimmick.EndTransform.localPosition = new Vector3(0f, 0f, depth + 2f);
+        return prefab;
     }
 }
