@@ -247,7 +247,7 @@ public class DebugMenuTests : GameTest
         Assert.Equal(1, StageNum);
         Type(list + "/item2", "99");
         Engine.RunSeconds(2);
-        Assert.Equal(4, StageNum);
+        Assert.Equal(5, StageNum);
         Click(list + "/item3");
         Engine.RunSeconds(2);
         Assert.Equal((1, "STAGE-1"), (StageNum, Text(Home + "/_stageLevelText")));

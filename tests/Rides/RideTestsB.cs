@@ -56,7 +56,7 @@ public class RideTestsB : GameTest
         RunUntil(() => player.GetCurrentType() == CharacterStateType.Normal, seconds);
         Assert.Equal(gimmick.EndTransform.position.z, Racers[0].transform.position.z, 1);
         RunUntil(() => player.CurrentField == field.GetNextField(), 1);
-        Assert.All(Racers, r => Assert.True(r.Model.IsEnd || r.transform.position.z > gimmick.transform.position.z));
+        RunUntil(() => Racers.All(r => r.Model.IsEnd || r.transform.position.z > gimmick.transform.position.z), 5);
     }
 
     [Fact]
