@@ -16,4 +16,9 @@ public class CharacterCollider : MonoBehaviour
     {
         
     }
+
+    /// <summary>The racer's contacts start afresh (the collider keeps none between frames).</summary>
+    public void Reset()
+    {
+    }
 }

@@ -46,9 +46,8 @@ public class CharacterModel
     
     public bool IsSpeedUp() 
     {
-        // Speed-up is true whenever a Shoes effect is registered, whether or not it is currently
-        // running.
-        bool isSpeedUp = _itemDic.ContainsKey(ItemType.Shoes);
+        // Speed-up is true while the speed-up effect runs.
+        bool isSpeedUp = _itemDic.TryGetValue(ItemType.SpeedUp, out var effect) && ((SpeedUpItemEffect)effect).IsSpeedUp;
         return isSpeedUp;
     }
 
@@ -274,6 +273,13 @@ public class CharacterModel
         AddState(CharacterStateType.GoalNormal, InitState<GoalNormalState>(owner, arg, CharacterStateType.GoalNormal));
         // The idle after a fall or a goal does nothing of its own.
         AddState(CharacterStateType.MoveSpecialIdle, InitState<BaseState>(owner, arg, CharacterStateType.MoveSpecialIdle));
+        AddState(CharacterStateType.ShortCut, InitState<ShortCutState>(owner, arg, CharacterStateType.ShortCut));
+        AddState(CharacterStateType.NeedleTrap, InitState<NeedleTrapState>(owner, arg, CharacterStateType.NeedleTrap));
+        Sensor = owner.GetOrAdd<CharacterCollider>();
+        Sensor.Init(this);
+        AddItemEffect(ItemType.SpeedUp, InitItemEffect(new SpeedUpItemEffect(), arg));
+        AddItemEffect(ItemType.ShortCut, InitItemEffect(new ShortCutItemEffect(), arg));
+        AddItemEffect(ItemType.NeedleTrap, InitItemEffect(new NeedleTrapItemEffect(), arg));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -288,6 +294,12 @@ public class CharacterModel
         }
         state.Init(arg, type);
         return state;
+    }
+
+    static ItemsEffectBase InitItemEffect(ItemsEffectBase effect, StateArguments arg)
+    {
+        effect.Initialize(arg);
+        return effect;
     }
 
     public void OnSetDefaultState()
@@ -311,8 +323,9 @@ public class CharacterModel
     public float _gimmickSpeedRate { get; set; } = 1f;
     public PathCreator _splineContainer { get; set; }
     public NavMeshSurface moveBasedOnNavMesh { get; set; }
-    /// <summary>Running speed from master data; NPCs run at the NPC rate of it.</summary>
-    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? 1f : FindParameter("NpcSpeedRate").Number);
+    /// <summary>Running speed from master data; NPCs run at the NPC rate of it, a speed-up at the item rate.</summary>
+    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? 1f : FindParameter("NpcSpeedRate").Number)
+        * (IsSpeedUp() ? FindParameter("ItemSpeedUpRate").Number : 1f);
     public CharacterLevel CurrentLevel { get; private set; }
 
     public bool IsMoving { get; private set; }
@@ -424,4 +437,13 @@ public class CharacterModel
     /// <summary>The racer's level and the goal gimmick chosen for it (NPC calls read them).</summary>
     public int CharacterLevel { get; set; }
     public int SelectGimmickID { get; set; }
+
+    // ---- The racer's items ----
+
+    /// <summary>The items the racer has taken; TopItem and BottomItem are the lane items it holds.</summary>
+    public List<ItemBase> ActiveItems { get; } = new List<ItemBase>();
+    public ItemBase TopItem { get; set; }
+    public ItemBase BottomItem { get; set; }
+    /// <summary>The racer's contact sensor.</summary>
+    public CharacterCollider Sensor { get; private set; }
 }

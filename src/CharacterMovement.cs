@@ -195,11 +195,32 @@ public class CharacterMovement
     public float EndPointZ => StageManager.Instance.FieldList[StageManager.Instance.FieldList.Count - 1].MaxZ;
     /// <summary>The racer's own point, which its followers (snow, needles) are put at.</summary>
     public Transform SnowPoint => _transform;
-    public Transform NeedleObject => _transform;
+    /// <summary>The needles the racer turns into in a needle trap, which follow the racer.</summary>
+    public GameObject NeedleObject => _needleObject != null ? _needleObject : (_needleObject = CreateNeedleObject());
+    private GameObject _needleObject;
+
+    private GameObject CreateNeedleObject()
+    {
+        var needle = new GameObject("NeedleObject");
+        needle.transform.SetParent(_transform, false);
+        return needle;
+    }
+
+    /// <summary>Picks the racer's animation by number.</summary>
+    public void SetAnimationNumber(int number)
+    {
+        _transform.GetComponent<CharacterAnimator>().SetFloat("AnimationNumber", number);
+    }
     public float InitSnowPointX { get; private set; }
     public int OnlyId => _model.CharacterID;
     /// <summary>The racer has reached the standard point (the start of its run).</summary>
     public bool IsArrivedStandardPoint { get; private set; }
+
+    /// <summary>Sets a float of the racer's animator.</summary>
+    public void SetFloat(string name, float value)
+    {
+        _transform.GetComponent<CharacterAnimator>().SetFloat(name, value);
+    }
 
     public void SetArrivedStandardPoint()
     {

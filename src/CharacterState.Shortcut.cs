@@ -3,6 +3,7 @@ using Story.Service.Chara;
 using System;
 using System.Threading;
 using UnityEngine;
+using UniRx;
 using Script.Map;
 
 public class ShortCutState : BaseState
@@ -11,12 +12,29 @@ public class ShortCutState : BaseState
 
     private Action _onFinishedMoving;
 
+    // The racer's parts as this state names them.
+    private StateArguments arg => _args;
+    private readonly Subject<Unit> _onFinishedMove = new Subject<Unit>();
+    /// <summary>The racer has been carried to the shortcut's exit.</summary>
+    public IObservable<Unit> OnFinishedMove => _onFinishedMove;
+
+    /// <summary>At the exit the racer runs on.</summary>
+    public override void Init(StateArguments stateArguments, CharacterStateType type)
+    {
+        base.Init(stateArguments, type);
+        RegisterOnFinishedMoving(() =>
+        {
+            _onFinishedMove.OnNext(Unit.Default);
+            SetState(CharacterStateType.Normal);
+        });
+    }
+
     public override void OnStart()
     {
         // The controller stays disabled while the character is placed and walked along the
         // shortcut. MoveAnimation turns it back on when it arrives.
         arg.Controller.enabled = false;
-        _ = MoveAsync(FuncGenerator.CreateShortCutItem(), arg.Controller.GetCancellationTokenOnDestroy());
+        _ = MoveAsync(arg.Model.ShortCutItem, arg.Controller.GetCancellationTokenOnDestroy());
     }
 
     public void RegisterOnFinishedMoving(Action onFinishedMoving)
@@ -35,7 +53,7 @@ public class ShortCutState : BaseState
         var firstWithTargetY = new Vector3(first.position.x, targetPositionY, first.position.z);
         arg.Model.Sensor.Reset();
         arg.Controller.transform.position = firstWithTargetY;
-        arg.View.CharacterAnimator.Play(View.AnimationType.Run);
+        arg.View.Animator.Play(View.AnimationType.Run.ToString());
 
         // Face the second point at once. The loop then only corrects small drift.
         SetRotation(second.position);

@@ -539,4 +539,17 @@ public class CharacterView : MonoBehaviour
     {
         transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
     }
+
+    // ---- The item effects' and the shortcut's view of the racer ----
+
+    /// <summary>The racer's body, which the shortcut's hop moves.</summary>
+    public GameObject Character => gameObject;
+
+    /// <summary>Turns the racer to face along direction (on the ground plane).</summary>
+    public void TurnView(Vector3 direction)
+    {
+        direction.y = 0f;
+        if (direction == Vector3.zero) return;
+        transform.rotation = Quaternion.LookRotation(direction);
+    }
 }

@@ -32,6 +32,8 @@ public static class Constant
         public const string IDLE = "Idle";
         public const string START = "Start";
         public const string RUNDY = "Run";
+        public const string NEEDLE_WAIT = "NeedleWait";
+        public const string NEEDLE_DAMAGED = "NeedleDamage";
     }
 
     /// <summary>Tags of the objects racers touch.</summary>
@@ -40,5 +42,7 @@ public static class Constant
         WallL,
         WallR,
         Item,
+        Goal,
+        Main,
     }
 }

@@ -8,13 +8,13 @@ public class NeedleTrapItem : ItemBase
 {
     #region 変数 (コード内変数)
 
-    private readonly List<int> _hitData;
+    private readonly List<int> _hitData = new List<int>();
 
     #endregion
 
     #region プロパティ
 
-    public override ItemType ItemType => default;
+    public override ItemType ItemType => ItemType.NeedleTrap;
 
     #endregion
 
@@ -25,11 +25,12 @@ public class NeedleTrapItem : ItemBase
     /// </summary>
     public bool ExistCharacter(int id)
     {
-        return default(bool);
+        return _hitData.Contains(id);
     }
 
     protected override void OnInitialize()
     {
+        _hitData.Clear();
     }
 
     public QueueChecker QueueChecker { get; private set; }
@@ -42,12 +43,18 @@ public class NeedleTrapItem : ItemBase
         EndOfPoint = endOfPoint;
     }
 
+    /// <summary>A racer is hit once: its id is kept and it gets the needle-trap effect.</summary>
     protected override void OnHit(CharacterView view, CharacterModel model)
     {
+        if (ExistCharacter(model.CharacterID))
+            return;
+        _hitData.Add(model.CharacterID);
+        model.SetInvokeItemEffect(ItemType, this);
     }
 
     protected override void OnExit(CharacterView view, CharacterModel model)
     {
+        // The racer's id stays, so leaving and coming back does not hit it again.
     }
 
     #endregion

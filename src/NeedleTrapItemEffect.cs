@@ -12,17 +12,22 @@ public class NeedleTrapItemEffect : ItemsEffectBase
     {
     }
 
+    /// <summary>The racer the trap hit gets the needle-trap state.</summary>
     protected override void OnInvokeEffect(ItemBase item)
     {
+        CharacterModel.NeedleTrapItem = (NeedleTrapItem)item;
+        CharacterModel.SetState(CharacterStateType.NeedleTrap);
     }
 
     protected override void OnExpireEffect(ItemBase item)
     {
+        CharacterModel.NeedleTrapItem = null;
     }
 
+    /// <summary>The effect lasts while the racer is in the needle-trap state.</summary>
     protected override UniTask EffectEndCondition(ItemBase item, CancellationToken token)
     {
-        return default(UniTask);
+        return UniTask.WaitUntil(() => CharacterModel.GetCurrentType() != CharacterStateType.NeedleTrap, cancellationToken: token);
     }
 
     #endregion

@@ -111,6 +111,10 @@ public class NeedleTrapState : BaseState
             {
                 OnGimmickTriggerEnter(x);
             });
+        // Leaving the trap's ground returns the racer to running.
+        state.OnTriggerExitAsObservable()
+            .Where(_ => IsCurrentType())
+            .Subscribe(x => OnNeedleTriggerExit<NeedleTrapItem>(x));
     }
     // 退化ギミック
     private void OnGimmickTriggerEnter(Collider c)
@@ -140,7 +144,7 @@ public class NeedleTrapState : BaseState
             case nameof(Constant.TagName.Main):
                 _isMoving = true;
                 // 画面が切り替わるから、終わった時の処理
-                ChangeState(CharacterStateType.NORMAL);
+                SetState(CharacterStateType.Normal);
                 break;
             default:
                 break;

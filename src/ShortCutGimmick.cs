@@ -11,6 +11,9 @@ public class ShortCutGimmick : MonoBehaviour
 
     public Vector3 DoorwayPointPosition => _doorwayPoint.localPosition;
     public Vector3 PortalPointPosition  => _portalPoint.localPosition;
+    /// <summary>The portal's entry and exit.</summary>
+    public Transform DoorwayPoint => _doorwayPoint;
+    public Transform PortalPoint => _portalPoint;
 
     /// <summary>The cameras, as this portal names them.</summary>
     private CameraManager ApplicationObjects => CameraManager.Instance;

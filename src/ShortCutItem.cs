@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -31,6 +32,18 @@ public class ShortCutItem : ItemBase
     public Vector3 ExitPortalPosition  { get; private set; }
 
     public override ItemType ItemType => ItemType.ShortCut;
+
+    /// <summary>The item, whose height the carry keeps.</summary>
+    public Transform Target => transform;
+    /// <summary>The portal of the item's field: [0] its entry, [1] its exit.</summary>
+    public IList<Transform> Points
+    {
+        get
+        {
+            var portal = GetComponentInParent<Field>().EntryShortCutGimmick;
+            return new[] { portal.DoorwayPoint, portal.PortalPoint };
+        }
+    }
 
     protected override void OnInitialize()
     {
@@ -129,5 +142,7 @@ public class ShortCutItem : ItemBase
         PlayAcquiringZone(EffectType, CharacterView.transform);
 
         _isGotItem = true;
+
+        CharacterModel.SetInvokeItemEffect(ItemType, this);
     }   
 }

@@ -1,12 +1,9 @@
 using System.Threading;
-using Constant;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Game;
-using FENRARA;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Item effect that plays the rewarded ad on invoke and flips the character to the other lane when
@@ -24,15 +21,25 @@ public class ShortCutItemEffect : ItemsEffectBase
         PlayInGameRewardVideoAd(item);
     }
 
+    /// <summary>
+    /// Once the ad has played the racer takes the shortcut; a cancel (null item) takes nothing.
+    /// </summary>
     protected override void OnExpireEffect(ItemBase item)
     {
+        if (item == null) return;
+        Model.ShortCutItem = (ShortCutItem)item;
+        Model.ActiveItems.Add(item);
+        Model.SetState(CharacterStateType.ShortCut);
     }
+
+    /// <summary>The racer's shortcut state: its carry ends like the icon's move to its slot.</summary>
+    private ShortCutState _iconMover => CharacterView.GetComponent<ShortCutState>();
 
     protected override UniTask EffectEndCondition(ItemBase item, CancellationToken token)
     {
         // The effect counts as ended once the ad is no longer ready, i.e. after it has started
         // playing or been consumed.
-        return UniTask.WaitUntil(() => !InGameRewardAd.IsReady, cancellationToken: token);
+        return UniTask.WaitUntil(() => !GRGameManager.Instance.AdService.IsRewardReady(), cancellationToken: token);
     }
 
     private void Bind()
@@ -53,7 +60,7 @@ public class ShortCutItemEffect : ItemsEffectBase
     private void PlayInGameRewardVideoAd(ItemBase item)
     {
         // Reward and lane flip happen only inside the ad's completion callback.
-        InGameRewardAd.PlayRewardedVideoAd(() =>
+        GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
         {
             item.OnSucceedToAcquisition();
             PlayCharacterAnimation();

@@ -8,6 +8,20 @@ public class SnowBehaviour : MonoBehaviour
     public bool IsRotating { get; private set; } = true;
     public int ItemCount { get; private set; }
 
+    /// <summary>The snow turns at this speed; 0 while a racer is in a needle trap.</summary>
+    public float Speed { get; private set; } = 1f;
+
+    public void SetSpeed()
+    {
+        Speed = 0f;
+    }
+
+    public void RestoreInitialSpeedAndRotate()
+    {
+        Speed = 1f;
+        IsRotating = true;
+    }
+
     public void StopRotate()
     {
         IsRotating = false;

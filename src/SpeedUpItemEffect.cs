@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 
@@ -22,14 +24,21 @@ public class SpeedUpItemEffect : ItemsEffectBase
 
     protected override void OnInitialize()
     {
+        IsSpeedUp = false;
     }
 
     protected override void OnInvokeEffect(ItemBase item)
     {
+        // The racer runs at the master data's item rate for the master data's time.
+        _activeTime = GameService.Database.Parameter.Values.First(e => e.Keyword == "ItemSpeedUpTime").Number;
+        IsSpeedUp = true;
+        CharacterView.PlaySpeedUpParticle();
     }
 
     protected override void OnExpireEffect(ItemBase item)
     {
+        IsSpeedUp = false;
+        CharacterView.StopSpeedUpParticle();
     }
 
     /// <summary>
@@ -37,7 +46,7 @@ public class SpeedUpItemEffect : ItemsEffectBase
     /// </summary>
     protected override UniTask EffectEndCondition(ItemBase item, CancellationToken token)
     {
-        return default(UniTask);
+        return UniTask.Delay(TimeSpan.FromSeconds(_activeTime), cancellationToken: token);
     }
 
     #endregion

@@ -8,6 +8,18 @@ using UnityEngine;
 /// </summary>
 public static class UnityExtensions
 {
+    /// <summary>
+    /// The racer on this object falls (for the player the race is lost), then onDead runs; a racer
+    /// whose race is over already is left as it is.
+    /// </summary>
+    public static void Dead(this GameObject racer, bool isImmediate, Action onDead)
+    {
+        var model = racer.GetComponent<CharacterPresenter>().Model;
+        if (model.IsEnd) return;
+        model.SetState(CharacterStateType.FallDown);
+        onDead?.Invoke();
+    }
+
     public static T GetOrAdd<T>(this GameObject gameObject) where T : Component
     {
         return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();

@@ -184,6 +184,7 @@ public abstract class ItemBase : MonoBehaviour
     }
     /// <summary>The racer that last stepped on the item.</summary>
     protected CharacterView CharacterView { get; private set; }
+    protected CharacterModel CharacterModel { get; private set; }
     /// <summary>The effect shown when the item is acquired.</summary>
     public virtual ObjectPoolType EffectType => ObjectPoolType.ItemGetEffect;
     /// <summary>Shows the acquisition effect on the target.</summary>
@@ -194,11 +195,27 @@ public abstract class ItemBase : MonoBehaviour
     public void OnHitCharacter(CharacterView view, CharacterModel model)
     {
         CharacterView = view;
+        CharacterModel = model;
         OnHit(view, model);
     }
     public void OnExitCharacter(CharacterView view, CharacterModel model)
     {
         OnExit(view, model);
+    }
+
+    /// <summary>A racer's trigger contact with the item.</summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        var presenter = other.GetComponentInParent<CharacterPresenter>();
+        if (presenter == null || presenter.Model == null) return;
+        OnHitCharacter(presenter.View, presenter.Model);
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        var presenter = other.GetComponentInParent<CharacterPresenter>();
+        if (presenter == null || presenter.Model == null) return;
+        OnExitCharacter(presenter.View, presenter.Model);
     }
 }
 public class ItemSpawnPoint : MonoBehaviour
@@ -259,6 +276,11 @@ public abstract partial class ItemsEffectBase
         }
     }
     protected virtual bool _shouldUpdateEffect { get; }
+    /// <summary>The racer and its view, as the effects name them.</summary>
+    protected CharacterModel Model => CharacterModel;
+    protected CharacterView View => CharacterView;
+    /// <summary>Whether the effect is running.</summary>
+    public bool IsStart => _isStart;
     protected abstract void OnInitialize();
     protected abstract void OnInvokeEffect(ItemBase itemBase);
     protected abstract void OnExpireEffect(ItemBase itemBase);

@@ -13,6 +13,9 @@ namespace UniRx.Triggers
         public static IObservable<Collider> OnTriggerEnterAsObservable(this Component component)
             => GetOrAddComponent<ObservableTriggerTrigger>(component.gameObject).OnTriggerEnterAsObservable();
 
+        public static IObservable<Collider> OnTriggerExitAsObservable(this Component component)
+            => GetOrAddComponent<ObservableTriggerTrigger>(component.gameObject).OnTriggerExitAsObservable();
+
         /// <summary>Emits each time the object is deactivated or destroyed.</summary>
         public static IObservable<Unit> OnDisableAsObservable(this GameObject gameObject)
             => GetOrAddComponent<ObservableEnableTrigger>(gameObject).OnDisableAsObservable();

@@ -1,4 +1,4 @@
-// Stand-in for UniRx.Triggers' ObservableTriggerTrigger: the OnTriggerEnter message as a stream.
+// Stand-in for UniRx.Triggers' ObservableTriggerTrigger: the OnTriggerEnter and OnTriggerExit messages as streams.
 using System;
 using UnityEngine;
 
@@ -7,11 +7,20 @@ namespace UniRx.Triggers
     public class ObservableTriggerTrigger : ObservableTriggerBase
     {
         Subject<Collider> onTriggerEnter;
+        Subject<Collider> onTriggerExit;
 
         void OnTriggerEnter(Collider other) => onTriggerEnter?.OnNext(other);
 
         public IObservable<Collider> OnTriggerEnterAsObservable() => onTriggerEnter ?? (onTriggerEnter = new Subject<Collider>());
 
-        protected override void RaiseOnCompletedOnDestroy() => onTriggerEnter?.OnCompleted();
+        void OnTriggerExit(Collider other) => onTriggerExit?.OnNext(other);
+
+        public IObservable<Collider> OnTriggerExitAsObservable() => onTriggerExit ?? (onTriggerExit = new Subject<Collider>());
+
+        protected override void RaiseOnCompletedOnDestroy()
+        {
+            onTriggerEnter?.OnCompleted();
+            onTriggerExit?.OnCompleted();
+        }
     }
 }
