@@ -18,6 +18,7 @@ public class PrefabManager
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
         AddStagePrefabs();
         AddCharacterPrefabs();
+        AddItemPrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -103,6 +104,7 @@ public class PrefabManager
         floor.gameObject.AddComponent<BoxCollider>();
         Child(prefab.transform, "EntryPoint", new Vector3(0f, 0f, -depth / 2f)).gameObject.AddComponent<WayPoint>().n_wayPointID = 1;
         Child(prefab.transform, "EndPoint", new Vector3(0f, 0f, depth / 2f)).gameObject.AddComponent<WayPoint>().n_wayPointID = 2;
+        AddItemPaths(prefab.transform, width);
         prefab.AddComponent<T>();
         prefab.transform.Find("_startTransform").localPosition = new Vector3(0f, 0f, -depth / 2f + 3f);
         prefab.transform.Find("_centerTransform").localPosition = Vector3.zero;
@@ -203,6 +205,67 @@ public class PrefabManager
         var left = Child(floorRoot, "FloorBoxLeft", new Vector3(-5.25f, -0.5f, 0f));
         left.localScale = new Vector3(1.5f, 1f, 40f);
         left.gameObject.AddComponent<BoxCollider>();
+        return prefab;
+    }
+
+    // The course's items and traps.
+    private void AddItemPrefabs()
+    {
+        Resources.Add("Prefab/Item/ItemBase", BuildSpeedUpItem());
+        Resources.Add("AwakenNeedleTrap", BuildNeedleTrap());
+    }
+
+    /// <summary>
+    /// Each way point carries the path of its items and traps: 8 units along the field from it, a
+    /// third of the width left of the running lane, with its start, queue check and end marked.
+    /// </summary>
+    private static void AddItemPaths(Transform field, float width)
+    {
+        foreach (var wayPoint in field.GetComponentsInChildren<WayPoint>(true))
+        {
+            var inward = wayPoint.n_wayPointID == 1 ? 1f : -1f;
+            var start = new Vector3(-width / 3f, 0f, inward * 8f);
+            var end = new Vector3(-width / 3f, 0f, inward * 16f);
+            wayPoint.gameObject.AddComponent<PathCreation.PathCreator>().bezierPath = new PathCreation.BezierPath(new[] { start, end });
+            Child(wayPoint.transform, "StartOfPath", start);
+            Child(wayPoint.transform, "QueueChecker", start).gameObject.AddComponent<QueueChecker>();
+            Child(wayPoint.transform, "EndOfPath", end).gameObject.AddComponent<EndOfPath>();
+        }
+    }
+
+    /// <summary>
+    /// The speed-up item: a trigger pad right of the running lane (the item stands at its field's
+    /// centre), its button, prompt and icons, and the part that follows its path.
+    /// </summary>
+    private static GameObject BuildSpeedUpItem()
+    {
+        var prefab = new GameObject("ItemBase");
+        prefab.SetActive(false);
+        var pad = prefab.AddComponent<BoxCollider>();
+        pad.isTrigger = true;
+        pad.center = new Vector3(4f, 1f, 0f);
+        pad.size = new Vector3(3f, 2f, 3f);
+        prefab.AddComponent<SpeedUpItem>();
+        prefab.transform.Find("_rewardIconRoot").gameObject.SetActive(false);
+        prefab.transform.Find("_popRoot").localScale = Vector3.one * 0.01f;
+        Child(prefab.transform, "TargetField", Vector3.zero).gameObject.AddComponent<ItemTargetField>().gameObject.SetActive(false);
+        return prefab;
+    }
+
+    /// <summary>The needle trap: a trigger over its needles ("Needle", whose depth places it on its path).</summary>
+    private static GameObject BuildNeedleTrap()
+    {
+        var prefab = new GameObject("AwakenNeedleTrap");
+        prefab.SetActive(false);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0f);
+        trigger.size = new Vector3(2f, 2f, 2f);
+        var needle = Child(prefab.transform, "Needle", Vector3.zero).gameObject.AddComponent<BoxCollider>();
+        needle.isTrigger = true;
+        needle.center = new Vector3(0f, 1f, 0f);
+        needle.size = new Vector3(2f, 2f, 4f);
+        prefab.AddComponent<NeedleTrapItem>();
         return prefab;
     }
 }

@@ -167,6 +167,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
 
     void CreateSpeedUpItem(Field field, StageContentDTO stageContent, int stageIndex)
     {
+        // Only a row flagged for the speed-up gets one.
+        if (!stageContent.ExistSpeedUpItem) return;
         var item = GetItemPrefab();
         item.Init("SpeedUpItem");
 
@@ -177,6 +179,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
         {
             Transform child = field.transform.GetChild(i);
             PathCreator targetPathCreator = child.gameObject.GetComponent<PathCreator>();
+            if (targetPathCreator == null || targetPathCreator.path_Parameters == null) continue;
             var targetPathCreatorData = targetPathCreator.path_Parameters;
 
             if (targetPathCreatorData.n_wayPoint != stageContent.targetWayPoint) continue;
@@ -189,6 +192,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
 
     void SetupNeedleTrap(Field field, StageContentDTO stageContent, int stageIndex)
     {
+        // Only a row flagged for needles gets a trap.
+        if (!stageContent.ExistNeedleTrap) return;
         PathCreator path = field.GetWayPointPathCreator(stageContent.targetWayPoint);
         QueueChecker queueChecker = path.transform.GetComponentInChildren<QueueChecker>();
         Transform endOfPoint = path.transform.GetComponentInChildren<EndOfPath>().transform;

@@ -5,7 +5,7 @@ namespace PathCreation
 {
     public class PathCreator : MonoBehaviour
     {
-        BezierPath bezier;
+        [SerializeField] BezierPath bezier;
         VertexPath vertexPath;
 
         /// <summary>The path in world space; rebuilt when bezierPath is replaced.</summary>
