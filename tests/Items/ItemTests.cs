@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using UniRx;
+using Xunit;
+
+public class ItemTests : GameTest
+{
+    const string Home = "InGame/_view/_homePanel";
+
+    /// <summary>A first launch through the consent popups, a name typed and start pressed.</summary>
+    static void StartRace()
+    {
+        Start(3);
+        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
+        Engine.RunSeconds(1);
+        Click("GDPRConfigPopup(Clone)/_closeBtn");
+        Engine.RunSeconds(8);
+        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
+        name.text = "Bob";
+        name.onEndEdit.Invoke("Bob");
+        Click(Home + "/_startBtn");
+    }
+
+    static List<CharacterPresenter> Racers => CharacterManager.Instance.CharacterList;
+    static List<Field> Fields => StageManager.Instance.FieldList;
+    static CharacterModel Player => Racers[0].Model;
+
+    /// <summary>A joystick drag from its centre by (x, 0) for the seconds given, then its release.</summary>
+    static void Drag(float x, float seconds)
+    {
+        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
+        stick.OnPointerDown(new PointerEventData { position = new Vector2(x, 0) });
+        Engine.RunSeconds(seconds);
+        stick.OnPointerUp(new PointerEventData());
+    }
+
+    /// <summary>Runs until done, and returns the seconds it took.</summary>
+    static float RunUntil(Func<bool> done, float seconds)
+    {
+        var i = 0;
+        for (; i < seconds * 60 && !done(); i++) Engine.Step();
+        Assert.True(done());
+        return i / 60f;
+    }
+
+    /// <summary>The player steers onto the speed-up pad right of the lane on stage 1's first field.</summary>
+    static SpeedUpItem StepOnSpeedUp()
+    {
+        var item = Assert.Single(Fields[0].GetComponentsInChildren<SpeedUpItem>());
+        Engine.RunSeconds(1);
+        Drag(100, 0.8f);
+        return item;
+    }
+
+    [Fact]
+    public void TheSpeedUpItemPlaysTheRewardAdAndTheRacerRunsFasterForTheEffectsTime()
+    {
+        StartRace();
+        var normal = Player._finalSpeed;
+        var item = StepOnSpeedUp();
+        RunUntil(Player.IsSpeedUp, 2);
+        Assert.Contains("MAX: show rewarded ad", Output.ToString());
+        Assert.Equal(normal * 1.5f, Player._finalSpeed, 3);
+        Assert.True(item.transform.Find("_rewardIconRoot").gameObject.activeSelf);
+        Assert.False(item.transform.Find("_button").gameObject.activeSelf);
+        // The effect ends after ItemSpeedUpTime (5 s), and the racer runs at its old speed.
+        Assert.Equal(5f, RunUntil(() => !Player.IsSpeedUp(), 6), 1);
+        Assert.False(Player.IsSpeedUp());
+        Assert.Equal(CharacterStateType.Normal, Player.GetCurrentType());
+    }
+
+    [Fact]
+    public void WithNoAdReadyTheItemWaitsAndTheEffectDoesNotStart()
+    {
+        StartRace();
+        // An ad unit that never loads: no rewarded ad is ever ready.
+        var unit = GameService.Database.SdkIds.Values.First(e => e.Keyword == "VideoAdMax");
+        (unit.Ios, unit.Android) = ("unfilled", "unfilled");
+        var item = StepOnSpeedUp();
+        Engine.RunSeconds(3);
+        Assert.False(Player.IsSpeedUp());
+        Assert.DoesNotContain("MAX: show rewarded ad", Output.ToString());
+        Assert.False(item.transform.Find("_rewardIconRoot").gameObject.activeSelf);
+        Assert.NotEqual(Quaternion.identity, item.transform.Find("_loadingImageRoot").localRotation);
+    }
+
+    /// <summary>A needle trap as StageManager sets one up, in the running lane ahead of the player.</summary>
+    static NeedleTrapItem PlaceTrap(float z)
+    {
+        var trap = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AwakenNeedleTrap"), new Vector3(0f, 0f, z), Quaternion.identity)
+            .GetComponent<NeedleTrapItem>();
+        trap.transform.SetParent(Fields[0].transform);
+        trap.gameObject.SetActive(true);
+        return trap;
+    }
+
+    [Fact]
+    public void ARacerRunningIntoANeedleTrapGetsTheNeedleStateAndWithoutInputFallsAndThePlayerLoses()
+    {
+        StartRace();
+        var trap = PlaceTrap(0f);
+        var states = new List<CharacterStateType>();
+        Player.CurrentStateType.Subscribe(states.Add);
+        // Standing in the needles without input, the racer falls at once; the effect ends with the state.
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.FallDown, 4);
+        Assert.Equal(new[] { CharacterStateType.Normal, CharacterStateType.NeedleTrap, CharacterStateType.FallDown }, states);
+        Assert.True(trap.ExistCharacter(Player.CharacterID));
+        Engine.Step();
+        Assert.Null(Player.NeedleTrapItem);
+        RunUntil(() => InGameManager.Instance.CurrentInGameState.Value == InGameState.GameOver, 5);
+    }
+
+    [Fact]
+    public void ATrapHitsARacerOnceAndOnlyTheRacersItHit()
+    {
+        StartRace();
+        var trap = PlaceTrap(15f);
+        var (npc, view) = (Racers[1].Model, Racers[0].View);
+        trap.OnHitCharacter(view, Player);
+        Assert.Equal(CharacterStateType.NeedleTrap, Player.GetCurrentType());
+        Player.SetState(CharacterStateType.Normal);
+        trap.OnExitCharacter(view, Player);
+        trap.OnHitCharacter(view, Player);
+        Assert.Equal(CharacterStateType.Normal, Player.GetCurrentType());
+        Assert.True(trap.ExistCharacter(Player.CharacterID));
+        Assert.False(trap.ExistCharacter(npc.CharacterID));
+    }
+
+    [Fact]
+    public void AnEffectIsRegisteredOnceAndAnItemWithoutOneDoesNothing()
+    {
+        StartRace();
+        Assert.Throws<ArgumentException>(() => Player.AddItemEffect(ItemType.SpeedUp, new SpeedUpItemEffect()));
+        var item = Fields[0].GetComponentInChildren<SpeedUpItem>();
+        var state = Player.GetCurrentType();
+        Player.SetInvokeItemEffect(ItemType.CallOpponent, item);
+        Player.SetInvokeItemEffect(ItemType.Max, item);
+        Engine.RunSeconds(0.5f);
+        Assert.False(Player.IsSpeedUp());
+        Assert.Equal(state, Player.GetCurrentType());
+    }
+}
