@@ -53,7 +53,7 @@ public class ShortCutState : BaseState
         var firstWithTargetY = new Vector3(first.position.x, targetPositionY, first.position.z);
         arg.Model.Sensor.Reset();
         arg.Controller.transform.position = firstWithTargetY;
-        arg.View.Animator.Play(View.AnimationType.Run.ToString());
+        arg.Animator.Play(View.AnimationType.Run.ToString());
 
         // Face the second point at once. The loop then only corrects small drift.
         SetRotation(second.position);
@@ -85,7 +85,8 @@ public class ShortCutState : BaseState
 
             var controllerTransform = arg.Controller.transform;
             arg.View.TurnView(controllerTransform.forward);
-            arg.Controller.Move(controllerTransform.forward * (movingSpeed * Time.deltaTime));
+            // The controller is off during the carry, so the racer's transform is moved.
+            controllerTransform.position += controllerTransform.forward * (movingSpeed * Time.deltaTime);
 
             // The loop ends if the controller is destroyed, and the code after it does not run.
             await UniTask.WaitForEndOfFrame(token);

@@ -15,6 +15,12 @@ public class Field : MonoBehaviour
         Width = stageContent.WidthDistance;
         EntryShortCutGimmick = stageContent.EntryShortCutGimmick;
         ExitShortCutGimmick = stageContent.ExitShortCutGimmick;
+        // The row's shortcut portal stands on this field.
+        if (EntryShortCutGimmick != null)
+        {
+            EntryShortCutGimmick.transform.SetParent(transform, false);
+            EntryShortCutGimmick.Show();
+        }
         
         // IsComplexShape is only ever set to true here, so a value of true from the inspector is
         // kept even when the stage has none of these features.

@@ -60,7 +60,7 @@ public class PrefabManager
         Resources.Add("FieldHole", BuildHoleField());
         Resources.Add(BlockManager.BlockPrefabName, BuildBlock());
         Resources.Add("GoalNormal", BuildGoal());
-        Resources.Add("shg", Build3D<ShortCutGimmick>("shg"));
+        Resources.Add("shg", BuildShortCutGimmick());
         foreach (var bg in new[] { "BgMountain", "BgCity", "BgBeach" })
         {
             Resources.Add(bg, Build3D<BaseBg>(bg));
@@ -266,6 +266,27 @@ public class PrefabManager
         needle.center = new Vector3(0f, 1f, 0f);
         needle.size = new Vector3(2f, 2f, 4f);
         prefab.AddComponent<NeedleTrapItem>();
+        return prefab;
+    }
+
+    /// <summary>
+    /// The shortcut portal (field-local): its pad right of the lane, the entry just beyond it and
+    /// the exit 18 units further on.
+    /// </summary>
+    private static GameObject BuildShortCutGimmick()
+    {
+        var prefab = Build3D<ShortCutGimmick>("shg");
+        prefab.transform.Find("_doorwayPoint").localPosition = new Vector3(3f, 0f, -4f);
+        prefab.transform.Find("_portalPoint").localPosition = new Vector3(3f, 0f, 14f);
+        prefab.transform.Find("_cameraPoint").localPosition = new Vector3(3f, 2f, -10f);
+        var item = Child(prefab.transform, "ShortCutItem", new Vector3(3f, 0f, -8f)).gameObject;
+        var pad = item.AddComponent<BoxCollider>();
+        pad.isTrigger = true;
+        pad.center = new Vector3(0f, 1f, 0f);
+        pad.size = new Vector3(3f, 2f, 3f);
+        item.AddComponent<ShortCutItem>();
+        item.transform.Find("_rewardIconRoot").gameObject.SetActive(false);
+        item.transform.Find("_popRoot").localScale = Vector3.one * 0.01f;
         return prefab;
     }
 }

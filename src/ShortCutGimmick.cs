@@ -21,7 +21,7 @@ public class ShortCutGimmick : MonoBehaviour
     /// <summary>The stage content row that asked for this portal.</summary>
     public Shared.Database.Game.StageContentDTO StageContent { get; private set; }
 
-    /// <summary>Becomes the row's portal, hidden until a racer takes the shortcut.</summary>
+    /// <summary>Becomes the row's portal, hidden until its field takes it.</summary>
     public void Init(Shared.Database.Game.StageContentDTO stageContent)
     {
         StageContent = stageContent;

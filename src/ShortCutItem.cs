@@ -35,12 +35,12 @@ public class ShortCutItem : ItemBase
 
     /// <summary>The item, whose height the carry keeps.</summary>
     public Transform Target => transform;
-    /// <summary>The portal of the item's field: [0] its entry, [1] its exit.</summary>
+    /// <summary>The item's portal: [0] its entry, [1] its exit.</summary>
     public IList<Transform> Points
     {
         get
         {
-            var portal = GetComponentInParent<Field>().EntryShortCutGimmick;
+            var portal = GetComponentInParent<ShortCutGimmick>();
             return new[] { portal.DoorwayPoint, portal.PortalPoint };
         }
     }

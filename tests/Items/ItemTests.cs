@@ -75,6 +75,27 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void TheShortcutPlaysTheRewardAdAndCarriesTheRacerFromThePortalsEntryToItsExit()
+    {
+        StartRace();
+        // Stage 1's second field holds the shortcut portal, its pad right of the lane.
+        var portal = Fields[1].EntryShortCutGimmick;
+        Assert.True(portal.gameObject.activeInHierarchy && portal.transform.parent == Fields[1].transform);
+        RunUntil(() => Player.CurrentField == Fields[1], 6);
+        Drag(100, 0.6f);
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.ShortCut, 1);
+        Assert.Contains("MAX: show rewarded ad", Output.ToString());
+        Engine.Step();
+        var body = Racers[0].transform;
+        Assert.Equal(portal.DoorwayPoint.position.x, body.position.x, 1);
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.Normal, 3);
+        Assert.True(Vector3.Distance(body.position, portal.PortalPoint.position) <= 1f);
+        Assert.Same(portal.GetComponentInChildren<ShortCutItem>(), Player.ShortCutItem);
+        Engine.RunSeconds(0.5f);
+        Assert.True(body.position.z > portal.PortalPoint.position.z + 3f);
+    }
+
+    [Fact]
     public void WithNoAdReadyTheItemWaitsAndTheEffectDoesNotStart()
     {
         StartRace();
