@@ -28,7 +28,7 @@ public class SpeedUpItem : ItemBase
     private bool _isGotItem;
     private bool _isPressedButton;
     private static readonly float _loadingImageRollSpeed = 800.0f;
-    private static readonly float _symbolRollSpeed = 180.0f;
+    private static readonly float _symbolRollSpeed;
     private static readonly float _pressedButtonPositionY = -0.049f;
     private static readonly float _buttonPushSpeed = 1.5f;
 

@@ -279,8 +279,6 @@ public abstract partial class ItemsEffectBase
     /// <summary>The racer and its view, as the effects name them.</summary>
     protected CharacterModel Model => CharacterModel;
     protected CharacterView View => CharacterView;
-    /// <summary>Whether the effect is running.</summary>
-    public bool IsStart => _isStart;
     protected abstract void OnInitialize();
     protected abstract void OnInvokeEffect(ItemBase itemBase);
     protected abstract void OnExpireEffect(ItemBase itemBase);
