@@ -46,9 +46,8 @@ public class CharacterModel
     
     public bool IsSpeedUp() 
     {
-        // Speed-up is true whenever a Shoes effect is registered, whether or not it is currently
-        // running.
-        bool isSpeedUp = _itemDic.ContainsKey(ItemType.Shoes);
+        // Speed-up is true while the speed-up effect runs.
+        bool isSpeedUp = _itemDic.TryGetValue(ItemType.SpeedUp, out var effect) && ((SpeedUpItemEffect)effect).IsSpeedUp;
         return isSpeedUp;
     }
 
@@ -281,6 +280,13 @@ public class CharacterModel
         AddState(CharacterStateType.Trampoline, InitState<TrampolineState>(owner, arg, CharacterStateType.Trampoline));
         AddState(CharacterStateType.Motorcycle, InitState<MotorcycleState>(owner, arg, CharacterStateType.Motorcycle));
         AddState(CharacterStateType.BridgeOnly, InitState<BridgeOnlyState>(owner, arg, CharacterStateType.BridgeOnly));
+        AddState(CharacterStateType.ShortCut, InitState<ShortCutState>(owner, arg, CharacterStateType.ShortCut));
+        AddState(CharacterStateType.NeedleTrap, InitState<NeedleTrapState>(owner, arg, CharacterStateType.NeedleTrap));
+        Sensor = owner.GetOrAdd<CharacterCollider>();
+        Sensor.Init(this);
+        AddItemEffect(ItemType.SpeedUp, InitItemEffect(new SpeedUpItemEffect(), arg));
+        AddItemEffect(ItemType.ShortCut, InitItemEffect(new ShortCutItemEffect(), arg));
+        AddItemEffect(ItemType.NeedleTrap, InitItemEffect(new NeedleTrapItemEffect(), arg));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -295,6 +301,12 @@ public class CharacterModel
         }
         state.Init(arg, type);
         return state;
+    }
+
+    static ItemsEffectBase InitItemEffect(ItemsEffectBase effect, StateArguments arg)
+    {
+        effect.Initialize(arg);
+        return effect;
     }
 
     public void OnSetDefaultState()
@@ -318,8 +330,9 @@ public class CharacterModel
     public float _gimmickSpeedRate { get; set; } = 1f;
     public PathCreator _splineContainer { get; set; }
     public NavMeshSurface moveBasedOnNavMesh { get; set; }
-    /// <summary>Running speed from master data; NPCs run at the NPC rate of it, the player at the boost's rate while boosted.</summary>
-    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : FindParameter("NpcSpeedRate").Number);
+    /// <summary>Running speed from master data; NPCs run at the NPC rate of it, the player at the boost's rate while boosted, a speed-up at the item rate.</summary>
+    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : FindParameter("NpcSpeedRate").Number)
+        * (IsSpeedUp() ? FindParameter("ItemSpeedUpRate").Number : 1f);
     public CharacterLevel CurrentLevel { get; private set; }
 
     public bool IsMoving { get; private set; }
@@ -451,4 +464,13 @@ public class CharacterModel
     {
         Speed = 0f;
     }
+
+    // ---- The racer's items ----
+
+    /// <summary>The items the racer has taken; TopItem and BottomItem are the lane items it holds.</summary>
+    public List<ItemBase> ActiveItems { get; } = new List<ItemBase>();
+    public ItemBase TopItem { get; set; }
+    public ItemBase BottomItem { get; set; }
+    /// <summary>The racer's contact sensor.</summary>
+    public CharacterCollider Sensor { get; private set; }
 }

@@ -552,6 +552,9 @@ public class CharacterView : MonoBehaviour
         check(System.Linq.Enumerable.Where(FindObjectsOfType<Collider>(), c => c.enabled && c.bounds.Intersects(box)));
     }
 
+    /// <summary>The racer's body, which the shortcut's hop moves.</summary>
+    public GameObject Character => gameObject;
+
     /// <summary>The racer's model turns to face the direction given.</summary>
     public void TurnView(Vector3 direction)
     {

@@ -24,6 +24,7 @@ public class PrefabManager
         AddCharacterPrefabs();
         AddResultPrefabs();
         AddAfterGimmickPrefabs();
+        AddItemPrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -122,7 +123,7 @@ public class PrefabManager
         Resources.Add("FieldHole", BuildHoleField());
         Resources.Add(BlockManager.BlockPrefabName, BuildBlock());
         Resources.Add("GoalNormal", BuildGoal());
-        Resources.Add("shg", Build3D<ShortCutGimmick>("shg"));
+        Resources.Add("shg", BuildShortCutGimmick());
         foreach (var bg in new[] { "BgMountain", "BgCity", "BgBeach" })
         {
             Resources.Add(bg, Build3D<BaseBg>(bg));
@@ -175,6 +176,7 @@ public class PrefabManager
         floor.gameObject.AddComponent<BoxCollider>();
         Child(prefab.transform, "EntryPoint", new Vector3(0f, 0f, -depth / 2f)).gameObject.AddComponent<WayPoint>().n_wayPointID = 1;
         Child(prefab.transform, "EndPoint", new Vector3(0f, 0f, depth / 2f)).gameObject.AddComponent<WayPoint>().n_wayPointID = 2;
+        AddItemPaths(prefab.transform, width);
         prefab.AddComponent<T>();
         prefab.transform.Find("_startTransform").localPosition = new Vector3(0f, 0f, -depth / 2f + 3f);
         prefab.transform.Find("_centerTransform").localPosition = Vector3.zero;
@@ -401,6 +403,88 @@ public class PrefabManager
         typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.AfterGimmickType)).SetValue(gimmick, type);
         typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.Depth)).SetValue(gimmick, depth);
         gimmick.EndTransform.localPosition = new Vector3(0f, 0f, depth + 2f);
+        return prefab;
+    }
+
+    // The course's items and traps.
+    private void AddItemPrefabs()
+    {
+        Resources.Add("Prefab/Item/ItemBase", BuildSpeedUpItem());
+        Resources.Add("AwakenNeedleTrap", BuildNeedleTrap());
+    }
+
+    /// <summary>
+    /// Each way point carries the path of its items and traps: 8 units along the field from it, a
+    /// third of the width left of the running lane, with its start, queue check and end marked.
+    /// </summary>
+    private static void AddItemPaths(Transform field, float width)
+    {
+        foreach (var wayPoint in field.GetComponentsInChildren<WayPoint>(true))
+        {
+            var inward = wayPoint.n_wayPointID == 1 ? 1f : -1f;
+            var start = new Vector3(-width / 3f, 0f, inward * 8f);
+            var end = new Vector3(-width / 3f, 0f, inward * 16f);
+            wayPoint.gameObject.AddComponent<PathCreation.PathCreator>().bezierPath = new PathCreation.BezierPath(new[] { start, end });
+            Child(wayPoint.transform, "StartOfPath", start);
+            Child(wayPoint.transform, "QueueChecker", start).gameObject.AddComponent<QueueChecker>();
+            Child(wayPoint.transform, "EndOfPath", end).gameObject.AddComponent<EndOfPath>();
+        }
+    }
+
+    /// <summary>
+    /// The speed-up item: a trigger pad right of the running lane (the item stands at its field's
+    /// centre), its button, prompt and icons, and the part that follows its path.
+    /// </summary>
+    private static GameObject BuildSpeedUpItem()
+    {
+        var prefab = new GameObject("ItemBase");
+        prefab.SetActive(false);
+        var pad = prefab.AddComponent<BoxCollider>();
+        pad.isTrigger = true;
+        pad.center = new Vector3(4f, 1f, 0f);
+        pad.size = new Vector3(3f, 2f, 3f);
+        prefab.AddComponent<SpeedUpItem>();
+        prefab.transform.Find("_rewardIconRoot").gameObject.SetActive(false);
+        prefab.transform.Find("_popRoot").localScale = Vector3.one * 0.01f;
+        Child(prefab.transform, "TargetField", Vector3.zero).gameObject.AddComponent<ItemTargetField>().gameObject.SetActive(false);
+        return prefab;
+    }
+
+    /// <summary>The needle trap: a trigger over its needles ("Needle", whose depth places it on its path).</summary>
+    private static GameObject BuildNeedleTrap()
+    {
+        var prefab = new GameObject("AwakenNeedleTrap");
+        prefab.SetActive(false);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0f);
+        trigger.size = new Vector3(2f, 2f, 2f);
+        var needle = Child(prefab.transform, "Needle", Vector3.zero).gameObject.AddComponent<BoxCollider>();
+        needle.isTrigger = true;
+        needle.center = new Vector3(0f, 1f, 0f);
+        needle.size = new Vector3(2f, 2f, 4f);
+        prefab.AddComponent<NeedleTrapItem>();
+        return prefab;
+    }
+
+    /// <summary>
+    /// The shortcut portal (field-local): its pad right of the lane, the entry just beyond it and
+    /// the exit 18 units further on.
+    /// </summary>
+    private static GameObject BuildShortCutGimmick()
+    {
+        var prefab = Build3D<ShortCutGimmick>("shg");
+        prefab.transform.Find("_doorwayPoint").localPosition = new Vector3(3f, 0f, -4f);
+        prefab.transform.Find("_portalPoint").localPosition = new Vector3(3f, 0f, 14f);
+        prefab.transform.Find("_cameraPoint").localPosition = new Vector3(3f, 2f, -10f);
+        var item = Child(prefab.transform, "ShortCutItem", new Vector3(3f, 0f, -8f)).gameObject;
+        var pad = item.AddComponent<BoxCollider>();
+        pad.isTrigger = true;
+        pad.center = new Vector3(0f, 1f, 0f);
+        pad.size = new Vector3(3f, 2f, 3f);
+        item.AddComponent<ShortCutItem>();
+        item.transform.Find("_rewardIconRoot").gameObject.SetActive(false);
+        item.transform.Find("_popRoot").localScale = Vector3.one * 0.01f;
         return prefab;
     }
 }

@@ -11,6 +11,9 @@ public class ShortCutGimmick : MonoBehaviour
 
     public Vector3 DoorwayPointPosition => _doorwayPoint.localPosition;
     public Vector3 PortalPointPosition  => _portalPoint.localPosition;
+    /// <summary>The portal's entry and exit.</summary>
+    public Transform DoorwayPoint => _doorwayPoint;
+    public Transform PortalPoint => _portalPoint;
 
     /// <summary>The cameras, as this portal names them.</summary>
     private CameraManager ApplicationObjects => CameraManager.Instance;
@@ -18,7 +21,7 @@ public class ShortCutGimmick : MonoBehaviour
     /// <summary>The stage content row that asked for this portal.</summary>
     public Shared.Database.Game.StageContentDTO StageContent { get; private set; }
 
-    /// <summary>Becomes the row's portal, hidden until a racer takes the shortcut.</summary>
+    /// <summary>Becomes the row's portal, hidden until its field takes it.</summary>
     public void Init(Shared.Database.Game.StageContentDTO stageContent)
     {
         StageContent = stageContent;

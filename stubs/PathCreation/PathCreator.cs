@@ -5,7 +5,7 @@ namespace PathCreation
 {
     public class PathCreator : MonoBehaviour
     {
-        BezierPath bezier;
+        [SerializeField] BezierPath bezier;
         VertexPath vertexPath;
 
         /// <summary>Raised when the path changes.</summary>
