@@ -14,27 +14,12 @@ using Xunit;
 
 public class DebugMenuTests : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
     const string Main = "DebugMenu/MainMenu_Menu";
 
-    /// <summary>A first launch through the consent popups to the home panel over stage 1.</summary>
-    static void FirstLaunch()
+    /// <summary>A race started, a second under way.</summary>
+    static new void StartRace()
     {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
-    }
-
-    /// <summary>A first launch, then a name typed and start pressed.</summary>
-    static void StartRace()
-    {
-        FirstLaunch();
-        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
-        name.text = "Bob";
-        name.onEndEdit.Invoke("Bob");
-        Click(Home + "/_startBtn");
+        GameTest.StartRace();
         Engine.RunSeconds(1);
     }
 
@@ -48,7 +33,6 @@ public class DebugMenuTests : GameTest
         return $"DebugMenu/{page}/{page}_Menu/list";
     }
 
-    static string Text(string path) => Find(path).GetComponent<Text>().text;
     static void Flip(string path) => Find(path).GetComponent<Toggle>().isOn ^= true;
     static void Type(string path, string text)
     {

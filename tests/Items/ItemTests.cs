@@ -10,43 +10,7 @@ using Xunit;
 
 public class ItemTests : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
-
-    /// <summary>A first launch through the consent popups, a name typed and start pressed.</summary>
-    static void StartRace()
-    {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
-        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
-        name.text = "Bob";
-        name.onEndEdit.Invoke("Bob");
-        Click(Home + "/_startBtn");
-    }
-
-    static List<CharacterPresenter> Racers => CharacterManager.Instance.CharacterList;
-    static List<Field> Fields => StageManager.Instance.FieldList;
     static CharacterModel Player => Racers[0].Model;
-
-    /// <summary>A joystick drag from its centre by (x, 0) for the seconds given, then its release.</summary>
-    static void Drag(float x, float seconds)
-    {
-        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
-        stick.OnPointerDown(new PointerEventData { position = new Vector2(x, 0) });
-        Engine.RunSeconds(seconds);
-        stick.OnPointerUp(new PointerEventData());
-    }
-
-    /// <summary>Runs until done, and returns the seconds it took.</summary>
-    static float RunUntil(Func<bool> done, float seconds)
-    {
-        var i = 0;
-        for (; i < seconds * 60 && !done(); i++) Engine.Step();
-        Assert.True(done());
-        return i / 60f;
-    }
 
     /// <summary>The player steers onto the speed-up pad right of the lane on stage 1's first field.</summary>
     static SpeedUpItem StepOnSpeedUp()

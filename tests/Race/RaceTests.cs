@@ -9,46 +9,7 @@ using Xunit;
 
 public class RaceTests : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
-
-    /// <summary>A first launch through the consent popups to the home panel over stage 1.</summary>
-    static void FirstLaunch()
-    {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
-    }
-
     static InputField NameField => Find(Home + "/_nameInputField").GetComponent<InputField>();
-    static string Text(string path) => Find(path).GetComponent<Text>().text;
-    static List<CharacterPresenter> Racers => CharacterManager.Instance.CharacterList;
-    static List<Field> Fields => StageManager.Instance.FieldList;
-
-    /// <summary>A first launch, then a name typed as the host's `type` does and start pressed.</summary>
-    static void StartRace()
-    {
-        FirstLaunch();
-        NameField.text = "Bob";
-        NameField.onEndEdit.Invoke("Bob");
-        Click(Home + "/_startBtn");
-    }
-
-    /// <summary>A joystick drag from its centre by (x, 0) for the seconds given, then its release.</summary>
-    static void Drag(float x, float seconds)
-    {
-        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
-        stick.OnPointerDown(new PointerEventData { position = new Vector2(x, 0) });
-        Engine.RunSeconds(seconds);
-        stick.OnPointerUp(new PointerEventData());
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (var i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
-        Assert.True(done());
-    }
 
     static void AssertRacers(CharacterStateType state) => Assert.All(Racers, r => Assert.Equal(state, r.Model.GetCurrentType()));
 

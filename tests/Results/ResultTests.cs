@@ -8,44 +8,10 @@ using Xunit;
 
 public class ResultTests : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
     const string ClearPanelPath = "InGame/_view/_clearPanel";
     const string GameOverPanelPath = "InGame/_view/_gameOverPanel";
 
-    /// <summary>A first launch through the consent popups to the home panel over stage 1.</summary>
-    static void FirstLaunch()
-    {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
-    }
-
-    static void StartRace()
-    {
-        FirstLaunch();
-        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
-        name.text = "Bob";
-        name.onEndEdit.Invoke("Bob");
-        Click(Home + "/_startBtn");
-    }
-
-    static string Text(string path) => Find(path).GetComponent<Text>().text;
     static int Coin => GameService.Player.Info.Coin;
-
-    /// <summary>A press as the host makes it: a disabled button cannot be pressed.</summary>
-    static void Press(string path)
-    {
-        var button = Find(path).GetComponent<Button>();
-        if (button.IsInteractable()) button.onClick.Invoke();
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (var i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
-        Assert.True(done());
-    }
 
     static void PressOften(string path)
     {

@@ -9,35 +9,17 @@ using Xunit;
 /// <summary>Issue 8, part B: the after-course rides (gondola, slope jump, trampoline) and the goal's rate cubes.</summary>
 public class RideTestsB : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
-
-    static List<CharacterPresenter> Racers => CharacterManager.Instance.CharacterList;
-    static List<Field> Fields => StageManager.Instance.FieldList;
-
     /// <summary>
     /// A first launch through the consent popups, the player's stage order set as clearing the stages
     /// before it would, a second run of the game on it, then a name and start.
     /// </summary>
     static void StartRace(int stageNum)
     {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
+        FirstLaunch();
         GameService.Player.Info.CurrentStageNum = stageNum;
         GameService.Player.Save();
         Restart(7);
-        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
-        name.text = "Bob";
-        name.onEndEdit.Invoke("Bob");
-        Click(Home + "/_startBtn");
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (var i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
-        Assert.True(done());
+        NameAndStart();
     }
 
     static T AfterGimmick<T>() where T : BaseAfterGimmick => StageManager.Instance.AfterGimmickList.OfType<T>().Single();

@@ -6,26 +6,8 @@ using Xunit;
 
 public class SkinSettingTests : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
     const string Skins = "InGame/_view/_skinView";
     const string List = Skins + "/_scrollView/<Scroller>k__BackingField";
-
-    /// <summary>A first launch through the consent popups to the home panel over stage 1.</summary>
-    static void FirstLaunch()
-    {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
-    }
-
-    /// <summary>A press as the host's `click` makes it: a button that cannot be pressed ignores it.</summary>
-    static void Press(string path)
-    {
-        var button = Find(path).GetComponent<Button>();
-        if (button.IsInteractable()) button.onClick.Invoke();
-    }
 
     static string[] Listed => Find(List).GetComponentsInChildren<SkinItem>().Select(i => i.name).ToArray();
     static Button Gacha(string skin) => Find(List + "/" + skin + "/_gachaBtn").GetComponent<Button>();
