@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UniRx;
 using UnityEngine;
 
 /// <summary>
@@ -43,14 +44,64 @@ public class BaseGimmick : MonoBehaviour
     }
 
     /// <summary>What the gimmick does when a racer's state enters it.</summary>
+    /// <summary>
+    /// A ride: the racer gets its own copy of the gimmick, which it rides in the ride's state.
+    /// </summary>
     public virtual void Action(BaseState state)
     {
+        if (RideState == CharacterStateType.None) return;
+        var model = state.Model;
+        var ride = Instantiate(this, transform.parent);
+        ride.name = name + "_" + model.CharacterID;
+        ride._isRide = true;
+        ride.Init(model.CharacterID);
+        model.MyGimmickList ??= new List<BaseGimmick>();
+        model.MyGimmickList.Add(ride);
+        model.CurrentGimmick = ride;
+        ride.Board(state);
+        model.SetState(RideState);
+    }
+
+    /// <summary>The state a racer rides this gimmick in; None for a gimmick that is no ride.</summary>
+    public virtual CharacterStateType RideState => CharacterStateType.None;
+
+    /// <summary>The racer's copy takes its racer on board (its Current gimmick and completion).</summary>
+    protected virtual void Board(BaseState state)
+    {
+    }
+
+    private bool _isRide;
+
+    /// <summary>A racer running into the gimmick reaches it.</summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (_isRide) return;
+        var presenter = other.GetComponent<CharacterPresenter>();
+        if (presenter == null || presenter.Model == null) return;
+        if (presenter.Model.GetCurrentType() != CharacterStateType.Normal) return;
+        ((BaseState)presenter.Model.CurrentState).ReachGimmick(this);
+    }
+
+    /// <summary>The ride's gauge, 0 to 1.</summary>
+    public ReactiveProperty<float> ProgressBar { get; } = new ReactiveProperty<float>(0f);
+
+    /// <summary>The ride is put away.</summary>
+    public void Close()
+    {
+        gameObject.SetActive(false);
+    }
+
+    /// <summary>The ride's own figure takes a state: once idle, the ride is done.</summary>
+    public void SetCharacterState(CharacterStateType type)
+    {
+        if (type == CharacterStateType.MoveSpecialIdle) _isCompleted = true;
     }
 
     /// <summary>A field gimmick ends its field: entering it moves the racer on to the next field.</summary>
     public virtual bool IsFieldGimmick()
     {
-        return true;
+        // A ride moves its racer on to the next field itself, when the ride is over.
+        return RideState == CharacterStateType.None;
     }
 
     public virtual bool CanGoal(CharacterStateType type)

@@ -1,3 +1,4 @@
+using DG.Tweening;
 /// <summary>
 /// Stage obstacle in which a car runs down a slope along one of several set paths, then completes
 /// or stumbles.
@@ -67,10 +68,21 @@ public class CarSlopeGimmick : BaseGimmick
 
     public override void Init(int charaId)
     {
+        base.Init(charaId);
+        _pathCreatorIndex = UnityEngine.Mathf.Clamp((int)GimmickSize, 0, _pathCreators.Count - 1);
+        _pathCreator = _pathCreators.Count > 0 ? _pathCreators[_pathCreatorIndex] : GetComponentInChildren<PathCreation.PathCreator>();
+        _forward = transform.forward;
+        distanceTravelled = 0f;
     }
 
     public override void OnForcedClear()
     {
+        base.OnForcedClear();
+        _movetween?.Kill();
+        _consumetween?.Kill();
+        distanceTravelled = _pathCreator.path.length;
+        CarTransform.position = _pathCreator.path.GetPointAtDistance(distanceTravelled, PathCreation.EndOfPathInstruction.Stop);
+        Complete();
     }
 
     /// <summary>
@@ -79,13 +91,87 @@ public class CarSlopeGimmick : BaseGimmick
     /// </summary>
     public void MoveStart(int count, int clearCount, float clearDuration, float aftorDuration, System.Action CompleteAction)
     {
+        this.CompleteAction = CompleteAction;
+        _remainCount = count;
+        _clearCount = clearCount;
+        // The car runs the whole path in aftorDuration, clamped to the path's end.
+        _movetween = DG.Tweening.DOTween.To(() => distanceTravelled, d =>
+            {
+                distanceTravelled = d;
+                CarTransform.position = _pathCreator.path.GetPointAtDistance(distanceTravelled, _endOfPathInstruction);
+            }, _pathCreator.path.length, aftorDuration)
+            .SetEase(DG.Tweening.Ease.Linear)
+            .SetLink(gameObject)
+            .OnComplete(Complete);
+        // Every clearDuration the car takes its blocks from the racer; with none left it stumbles.
+        _consumetween = DG.Tweening.DOVirtual.DelayedCall(clearDuration, () => Consume(clearDuration)).SetLink(gameObject);
     }
 
     public void MoveStop(float clearDuration, System.Action Stumble)
     {
+        _movetween?.Kill();
+        _consumetween?.Kill();
+        CarTransform.position = StumbleTransform.position;
+        _smokeEffect.SetActive(true);
+        DG.Tweening.DOVirtual.DelayedCall(clearDuration, () => Stumble?.Invoke()).SetLink(gameObject);
     }
 
     private void Complete()
     {
+        _isCompleted = true;
+        CompleteAction?.Invoke();
+    }
+
+    // ---- The car slope as a ride ----
+
+    private CharacterModel _rider;
+    private int _remainCount;
+    private int _clearCount;
+
+    public override CharacterStateType RideState => CharacterStateType.CarSlope;
+
+    /// <summary>The slope's phase the state is in (1 M, 2 S, 3 L).</summary>
+    public int AnimationState { get; private set; }
+
+    public void SetAnimationState(int state)
+    {
+        AnimationState = state;
+    }
+
+    /// <summary>The state's phase sets how many blocks the car takes at a time.</summary>
+    public void ConsumeEnter(int count, float value)
+    {
+        _clearCount = count;
+    }
+
+    protected override void Board(BaseState state)
+    {
+        _rider = state.Model;
+        _rider.CurrentCarSlopeGimmick = this;
+        var carSlopeState = state.GetComponent<CarSlopeState>();
+        var config = new CarSlope.CarSlopeConfig();
+        MoveStart(_rider.BlockCount.Value, config.ClearCountS, config.ClearDurationS, 9f, state.RunOnNextField);
+        _stumble = () =>
+        {
+            carSlopeState.StumbleAction();
+            state.RunOnNextField();
+        };
+    }
+
+    private System.Action _stumble;
+
+    private void Consume(float clearDuration)
+    {
+        for (var i = 0; i < _clearCount && _remainCount > 0; i++)
+        {
+            _remainCount--;
+            _rider.DecreaseBlockCount();
+        }
+        if (_remainCount <= 0)
+        {
+            MoveStop(clearDuration, _stumble);
+            return;
+        }
+        _consumetween = DG.Tweening.DOVirtual.DelayedCall(clearDuration, () => Consume(clearDuration)).SetLink(gameObject);
     }
 }

@@ -22,16 +22,19 @@ public partial class CarSlopeState : BaseState
     private float _aftorJumpDuration;
     private DG.Tweening.Sequence _stumbleSequence;
     private float _gimmickStartPosZ;
+    private int _desiredFrameDelay;
+    private bool _isFirstAction;
 
     public override void Init(StateArguments arg, CharacterStateType type)
     {
         base.Init(arg, type);
-
-        Bind();
     }
 
     public override void OnStart()
     {
+        // The ride is known once the racer has reached it.
+        Bind();
+
         // Any goal tween still running is stopped before the slope sequence can start.
         OnGoalTweenStop();
     }
@@ -48,11 +51,11 @@ public partial class CarSlopeState : BaseState
     /// </summary>
     private void Bind()
     {
-        var config = CM.individualField.GetGimmickConfig<CarSlopeConfig>().GetSinglonFromArg();
+        var config = CM.individualField.GetGimmickConfig<CarSlopeConfig>();
 
         _makeDistance = config.MakeDistance;
 
-        _gimmick = CM.individualField.TryGetGimmickFromLayer(Data.CAR_SLOPE_GIMMICK_LAYER, Vector3.forward, Data.CAR_SLOPE_MAX_CHECK_DIST ) as CarSlopeGimmick;
+        _gimmick = _model.CurrentCarSlopeGimmick;
 
         // 減る投数S
         _clearCountS = config.ClearCountS;
@@ -132,7 +135,7 @@ public partial class CarSlopeState : BaseState
             return;
         }
 
-        var posX = (dir.x != 0) ? _model.MoveSpeed * Time.deltaTime * GameManager.PLAYER_SPEED_RATIO : 0.0f;
+        var posX = (dir.x != 0) ? _model.MoveSpeed * Time.deltaTime * InGameManager.PLAYER_SPEED_RATIO : 0.0f;
 
         _controller.Move(Vector3.forward * posX);
     }
@@ -176,13 +179,13 @@ public partial class CarSlopeState : BaseState
 
             // Frame limits are set 345 and 390 frames from now, moved earlier by the configured
             // frame delay.
-            var limitStartFrame = GameManager.Instance.FrameCount + 345 - _desiredFrameDelay;
-            var stumbleLimitStartFrame = GameManager.Instance.FrameCount + 390 - _desiredFrameDelay;
+            var limitStartFrame = InGameManager.Instance.FrameCount + 345 - _desiredFrameDelay;
+            var stumbleLimitStartFrame = InGameManager.Instance.FrameCount + 390 - _desiredFrameDelay;
 
             // The start value depends on the frame at build time: before the limit it is the slope
             // duration, after it the jump duration.
             var tween1 = DOTween.To(
-                () => limitStartFrame > GameManager.Instance.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
+                () => limitStartFrame > InGameManager.Instance.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
                 (val) => {
 
                     // 調整関数に状態を送る
@@ -198,7 +201,7 @@ public partial class CarSlopeState : BaseState
             CompleteSequence.Append(tween1);
 
             var tween2 = DOTween.To(
-                () => stumbleLimitStartFrame > GameManager.Instance.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
+                () => stumbleLimitStartFrame > InGameManager.Instance.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
                 (val) => {
 
                     _gimmick.SetAnimationState(1);

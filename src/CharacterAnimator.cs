@@ -100,4 +100,29 @@ public class CharacterAnimator : MonoBehaviour
     {
         Play(animId);
     }
+
+    // The animation the rides set and read.
+    CharacterAnimationType _animState;
+
+    public CharacterAnimationType GetAnimState()
+    {
+        return _animState;
+    }
+
+    public void SetAnimState(CharacterAnimationType type)
+    {
+        _animState = type;
+    }
+
+    /// <summary>Turns the racer toward the stick.</summary>
+    public void Turn(Vector2 dir)
+    {
+        if (dir != Vector2.zero) transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0f, dir.y));
+    }
+
+    public void Run()
+    {
+        _animState = CharacterAnimationType.Run;
+        Play(Constant.Tag.RUNDY);
+    }
 }

@@ -274,6 +274,11 @@ public class CharacterModel
         AddState(CharacterStateType.GoalNormal, InitState<GoalNormalState>(owner, arg, CharacterStateType.GoalNormal));
         // The idle after a fall or a goal does nothing of its own.
         AddState(CharacterStateType.MoveSpecialIdle, InitState<BaseState>(owner, arg, CharacterStateType.MoveSpecialIdle));
+        AddState(CharacterStateType.Drill, InitState<DrillState>(owner, arg, CharacterStateType.Drill));
+        AddState(CharacterStateType.Elevator, InitState<ElevatorState>(owner, arg, CharacterStateType.Elevator));
+        AddState(CharacterStateType.Mowing, InitState<MowingState>(owner, arg, CharacterStateType.Mowing));
+        AddState(CharacterStateType.CarSlope, InitState<CarSlopeState>(owner, arg, CharacterStateType.CarSlope));
+        AddState(CharacterStateType.Ship, InitState<ShipState>(owner, arg, CharacterStateType.Ship));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -424,4 +429,15 @@ public class CharacterModel
     /// <summary>The racer's level and the goal gimmick chosen for it (NPC calls read them).</summary>
     public int CharacterLevel { get; set; }
     public int SelectGimmickID { get; set; }
+
+    // ---- The rides' reads of the racer ----
+
+    /// <summary>The racer's running speed, as the rides move it.</summary>
+    public float MoveSpeed => _finalSpeed;
+    /// <summary>The blocks a ride took from the racer.</summary>
+    public List<Block> removeBlocks { get; } = new List<Block>();
+    /// <summary>Where the racer's ride (the ship) takes it.</summary>
+    public Vector3 TargetPoint { get; set; }
+    /// <summary>The ride's gauge: the blocks the racer holds.</summary>
+    public float PowerGage => BlockCount.Value;
 }

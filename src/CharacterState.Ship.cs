@@ -1,6 +1,5 @@
 using Story.Service.Chara;
 using UnityEngine;
-using Script.Map;
 using Cysharp.Threading.Tasks;
 
 // 船の移動中に呼ばれる
@@ -48,13 +47,17 @@ public class ShipState : BaseState
 
     private void Bind()
     {
-        _gimmick = arg.Model.CurrentShip;
+        _gimmick = arg.Model.CurrentShipGimmick;
         _gimmick.enabled = true;
         _gimmick.transform.LookAt(arg.Model.TargetPoint);
 
         // Start-to-target distance. Move divides by it to get progress, so it must be nonzero when
         // the ship starts.
         _makeDistance = Vector3.Distance(_gimmick.transform.position, arg.Model.TargetPoint);
+
+        _minShipMoveSpeed = _model.GetMovingSpeedAtGimmick("SHIP_MIN_SPEED");
+        _maxShipMoveSpeed = _model.GetMovingSpeedAtGimmick("SHIP_MAX_SPEED");
+        _moveShipSpeed = _minShipMoveSpeed;
 
         _consumeDistance = _makeDistance;
         // Distance per gauge unit. For example, 20 units with ConsumptionAmount 4 gives 5, so the
@@ -67,7 +70,7 @@ public class ShipState : BaseState
 
 
         arg.View.AttachShip(_gimmick.Transform);
-        arg.Animator.Play(View.AnimationType.Ship);
+        arg.Animator.Play(nameof(CharacterStateType.Ship));
     }
 
     private void Animate(Vector2 dir)
@@ -126,7 +129,7 @@ public class ShipState : BaseState
         if (_consumeCount == 0)
         {
             _gimmick.GimmickState.Finish();
-            arg.Model.CurrentShip = null;
+            arg.Model.CurrentShipGimmick = null;
             _gimmick.transform.SetParent(_gimmick.InstanceParent);
             _gimmick.transform.position =
                 new Vector3(Random.Range(-1500, 1500), Random.Range(1500f, 1500), Random.Range(-1500, 1500));
@@ -143,7 +146,7 @@ public class ShipState : BaseState
             arg.Controller.transform.position = new Vector3(arg.Model.TargetPoint.x, 0f,
                 arg.Model.TargetPoint.z);
             _gimmick.GimmickState.Finish();
-            arg.Model.CurrentShip = null;
+            arg.Model.CurrentShipGimmick = null;
             CompleteAction();
             _gimmick.transform.SetParent(_gimmick.InstanceParent);
             _gimmick.transform.position =
@@ -157,18 +160,18 @@ public class ShipState : BaseState
         if (IsSubmarine())
             return;
 
-        GameManager.Completed = true;
+        InGameManager.Completed = true;
     }
 
     private void Consume()
     {
         if (IsSubmarine())
         {
-            SimpleVibration.Vibrate(30);
-            SeManager.Play(5);
+            VibratorFactory.GetVibrator().PlayVibrate(VibrateType.Medium);
+            SoundManager.Instance.Play(SEType.SubmarineConsume);
             return;
         }
 
-        SeManager.Play(4);
+        SoundManager.Instance.Play(SEType.ShipConsume);
     }
 }

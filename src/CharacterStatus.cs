@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
 /// <summary>
 /// Who a racer is: its character id and who drives it.
 /// </summary>
@@ -10,5 +14,16 @@ public class CharacterStatus
     {
         CharacterId = characterId;
         CharacterType = characterType;
+    }
+
+    /// <summary>The racer's speed on a ride: master data's MOVE_SPEED.</summary>
+    public float MoveSpeed => GameService.Database.Parameter.Values.First(e => e.Keyword == "MOVE_SPEED").Number;
+
+    public CharacterStatus PlayerStatus => this;
+
+    /// <summary>Hands the colliders inside the box ahead of the racer to check.</summary>
+    public bool PartialObstacleCheck(Vector3 center, Vector3 halfExtents, Vector3 direction, Func<Collider[], bool> check)
+    {
+        return check(Physics.OverlapBox(center, halfExtents, Quaternion.LookRotation(direction)));
     }
 }

@@ -539,4 +539,25 @@ public class CharacterView : MonoBehaviour
     {
         transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
     }
+
+    // ---- The rides' calls on the racer's view ----
+
+    /// <summary>What the racer's body runs into on the ride it rides (the ride's road and walls).</summary>
+    public IObservable<Collider> OnBottomCollisionEnterAsObservable => UniRx.Observable.Where(
+        UniRx.Triggers.ObservableTriggerExtensions.OnTriggerEnterAsObservable(this),
+        c => Model.CurrentGimmick != null && c.GetComponentInParent<BaseGimmick>() == Model.CurrentGimmick);
+
+    /// <summary>The ship the racer sits in.</summary>
+    public Transform AttachedShip { get; private set; }
+
+    public void AttachShip(Transform ship)
+    {
+        AttachedShip = ship;
+    }
+
+    /// <summary>The body turns toward the direction given.</summary>
+    public void TurnView(Vector3 direction)
+    {
+        if (direction != Vector3.zero) transform.rotation = Quaternion.LookRotation(direction);
+    }
 }

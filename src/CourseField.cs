@@ -60,4 +60,10 @@ public class CourseField
         }
         return null;
     }
+
+    /// <summary>A gimmick's config on this field (the values it ships with).</summary>
+    public T GetGimmickConfig<T>() where T : new()
+    {
+        return new T();
+    }
 }

@@ -13,18 +13,19 @@ public class DrillState : BaseState
     private int _consumeCount;
     private int _maxConsumeCount;
     private float _gimmickStartPosZ;
-    private float moveSpeed => CharacterStateType.MoveDrill.GetStateParamConfig().MoveSpeed;
+    private float moveSpeed => CharacterStateType.Drill.GetStateParamConfig().MoveSpeed;
     private DrillGimmick _gimmick;
 
     public override void Init(StateArguments arg, CharacterStateType type)
     {
         base.Init(arg, type);
-        _gimmick = (DrillGimmick)_args.Gimmick;
     }
 
     public override void OnStart()
     {
         base.OnStart();
+        // The ride is known once the racer has reached it.
+        _gimmick = (DrillGimmick)_args.Gimmick;
         Bind();
         _gimmickStartPosZ = _gimmick.transform.position.z;
     }
@@ -39,11 +40,12 @@ public class DrillState : BaseState
     {
         // Every bottom collision re-aligns the gimmick and the facing, then re-measures progress
         // along the path; only drill obstacles play the gimmick sound.
-        _view.OnBottomCollisionEnterAsObservable.Subscribe(c =>
+        // Only while drilling: the subscription outlives the state.
+        _view.OnBottomCollisionEnterAsObservable.Where(_ => IsCurrentType()).Subscribe(c =>
                 {
                     if (c.gameObject.tag == TagName.DRILL_OBSTACLE)
                     {
-                        AudioManager.Instance.PlaySE(_gimmick.SE);
+                        SoundManager.Instance.Play(_gimmick.SE);
                     }
 
                     _gimmick.Adjust();
@@ -156,9 +158,9 @@ public class DrillState : BaseState
     public void CompleteAction()
     {
         Transform.DOKill();
-        AudioManager.Instance.StopLoopSE();
-        playerManager.DashPlayer.SetCharacterState(CharacterStateType.MoveSpecialRun);
-        playerManager.DrillPlayer.SetCharacterState(CharacterStateType.MoveIdle);
+        SoundManager.Instance.StopLoopSE();
+        playerManager.DashPlayer.SetCharacterState(CharacterStateType.Normal);
+        playerManager.DrillPlayer.SetCharacterState(CharacterStateType.MoveSpecialIdle);
         gimmickManager.TransitionMove(3.0f);
     }
 }

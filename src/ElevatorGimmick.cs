@@ -47,11 +47,17 @@ public class ElevatorGimmick : BaseGimmick
     /// <inheritdoc />
     public override void Init(int charaId)
     {
+        base.Init(charaId);
+        MachineryMoveCenterPosY = (ElevatorTransform.position.y + ElevatorEndTransform.position.y) / 2f;
     }
 
     /// <inheritdoc />
     public override void OnForcedClear()
     {
+        base.OnForcedClear();
+        _moveTween?.Kill();
+        ElevatorTransform.position = ElevatorEndTransform.position;
+        Complete();
     }
 
     /// <summary>
@@ -59,6 +65,13 @@ public class ElevatorGimmick : BaseGimmick
     /// </summary>
     public void MoveElevator(float moveSpeed)
     {
+        if (_moveTween != null) return;
+        // Speed-based: units per second up to the end point.
+        _moveTween = ElevatorTransform.DOMoveY(ElevatorEndTransform.position.y, moveSpeed)
+            .SetSpeedBased(true)
+            .SetEase(Ease.Linear)
+            .SetLink(gameObject)
+            .OnComplete(Complete);
     }
 
     /// <summary>
@@ -66,6 +79,7 @@ public class ElevatorGimmick : BaseGimmick
     /// </summary>
     public void ShowSlowEffect()
     {
+        _slowEffect.SetActive(true);
     }
     
     /// <summary>
@@ -73,6 +87,7 @@ public class ElevatorGimmick : BaseGimmick
     /// </summary>
     public void HideSlowEffect()
     {
+        _slowEffect.SetActive(false);
     }
     
     /// <summary>
@@ -80,5 +95,40 @@ public class ElevatorGimmick : BaseGimmick
     /// </summary>
     private void Complete()
     {
+        _isCompleted = true;
+        CompleteAction?.Invoke();
+    }
+
+    // ---- What the elevator state asks of its ride ----
+
+    private Tween _moveTween;
+
+    public override CharacterStateType RideState => CharacterStateType.Elevator;
+
+    /// <summary>The push on the racer while the elevator is in its slow, panicked run.</summary>
+    [field: SerializeField]
+    public float PanicSpeed { get; private set; } = 2f;
+
+    /// <summary>The slow effect shows while the elevator panics.</summary>
+    public bool IsPanic => _slowEffect.activeSelf;
+
+    /// <summary>The elevator runs up while its racer rides; it climbs ConsumeDepath a second.</summary>
+    public void Animate()
+    {
+        MoveElevator(ConsumeDepath);
+    }
+
+    /// <summary>The top of the elevator becomes ground to run off from.</summary>
+    public void AddGroundSurface()
+    {
+        var ground = ElevatorEndTransform.gameObject.GetComponent<BoxCollider>();
+        if (ground == null) ground = ElevatorEndTransform.gameObject.AddComponent<BoxCollider>();
+        ground.enabled = true;
+    }
+
+    protected override void Board(BaseState state)
+    {
+        state.Model.CurrentElevatorGimmick = this;
+        CompleteAction = state.GetComponent<ElevatorState>().CompleteAction;
     }
 }

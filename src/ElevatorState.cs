@@ -11,7 +11,7 @@ public class ElevatorState:BaseState
     private ElevatorGimmick _gimmick;
     private float _moveElSpeed, _minElMoveSpeed, _maxElMoveSpeed, _moveElSpeedRate;
 
-    private float moveSpeed => CharacterStateType.MoveElevator.GetStateParamConfig().MoveSpeed;
+    private float moveSpeed => CharacterStateType.Elevator.GetStateParamConfig().MoveSpeed;
     private float _consumeDistance;
     private float _consumeDistanceParam;
     private int _consumeCount;
@@ -24,12 +24,13 @@ public class ElevatorState:BaseState
     public override void Init(StateArguments arg, CharacterStateType type)
     {
         base.Init(arg, type);
-        _gimmick = (ElevatorGimmick)_args.Gimmick;
     }
 
     public override void OnStart()
     {
         base.OnStart();
+        // The ride is known once the racer has reached it.
+        _gimmick = (ElevatorGimmick)_args.Gimmick;
         Bind();
         _consumeCount = 1;
         _consumeDistance = 0;
@@ -130,8 +131,8 @@ public class ElevatorState:BaseState
         Transform.DOKill();
         cutInManager.CameraScroll = false;
         _gimmick.AddGroundSurface();
-        AudioManager.Instance.StopLoopSE();
-        playerManager.DashPlayer.SetCharacterState(CharacterStateType.MoveRun);
-        playerManager.ElevatorPlayer.SetCharacterState(CharacterStateType.MoveIdle);
+        SoundManager.Instance.StopLoopSE();
+        playerManager.DashPlayer.SetCharacterState(CharacterStateType.Normal);
+        playerManager.ElevatorPlayer.SetCharacterState(CharacterStateType.MoveSpecialIdle);
     }
 }

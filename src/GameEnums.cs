@@ -313,3 +313,9 @@ public enum WeatherType
     Night,
     Rain,
 }
+
+public enum CharacterAnimationType
+{
+    Idle,
+    Run,
+}

@@ -218,4 +218,11 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
         GRGameManager.Instance.StageService.IsBoostStart = true;
         IsReadyBoost.Value = false;
     }
+
+    /// <summary>Scales the ride speeds of the racers against master data's speeds.</summary>
+    public const float PLAYER_SPEED_RATIO = 1f;
+    /// <summary>Frames since the game started.</summary>
+    public int FrameCount => Time.frameCount;
+    /// <summary>A racer arrived at the end of a ship ride.</summary>
+    public static bool Completed { get; set; }
 }

@@ -123,4 +123,17 @@ public class MowingGimmick : BaseGimmick
   {
     CompleteAction?.Invoke();
   }
+
+  // ---- The mower as a ride ----
+
+  public override CharacterStateType RideState => CharacterStateType.Mowing;
+
+  /// <summary>The mower starts when its racer boards; its completion sends the racer on.</summary>
+  protected override void Board(BaseState state)
+  {
+    state.Model.CurrentMowingGimmick = this;
+    CompleteAction = state.RunOnNextField;
+    MaxPosZ = LastObstacleWall.transform.position.z;
+    MoveMowingMachinery();
+  }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using MoreMountains.NiceVibrations;
 using UnityEngine;
 using UnityUtils;
 
@@ -41,6 +40,7 @@ public class MowingState : BaseState
 
     private void Bind()
     {
+        _gimmick = _model.CurrentMowingGimmick;
         _gimmickStartPosZ = Character.transform.position.z;
         // Bind resets the step limit to 4 each time the state starts; consumed count and distance
         // are reset only by CompleteAction.
@@ -140,7 +140,7 @@ public class MowingState : BaseState
                 }
             }
             
-            MMVibrationManager.Haptic(HapticTypes.RigidImpact);
+            VibratorFactory.GetVibrator().PlayVibrate(VibrateType.Heavy);
         }
     }
 
@@ -179,7 +179,7 @@ public class MowingState : BaseState
     {
         _consumeCount = 0;
         _consumeDistanceParam = 0;
-        base.MainState.ChangeState(CharacterStateType.Idle);
+        base.MainState.ChangeState(CharacterStateType.MoveSpecialIdle);
         // Only the root's yaw is copied from eulerAngles; the x and z passed in are raw quaternion
         // components, which stay near zero for an upright root.
         MainState.Animator.transform.rotation = Quaternion.Euler(new Vector3(MainState.RootTransform.rotation.x, MainState.RootTransform.rotation.eulerAngles.y, MainState.RootTransform.rotation.z));

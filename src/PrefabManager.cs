@@ -18,6 +18,7 @@ public class PrefabManager
         Resources.Add("Prefab/Popup/" + Popup.GDPRConfigPopup, gdprPopup);
         AddStagePrefabs();
         AddCharacterPrefabs();
+        AddRidePrefabs();
     }
 
     private static GameObject Build<T>(string name) where T : Component
@@ -154,6 +155,7 @@ public class PrefabManager
     {
         var prefab = new GameObject(ObjectPoolManager.CharacterPrefabName);
         prefab.SetActive(false);
+        prefab.tag = Const.PLAYER_TAG;
         var controller = prefab.AddComponent<CharacterController>();
         controller.center = new Vector3(0f, 1f, 0f);
         prefab.AddComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
@@ -204,5 +206,106 @@ public class PrefabManager
         left.localScale = new Vector3(1.5f, 1f, 40f);
         left.gameObject.AddComponent<BoxCollider>();
         return prefab;
+    }
+
+    // ---- The rides, by the Gimmick master row's Name ----
+
+    /// <summary>
+    /// The rides a stage places at the end of a field: a trigger across the course at the ride's
+    /// start (the gimmick's origin), its machinery 1 ahead, its end point 6 ahead and its path along them.
+    /// </summary>
+    private void AddRidePrefabs()
+    {
+        Resources.Add("Drill", BuildDrill());
+        Resources.Add("Elevator", BuildElevator());
+        Resources.Add("Mowing", BuildMowing());
+        Resources.Add("CarSlope", BuildCarSlope());
+        Resources.Add("Ship", BuildShip());
+    }
+
+    private static T BuildRide<T>(string name, Vector3 pathEnd) where T : BaseGimmick
+    {
+        var prefab = Build3D<T>(name);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0f);
+        trigger.size = new Vector3(16f, 2f, 1f);
+        var path = Child(prefab.transform, "Path", Vector3.zero).gameObject.AddComponent<PathCreation.PathCreator>();
+        path.bezierPath = new PathCreation.BezierPath(new[] { Vector3.zero, pathEnd / 3f, pathEnd * 2f / 3f, pathEnd });
+        return prefab.GetComponent<T>();
+    }
+
+    // A ride's named transform (a serialized auto-property's placeholder) placed in the ride.
+    private static Transform Place(Component ride, string property, Vector3 localPosition)
+    {
+        var t = ride.transform.Find("<" + property + ">k__BackingField");
+        t.localPosition = localPosition;
+        return t;
+    }
+
+    /// <summary>A wall the ride breaks: a trigger box across the road, of the gimmick type given.</summary>
+    private static void Wall(ObstacleWall wall, Vector3 localPosition, GimmickType type)
+    {
+        wall.transform.localPosition = localPosition;
+        var box = wall.gameObject.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = new Vector3(0f, 1f, 0f);
+        box.size = new Vector3(8f, 2f, 0.5f);
+        SetSerialized(wall, "_gimmickType", type);
+    }
+
+    // Prefab data: a serialized value the inspector would set.
+    private static void SetSerialized(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    private static GameObject BuildDrill()
+    {
+        var drill = BuildRide<DrillGimmick>("Drill", new Vector3(0f, 0f, 6f));
+        Place(drill, nameof(DrillGimmick.DrillMachineryTransform), new Vector3(0f, 0f, 1f));
+        Place(drill, nameof(DrillGimmick.DrillTransform), new Vector3(0f, 1f, 1.5f));
+        Place(drill, nameof(DrillGimmick.DrillEndTransform), new Vector3(0f, 0f, 6f));
+        Wall(drill.LastObstacleWall, new Vector3(0f, 0f, 4f), GimmickType.Drill);
+        return drill.gameObject;
+    }
+
+    private static GameObject BuildElevator()
+    {
+        var elevator = BuildRide<ElevatorGimmick>("Elevator", new Vector3(0f, 8f, 1f));
+        Place(elevator, nameof(ElevatorGimmick.ElevatorTransform), new Vector3(0f, 0f, 1f));
+        Place(elevator, nameof(ElevatorGimmick.ElevatorEndTransform), new Vector3(0f, 8f, 1f));
+        SetSerialized(elevator, "<ConsumeDepath>k__BackingField", 4f);
+        elevator.transform.Find("_slowEffect").gameObject.SetActive(false);
+        return elevator.gameObject;
+    }
+
+    private static GameObject BuildMowing()
+    {
+        var mowing = BuildRide<MowingGimmick>("Mowing", new Vector3(0f, 0f, 6f));
+        Place(mowing, nameof(MowingGimmick.MowingMachineryTransform), new Vector3(0f, 0f, 1f));
+        Place(mowing, nameof(MowingGimmick.SawTransform), new Vector3(0f, 0f, 1.5f));
+        Place(mowing, nameof(MowingGimmick.MowingEndTransform), new Vector3(0f, 0f, 6f));
+        Wall(mowing.LastObstacleWall, new Vector3(0f, 0f, 4f), GimmickType.MowingMachinery);
+        return mowing.gameObject;
+    }
+
+    private static GameObject BuildCarSlope()
+    {
+        var carSlope = BuildRide<CarSlopeGimmick>("CarSlope", new Vector3(0f, 0f, 6f));
+        Place(carSlope, nameof(CarSlopeGimmick.CarTransform), new Vector3(0f, 0f, 1f));
+        Place(carSlope, nameof(CarSlopeGimmick.StumbleTransform), new Vector3(2f, 0f, 3f));
+        carSlope.transform.Find("_smokeEffect").gameObject.SetActive(false);
+        return carSlope.gameObject;
+    }
+
+    private static GameObject BuildShip()
+    {
+        var ship = BuildRide<ShipGimmick>("Ship", new Vector3(0f, 0f, 6.5f));
+        Place(ship, nameof(ShipGimmick.ShipTransform), new Vector3(0f, 0f, 1f));
+        Place(ship, nameof(ShipGimmick.ShipEndTransform), new Vector3(0f, 0f, 6.5f));
+        Place(ship, nameof(ShipGimmick.ShipLastTransform), new Vector3(0f, 0f, 6.5f));
+        ship.transform.Find("_speedEffect").gameObject.SetActive(false);
+        return ship.gameObject;
     }
 }

@@ -120,6 +120,12 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                 }
 
                 BlockManager.Instance.CreateBlocks(field);
+
+                // フィールドの乗り物ギミック
+                if (stageContentDto.GimmickId != 0)
+                {
+                    SetupRideGimmick(field, stageContentDto);
+                }
             }
             else
             {
@@ -231,6 +237,28 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
             shortcutGimmick.Init(stageContentDto);
         }
     }
+
+    /// <summary>
+    /// The row's ride (a Gimmick row of the Gimmick category) stands across the end of its field,
+    /// from PrefabManager's prefab of the row's Name.
+    /// </summary>
+    void SetupRideGimmick(Field field, StageContentDTO stageContentDto)
+    {
+        GimmickDTO gimmickDto = ((List<GimmickDTO>) GameDatabaseManager.GetGimmickDtoList()).Find(g => g.Id == stageContentDto.GimmickId);
+        if (gimmickDto == null || gimmickDto.objectParentCategory != GimmickDTO.CATEGORY_GIMMICK) return;
+
+        GameObject prefab = PrefabManager.Instance.GetGimmickObjectPrefab(gimmickDto.Name);
+        if (prefab == null) return;
+
+        var position = new Vector3(field.CenterTransform.position.x, field.Start.y, field.MaxZ - RIDE_LENGTH);
+        BaseGimmick gimmick = Instantiate(prefab, position, Quaternion.identity).GetComponent<BaseGimmick>();
+        gimmick.transform.SetParent(field.transform, true);
+        gimmick.gameObject.SetActive(true);
+        GimmickList.Add(gimmick);
+    }
+
+    /// <summary>How far from its field's end a ride starts.</summary>
+    const float RIDE_LENGTH = 8f;
 
     void CreateBg(int stageId)
     {

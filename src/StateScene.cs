@@ -82,4 +82,70 @@ public class StateScene
     {
         _state.Model._model.AnimationView.Play("HighClearJump");
     }
+
+    // ---- The ride states' names for the racer, its ride and the race scene ----
+
+    /// <summary>The ride the racer is on.</summary>
+    public BaseGimmick Elevator => _state.Model.CurrentGimmick;
+    public BaseGimmick DrillPlayer => Elevator;
+    public BaseGimmick ElevatorPlayer => Elevator;
+    /// <summary>The racer itself, as the rides hand it back to running.</summary>
+    public StateScene DashPlayer => this;
+    public StateScene GamePlayInitializer => this;
+
+    /// <summary>The racer takes the state: running goes on from the next field.</summary>
+    public void SetCharacterState(CharacterStateType type)
+    {
+        if (type == CharacterStateType.Normal)
+        {
+            _state.RunOnNextField();
+            return;
+        }
+        _state.Model.SetState(type);
+    }
+
+    public void ChangeState(CharacterStateType type) => SetCharacterState(type);
+
+    /// <summary>The racer stops where it is.</summary>
+    public void Stop()
+    {
+        _state.Model.OnMove(false);
+    }
+
+    /// <summary>The camera scrolls with the ride while it runs; the spline camera follows it.</summary>
+    public bool CameraScroll { get; set; } = true;
+    public bool follow { get; set; } = true;
+
+    /// <summary>Seconds the scene takes to move on after a ride.</summary>
+    public float TransitionTime { get; private set; }
+
+    public void TransitionMove(float seconds)
+    {
+        TransitionTime = seconds;
+    }
+
+    public Transform transform => _state.RacerTransform;
+    public Rigidbody RootRigidbody => _state.GetComponent<Rigidbody>();
+    public Transform RootTransform => _state.RacerTransform;
+    public CharacterAnimator Animator => _state.GetComponent<CharacterAnimator>();
+    public CharacterStatus Status => _state.Model.Status;
+
+    /// <summary>The in-game UI root, with the ride gauge's canvas under it.</summary>
+    public GameObject GameInstanceGroupObject
+    {
+        get
+        {
+            var root = UnityEngine.Object.FindObjectOfType<InGamePresenter>().gameObject;
+            if (root.GetComponentInChildren<UI_GamePlay>(true) == null)
+            {
+                var ui = new GameObject(nameof(UI_GamePlay));
+                ui.transform.SetParent(root.transform, false);
+                ui.AddComponent<UI_GamePlay>();
+                var consume = new GameObject(nameof(UI_Gimmick_Consume));
+                consume.transform.SetParent(ui.transform, false);
+                consume.AddComponent<UI_Gimmick_Consume>();
+            }
+            return root;
+        }
+    }
 }

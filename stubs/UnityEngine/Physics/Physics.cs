@@ -23,6 +23,18 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>The colliders whose bounds overlap the box (its orientation is not used: bounds are axis-aligned).</summary>
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default)
+        {
+            var box = new Bounds(center, halfExtents * 2f);
+            var hits = new System.Collections.Generic.List<Collider>();
+            foreach (var c in Simulation.Colliders())
+            {
+                if (c.bounds.Intersects(box)) hits.Add(c);
+            }
+            return hits.ToArray();
+        }
+
         static bool Slab(Ray ray, Bounds b, out float distance, out Vector3 normal)
         {
             distance = 0f; normal = Vector3.zero;

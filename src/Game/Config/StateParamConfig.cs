@@ -1,0 +1,8 @@
+namespace Game.Config
+{
+    /// <summary>A state's movement values, read from master data's Parameter rows.</summary>
+    public class StateParamConfig
+    {
+        public float MoveSpeed;
+    }
+}
