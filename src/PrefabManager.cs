@@ -287,6 +287,11 @@ public class PrefabManager
         Place(mowing, nameof(MowingGimmick.SawTransform), new Vector3(0f, 0f, 1.5f));
         Place(mowing, nameof(MowingGimmick.MowingEndTransform), new Vector3(0f, 0f, 6f));
         Wall(mowing.LastObstacleWall, new Vector3(0f, 0f, 4f), GimmickType.MowingMachinery);
+        // The gauge: four cells over the road.
+        for (var i = 0; i < 4; i++)
+        {
+            Child(mowing.transform, "Gauge" + i, new Vector3(i - 1.5f, 3f, 0f)).gameObject.AddComponent<SpriteRenderer>();
+        }
         return mowing.gameObject;
     }
 

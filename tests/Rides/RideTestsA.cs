@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The rides of stages 1 (drill, elevator, mower) and 2 (car slope, ship).</summary>
+public class RideTestsA : GameTest
+{
+    const string Home = "InGame/_view/_homePanel";
+
+    static List<CharacterPresenter> Racers => CharacterManager.Instance.CharacterList;
+    static List<Field> Fields => StageManager.Instance.FieldList;
+    static CharacterModel Player => Racers[0].Model;
+
+    /// <summary>A first launch through the consent popups, a name typed and start pressed.</summary>
+    static void StartRace()
+    {
+        Start(3);
+        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
+        Engine.RunSeconds(1);
+        Click("GDPRConfigPopup(Clone)/_closeBtn");
+        Engine.RunSeconds(8);
+        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
+        name.text = "Bob";
+        name.onEndEdit.Invoke("Bob");
+        Click(Home + "/_startBtn");
+    }
+
+    /// <summary>Stage 1 cleared by running it, then stage 2 started.</summary>
+    static void StartStageTwo()
+    {
+        StartRace();
+        RunUntil(() => Find("InGame/_view/_clearPanel").activeSelf, 30);
+        Engine.RunSeconds(5);
+        Click("InGame/_view/_clearPanel/_nextBtn");
+        Engine.RunSeconds(2);
+        Click(Home + "/_startBtn");
+    }
+
+    static void RunUntil(Func<bool> done, float seconds)
+    {
+        for (var i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
+        Assert.True(done());
+    }
+
+    /// <summary>Each racer's states, in the order it takes them.</summary>
+    static Dictionary<CharacterModel, List<CharacterStateType>> RecordStates()
+    {
+        var states = Racers.ToDictionary(r => r.Model, r => new List<CharacterStateType>());
+        foreach (var model in states.Keys) model.CurrentStateType.Subscribe(new Recorder(states[model]));
+        return states;
+    }
+
+    sealed class Recorder : IObserver<CharacterStateType>
+    {
+        readonly List<CharacterStateType> _list;
+        public Recorder(List<CharacterStateType> list) => _list = list;
+        public void OnNext(CharacterStateType value) => _list.Add(value);
+        public void OnCompleted() { }
+        public void OnError(Exception error) { }
+    }
+
+    static void AssertRodeThenRanOn(List<CharacterStateType> states, CharacterStateType ride)
+    {
+        var at = states.IndexOf(ride);
+        Assert.True(at >= 0, ride + " not ridden: " + string.Join(",", states));
+        Assert.Contains(states.Skip(at + 1).First(), new[] { CharacterStateType.Normal, CharacterStateType.MoveSpecialIdle });
+    }
+
+    [Fact]
+    public void StageOneRacersRideTheDrillTheElevatorAndTheMowerAndReachTheGoal()
+    {
+        StartRace();
+        var states = RecordStates();
+        // The drill ride ends with the racer on the second field.
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.Drill, 10);
+        var drill = Player.CurrentDrillGimmick;
+        var wallY = drill.LastObstacleWall.transform.position.y;
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.Normal, 5);
+        Assert.Equal(Fields[1], Player.CurrentField);
+        Assert.Equal(Fields[1].Start.z, Racers[0].transform.position.z, 1);
+        // The machine stopped on its end point and broke the wall on its way.
+        Assert.Equal(drill.DrillEndTransform.position.z, drill.DrillMachineryTransform.position.z, 3);
+        Engine.RunSeconds(1);
+        Assert.True(drill.LastObstacleWall.transform.position.y < wallY);
+
+        RunUntil(() => Find("InGame/_view/_clearPanel").activeSelf, 30);
+        foreach (var racer in states.Values)
+        {
+            AssertRodeThenRanOn(racer, CharacterStateType.Drill);
+            AssertRodeThenRanOn(racer, CharacterStateType.Elevator);
+        }
+        AssertRodeThenRanOn(states[Player], CharacterStateType.Mowing);
+        AssertRodeThenRanOn(states[Racers[1].Model], CharacterStateType.Mowing);
+        // Each racer rode a copy of its own.
+        Assert.Equal(3, Player.MyGimmickList.Count);
+        Assert.All(Player.MyGimmickList, g => Assert.Equal(Player.CharacterID, g.CharacterID));
+    }
+
+    [Fact]
+    public void TheMowerUsesItsGaugeInFourStepsThenSendsItsRacerOn()
+    {
+        StartRace();
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.Mowing, 30);
+        var mower = Player.CurrentMowingGimmick;
+        RunUntil(() => Player.GetCurrentType() != CharacterStateType.Mowing, 5);
+        // Three steps fill the gauge to 3/4; the fourth ends the ride and puts the mower away.
+        Assert.Equal(0.75f, mower.ProgressBar.Value, 3);
+        Assert.False(mower.gameObject.activeSelf);
+        Assert.Null(Fields[2].GetNextField());
+        Assert.Equal(CharacterStateType.Goal, Player.GetCurrentType());
+        Assert.True(Find("InGame/UI_GamePlay/UI_Gimmick_Consume").GetComponent<UI_Gimmick_Consume>().ShowCount >= 3);
+    }
+
+    [Fact]
+    public void StageTwoRacersRideTheCarSlopeAndTheShipAndReachTheGoal()
+    {
+        StartStageTwo();
+        InGameManager.Completed = false;
+        var player = Player;
+        var states = RecordStates();
+        RunUntil(() => Find("InGame/_view/_clearPanel").activeSelf, 40);
+        AssertRodeThenRanOn(states[player], CharacterStateType.CarSlope);
+        AssertRodeThenRanOn(states[player], CharacterStateType.Ship);
+        // The car took the player's blocks, so its ship had no gauge: the ride failed at once, the
+        // ship was thrown away short of its end and the racer ran on from the next field.
+        var ship = player.MyGimmickList.OfType<ShipGimmick>().Single();
+        Assert.True(ship.IsCompleted);
+        Assert.Null(player.CurrentShipGimmick);
+        Assert.Equal(1500f, ship.transform.position.y);
+        // A racer with blocks left rode its ship to the end (the arrival's own path).
+        Assert.True(InGameManager.Completed);
+    }
+
+    [Fact]
+    public void ACarThatRunsOutOfBlocksStumblesAndItsRacerRunsOn()
+    {
+        StartStageTwo();
+        RunUntil(() => Player.GetCurrentType() == CharacterStateType.CarSlope, 10);
+        var car = Player.CurrentCarSlopeGimmick;
+        RunUntil(() => Player.GetCurrentType() != CharacterStateType.CarSlope, 10);
+        // The car took every block and stood on its stumble point, smoking.
+        Assert.Equal(0, Player.BlockCount.Value);
+        Assert.Equal(car.StumbleTransform.position, car.CarTransform.position);
+        Assert.True(car.transform.Find("_smokeEffect").gameObject.activeSelf);
+        Assert.Equal(CharacterStateType.Normal, Player.GetCurrentType());
+        Assert.Equal(Fields[1], Player.CurrentField);
+    }
+}
