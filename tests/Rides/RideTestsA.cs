@@ -149,4 +149,32 @@ public class RideTestsA : GameTest
         Assert.Equal(CharacterStateType.Normal, Player.GetCurrentType());
         Assert.Equal(Fields[1], Player.CurrentField);
     }
+
+    sealed class NextFieldProbe : BaseState
+    {
+        public void Next() => EnterNextField();
+    }
+
+    [Fact]
+    public void EnterNextFieldTakesAnAdBreakOnlyWithinTheAdTermOfTheAdsShown()
+    {
+        StartRace();
+        Engine.Step();
+        var racer = Racers[0];
+        var probe = racer.gameObject.AddComponent<NextFieldProbe>();
+        probe.Init(new StateArguments(Player, Player.MoveController, racer.GetComponent<CharacterAnimator>(),
+            racer.GetComponent<CharacterView>(), racer.GetComponent<UnityEngine.AI.NavMeshAgent>()), CharacterStateType.None);
+        // No field entered, no ad shown: 0 - AD_TERM <= 0, the break is due and counted.
+        probe.Next();
+        Assert.Equal(1, Player.GetAdCount);
+        // AD_TERM + 2 fields further on, one ad shown: not due.
+        var fields = Player.GetCurrentFieldCount;
+        for (var i = 0; i < Data.AD_TERM + 2; i++) Player.NextField();
+        // The development build's debug skip (3 draws in 10) must not be drawn.
+        var seed = Enumerable.Range(0, 100).First(n => { UnityEngine.Random.InitState(n); return UnityEngine.Random.Range(0, 10) >= 3; });
+        UnityEngine.Random.InitState(seed);
+        probe.Next();
+        Assert.Equal(1, Player.GetAdCount);
+        Assert.Equal(fields + Data.AD_TERM + 3, Player.GetCurrentFieldCount);
+    }
 }
