@@ -523,16 +523,4 @@ public partial class BaseState : MonoBehaviour , IState {
         gimmick.Ride(_model);
         SetState(gimmick.StateType);
     }
-
-    // The ride states' names for the racer: its arguments and its body (root rigidbody and transform).
-    protected StateArguments arg => _args;
-    protected BaseState MainState => this;
-    public Rigidbody RootRigidbody => _rb;
-    public Transform RootTransform => _transform;
-    public void ChangeState(CharacterStateType type) => SetState(type);
-    public StateScene GamePlayInitializer => StageConductor;
-    /// <summary>The racer (its view) as the ride states name it.</summary>
-    protected CharacterView Character => _view;
-    /// <summary>The racer's animation state machine.</summary>
-    protected CharacterAnimator Machine => _animator;
 }

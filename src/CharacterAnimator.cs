@@ -101,19 +101,36 @@ public class CharacterAnimator : MonoBehaviour
         Play(animId);
     }
 
-    // ---- The side-steering rides' animation: run while turning, else stop ----
+    // The animation the rides set and read.
+    CharacterAnimationType _animState;
 
-    /// <summary>The animation state now playing.</summary>
-    public int GetAnimState() => Animator.GetCurrentAnimatorStateInfo(0).shortNameHash;
-    public void SetAnimState(int state)
+    public CharacterAnimationType GetAnimState()
     {
-        if (GetAnimState() != state) Animator.Play(state, 0, 0f);
+        return _animState;
     }
+
+    public void SetAnimState(CharacterAnimationType type)
+    {
+        _animState = type;
+    }
+
+    /// <summary>Turns the racer toward the stick.</summary>
     public void Turn(Vector2 dir)
     {
-        transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0f, 1f));
+        if (dir != Vector2.zero) transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0f, dir.y));
     }
-    public void Run() => Play(Constant.Tag.RUNDY);
-    public bool CanIdle() => !Animator.GetCurrentAnimatorStateInfo(0).IsName(Constant.Tag.IDLE);
-    public void Stop() => Play(Constant.Tag.IDLE);
+
+    public void Run()
+    {
+        _animState = CharacterAnimationType.Run;
+        Play(Constant.Tag.RUNDY);
+    }
+
+    public bool CanIdle() => _animState != CharacterAnimationType.Idle;
+
+    public void Stop()
+    {
+        _animState = CharacterAnimationType.Idle;
+        Play(Constant.Tag.IDLE);
+    }
 }

@@ -287,6 +287,11 @@ public class CharacterModel
         AddItemEffect(ItemType.SpeedUp, InitItemEffect(new SpeedUpItemEffect(), arg));
         AddItemEffect(ItemType.ShortCut, InitItemEffect(new ShortCutItemEffect(), arg));
         AddItemEffect(ItemType.NeedleTrap, InitItemEffect(new NeedleTrapItemEffect(), arg));
+        AddState(CharacterStateType.Drill, InitState<DrillState>(owner, arg, CharacterStateType.Drill));
+        AddState(CharacterStateType.Elevator, InitState<ElevatorState>(owner, arg, CharacterStateType.Elevator));
+        AddState(CharacterStateType.Mowing, InitState<MowingState>(owner, arg, CharacterStateType.Mowing));
+        AddState(CharacterStateType.CarSlope, InitState<CarSlopeState>(owner, arg, CharacterStateType.CarSlope));
+        AddState(CharacterStateType.Ship, InitState<ShipState>(owner, arg, CharacterStateType.Ship));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
@@ -473,4 +478,13 @@ public class CharacterModel
     public ItemBase BottomItem { get; set; }
     /// <summary>The racer's contact sensor.</summary>
     public CharacterCollider Sensor { get; private set; }
+
+    // ---- The rides' reads of the racer ----
+
+    /// <summary>The blocks a ride took from the racer.</summary>
+    public List<Block> removeBlocks { get; } = new List<Block>();
+    /// <summary>Where the racer's ride (the ship) takes it.</summary>
+    public Vector3 TargetPoint { get; set; }
+    /// <summary>The ride's gauge: the blocks the racer holds.</summary>
+    public float PowerGage => BlockCount.Value;
 }

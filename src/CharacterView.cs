@@ -555,10 +555,24 @@ public class CharacterView : MonoBehaviour
     /// <summary>The racer's body, which the shortcut's hop moves.</summary>
     public GameObject Character => gameObject;
 
-    /// <summary>The racer's model turns to face the direction given.</summary>
+    // ---- The rides' calls on the racer's view ----
+
+    /// <summary>What the racer's body runs into on the ride it rides (the ride's road and walls).</summary>
+    public IObservable<Collider> OnBottomCollisionEnterAsObservable => UniRx.Observable.Where(
+        UniRx.Triggers.ObservableTriggerExtensions.OnTriggerEnterAsObservable(this),
+        c => Model.CurrentGimmick != null && c.GetComponentInParent<BaseGimmick>() == Model.CurrentGimmick);
+
+    /// <summary>The ship the racer sits in.</summary>
+    public Transform AttachedShip { get; private set; }
+
+    public void AttachShip(Transform ship)
+    {
+        AttachedShip = ship;
+    }
+
+    /// <summary>The body turns toward the direction given.</summary>
     public void TurnView(Vector3 direction)
     {
-        direction.y = 0f;
-        if (direction != Vector3.zero) SkinRoot.rotation = Quaternion.LookRotation(direction);
+        if (direction != Vector3.zero) transform.rotation = Quaternion.LookRotation(direction);
     }
 }

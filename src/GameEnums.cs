@@ -337,3 +337,9 @@ public enum FadeType
 {
     NoFade,
 }
+
+public enum CharacterAnimationType
+{
+    Idle,
+    Run,
+}

@@ -35,7 +35,7 @@ public class ItemTests : GameTest
         // The effect ends after ItemSpeedUpTime (5 s), and the racer runs at its old speed.
         Assert.Equal(5f, RunUntil(() => !Player.IsSpeedUp(), 6), 1);
         Assert.False(Player.IsSpeedUp());
-        Assert.Equal(CharacterStateType.Normal, Player.GetCurrentType());
+        Assert.Equal(Player.GetMovingSpeed("MOVE_SPEED"), Player._finalSpeed, 3);
     }
 
     [Fact]
