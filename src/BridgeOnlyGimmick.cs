@@ -16,13 +16,16 @@ public class BridgeOnlyGimmick : BaseGimmick
         ConsumedCount = 0;
     }
 
-    /// <summary>A racer reaches the bridge: it crosses it in the BridgeOnly state.</summary>
-    public override void Action(BaseState state)
+    /// <summary>A racer reaches the bridge: it crosses its own copy in the BridgeOnly state.</summary>
+    public override CharacterStateType RideState => CharacterStateType.BridgeOnly;
+
+    private BaseState _riderState;
+
+    protected override void Board(BaseState state)
     {
         Rider = state.Model;
+        _riderState = state;
         state.Model.CurrentBridgeOnlyGimmick = this;
-        Init(state.Model.CharacterID);
-        state.Model.SetState(CharacterStateType.BridgeOnly);
     }
 
     /// <summary>One plank is laid under the racer.</summary>
@@ -31,12 +34,12 @@ public class BridgeOnlyGimmick : BaseGimmick
         ConsumedCount++;
     }
 
-    /// <summary>The planks ran out: the rest of the way is laid at once, the bridge closes and the racer runs on.</summary>
+    /// <summary>The planks ran out: the rest of the way is laid at once, the bridge closes and the racer runs on from the next field.</summary>
     public void ConsumeExit(int count, Action onDone)
     {
         ConsumedCount += count;
         Close();
         onDone?.Invoke();
-        Rider.SetState(CharacterStateType.Normal);
+        _riderState.RunOnNextField();
     }
 }

@@ -49,7 +49,8 @@ public class BridgeOnlyState : BaseState
         _maxConsumeCount = bridgeOnlyConfig.ConsumeCount;
         _gimmick = _model.CurrentBridgeOnlyGimmick;
 
-        _gimmickStartPosZ = _gimmick.transform.localPosition.z;
+        // The bridge's start in the racer's own frame (racers are not children of the fields here).
+        _gimmickStartPosZ = _transform.parent.InverseTransformPoint(_gimmick.transform.position).z;
        
     }
 

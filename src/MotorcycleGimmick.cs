@@ -135,12 +135,13 @@ public class MotorcycleGimmick : BaseGimmick
         CompleteAction?.Invoke();
     }
 
-    /// <summary>A racer reaches the bike: it gets on and the machinery starts.</summary>
-    public override void Action(BaseState state)
+    /// <summary>A racer reaches the bike: it rides its own copy, in the Motorcycle state.</summary>
+    public override CharacterStateType RideState => CharacterStateType.Motorcycle;
+
+    /// <summary>The racer gets on and the machinery starts.</summary>
+    protected override void Board(BaseState state)
     {
         state.Model.CurrentMotorcycleGimmick = this;
-        Init(state.Model.CharacterID);
         MoveMotorcycleMachinery();
-        state.Model.SetState(CharacterStateType.Motorcycle);
     }
 }

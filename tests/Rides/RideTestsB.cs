@@ -109,6 +109,44 @@ public class RideTestsB : GameTest
         Assert.Equal(goal.GetRateCubeDest(9).position, goal.LastRatePosition);
     }
 
+    static T Gimmick<T>() where T : BaseGimmick => StageManager.Instance.GimmickList.OfType<T>().Single();
+
+    [Fact]
+    public void Stage3MotorcycleMovesOnlyWhileSteeredAndEveryRacerRunsOnFromTheNextField()
+    {
+        StartRace(3);
+        var field = Gimmick<MotorcycleGimmick>().transform.parent.GetComponent<Field>();
+        var player = Racers[0].Model;
+        RunUntil(() => player.GetCurrentType() == CharacterStateType.Motorcycle, 15);
+        var z = Racers[0].transform.position.z;
+        Engine.RunSeconds(0.1f);
+        Assert.Equal(z, Racers[0].transform.position.z, 3);
+        Drag(0, 0.2f, 100);
+        Assert.True(Racers[0].transform.position.z > z + 1f);
+        RunUntil(() => player.GetCurrentType() == CharacterStateType.Normal, 1);
+        Assert.True(player.CurrentMotorcycleGimmick.IsCompleted);
+        Assert.Same(field.GetNextField(), player.CurrentField);
+        RunUntil(() => Racers.Skip(1).All(r => r.Model.CurrentMotorcycleGimmick?.IsCompleted == true && r.Model.CurrentField != field), 10);
+        Assert.Equal(Racers.Count, Racers.Select(r => r.Model.CurrentMotorcycleGimmick).Distinct().Count());
+    }
+
+    [Fact]
+    public void Stage3BridgeIsCrossedOnlyWithASidewaysDragAndEndsWhenItsPlanksRunOut()
+    {
+        StartRace(3);
+        var bridge = Gimmick<BridgeOnlyGimmick>();
+        var player = Racers[0].Model;
+        RunUntil(() => player.GetCurrentType() == CharacterStateType.BridgeOnly, 20);
+        Engine.RunSeconds(1);
+        Assert.Equal(CharacterStateType.BridgeOnly, player.GetCurrentType());
+        Assert.Equal(bridge.transform.position.z, Racers[0].transform.position.z, 3);
+        Drag(60, 1);
+        Assert.True(player.CurrentBridgeOnlyGimmick.IsCompleted);
+        Assert.True(player.CurrentBridgeOnlyGimmick.ConsumedCount >= new BridgeOnly.BridgeOnlyConfig().ConsumeCount);
+        Assert.True(player.IsEnd); // the bridge's field is the last: the racer is put on the goal
+        RunUntil(() => Racers.Skip(1).All(r => r.Model.CurrentBridgeOnlyGimmick?.IsCompleted == true && r.Model.IsEnd), 10);
+    }
+
     /// <summary>A field gimmick of these rides put on the course just ahead of the player, as its placement would.</summary>
     static T PutAhead<T>(string prefab) where T : BaseGimmick
     {
@@ -125,11 +163,13 @@ public class RideTestsB : GameTest
         StartRace(1);
         Engine.RunSeconds(1);
         var bike = PutAhead<MotorcycleGimmick>("Motorcycle");
+        bike = Racers[0].Model.CurrentMotorcycleGimmick; // the racer's own copy
         Assert.Equal(CharacterStateType.Motorcycle, Racers[0].Model.GetCurrentType());
         RunUntil(() => Racers[0].Model.GetCurrentType() == CharacterStateType.Normal, 1);
         Assert.True(bike.IsCompleted && !bike.MotorcycleTransform.gameObject.activeSelf);
 
         var bridge = PutAhead<BridgeOnlyGimmick>("Bridge");
+        bridge = Racers[0].Model.CurrentBridgeOnlyGimmick;
         Engine.RunSeconds(0.5f);
         Assert.Equal(CharacterStateType.BridgeOnly, Racers[0].Model.GetCurrentType()); // no steering: no way on
         var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();

@@ -74,11 +74,11 @@ public abstract class GameTest : DataTest
         Click(Home + "/_startBtn");
     }
 
-    /// <summary>A joystick drag from its centre by (x, 0) for the seconds given, then its release.</summary>
-    protected static void Drag(float x, float seconds)
+    /// <summary>A joystick drag from its centre by (x, y) for the seconds given, then its release.</summary>
+    protected static void Drag(float x, float seconds, float y = 0)
     {
         var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
-        stick.OnPointerDown(new PointerEventData { position = new Vector2(x, 0) });
+        stick.OnPointerDown(new PointerEventData { position = new Vector2(x, y) });
         Engine.RunSeconds(seconds);
         stick.OnPointerUp(new PointerEventData());
     }
