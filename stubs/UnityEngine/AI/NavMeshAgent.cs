@@ -7,7 +7,6 @@ namespace UnityEngine.AI
         bool hasPath;
 
         [field: SerializeField] public float speed { get; set; } = 3.5f;
-        public bool isStopped { get; set; }
 
         /// <summary>The whole world is the mesh while the agent is on.</summary>
         public bool isOnNavMesh => isActiveAndEnabled;
@@ -22,16 +21,9 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            hasPath = false;
-            return true;
-        }
-
         internal void Step(float dt)
         {
-            if (!isActiveAndEnabled || isStopped || !hasPath) return;
+            if (!isActiveAndEnabled || !hasPath) return;
             transform.position = Vector3.MoveTowards(transform.position, target, speed * dt);
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider and CapsuleCollider: world bounds from place, scale and size.
+// Stand-in for UnityEngine.Collider and BoxCollider: world bounds from place, scale and size.
 using System;
 
 namespace UnityEngine
@@ -38,24 +38,5 @@ namespace UnityEngine
 
         internal override Vector3 LocalCenter => center;
         internal override Vector3 LocalSize => size;
-    }
-
-    public class SphereCollider : Collider
-    {
-        [field: SerializeField] public Vector3 center { get; set; }
-        [field: SerializeField] public float radius { get; set; } = 0.5f;
-
-        internal override Vector3 LocalCenter => center;
-        internal override Vector3 LocalSize => Vector3.one * (radius * 2f);
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        [field: SerializeField] public Vector3 center { get; set; }
-        [field: SerializeField] public float radius { get; set; } = 0.5f;
-        [field: SerializeField] public float height { get; set; } = 2f;
-
-        internal override Vector3 LocalCenter => center;
-        internal override Vector3 LocalSize => new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f);
     }
 }

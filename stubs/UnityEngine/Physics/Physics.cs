@@ -15,9 +15,9 @@ namespace UnityEngine
             bool found = false;
             foreach (var c in Simulation.Colliders())
             {
-                if (c.isTrigger || !Slab(ray, c.bounds, out float distance, out Vector3 normal)) continue;
+                if (c.isTrigger || !Slab(ray, c.bounds, out float distance)) continue;
                 if (distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
-                hitInfo = new RaycastHit(c, ray.origin + ray.direction * distance, normal, distance);
+                hitInfo = new RaycastHit(c, ray.origin + ray.direction * distance, distance);
                 found = true;
             }
             return found;
@@ -35,9 +35,9 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        static bool Slab(Ray ray, Bounds b, out float distance, out Vector3 normal)
+        static bool Slab(Ray ray, Bounds b, out float distance)
         {
-            distance = 0f; normal = Vector3.zero;
+            distance = 0f;
             Vector3 o = ray.origin, d = ray.direction, lo = b.min, hi = b.max;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             int axis = -1;
@@ -58,8 +58,6 @@ namespace UnityEngine
             }
             if (axis < 0 || tMin < 0f) return false;
             distance = tMin;
-            float s = (axis == 0 ? d.x : axis == 1 ? d.y : d.z) > 0 ? -1f : 1f;
-            normal = axis == 0 ? new Vector3(s, 0, 0) : axis == 1 ? new Vector3(0, s, 0) : new Vector3(0, 0, s);
             return true;
         }
     }
@@ -78,16 +76,14 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+        internal RaycastHit(Collider collider, Vector3 point, float distance)
         {
-            this.collider = collider; this.point = point; this.normal = normal; this.distance = distance;
+            this.collider = collider; this.point = point; this.distance = distance;
         }
 
         public Collider collider { get; }
         public Vector3 point { get; }
-        public Vector3 normal { get; }
-        public float distance { get; }
-        public Transform transform => collider != null ? collider.transform : null;
+        internal float distance { get; }
     }
 
     public class Collision
