@@ -274,7 +274,8 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
         GimmickDTO gimmickDto = ((List<GimmickDTO>) GameDatabaseManager.GetGimmickDtoList()).Find(g => g.Id == stageContentDto.GimmickId);
         if (gimmickDto == null || gimmickDto.objectParentCategory != GimmickDTO.CATEGORY_GIMMICK) return;
 
-        GameObject prefab = PrefabManager.Instance.GetGimmickObjectPrefab(gimmickDto.Name);
+        // The debug menu's gimmick override names the prefab; without one it is the row's Name.
+        GameObject prefab = PrefabManager.Instance.GetGimmickObjectPrefab(InGameDebugManager.Instance.GetGimmickName(gimmickDto, Stage.stageIndex));
         if (prefab == null) return;
 
         var position = new Vector3(field.CenterTransform.position.x, field.Start.y, field.MaxZ - RIDE_LENGTH);
