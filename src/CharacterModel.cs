@@ -282,16 +282,16 @@ public class CharacterModel
         AddState(CharacterStateType.BridgeOnly, InitState<BridgeOnlyState>(owner, arg, CharacterStateType.BridgeOnly));
         AddState(CharacterStateType.ShortCut, InitState<ShortCutState>(owner, arg, CharacterStateType.ShortCut));
         AddState(CharacterStateType.NeedleTrap, InitState<NeedleTrapState>(owner, arg, CharacterStateType.NeedleTrap));
-        Sensor = owner.GetOrAdd<CharacterCollider>();
-        Sensor.Init(this);
-        AddItemEffect(ItemType.SpeedUp, InitItemEffect(new SpeedUpItemEffect(), arg));
-        AddItemEffect(ItemType.ShortCut, InitItemEffect(new ShortCutItemEffect(), arg));
-        AddItemEffect(ItemType.NeedleTrap, InitItemEffect(new NeedleTrapItemEffect(), arg));
         AddState(CharacterStateType.Drill, InitState<DrillState>(owner, arg, CharacterStateType.Drill));
         AddState(CharacterStateType.Elevator, InitState<ElevatorState>(owner, arg, CharacterStateType.Elevator));
         AddState(CharacterStateType.Mowing, InitState<MowingState>(owner, arg, CharacterStateType.Mowing));
         AddState(CharacterStateType.CarSlope, InitState<CarSlopeState>(owner, arg, CharacterStateType.CarSlope));
         AddState(CharacterStateType.Ship, InitState<ShipState>(owner, arg, CharacterStateType.Ship));
+        Sensor = owner.GetOrAdd<CharacterCollider>();
+        Sensor.Init(this);
+        AddItemEffect(ItemType.SpeedUp, InitItemEffect(new SpeedUpItemEffect(), arg));
+        AddItemEffect(ItemType.ShortCut, InitItemEffect(new ShortCutItemEffect(), arg));
+        AddItemEffect(ItemType.NeedleTrap, InitItemEffect(new NeedleTrapItemEffect(), arg));
         Input = owner.GetComponent<CharacterInput>();
         Input.Init(this);
     }
