@@ -9,25 +9,7 @@ using Xunit;
 /// <summary>The rides of stages 1 (drill, elevator, mower) and 2 (car slope, ship).</summary>
 public class RideTestsA : GameTest
 {
-    const string Home = "InGame/_view/_homePanel";
-
-    static List<CharacterPresenter> Racers => CharacterManager.Instance.CharacterList;
-    static List<Field> Fields => StageManager.Instance.FieldList;
     static CharacterModel Player => Racers[0].Model;
-
-    /// <summary>A first launch through the consent popups, a name typed and start pressed.</summary>
-    static void StartRace()
-    {
-        Start(3);
-        Find("ConfirmationOfTermsPopup(Clone)/_agreeAllToggle").GetComponent<Toggle>().isOn = true;
-        Engine.RunSeconds(1);
-        Click("GDPRConfigPopup(Clone)/_closeBtn");
-        Engine.RunSeconds(8);
-        var name = Find(Home + "/_nameInputField").GetComponent<InputField>();
-        name.text = "Bob";
-        name.onEndEdit.Invoke("Bob");
-        Click(Home + "/_startBtn");
-    }
 
     /// <summary>Stage 1 cleared by running it, then stage 2 started.</summary>
     static void StartStageTwo()
@@ -38,12 +20,6 @@ public class RideTestsA : GameTest
         Click("InGame/_view/_clearPanel/_nextBtn");
         Engine.RunSeconds(2);
         Click(Home + "/_startBtn");
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (var i = 0; i < seconds * 60 && !done(); i++) Engine.Step();
-        Assert.True(done());
     }
 
     /// <summary>Each racer's states, in the order it takes them.</summary>
