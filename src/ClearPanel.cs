@@ -232,6 +232,7 @@ public class ClearPanel : MonoBehaviour
         // The weights add up to 100, so they read as percentages across the six shuffled colour
         // slots (30, 40, 10, 10, 9, 1).
         int index = Extensions.GetWeightedRandomExcluding(new List<float> {30, 40, 10, 10, 9, 1}, null);
+        _bonusRateIndex = index;
         var data = _magnifyRateList.Find(value => value.Rate == _colorList[index]);
         return data.Value;
     }
@@ -268,4 +269,7 @@ public class ClearPanel : MonoBehaviour
 
     /// <summary>The roulette's rows (scene data).</summary>
     public List<ArrowRateValue> MagnifyRateList => _magnifyRateList;
+
+    /// <summary>The roulette slot of the last draw.</summary>
+    public int BonusRateIndex => _bonusRateIndex;
 }

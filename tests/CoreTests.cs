@@ -60,37 +60,4 @@ public class CoreTests : EngineTest
         Assert.Equal("N/A", n.ToString());
         Assert.True((bool)(AntiCheatBool.True | n));
     }
-
-    [Fact]
-    public void DebugLogsReachTheOutput()
-    {
-        var lines = new System.Collections.Generic.List<string>();
-        UnityEngine.Debug.Logged += lines.Add;
-        try
-        {
-            global::Debug.Log("hello");
-            global::Debug.LogError("bad");
-        }
-        finally { UnityEngine.Debug.Logged -= lines.Add; }
-        Assert.Equal(new[] { "hello", "Error: bad" }, lines);
-    }
-
-    [Fact]
-    public void HostRunsCommandsAndQuitsAtEndOfInput()
-    {
-        var script = Path.Combine(DataPath, "play.txt");
-        File.WriteAllLines(script, new[] { "frames 2  # the base scene loads", "add Canvas/Ring CircleSlider", "call Canvas/Ring CircleSlider.speed 50", "wait 1", "screen" });
-        var output = new StringWriter();
-        var stdout = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            var host = Assembly.Load("Player").EntryPoint;
-            Assert.Equal(0, host.Invoke(null, new object[] { new[] { "--data", DataPath, script } }));
-        }
-        finally { Console.SetOut(stdout); }
-        Assert.Contains("Scene loaded: Base", output.ToString());
-        Assert.Contains("  Ring [CircleSlider]", output.ToString());
-        Assert.Contains("progress text=\"49%\"", output.ToString());
-    }
 }

@@ -75,8 +75,8 @@ public class WidgetTests : EngineTest
         var keys = new GameObject[5];
         for (int i = 0; i < keys.Length; i++)
         {
-            keys[i] = new GameObject("key" + i, typeof(Animator));
-            keys[i].GetComponent<Animator>().SetBool("keyActive" + (i + 1), true);
+            keys[i] = new GameObject("key" + i);
+            keys[i].AddComponent<Animator>().SetBool("keyActive" + (i + 1), true);
         }
         Set(panel, "keys", keys);
         panel.Init(2);
@@ -111,7 +111,5 @@ public class WidgetTests : EngineTest
         Assert.Equal("Bob", Get<Text>(label, "_nameText").text);
         Engine.Step();
         Assert.True(label.transform.forward == Vector3.right);
-        Object.Destroy(label.gameObject);
-        Engine.Step(2);
     }
 }

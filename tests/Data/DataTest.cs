@@ -1,5 +1,14 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Shared.Database;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -26,5 +35,43 @@ public abstract class DataTest : EngineTest
             Thread.Sleep(10);
         }
         Assert.True(done);
+    }
+
+    protected static int FreePort()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>
+    /// A master server on this machine at its prefix + "master", answering each master by its name, zipped:
+    /// the shipped data with the first word's text "SERVED". The paths asked for go into paths.
+    /// </summary>
+    protected static HttpListener ServeMaster(List<string> paths)
+    {
+        var master = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Shared", "MasterData", "master.json")));
+        master["Game"]["Word"]["Records"][0][2] = "SERVED";
+        var listener = new HttpListener();
+        listener.Prefixes.Add($"http://127.0.0.1:{FreePort()}/");
+        listener.Start();
+        _ = Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                var name = context.Request.Url.Segments.Last();
+                lock (paths) paths.Add(context.Request.Url.AbsolutePath);
+                var zip = new MemoryStream();
+                using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                using (var entry = archive.CreateEntry(name + ".json").Open())
+                    entry.Write(Encoding.UTF8.GetBytes(master[name].ToJsonString()));
+                context.Response.OutputStream.Write(zip.ToArray());
+                context.Response.Close();
+            }
+        });
+        return listener;
     }
 }

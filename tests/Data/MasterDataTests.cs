@@ -1,11 +1,5 @@
 using System;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using Shared.Database;
 using Shared.Database.Game;
 using Shared.Database.Version;
@@ -76,30 +70,11 @@ public class MasterDataTests : DataTest
     [Fact]
     public void MasterDataIsFetchedZippedFromAUrl()
     {
-        var game = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Shared", "MasterData", "master.json")))["Game"];
-        game["Word"]["Records"][0][2] = "SERVED";
-        var zip = new MemoryStream();
-        using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-        using (var entry = archive.CreateEntry("Game.json").Open())
-            entry.Write(Encoding.UTF8.GetBytes(game.ToJsonString()));
+        var paths = new System.Collections.Generic.List<string>();
+        using var listener = ServeMaster(paths);
+        Load(listener.Prefixes.Single() + "master");
 
-        var port = FreePort();
-        using var listener = new HttpListener();
-        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
-        string path = null;
-        // Answers one request, then stops.
-        _ = Task.Run(async () =>
-        {
-            var context = await listener.GetContextAsync();
-            path = context.Request.Url.AbsolutePath;
-            context.Response.OutputStream.Write(zip.ToArray());
-            context.Response.Close();
-        });
-
-        Load($"http://127.0.0.1:{port}/master");
-
-        Assert.Equal("/master/Game", path);
+        Assert.Equal(new[] { "/master/Game" }, paths);
         Assert.Equal("SERVED", Read().Word.Values[0].Text);
     }
 
@@ -121,14 +96,5 @@ public class MasterDataTests : DataTest
 
         var word = words.Values.Single();
         Assert.Equal((7, "greeting", "hello"), (word.Id, word.Keyword, word.Text));
-    }
-
-    static int FreePort()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
     }
 }

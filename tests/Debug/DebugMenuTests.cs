@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -160,30 +155,9 @@ public class DebugMenuTests : GameTest
     public void MasterDataPageDownloadsFromTheMasterUrlAppliesResetsAndDeletes()
     {
         FirstLaunch();
-        var master = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Shared", "MasterData", "master.json")));
-        master["Game"]["Word"]["Records"][0][2] = "SERVED";
-        var port = FreePort();
-        using var listener = new HttpListener();
-        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
         var paths = new List<string>();
-        // Answers each master by its name, zipped.
-        _ = Task.Run(async () =>
-        {
-            while (listener.IsListening)
-            {
-                var context = await listener.GetContextAsync();
-                var name = context.Request.Url.Segments.Last();
-                lock (paths) paths.Add(context.Request.Url.AbsolutePath);
-                var zip = new MemoryStream();
-                using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-                using (var entry = archive.CreateEntry(name + ".json").Open())
-                    entry.Write(Encoding.UTF8.GetBytes(master[name].ToJsonString()));
-                context.Response.OutputStream.Write(zip.ToArray());
-                context.Response.Close();
-            }
-        });
-        GRGameSettings.Instance.MasterUrl = $"http://127.0.0.1:{port}/master";
+        using var listener = ServeMaster(paths);
+        GRGameSettings.Instance.MasterUrl = listener.Prefixes.Single() + "master";
         var list = Open("MasterData");
         Flip(list + "/item0");
         for (var i = 0; i < 300 && !Output.ToString().Contains("master data downloaded"); i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
@@ -235,14 +209,5 @@ public class DebugMenuTests : GameTest
         Click(list + "/item3");
         Engine.RunSeconds(2);
         Assert.Equal((1, "STAGE-1"), (StageNum, Text(Home + "/_stageLevelText")));
-    }
-
-    static int FreePort()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        return port;
     }
 }

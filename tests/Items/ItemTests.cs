@@ -74,24 +74,21 @@ public class ItemTests : GameTest
         Assert.NotEqual(Quaternion.identity, item.transform.Find("_loadingImageRoot").localRotation);
     }
 
-    /// <summary>A needle trap as StageManager sets one up, in the running lane ahead of the player.</summary>
-    static NeedleTrapItem PlaceTrap(float z)
+    /// <summary>Stage 2 started: its first field holds the needle trap StageManager places.</summary>
+    static NeedleTrapItem StartAtTrap()
     {
-        var trap = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AwakenNeedleTrap"), new Vector3(0f, 0f, z), Quaternion.identity)
-            .GetComponent<NeedleTrapItem>();
-        trap.transform.SetParent(Fields[0].transform);
-        trap.gameObject.SetActive(true);
-        return trap;
+        StartRace(2);
+        return Assert.Single(Fields[0].GetComponentsInChildren<NeedleTrapItem>());
     }
 
     [Fact]
     public void ARacerRunningIntoANeedleTrapGetsTheNeedleStateAndWithoutInputFallsAndThePlayerLoses()
     {
-        StartRace();
-        var trap = PlaceTrap(0f);
+        var trap = StartAtTrap();
         var states = new List<CharacterStateType>();
         Player.CurrentStateType.Subscribe(states.Add);
-        // Standing in the needles without input, the racer falls at once; the effect ends with the state.
+        // The trap lies left of the lane: steered into it and let go, the racer falls at once; the effect ends with the state.
+        Drag(-100, 0.6f);
         RunUntil(() => Player.GetCurrentType() == CharacterStateType.FallDown, 4);
         Assert.Equal(new[] { CharacterStateType.Normal, CharacterStateType.NeedleTrap, CharacterStateType.FallDown }, states);
         Assert.True(trap.ExistCharacter(Player.CharacterID));
@@ -103,8 +100,7 @@ public class ItemTests : GameTest
     [Fact]
     public void ATrapHitsARacerOnceAndOnlyTheRacersItHit()
     {
-        StartRace();
-        var trap = PlaceTrap(15f);
+        var trap = StartAtTrap();
         var (npc, view) = (Racers[1].Model, Racers[0].View);
         trap.OnHitCharacter(view, Player);
         Assert.Equal(CharacterStateType.NeedleTrap, Player.GetCurrentType());

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -56,18 +55,16 @@ public class ResultTests : GameTest
         StartRace();
         RunUntil(() => Find(ClearPanelPath).activeSelf, 20);
         Engine.RunSeconds(1);
-        var rows = Find(ClearPanelPath).GetComponent<ClearPanel>().MagnifyRateList;
+        var panel = Find(ClearPanelPath).GetComponent<ClearPanel>();
+        var rows = panel.MagnifyRateList;
         // The cells' colours move one row on, so each colour now answers with another multiplier.
         var colours = rows.Select(r => r._cellOn.color).ToList();
         for (var i = 0; i < rows.Count; i++) rows[i]._cellOn.color = colours[(i + 1) % rows.Count];
-        // The draw picks a slot of the shuffled roulette; the slot's cell shows the drawn colour.
-        UnityEngine.Random.InitState(5);
-        var slot = Extensions.GetWeightedRandomExcluding(new System.Collections.Generic.List<float> { 30, 40, 10, 10, 9, 1 }, null);
-        var drawn = Find(ClearPanelPath + "/_cellParentTrn").transform.GetChild(slot).GetComponent<Image>().color;
-        var rate = rows.Single(r => r._cellOn.color == drawn).Value;
-        UnityEngine.Random.InitState(5);
         Click(ClearPanelPath + "/_rewardBtn");
         Engine.RunSeconds(3);
+        // The drawn slot's cell shows the colour whose row gives the multiplier.
+        var drawn = Find(ClearPanelPath + "/_cellParentTrn").transform.GetChild(panel.BonusRateIndex).GetComponent<Image>().color;
+        var rate = rows.Single(r => r._cellOn.color == drawn).Value;
         Assert.Equal(50 + 50 * rate / 10, Coin);
     }
 
@@ -76,10 +73,7 @@ public class ResultTests : GameTest
     {
         StartRace();
         Engine.RunSeconds(5.5f);
-        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
-        stick.OnPointerDown(new PointerEventData { position = new Vector2(-100, 0) });
-        Engine.RunSeconds(0.4f);
-        stick.OnPointerUp(new PointerEventData());
+        Drag(-100, 0.4f);
         RunUntil(() => Find(GameOverPanelPath).activeSelf, 6);
         PressOften(GameOverPanelPath + "/_addCoinBtn");
         Assert.Equal(25, Coin);

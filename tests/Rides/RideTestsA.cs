@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
+using UniRx;
 using Xunit;
 
 /// <summary>The rides of stages 1 (drill, elevator, mower) and 2 (car slope, ship).</summary>
@@ -26,17 +27,8 @@ public class RideTestsA : GameTest
     static Dictionary<CharacterModel, List<CharacterStateType>> RecordStates()
     {
         var states = Racers.ToDictionary(r => r.Model, r => new List<CharacterStateType>());
-        foreach (var model in states.Keys) model.CurrentStateType.Subscribe(new Recorder(states[model]));
+        foreach (var model in states.Keys) model.CurrentStateType.Subscribe(states[model].Add);
         return states;
-    }
-
-    sealed class Recorder : IObserver<CharacterStateType>
-    {
-        readonly List<CharacterStateType> _list;
-        public Recorder(List<CharacterStateType> list) => _list = list;
-        public void OnNext(CharacterStateType value) => _list.Add(value);
-        public void OnCompleted() { }
-        public void OnError(Exception error) { }
     }
 
     static void AssertRodeThenRanOn(List<CharacterStateType> states, CharacterStateType ride)

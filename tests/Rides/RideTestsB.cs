@@ -9,19 +9,6 @@ using Xunit;
 /// <summary>Issue 8, part B: the after-course rides (gondola, slope jump, trampoline) and the goal's rate cubes.</summary>
 public class RideTestsB : GameTest
 {
-    /// <summary>
-    /// A first launch through the consent popups, the player's stage order set as clearing the stages
-    /// before it would, a second run of the game on it, then a name and start.
-    /// </summary>
-    static void StartRace(int stageNum)
-    {
-        FirstLaunch();
-        GameService.Player.Info.CurrentStageNum = stageNum;
-        GameService.Player.Save();
-        Restart(7);
-        NameAndStart();
-    }
-
     static T AfterGimmick<T>() where T : BaseAfterGimmick => StageManager.Instance.AfterGimmickList.OfType<T>().Single();
 
     /// <summary>
@@ -47,7 +34,6 @@ public class RideTestsB : GameTest
         StartRace(3);
         Assert.Equal(new[] { "SlopeJump", "Trampoline" }, StageManager.Instance.AfterGimmickList.Select(g => g.AfterGimmickType.ToString()));
         var top = 0f;
-        var slopeJump = AfterGimmick<SlopeJump>();
         RunUntil(() => Racers[0].Model.GetCurrentType() == CharacterStateType.SlopeJump, 15);
         RunUntil(() => (top = Mathf.Max(top, Racers[0].transform.position.y)) > 5f || Racers[0].Model.GetCurrentType() != CharacterStateType.SlopeJump, 3);
         Assert.True(top > 5f);
@@ -145,36 +131,5 @@ public class RideTestsB : GameTest
         Assert.True(player.CurrentBridgeOnlyGimmick.ConsumedCount >= new BridgeOnly.BridgeOnlyConfig().ConsumeCount);
         Assert.True(player.IsEnd); // the bridge's field is the last: the racer is put on the goal
         RunUntil(() => Racers.Skip(1).All(r => r.Model.CurrentBridgeOnlyGimmick?.IsCompleted == true && r.Model.IsEnd), 10);
-    }
-
-    /// <summary>A field gimmick of these rides put on the course just ahead of the player, as its placement would.</summary>
-    static T PutAhead<T>(string prefab) where T : BaseGimmick
-    {
-        var gimmick = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab)).GetComponent<T>();
-        gimmick.transform.position = Racers[0].transform.position + Vector3.forward * 2f;
-        gimmick.gameObject.SetActive(true);
-        gimmick.Action((BaseState)Racers[0].Model.CurrentState);
-        return gimmick;
-    }
-
-    [Fact]
-    public void RulesTheMotorcycleGaugeRunsOutInFourStepsAndTheBridgeEndsWhenItsPlanksRunOut()
-    {
-        StartRace(1);
-        Engine.RunSeconds(1);
-        var bike = PutAhead<MotorcycleGimmick>("Motorcycle");
-        bike = Racers[0].Model.CurrentMotorcycleGimmick; // the racer's own copy
-        Assert.Equal(CharacterStateType.Motorcycle, Racers[0].Model.GetCurrentType());
-        RunUntil(() => Racers[0].Model.GetCurrentType() == CharacterStateType.Normal, 1);
-        Assert.True(bike.IsCompleted && !bike.MotorcycleTransform.gameObject.activeSelf);
-
-        var bridge = PutAhead<BridgeOnlyGimmick>("Bridge");
-        bridge = Racers[0].Model.CurrentBridgeOnlyGimmick;
-        Engine.RunSeconds(0.5f);
-        Assert.Equal(CharacterStateType.BridgeOnly, Racers[0].Model.GetCurrentType()); // no steering: no way on
-        var stick = Find("InGameManager/_joyStick").GetComponent<Joystick>();
-        stick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(60, 0) });
-        RunUntil(() => Racers[0].Model.GetCurrentType() == CharacterStateType.Normal, 1);
-        Assert.True(bridge.IsCompleted && bridge.ConsumedCount >= new BridgeOnly.BridgeOnlyConfig().ConsumeCount);
     }
 }

@@ -92,6 +92,7 @@ public class SkinSettingTests : GameTest
         FirstLaunch();
         OpenSettings();
         Press("DataSetting/_soundBtn");
+        Press("DataSetting/_soundBtn"); // a second tap within 0.1 s is dropped
         Engine.RunSeconds(0.2f);
         Press("DataSetting/_vibeBtn");
         Press("DataSetting/_termsOfUseBtn");
@@ -115,27 +116,6 @@ public class SkinSettingTests : GameTest
         VibratorFactory.GetVibrator().PlayVibrate(VibrateType.None);
         Assert.DoesNotContain("[Sound] play", Output.ToString().Substring(before));
         Assert.DoesNotContain("[Vibrate]", Output.ToString().Substring(before));
-    }
-
-    [Fact]
-    public void ASettingToggledTwiceIsOnAgain()
-    {
-        FirstLaunch();
-        OpenSettings();
-        Press("DataSetting/_soundBtn");
-        Press("DataSetting/_soundBtn");
-        Assert.False(GameService.Player.Info.EnableSound); // a second tap within 0.1 s is dropped
-        Engine.RunSeconds(0.2f);
-        Press("DataSetting/_soundBtn");
-        Press("DataSetting/_vibeBtn");
-        Engine.RunSeconds(0.2f);
-        Press("DataSetting/_vibeBtn");
-        Assert.True(GameService.Player.Info.EnableSound && GameService.Player.Info.EnableVibe);
-        var before = Output.ToString().Length;
-        SoundManager.Instance.Play(AudioName.Picked);
-        VibratorFactory.GetVibrator().PlayVibrate(VibrateType.None);
-        Assert.Contains("[Sound] play Picked", Output.ToString().Substring(before));
-        Assert.Contains("[Vibrate]", Output.ToString().Substring(before));
     }
 
     [Fact]

@@ -65,6 +65,19 @@ public abstract class GameTest : DataTest
         NameAndStart();
     }
 
+    /// <summary>
+    /// A first launch through the consent popups, the player's stage order set as clearing the stages
+    /// before it would, a second run of the game on it, then a name and start.
+    /// </summary>
+    protected static void StartRace(int stageNum)
+    {
+        FirstLaunch();
+        GameService.Player.Info.CurrentStageNum = stageNum;
+        GameService.Player.Save();
+        Restart(7);
+        NameAndStart();
+    }
+
     /// <summary>A name typed as the host's `type` does, then start pressed.</summary>
     protected static void NameAndStart()
     {

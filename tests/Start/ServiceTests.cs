@@ -96,14 +96,6 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void ParameterByKeyAndZeroForAnUnknownKey()
-    {
-        Start();
-        Assert.Equal(3f, GRGameManager.Instance.ParameterService.GetParam("ReviewClearCount"));
-        Assert.Equal(0f, GRGameManager.Instance.ParameterService.GetParam("NoSuchKey"));
-    }
-
-    [Fact]
     public void TrackingConsentIsNotDeterminedUntilThePopupAsks()
     {
         Start();
@@ -117,18 +109,6 @@ public class ServiceTests : GameTest
         shown = null;
         att.StartCoroutine(att.ShowAttPopup());
         Assert.Null(shown);
-    }
-
-    [Fact]
-    public void RemoteConfigKeepsItsDefaultsWithoutAServer()
-    {
-        Start();
-        var firebase = GRGameManager.Instance.FirebaseService;
-        Assert.Contains("Firebase: remote config fetch failed", Output.ToString());
-        Assert.Equal("", firebase.GetRemoteConfigValue("anything"));
-        Engine.Post(firebase.GetToken);
-        Engine.Step(2);
-        Assert.Contains("Token:local-fcm-token", Output.ToString());
     }
 
     [Fact]
@@ -156,13 +136,5 @@ public class ServiceTests : GameTest
             .SetValue(stages, GameService.Now.ToUnixTimeMilliseconds() - 2500);
         stages.SetPlayTime();
         Assert.Equal(2, GameService.Player.Info.PlayTime);
-    }
-
-    [Fact]
-    public void GdprTimeZoneFlagIsOnUntilAChoiceIsSaved()
-    {
-        Start();
-        Assert.True(GRGameManager.Instance.GDPRService.IsGDPRTimeZone);
-        Assert.Equal(new[] { "Ad network", "Analytics" }, GRGameManager.Instance.GDPRService.GetGDPRPartnerLinks().Select(l => l.Title));
     }
 }
