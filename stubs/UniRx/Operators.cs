@@ -10,10 +10,6 @@ namespace UniRx
         public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate)
             => System.Reactive.Linq.Observable.Where(source, predicate);
 
-        /// <summary>The first value, then completes.</summary>
-        public static IObservable<T> First<T>(this IObservable<T> source)
-            => System.Reactive.Linq.Observable.FirstAsync(source);
-
         public static IObservable<T> DistinctUntilChanged<T>(this IObservable<T> source)
             => System.Reactive.Linq.Observable.DistinctUntilChanged(source);
 

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 namespace UniRx
 {
-    public interface IReadOnlyReactiveProperty<T> : IObservable<T>
-    {
-        T Value { get; }
-    }
+    public interface IReadOnlyReactiveProperty<T> : IObservable<T> { }
 
     public class ReactiveProperty<T> : IReadOnlyReactiveProperty<T>, IDisposable
     {

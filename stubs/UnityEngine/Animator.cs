@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator: parameters and the current state; a played state runs 1 s of time.
+// Stand-in for UnityEngine.Animator: parameters and the current state; a played state runs 1 s of time. With no controller data, HasState and layerCount give fixed answers (true, 1).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.StandIn;
@@ -99,10 +99,8 @@ namespace UnityEngine
         public bool HasState(int layerIndex, int stateID) => true;
 
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => parameters[id] = value;
         public bool GetBool(string name) => parameters.TryGetValue(StringToHash(name), out var v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => parameters[id] = value;
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
         public void SetLayerWeight(int layerIndex, float weight) { }
     }

@@ -16,7 +16,5 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL " + url);
-
-        public static void Quit() => Console.Out.WriteLine("Application.Quit");
     }
 }

@@ -1,8 +1,6 @@
 // Stand-in for Unity's asset types: blank placeholders that only hold their values.
 namespace UnityEngine
 {
-    public class Sprite : Object { }
-
     public class Texture : Object { }
 
     public class RenderTexture : Texture

@@ -5,15 +5,7 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        /// <summary>Where log lines go; the host and tests may listen.</summary>
-        public static event Action<string> Logged;
-
-        static void Write(string level, object message)
-        {
-            var line = level + message;
-            Console.Out.WriteLine(line);
-            Logged?.Invoke(line);
-        }
+        static void Write(string level, object message) => Console.Out.WriteLine(level + message);
 
         public static void Log(object message) => Write("", message);
         public static void Log(object message, Object context) => Write("", message);

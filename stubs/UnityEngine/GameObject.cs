@@ -16,12 +16,10 @@ namespace UnityEngine
         bool asset;
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public Scene scene => SceneManager.GetActiveScene();
 
         public GameObject() : this("New Game Object") { }
 
@@ -31,11 +29,6 @@ namespace UnityEngine
             transform = new Transform();
             Attach(transform);
             Engine.Objects.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         internal void Attach(Component c)

@@ -39,18 +39,6 @@ namespace UnityEngine
             if (obj && !Engine.PendingDestroy.Contains(obj)) Engine.PendingDestroy.Add(obj);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            if (t <= 0) { Destroy(obj); return; }
-            Coroutines.Start(null, DestroyLater(obj, t));
-        }
-
-        static System.Collections.IEnumerator DestroyLater(Object obj, float t)
-        {
-            yield return new WaitForSeconds(t);
-            Destroy(obj);
-        }
-
         /// <summary>Removes the object at once, as an editor script does.</summary>
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {
@@ -68,9 +56,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-            => (T)Cloner.Clone(original, parent, worldPositionStays);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Instantiate(original, position, rotation, null);

@@ -22,7 +22,6 @@ namespace UnityEngine.Networking
         public Result result { get; private set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
-        public bool isDone => result != Result.InProgress;
 
         UnityWebRequest(string url, HttpMethod method, HttpContent content)
         {

@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-
         internal HttpContent Content() => new FormUrlEncodedContent(fields);
     }
 }

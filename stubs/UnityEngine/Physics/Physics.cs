@@ -88,10 +88,6 @@ namespace UnityEngine
 
     public class Collision
     {
-        readonly Collider other;
-
-        internal Collision(Collider other) { this.other = other; }
-
-        public GameObject gameObject => other.gameObject;
+        internal Collision(Collider other) { }
     }
 }

@@ -19,8 +19,6 @@ namespace UnityEngine.SceneManagement
 
         static SceneManager() { Engine.Resetting += () => { active = default; sceneLoaded = null; }; }
 
-        public static Scene GetActiveScene() => active;
-
         /// <summary>Like Unity, the load takes effect on the next frame.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
 
