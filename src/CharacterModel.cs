@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using PathCreation;
 using UnityEngine.AI;
 using Shared.Database.Game;
@@ -161,8 +160,7 @@ public class CharacterModel
     /// </summary>
     public float GetMovingSpeed(string paramKey)
     {
-        var param = FindParameter(paramKey);
-        var defaultMovingSpeed = param.Number;
+        var defaultMovingSpeed = GRGameManager.Instance.ParameterService.GetParam(paramKey);
         return AdjustMovingSpeed(defaultMovingSpeed);
     }
     
@@ -173,8 +171,7 @@ public class CharacterModel
     {
         // Unlike GetMovingSpeed, this skips the field-level rate, so ride and obstacle speeds come
         // straight from master data.
-        var param = FindParameter(paramKey);
-        var defaultMovingSpeed = param.Number;
+        var defaultMovingSpeed = GRGameManager.Instance.ParameterService.GetParam(paramKey);
         return defaultMovingSpeed;
     }
 
@@ -183,8 +180,7 @@ public class CharacterModel
     /// </summary>
     public float GetMovingTime(string paramKey)
     {
-        var param = FindParameter(paramKey);
-        return param.Number;
+        return GRGameManager.Instance.ParameterService.GetParam(paramKey);
     }
 
     // 速度調整
@@ -197,8 +193,7 @@ public class CharacterModel
         // base speed of 4 into 6.
         if (currentFieldLevel is 2 or 4)
         {
-            var masterParam = FindParameter("SPEED_UP_NUMBER");
-            movingRate = Mathf.Max(1.0f, masterParam.Number);
+            movingRate = Mathf.Max(1.0f, GRGameManager.Instance.ParameterService.GetParam("SPEED_UP_NUMBER"));
         }
         
         return defaultMovingSpeed * movingRate;
@@ -336,8 +331,8 @@ public class CharacterModel
     public PathCreator _splineContainer { get; set; }
     public NavMeshSurface moveBasedOnNavMesh { get; set; }
     /// <summary>Running speed from master data; NPCs run at the NPC rate of it, the player at the boost's rate while boosted, a speed-up at the item rate.</summary>
-    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : FindParameter("NpcSpeedRate").Number)
-        * (IsSpeedUp() ? FindParameter("ItemSpeedUpRate").Number : 1f);
+    public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : GRGameManager.Instance.ParameterService.GetParam("NpcSpeedRate"))
+        * (IsSpeedUp() ? GRGameManager.Instance.ParameterService.GetParam("ItemSpeedUpRate") : 1f);
     public CharacterLevel CurrentLevel { get; private set; }
 
     public bool IsMoving { get; private set; }
@@ -392,12 +387,6 @@ public class CharacterModel
     public bool _isBlind { get; set; }
     public IntReactiveProperty _health { get; private set; }
     public IntReactiveProperty _awaken { get; private set; }
-
-    // A Parameter row of master data by its keyword.
-    static ParameterDTO FindParameter(string keyword)
-    {
-        return GameService.Database.Parameter.Values.FirstOrDefault(e => e.Keyword == keyword);
-    }
 
     // ---- The run's counters and parts that the states' item, ad and goal handling use ----
 

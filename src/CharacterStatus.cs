@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +16,7 @@ public class CharacterStatus
     }
 
     /// <summary>The racer's speed on a ride: master data's MOVE_SPEED.</summary>
-    public float MoveSpeed => GameService.Database.Parameter.Values.First(e => e.Keyword == "MOVE_SPEED").Number;
+    public float MoveSpeed => GRGameManager.Instance.ParameterService.GetParam("MOVE_SPEED");
 
     public CharacterStatus PlayerStatus => this;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;
@@ -94,7 +93,7 @@ public class MotorcycleGimmick : BaseGimmick
         StopMotorcycleMachinery();
         _smokeEffectObj.SetActive(true);
         // The machinery runs on to the end at a racer's running speed, the smoke with it.
-        var speed = GameService.Database.Parameter.Values.First(e => e.Keyword == "MOVE_SPEED").Number;
+        var speed = GRGameManager.Instance.ParameterService.GetParam("MOVE_SPEED");
         _motorcycleMachineryTween = MotorcycleMachineryTransform
             .DOMoveZ(MaxPosZ, Mathf.Max(0f, MaxPosZ - MotorcycleMachineryTransform.position.z) / speed)
             .SetEase(Ease.Linear);

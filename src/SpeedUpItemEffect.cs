@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 
@@ -30,7 +29,7 @@ public class SpeedUpItemEffect : ItemsEffectBase
     protected override void OnInvokeEffect(ItemBase item)
     {
         // The racer runs at the master data's item rate for the master data's time.
-        _activeTime = GameService.Database.Parameter.Values.First(e => e.Keyword == "ItemSpeedUpTime").Number;
+        _activeTime = GRGameManager.Instance.ParameterService.GetParam("ItemSpeedUpTime");
         IsSpeedUp = true;
         CharacterView.PlaySpeedUpParticle();
     }

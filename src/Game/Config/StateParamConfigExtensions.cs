@@ -1,4 +1,3 @@
-using System.Linq;
 
 namespace Game.Config
 {
@@ -7,8 +6,7 @@ namespace Game.Config
         /// <summary>The state's config: its speed is the Parameter row "&lt;state&gt;_MOVE_SPEED".</summary>
         public static StateParamConfig GetStateParamConfig(this CharacterStateType type)
         {
-            var row = GameService.Database.Parameter.Values.FirstOrDefault(e => e.Keyword == type + "_MOVE_SPEED");
-            return new StateParamConfig { MoveSpeed = row != null ? row.Number : 0f };
+            return new StateParamConfig { MoveSpeed = GRGameManager.Instance.ParameterService.GetParam(type + "_MOVE_SPEED") };
         }
     }
 }
