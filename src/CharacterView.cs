@@ -540,18 +540,6 @@ public class CharacterView : MonoBehaviour
         transform.localPosition = new Vector3(position.x, position.y, transform.localPosition.z);
     }
 
-    /// <summary>The racer's speed and the look ahead of it, as the ride states read them.</summary>
-    public CharacterView Status => this;
-    public CharacterView PlayerStatus => this;
-    public float MoveSpeed => Model._finalSpeed;
-
-    /// <summary>Hands the colliders in the box (center, half extents) to check.</summary>
-    public void PartialObstacleCheck(Vector3 center, Vector3 halfExtents, Vector3 direction, Func<System.Collections.Generic.IEnumerable<Collider>, bool> check)
-    {
-        var box = new Bounds(center, halfExtents * 2f);
-        check(System.Linq.Enumerable.Where(FindObjectsOfType<Collider>(), c => c.enabled && c.bounds.Intersects(box)));
-    }
-
     /// <summary>The racer's body, which the shortcut's hop moves.</summary>
     public GameObject Character => gameObject;
 

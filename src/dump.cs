@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 
@@ -172,11 +171,10 @@ public class Gondora : BaseAfterGimmick
 		OpenExitDoor();
 	}
 
-	/// <summary>Hands the colliders in the box ahead (center, half extents) to check.</summary>
-	public void PartialObstacleCheck(Vector3 center, Vector3 halfExtents, Vector3 direction, Func<IEnumerable<Collider>, bool> check)
+	/// <summary>Hands the colliders in the box ahead to check, as the rider's status does.</summary>
+	public void PartialObstacleCheck(Vector3 center, Vector3 halfExtents, Vector3 direction, Func<Collider[], bool> check)
 	{
-		var box = new Bounds(center, halfExtents * 2f);
-		if (check(FindObjectsOfType<Collider>().Where(c => c.enabled && c.bounds.Intersects(box))))
+		if (Rider.Status.PartialObstacleCheck(center, halfExtents, direction, check))
 		{
 			OnTriggerEnterCollider();
 		}
