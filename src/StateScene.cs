@@ -130,22 +130,6 @@ public class StateScene
     public CharacterAnimator Animator => _state.GetComponent<CharacterAnimator>();
     public CharacterStatus Status => _state.Model.Status;
 
-    /// <summary>The in-game UI root, with the ride gauge's canvas under it.</summary>
-    public GameObject GameInstanceGroupObject
-    {
-        get
-        {
-            var root = UnityEngine.Object.FindObjectOfType<InGamePresenter>().gameObject;
-            if (root.GetComponentInChildren<UI_GamePlay>(true) == null)
-            {
-                var ui = new GameObject(nameof(UI_GamePlay));
-                ui.transform.SetParent(root.transform, false);
-                ui.AddComponent<UI_GamePlay>();
-                var consume = new GameObject(nameof(UI_Gimmick_Consume));
-                consume.transform.SetParent(ui.transform, false);
-                consume.AddComponent<UI_Gimmick_Consume>();
-            }
-            return root;
-        }
-    }
+    /// <summary>The in-game UI root; its view's _gamePlay holds the ride gauge's canvas.</summary>
+    public GameObject GameInstanceGroupObject => UnityEngine.Object.FindObjectOfType<InGamePresenter>().gameObject;
 }
