@@ -422,16 +422,16 @@ public class CharacterModel
     }
 
     /// <summary>The racer enters the next field through the goal of field, toward target.</summary>
-    public void EnterNextField(CourseField field, Transform target, int eTiming)
+    public void EnterNextField(Field field, Transform target, int eTiming)
     {
         PossibleCharacter.transform.position = target.position;
         GetCurrentFieldCount++;
     }
 
     /// <summary>The racer changes to the next field at the position given.</summary>
-    public void ChangeNextField(CourseField nextField, Vector3 position)
+    public void ChangeNextField(Field nextField, Vector3 position)
     {
-        CurrentField = nextField.Field;
+        CurrentField = nextField;
         GetCurrentFieldCount++;
     }
 

@@ -199,6 +199,58 @@ public class Field : MonoBehaviour
         return index >= 0 && index + 1 < list.Count ? list[index + 1] : null;
     }
 
+    // ---- The field as the states walk it: its length, what lies ahead on it, the next one ----
+
+    public float Length => MaxZ - MinZ;
+    public PathCreator PathCreation => Curve;
+    public bool IsClearEffect { get; private set; }
+
+    /// <summary>The race goes on to the next field.</summary>
+    public void NextField()
+    {
+        var next = GetNextField();
+        if (next != null)
+        {
+            StageManager.Instance.SetCurrentField(next);
+        }
+    }
+
+    /// <summary>The gimmick within range from the field's centre along the direction.</summary>
+    public bool TryGetGimmick(out BaseGimmick gimmick, Vector3 direction, float range)
+    {
+        gimmick = Find<BaseGimmick>(direction, range);
+        return gimmick != null;
+    }
+
+    public bool TryGetItem(out ItemBase item, Vector3 direction, float range)
+    {
+        item = Find<ItemBase>(direction, range);
+        return item != null;
+    }
+
+    public void ChangeClearEffect(bool isOn)
+    {
+        IsClearEffect = isOn;
+    }
+
+    private T Find<T>(Vector3 direction, float range) where T : Component
+    {
+        if (Physics.Raycast(new Ray(CenterTransform.position, direction), out RaycastHit hit, range))
+        {
+            return hit.collider.GetComponentInParent<T>();
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// A ride's config on this field: the gimmick row holds no values of its own, so it is the
+    /// config's defaults.
+    /// </summary>
+    public T GetGimmickConfig<T>() where T : new()
+    {
+        return new T();
+    }
+
     /// <summary>
     /// Moves next so that its entry way point sits on this field's end way point; its floor bounds
     /// move with it.

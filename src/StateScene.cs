@@ -71,7 +71,7 @@ public class StateScene
     }
 
     /// <summary>The field of the stage the race is on.</summary>
-    public CourseField individualField => new CourseField(StageManager.Instance.CurrentField);
+    public Field individualField => StageManager.Instance.CurrentField;
 
     public void ClearJumpAnimation()
     {
