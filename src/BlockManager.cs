@@ -150,6 +150,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		var block = BlockPool.Pool.Rent();
 		block.Bind(blockRoot);
 		block.Init(characterID, GetModelData(fieldID), pos, null, isScale);
+		StageManager.Instance.FieldList[fieldID].AddBlock(block);
 
 		// When a block reports it is no longer used, it goes back to the pool, leaves the field's
 		// list, and the field's blocks are moved back.
@@ -327,34 +328,21 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 	/// </summary>
 	public void CreateBlocks(Field field)
 	{
-		var fieldID = field.Index;
 		var center = field.CenterTransform.position;
+		var blockRoot = field.GetBlockRoot();
 		for (var z = field.MinZ + 8f; z <= field.MaxZ - 2f; z += BlockRowInterval)
 		{
 			foreach (var x in BlockColumnsX)
 			{
-				var block = BlockPool.Rent();
-				block.transform.SetParent(field.GetBlockRoot(), false);
-				block.transform.position = new Vector3(center.x + x, 0.5f, z);
-				block.Init(0, fieldID);
-				field.AddBlock(block);
-
-				block.IsUsed.Subscribe(isUsed =>
-				{
-					if (!isUsed)
-					{
-						field.RemoveBlock(block);
-						BlockPool.Return(block);
-					}
-				});
+				CreateBlock(0, field.Index, blockRoot, blockRoot.InverseTransformPoint(new Vector3(center.x + x, 0.5f, z)), false);
 			}
 		}
 		field.TotalNumBlock = field.BlockList.Count;
 	}
 
-	/// <summary>The racers on the field with that index.</summary>
+	/// <summary>The racers on the field with that index (null while the stage is built, before the racers).</summary>
 	private List<CharacterModel> GetModelData(int fieldID)
 	{
-		return CharacterManager.Instance.CharacterList.Select(c => c.Model).Where(m => m.CurrentField != null && m.CurrentField.Index == fieldID).ToList();
+		return CharacterManager.Instance.CharacterList?.Select(c => c.Model).Where(m => m.CurrentField != null && m.CurrentField.Index == fieldID).ToList();
 	}
 }
