@@ -6,11 +6,8 @@ using UnityEngine;
 /// </summary>
 public class BaseBg : MonoBehaviour
 {
-    public BgDTO Dto { get; private set; }
-
     public virtual void Init(BgDTO dto)
     {
-        Dto = dto;
         gameObject.name = dto.Name;
     }
 }

@@ -130,12 +130,8 @@ public class CarSlopeGimmick : BaseGimmick
 
     public override CharacterStateType RideState => CharacterStateType.CarSlope;
 
-    /// <summary>The slope's phase the state is in (1 M, 2 S, 3 L).</summary>
-    public int AnimationState { get; private set; }
-
     public void SetAnimationState(int state)
     {
-        AnimationState = state;
     }
 
     /// <summary>The state's phase sets how many blocks the car takes at a time.</summary>

@@ -179,13 +179,13 @@ public partial class CarSlopeState : BaseState
 
             // Frame limits are set 345 and 390 frames from now, moved earlier by the configured
             // frame delay.
-            var limitStartFrame = InGameManager.Instance.FrameCount + 345 - _desiredFrameDelay;
-            var stumbleLimitStartFrame = InGameManager.Instance.FrameCount + 390 - _desiredFrameDelay;
+            var limitStartFrame = GRGameManager.Instance.ParameterService.FrameCount + 345 - _desiredFrameDelay;
+            var stumbleLimitStartFrame = GRGameManager.Instance.ParameterService.FrameCount + 390 - _desiredFrameDelay;
 
             // The start value depends on the frame at build time: before the limit it is the slope
             // duration, after it the jump duration.
             var tween1 = DOTween.To(
-                () => limitStartFrame > InGameManager.Instance.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
+                () => limitStartFrame > GRGameManager.Instance.ParameterService.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
                 (val) => {
 
                     // 調整関数に状態を送る
@@ -201,7 +201,7 @@ public partial class CarSlopeState : BaseState
             CompleteSequence.Append(tween1);
 
             var tween2 = DOTween.To(
-                () => stumbleLimitStartFrame > InGameManager.Instance.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
+                () => stumbleLimitStartFrame > GRGameManager.Instance.ParameterService.FrameCount ? _aftorSlopeDuration : _aftorJumpDuration,
                 (val) => {
 
                     _gimmick.SetAnimationState(1);

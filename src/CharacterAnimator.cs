@@ -85,14 +85,8 @@ public class CharacterAnimator : MonoBehaviour
 
     // ---- The race's result reactions (InGameManager) ----
 
-    public int ColonyId { get; private set; }
-    public int ReactionId { get; private set; }
-
-    /// <summary>Keeps the colony and reaction that the result shows.</summary>
     public void SetColonyInformation(int colonyId, int reactionId)
     {
-        ColonyId = colonyId;
-        ReactionId = reactionId;
     }
 
     /// <summary>Plays the named animation.</summary>

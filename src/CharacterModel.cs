@@ -340,11 +340,8 @@ public class CharacterModel
         * (IsSpeedUp() ? FindParameter("ItemSpeedUpRate").Number : 1f);
     public CharacterLevel CurrentLevel { get; private set; }
 
-    public bool IsMoving { get; private set; }
-    public bool IsRunning { get; private set; }
     public void OnMove(bool isMove)
     {
-        IsMoving = isMove;
     }
 
     /// <summary>The racer was put on the stage's current field, which becomes its field.</summary>
@@ -356,7 +353,6 @@ public class CharacterModel
 
     public void OnStartRunning()
     {
-        IsRunning = true;
     }
 
     public Vector2 JoystickInput { get; private set; }
@@ -380,10 +376,8 @@ public class CharacterModel
     public List<SkinDTO> _currentSkins { get; private set; }
     public ReactiveCollection<StateArguments> Effects { get; private set; }
     public IntReactiveProperty CurrentLevelIndex { get; private set; }
-    public bool IsDirty { get; private set; }
     public void OnDirty()
     {
-        IsDirty = true;
     }
     public void OnChangedTrickFieldEnd()
     {

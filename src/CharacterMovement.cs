@@ -213,8 +213,6 @@ public class CharacterMovement
     }
     public float InitSnowPointX { get; private set; }
     public int OnlyId => _model.CharacterID;
-    /// <summary>The racer has reached the standard point (the start of its run).</summary>
-    public bool IsArrivedStandardPoint { get; private set; }
 
     /// <summary>Sets a float of the racer's animator.</summary>
     public void SetFloat(string name, float value)
@@ -224,7 +222,6 @@ public class CharacterMovement
 
     public void SetArrivedStandardPoint()
     {
-        IsArrivedStandardPoint = true;
     }
 
     /// <summary>The racer is past the end of the course.</summary>

@@ -500,10 +500,8 @@ public class CharacterView : MonoBehaviour
         ChangeModel(0);
     }
 
-    public bool IsQuickTouch { get; private set; }
     public void InitQuickTouch()
     {
-        IsQuickTouch = true;
     }
 
     private void OnCollisionEnter(Collision collision)
@@ -513,14 +511,8 @@ public class CharacterView : MonoBehaviour
 
     // ---- The race's result reactions (InGameManager) ----
 
-    public int ColonyId { get; private set; }
-    public int ReactionId { get; private set; }
-
-    /// <summary>Keeps the colony and reaction that the result shows.</summary>
     public void SetColonyInformationForExtensions(int colonyId, int reactionId)
     {
-        ColonyId = colonyId;
-        ReactionId = reactionId;
     }
 
     /// <summary>Plays the named animation through the racer's animator.</summary>
@@ -562,12 +554,8 @@ public class CharacterView : MonoBehaviour
         UniRx.Triggers.ObservableTriggerExtensions.OnTriggerEnterAsObservable(this),
         c => Model.CurrentGimmick != null && c.GetComponentInParent<BaseGimmick>() == Model.CurrentGimmick);
 
-    /// <summary>The ship the racer sits in.</summary>
-    public Transform AttachedShip { get; private set; }
-
     public void AttachShip(Transform ship)
     {
-        AttachedShip = ship;
     }
 
     /// <summary>The body turns toward the direction given.</summary>

@@ -1,12 +1,9 @@
 /// <summary>
-/// The cleanup minigame's time played, in seconds.
+/// The cleanup minigame's timer (nothing here reads its time).
 /// </summary>
 public class CleanupMinigameService
 {
-    public float CleanTime { get; private set; }
-
     public void AddCleanTime(float seconds)
     {
-        CleanTime += seconds;
     }
 }

@@ -1,14 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts the filters put on an object's active state.
+/// Takes the filters put on an object's active state (nothing here reads them).
 /// </summary>
 public class ComponentActiveFilterAutoZero : MonoBehaviour
 {
-    public int FilterCount { get; private set; }
-
     public void AddFilter()
     {
-        FilterCount++;
     }
 }

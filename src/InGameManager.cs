@@ -242,8 +242,6 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
     /// <summary>The player's speed on a ride, as a rate of its running speed, and how fast it gets there.</summary>
     public const float PLAYER_SPEED_RATIO = 1f;
     public const float PLAYER_SPEED_ACCELE_RATIO = 0.2f;
-    /// <summary>Frames since the game started.</summary>
-    public int FrameCount => Time.frameCount;
     /// <summary>A racer arrived at the end of a ship ride.</summary>
     public static bool Completed { get; set; }
 }

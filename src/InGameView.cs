@@ -64,9 +64,8 @@ public class InGameView : MonoBehaviour
         _homePanel.ShowHomeReturnBtn();
     }
 
-    // The ready timer on screen, and whether the auto stage timer runs.
+    // The ready timer on screen.
     [SerializeField] private GameObject _timerObj;
-    private bool _isAutoStageTimerActive;
 
     public void ShowUITextAsTimer()
     {
@@ -80,12 +79,10 @@ public class InGameView : MonoBehaviour
 
     public void ActivateAutoStageTimer()
     {
-        _isAutoStageTimerActive = true;
     }
 
     public void DeactivateAutoStageTimer()
     {
-        _isAutoStageTimerActive = false;
     }
 
     public void HideAutoStageTimer()

@@ -33,14 +33,8 @@ public class NeedleTrapItem : ItemBase
         _hitData.Clear();
     }
 
-    public QueueChecker QueueChecker { get; private set; }
-    public Transform EndOfPoint { get; private set; }
-
-    /// <summary>The trap's path: where racers queue and where the path ends.</summary>
     public void Init(QueueChecker queueChecker, Transform endOfPoint)
     {
-        QueueChecker = queueChecker;
-        EndOfPoint = endOfPoint;
     }
 
     /// <summary>A racer is hit once: its id is kept and it gets the needle-trap effect.</summary>

@@ -1,12 +1,9 @@
 /// <summary>
-/// The smith minigame's time played, in seconds.
+/// The smith minigame's timer (nothing here reads its time).
 /// </summary>
 public class SmithMinigameService
 {
-    public float CalismingTime { get; private set; }
-
     public void AddCalismingTime(float seconds)
     {
-        CalismingTime += seconds;
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
 
@@ -13,7 +12,6 @@ public class StateScene
     private readonly Subject<StateScene> _onLoad = new Subject<StateScene>();
     private SnowBehaviour _snowBehaviour;
     private Transform _exitRotator;
-    private readonly List<int> _foundItems = new List<int>();
 
     public StateScene(BaseState state)
     {
@@ -40,16 +38,13 @@ public class StateScene
 
     public void AddFoundItem(int id)
     {
-        _foundItems.Add(id);
     }
 
-    /// <summary>The racer's speed now and the best of its run.</summary>
+    /// <summary>The racer's speed now.</summary>
     public float CurrentSpeed => _state.Model._finalSpeed;
-    public float BestSpeed { get; private set; }
 
     public void UpdateBestSpeed(float speed)
     {
-        BestSpeed = Mathf.Max(BestSpeed, speed);
     }
 
     public bool IsGoal { get; set; }
@@ -116,12 +111,8 @@ public class StateScene
     public bool CameraScroll { get; set; } = true;
     public bool follow { get; set; } = true;
 
-    /// <summary>Seconds the scene takes to move on after a ride.</summary>
-    public float TransitionTime { get; private set; }
-
     public void TransitionMove(float seconds)
     {
-        TransitionTime = seconds;
     }
 
     public Transform transform => _state.RacerTransform;

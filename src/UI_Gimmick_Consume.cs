@@ -5,16 +5,11 @@ using UnityEngine;
 /// </summary>
 public class UI_Gimmick_Consume : MonoBehaviour
 {
-    public Transform Target { get; private set; }
-    public int ShowCount { get; private set; }
-
     public void Show(Transform target, bool isShow)
     {
-        Target = target;
         gameObject.SetActive(isShow);
         if (isShow)
         {
-            ShowCount++;
             transform.position = target.position;
         }
     }

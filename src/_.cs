@@ -79,13 +79,10 @@ public class NormalGoalGimmick : BaseGoalGimmick
     [System.NonSerialized] public NormalGoalSnowBall smallSnowFlow;
     [System.NonSerialized] public NormalGoalSnowBall bigSnowFlow;
 
-    public bool IsAnimalShown { get; private set; }
-
     public bool IsGimmickEnable() => isUse;
 
     public void CompleteShowAnimal()
     {
-        IsAnimalShown = true;
     }
 
     /// <summary>Placed for the stage, the goal builds its rate cubes from its own transforms (hidden).</summary>
@@ -205,10 +202,8 @@ public abstract class ItemBase : MonoBehaviour
 
     /// <summary>The path the item stands on.</summary>
     public ItemTargetField targetField => GetComponentInChildren<ItemTargetField>(true);
-    public string ItemName { get; private set; }
     public void Init(string itemName)
     {
-        ItemName = itemName;
     }
     /// <summary>The racer that last stepped on the item.</summary>
     protected CharacterView CharacterView { get; private set; }

@@ -294,18 +294,11 @@ public class BaseGoalGimmick : MonoBehaviour
 	protected Field field;
 	protected object gimmickData;
 
-	public int StageId { get; private set; }
-	public int OptionItemId { get; private set; }
-	public int BgmId { get; private set; }
-
 	/// <summary>
 	/// Sets the goal up for the stage and places it where the stage's last field ends.
 	/// </summary>
 	public virtual void Init(int stageId, int optionItemId, int bgmId)
 	{
-		StageId = stageId;
-		OptionItemId = optionItemId;
-		BgmId = bgmId;
 		field = StageManager.Instance.FieldList[^1];
 		transform.position = field.getWayPoint[1].transform.position;
 	}

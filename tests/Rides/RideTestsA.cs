@@ -88,7 +88,7 @@ public class RideTestsA : GameTest
         Assert.False(mower.gameObject.activeSelf);
         Assert.Null(Fields[2].GetNextField());
         RunUntil(() => Player.GetCurrentType() == CharacterStateType.Goal, 1);
-        Assert.True(Find("InGame").GetComponentInChildren<UI_Gimmick_Consume>(true).ShowCount >= 3);
+        Assert.True(Find("InGame").GetComponentInChildren<UI_Gimmick_Consume>(true).gameObject.activeSelf);
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 namespace RunAway.Scripts.Presenters
 {
     /// <summary>
-    /// Which of the player's touch inputs are held back; the in-game presenter sets them.
+    /// Which of the player's touch inputs are held back; the in-game presenter sets them (nothing here reads them).
     /// </summary>
     public static class RestrictedPlayerInputController
     {
@@ -10,30 +10,20 @@ namespace RunAway.Scripts.Presenters
             Rest,
         }
 
-        public static bool IsShooterUIShown { get; private set; }
-        /// <summary>Null: shooter touches are not restricted.</summary>
-        public static RestrictedTouchType? ShooterTouchRestriction { get; private set; }
-        public static bool IsAutoShootRestricted { get; private set; }
-        public static bool IsPlayerControlRestricted { get; private set; }
-
         public static void HideShooterUI()
         {
-            IsShooterUIShown = false;
         }
 
         public static void RestrictShooterTouchEvent(RestrictedTouchType? touchType)
         {
-            ShooterTouchRestriction = touchType;
         }
 
         public static void RestrictAutoShootTouchEvent()
         {
-            IsAutoShootRestricted = true;
         }
 
         public static void RestrictPlayerControlInputEvent()
         {
-            IsPlayerControlRestricted = true;
         }
     }
 }

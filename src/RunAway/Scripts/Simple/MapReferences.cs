@@ -1,15 +1,12 @@
 namespace RunAway.Scripts.Simple
 {
     /// <summary>
-    /// Switches of the stage map that the in-game flow turns on and off.
+    /// Switches of the stage map that the in-game flow turns (nothing here reads them).
     /// </summary>
     public static class MapReferences
     {
-        public static bool IsCompleteChanceActive { get; private set; }
-
         public static void ActivateCompleteChance(bool isActive)
         {
-            IsCompleteChanceActive = isActive;
         }
     }
 }

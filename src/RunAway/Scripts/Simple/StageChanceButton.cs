@@ -9,7 +9,6 @@ namespace RunAway.Scripts.Simple
 
         public int Count { get; private set; }
         public int MaxCount { get; private set; } = 3;
-        public bool CanUse { get; private set; }
 
         public bool isOver()
         {
@@ -18,12 +17,10 @@ namespace RunAway.Scripts.Simple
 
         public void changeGauge(bool canUse)
         {
-            CanUse = canUse;
         }
 
         public void changeCannotGauge()
         {
-            CanUse = false;
         }
     }
 }

@@ -7,11 +7,8 @@ namespace Shared.Database.Game.UI.InGameHeader
     {
         public static StartMultipleCountDirection StartMultipleCountController { get; } = new StartMultipleCountDirection();
 
-        public bool IsStarted { get; private set; }
-
         public void StartCountDirection()
         {
-            IsStarted = true;
         }
     }
 }
