@@ -1,6 +1,6 @@
 /// <summary>
-/// App-wide keys and numbers: the ad unit keywords of the SdkIds master, the reward video
-/// timeout and the no-ads product.
+/// App-wide keys and numbers: the ad unit keywords of the SdkIds master and the reward video
+/// timeout.
 /// </summary>
 public static class Define
 {
@@ -9,7 +9,6 @@ public static class Define
     public const string SdkIdVideoAdMax = "VideoAdMax";
     public const string SdkIdAppOpenOpenAd = "AppOpenAdMax";
     public const string LogBannerPassageShowAdMax = "banner_passage_show_ad_max";
-    public const string NoAdsProductId = "noads";
     public const float VideoAdTimeOutSeconds = 5f;
 
     /// <summary>"ios" on iOS, else "android".</summary>

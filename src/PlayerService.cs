@@ -38,6 +38,6 @@ public class PlayerService
     /// <summary>A no-ads account has bought the no-ads product; the store answers for it.</summary>
     public bool IsNoAdsAccount()
     {
-        return Purchasing.HasReceipt(Define.NoAdsProductId);
+        return Purchasing.HasReceipt(GameService.Database.IapProduct.Values[0].ProductId);
     }
 }

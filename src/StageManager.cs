@@ -250,14 +250,13 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
     }
 
     /// <summary>
-    /// The field's after-gimmick (the AfterGimmick master row's prefab, if built) ends the field: its
+    /// The field's after-gimmick (the AfterGimmick master row's prefab) ends the field: its
     /// depth runs up to the field's end way point.
     /// </summary>
     void CreateAfterGimmick(Field field, StageContentDTO stageContentDto)
     {
         if (stageContentDto.AfterGimmickId == 0) return;
         GameObject prefab = PrefabManager.Instance.GetGimmickObjectPrefab(GameDatabaseManager.GetAfterGimmickDto(stageContentDto.AfterGimmickId).Name);
-        if (prefab == null) return;
         BaseAfterGimmick gimmick = Instantiate(prefab, field.transform).GetComponent<BaseAfterGimmick>();
         gimmick.transform.localPosition = field.getWayPoint[1].transform.localPosition - new Vector3(0f, 0f, gimmick.Depth);
         gimmick.gameObject.SetActive(true);

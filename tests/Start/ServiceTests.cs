@@ -75,7 +75,7 @@ public class ServiceTests : GameTest
     public void NoAdsAccountGetsTheRewardWithoutAnAd()
     {
         Start();
-        Purchasing.GrantForTest(Define.NoAdsProductId);
+        Purchasing.GrantForTest("runner.noads");
         var rewarded = false;
         GRGameManager.Instance.AdService.ShowRewardVideoAd(() => rewarded = true);
         Assert.True(rewarded);
