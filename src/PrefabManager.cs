@@ -80,18 +80,6 @@ public class PrefabManager
         list.transform.SetParent(page.Root.transform, false);
         list.AddComponent<DebugMenu.DebugListView>();
     }
-
-    /// <summary>A serialized field's value, as the inspector sets it.</summary>
-    private static void SetSerialized(Component c, string field, object value)
-    {
-        for (var t = c.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-            if (f == null) continue;
-            f.SetValue(c, value);
-            return;
-        }
-    }
 #endif
 
     /// <summary>A prefab by name (what ObjectPoolManager hands out and the stage loads).</summary>
@@ -368,25 +356,6 @@ public class PrefabManager
         var trampoline = BuildAfterGimmick<Trampoline>("Trampoline", AfterGimmickType.Trampoline, 6f);
         trampoline.tag = "Trampoline";
         Resources.Add("Trampoline", trampoline);
-
-        // The field gimmicks of these rides, by Gimmick master name: a trigger where a racer gets on.
-        var motorcycle = Build3D<MotorcycleGimmick>("Motorcycle");
-        var onTrigger = motorcycle.AddComponent<BoxCollider>();
-        onTrigger.isTrigger = true;
-        onTrigger.center = new Vector3(0f, 1f, 0.5f);
-        onTrigger.size = new Vector3(16f, 2f, 1f);
-        var bike = motorcycle.GetComponent<MotorcycleGimmick>();
-        typeof(BaseGimmick).GetProperty(nameof(BaseGimmick.GimmickType)).SetValue(bike, GimmickType.Motorcycle);
-        bike.MotorcycleEndTransform.localPosition = new Vector3(0f, 0f, 10f);
-        Resources.Add("Motorcycle", motorcycle);
-
-        var bridge = Build3D<BridgeOnlyGimmick>("Bridge");
-        var bridgeTrigger = bridge.AddComponent<BoxCollider>();
-        bridgeTrigger.isTrigger = true;
-        bridgeTrigger.center = new Vector3(0f, 1f, 0.5f);
-        bridgeTrigger.size = new Vector3(16f, 2f, 1f);
-        typeof(BaseGimmick).GetProperty(nameof(BaseGimmick.GimmickType)).SetValue(bridge.GetComponent<BridgeOnlyGimmick>(), GimmickType.BridgeOnly);
-        Resources.Add("Bridge", bridge);
     }
 
     /// <summary>
@@ -402,8 +371,8 @@ public class PrefabManager
         trigger.center = new Vector3(0f, 1f, 0.5f);
         trigger.size = new Vector3(16f, 2f, 1f);
         var gimmick = prefab.AddComponent<T>();
-        typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.AfterGimmickType)).SetValue(gimmick, type);
-        typeof(BaseAfterGimmick).GetProperty(nameof(BaseAfterGimmick.Depth)).SetValue(gimmick, depth);
+        SetSerialized(gimmick, "<AfterGimmickType>k__BackingField", type);
+        SetSerialized(gimmick, "<Depth>k__BackingField", depth);
         gimmick.EndTransform.localPosition = new Vector3(0f, 0f, depth + 2f);
         return prefab;
     }
@@ -503,6 +472,8 @@ public class PrefabManager
         Resources.Add("Mowing", BuildMowing());
         Resources.Add("CarSlope", BuildCarSlope());
         Resources.Add("Ship", BuildShip());
+        Resources.Add("Motorcycle", BuildMotorcycle());
+        Resources.Add("Bridge", BuildTriggerRide<BridgeOnlyGimmick>("Bridge", GimmickType.BridgeOnly).gameObject);
     }
 
     private static T BuildRide<T>(string name, Vector3 pathEnd) where T : BaseGimmick
@@ -536,10 +507,16 @@ public class PrefabManager
         SetSerialized(wall, "_gimmickType", type);
     }
 
-    // Prefab data: a serialized value the inspector would set.
+    // Prefab data: a serialized value the inspector would set (a field of the type or its bases).
     private static void SetSerialized(object target, string field, object value)
     {
-        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            if (f == null) continue;
+            f.SetValue(target, value);
+            return;
+        }
     }
 
     private static GameObject BuildDrill()
@@ -584,6 +561,26 @@ public class PrefabManager
         Place(carSlope, nameof(CarSlopeGimmick.StumbleTransform), new Vector3(2f, 0f, 3f));
         carSlope.transform.Find("_smokeEffect").gameObject.SetActive(false);
         return carSlope.gameObject;
+    }
+
+    // A ride of its gimmick type whose only part is the trigger where a racer gets on.
+    private static T BuildTriggerRide<T>(string name, GimmickType type) where T : BaseGimmick
+    {
+        var prefab = Build3D<T>(name);
+        var trigger = prefab.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 1f, 0.5f);
+        trigger.size = new Vector3(16f, 2f, 1f);
+        var ride = prefab.GetComponent<T>();
+        SetSerialized(ride, "<GimmickType>k__BackingField", type);
+        return ride;
+    }
+
+    private static GameObject BuildMotorcycle()
+    {
+        var bike = BuildTriggerRide<MotorcycleGimmick>("Motorcycle", GimmickType.Motorcycle);
+        bike.MotorcycleEndTransform.localPosition = new Vector3(0f, 0f, 10f);
+        return bike.gameObject;
     }
 
     private static GameObject BuildShip()
