@@ -273,8 +273,9 @@ public class InGameView : MonoBehaviour
         
         UniTask.Void(async () =>
         {
-            // The wait ends only when ShowReview invokes its callback.
-            GRGameManager.Instance.ReviewService.ManualReview(false); isOk = true;    
+            // The wait ends once the store review is requested.
+            GRGameManager.Instance.ReviewService.ManualReview(false);
+            isOk = true;
         });
         
         yield return new WaitUntil(() => { return isOk; });

@@ -130,33 +130,33 @@ public class ShipGimmick : BaseGimmick
         CompleteAction?.Invoke();
     }
 
-  // ---- The ship as a ride ----
+    // ---- The ship as a ride ----
 
-  public override CharacterStateType RideState => CharacterStateType.Ship;
+    public override CharacterStateType RideState => CharacterStateType.Ship;
 
-  /// <summary>Scales the ship's speed.</summary>
-  [field: SerializeField] public float Speed { get; private set; } = 1f;
-  /// <summary>How many gauge units the crossing takes.</summary>
-  [field: SerializeField] public int ConsumptionAmount { get; private set; } = 4;
-  public Transform Transform => ShipTransform;
-  /// <summary>Where the ship was placed; it goes back there when the ride ends.</summary>
-  public Transform InstanceParent { get; private set; }
-  /// <summary>The ship's own state: Finish ends the ride.</summary>
-  public ShipGimmick GimmickState => this;
+    /// <summary>Scales the ship's speed.</summary>
+    [field: SerializeField] public float Speed { get; private set; } = 1f;
+    /// <summary>How many gauge units the crossing takes.</summary>
+    [field: SerializeField] public int ConsumptionAmount { get; private set; } = 4;
+    public Transform Transform => ShipTransform;
+    /// <summary>Where the ship was placed; it goes back there when the ride ends.</summary>
+    public Transform InstanceParent { get; private set; }
+    /// <summary>The ship's own state: Finish ends the ride.</summary>
+    public ShipGimmick GimmickState => this;
 
-  public void Finish()
-  {
-    _isCompleted = true;
-    HideSpeedEffect();
-    Complete();
-  }
+    public void Finish()
+    {
+        _isCompleted = true;
+        HideSpeedEffect();
+        Complete();
+    }
 
-  protected override void Board(BaseState state)
-  {
-    InstanceParent = transform.parent;
-    state.Model.CurrentShipGimmick = this;
-    state.Model.TargetPoint = ShipEndTransform.position;
-    CompleteAction = state.RunOnNextField;
-    ShowSpeedEffect();
-  }
+    protected override void Board(BaseState state)
+    {
+        InstanceParent = transform.parent;
+        state.Model.CurrentShipGimmick = this;
+        state.Model.TargetPoint = ShipEndTransform.position;
+        CompleteAction = state.RunOnNextField;
+        ShowSpeedEffect();
+    }
 }

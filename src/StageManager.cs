@@ -111,7 +111,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
 
                 CreateAfterGimmick(field, stageContentDto);
 
-                // FieldList must be assigned before CreateStage runs, because it is only added to
+                // CreateStage makes FieldList anew at its start; the fields are only added to it
                 // here.
                 FieldList.Add(field);
                 
@@ -265,6 +265,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
 
     /// <summary>The stage's after-gimmicks, field by field.</summary>
     public List<BaseAfterGimmick> AfterGimmickList { get; } = new List<BaseAfterGimmick>();
+    /// <summary>
     /// The row's ride (a Gimmick row of the Gimmick category) stands across the end of its field,
     /// from PrefabManager's prefab of the row's Name.
     /// </summary>

@@ -60,10 +60,7 @@ namespace DebugMenu
         {
             if (InGameManager.Instance != null)
             {
-                // Unlike clear, the state becomes Failed even when no NPC is found to mark as
-                // winner.
                 if (InGameManager.Instance.CurrentInGameState.Value == InGameState.PLAYING) {
-                    var npc = CharacterManager.Instance.CharacterList.FirstOrDefault(c => !c.Model.IsPlayer);
                     InGameManager.Instance.GameOver();
                 }
             }
@@ -73,7 +70,7 @@ namespace DebugMenu
         {
             if (StageManager.Instance != null)
             {
-                // Only Board is null-checked here; Scene is dereferenced without a guard.
+                // Only StageManager is null-checked here; CharacterManager is dereferenced without a guard.
                 var player = CharacterManager.Instance.CharacterList.FirstOrDefault(character => character.Model.IsPlayer);
 
                 if (player != null)
@@ -83,8 +80,8 @@ namespace DebugMenu
                     if (lastStep != null)
                     {
                         player.transform.position = lastStep.getWayPoint[0].transform.position;
-                        // Moving alone does not trigger the tile; executing the cell applies its
-                        // landing effect.
+                        // Moving alone does not change the racer's field; entering makes the last
+                        // field its own.
                         player.EnterNextField(lastStep);
                     }
                 }
@@ -103,8 +100,7 @@ namespace DebugMenu
                     if (lastStep != null)
                     {
                         npc.transform.position = lastStep.getWayPoint[0].transform.position;
-                        // Same order as for the player: move first, so CurrentTile refers to the
-                        // last tile.
+                        // Same order as for the player: move first, then enter the last field.
                         npc.EnterNextField(lastStep);
                     }
                 }
