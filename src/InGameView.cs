@@ -64,9 +64,8 @@ public class InGameView : MonoBehaviour
         _homePanel.ShowHomeReturnBtn();
     }
 
-    // The ready timer on screen, and whether the auto stage timer runs.
+    // The ready timer on screen.
     [SerializeField] private GameObject _timerObj;
-    private bool _isAutoStageTimerActive;
 
     public void ShowUITextAsTimer()
     {
@@ -80,12 +79,10 @@ public class InGameView : MonoBehaviour
 
     public void ActivateAutoStageTimer()
     {
-        _isAutoStageTimerActive = true;
     }
 
     public void DeactivateAutoStageTimer()
     {
-        _isAutoStageTimerActive = false;
     }
 
     public void HideAutoStageTimer()
@@ -276,8 +273,9 @@ public class InGameView : MonoBehaviour
         
         UniTask.Void(async () =>
         {
-            // The wait ends only when ShowReview invokes its callback.
-            GRGameManager.Instance.ReviewService.ManualReview(false); isOk = true;    
+            // The wait ends once the store review is requested.
+            GRGameManager.Instance.ReviewService.ManualReview(false);
+            isOk = true;
         });
         
         yield return new WaitUntil(() => { return isOk; });
