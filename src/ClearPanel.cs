@@ -73,8 +73,13 @@ public class ClearPanel : MonoBehaviour
 
         _rewardBtn.onClick.AddListener(() =>
         {
+            // The roulette spins from the press that starts the ad: presses after it draw nothing.
+            if (_activeArrowMove) return;
             // ボーナスレートを決める
             int rouletteMult = DetermineBonusRate();
+            // The multiplier is divided by ten, then rounded up. Example: 50 coins with a
+            // value of 15 gives ceil(75.0) = 75.
+            int rouletteGetCoin = (int) Math.Ceiling(_coinCount * rouletteMult / 10.0);
             // ルーレットを回す
             UpdateBonusRate();
             // Set by InterstitialAction if an interstitial plays. The closure reads it one second
@@ -83,9 +88,6 @@ public class ClearPanel : MonoBehaviour
             this.Delay(1f, (() =>
             {
                 var barrage = ObjectPoolManager.Instance.CreateObj<BulletBarrage>("BulletBarrage");
-                // The multiplier is divided by ten, then rounded up. Example: 50 coins with a
-                // value of 15 gives ceil(75.0) = 75.
-                int rouletteGetCoin = (int) Math.Ceiling(_coinCount * rouletteMult / 10.0);
                 string getCoinStr = rouletteGetCoin.ToString();
                 ObjectPoolManager.Instance.CreateObj<TouchDarkBackground>("TouchDarkBackground",
                     arg1: rouletteGetCoin);
@@ -123,7 +125,7 @@ public class ClearPanel : MonoBehaviour
             {
                 // 広告視聴完了時
                 // The roulette's coins are paid once: the ad's close reports success again.
-                if (_rewardBtn.interactable) AddCoin((int) Math.Ceiling(_coinCount * rouletteMult / 10.0));
+                if (_rewardBtn.interactable) GameService.Player.AddCoin(rouletteGetCoin);
                 DisableRewardBtn();
             });
         });
@@ -256,14 +258,8 @@ public class ClearPanel : MonoBehaviour
     public IEnumerator ShowItem()
     {
         _coinText.gameObject.SetActive(true);
-        AddCoin(_coinCount);
+        GameService.Player.AddCoin(_coinCount);
         yield return null;
-    }
-
-    private static void AddCoin(int coin)
-    {
-        GameService.Player.Info.Coin += coin;
-        GameService.Player.Save();
     }
 
     /// <summary>The roulette's rows (scene data).</summary>

@@ -69,7 +69,7 @@ public class GameOverPanel : MonoBehaviour
                 // Paid once: the ad's close reports success again.
                 if (!_addCoinBtn.interactable) return;
                 _addCoinBtn.interactable = false;
-                AddCoin(mult + 25);
+                GameService.Player.AddCoin(mult + 25);
             });
         });
 
@@ -110,17 +110,11 @@ public class GameOverPanel : MonoBehaviour
             {
                 if (!_skipLevelBtn.interactable) return;
                 _skipLevelBtn.interactable = false;
-                AddCoin(level * 10 + _coinCount);
+                GameService.Player.AddCoin(level * 10 + _coinCount);
             });
         });
 
         _nextBtn.onClick.AddListener(() => { NextAction?.Invoke(); });
-    }
-
-    private static void AddCoin(int coin)
-    {
-        GameService.Player.Info.Coin += coin;
-        GameService.Player.Save();
     }
 
     /// <summary>The panel opens.</summary>

@@ -317,7 +317,7 @@ public class InGameView : MonoBehaviour
                         {
                             // Opening the treasure box is the only thing that releases the wait
                             // below.
-                            GameService.Player.Info.Coin += GameService.Database.BoxCoin.Values[0].Coin; GameService.Player.Save();
+                            GameService.Player.AddCoin(GameService.Database.BoxCoin.Values[0].Coin);
                             isOk = true;
 
                         });

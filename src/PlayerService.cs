@@ -29,6 +29,12 @@ public class PlayerService
         Model.PlayerSkin.Add(new PlayerSkinDTO { Id = Model.PlayerSkin.CreateIndex(), SkinId = skinId });
     }
 
+    public void AddCoin(int coin)
+    {
+        Info.Coin += coin;
+        Save();
+    }
+
     public void AddPlayTime(int seconds)
     {
         Info.PlayTime += seconds;

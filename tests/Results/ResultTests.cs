@@ -33,7 +33,7 @@ public class ResultTests : GameTest
         Assert.Equal("50", Text(ClearPanelPath + "/_coinText"));
         Assert.Equal(50, Coin);
         Assert.Equal(6, Find(ClearPanelPath + "/_cellParentTrn").transform.childCount);
-        Click(ClearPanelPath + "/_rewardBtn");
+        PressOften(ClearPanelPath + "/_rewardBtn");
         // The goal's slow motion (0.6) still runs: the barrage and its message take 5 s.
         Engine.RunSeconds(5);
         PressOften(ClearPanelPath + "/_rewardBtn");
