@@ -118,6 +118,8 @@ public class CarSlopeGimmick : BaseGimmick
 
     private void Complete()
     {
+        // A car at its end takes no more blocks.
+        _consumetween?.Kill();
         _isCompleted = true;
         CompleteAction?.Invoke();
     }
@@ -149,8 +151,6 @@ public class CarSlopeGimmick : BaseGimmick
         _rider = state.Model;
         _rider.CurrentCarSlopeGimmick = this;
         var carSlopeState = state.GetComponent<CarSlopeState>();
-        var config = new CarSlope.CarSlopeConfig();
-        MoveStart(_rider.BlockCount.Value, config.ClearCountS, config.ClearDurationS, 9f, state.RunOnNextField);
         _stumble = () =>
         {
             carSlopeState.StumbleAction();

@@ -34,6 +34,8 @@ public partial class CarSlopeState : BaseState
     {
         // The ride is known once the racer has reached it.
         Bind();
+        // The car runs for the state's first ConsumeEnter value, taking its S blocks at a time.
+        _gimmick.MoveStart(_model.BlockCount.Value, _clearCountS, _clearDurationS, _aftorSlopeDuration, RunOnNextField);
 
         // Any goal tween still running is stopped before the slope sequence can start.
         OnGoalTweenStop();

@@ -10,7 +10,7 @@ namespace CarSlope
         public float ClearDurationS = 0.5f;
         public float ClearDurationM = 0.5f;
         public float ClearDurationL = 0.5f;
-        public float AftorSlopeDuration = 1f;
+        public float AftorSlopeDuration = 4f;
         public float AftorJumpDuration = 1f;
         public int DesiredFrameDelay = 30;
     }

@@ -95,19 +95,32 @@ public class RideTestsA : GameTest
     public void StageTwoRacersRideTheCarSlopeAndTheShipAndReachTheGoal()
     {
         StartStageTwo();
-        InGameManager.Completed = false;
         var player = Player;
         var states = RecordStates();
+        // The player takes most of the first field's blocks: the debug menu's +10 on its own.
+        Click("DebugMenu/_btn");
+        Click("DebugMenu/MainMenu_Menu/list/item1");
+        Find("DebugMenu/InGame/InGame_Menu/list/item4").GetComponent<Toggle>().isOn ^= true;
+        RunUntil(() => player.GetCurrentType() == CharacterStateType.CarSlope, 10);
+        var car = player.CurrentCarSlopeGimmick;
+        RunUntil(() => player.GetCurrentType() != CharacterStateType.CarSlope, 10);
+        // The car ran to its end and sent the player on once, to the ship's field, with its blocks left.
+        Assert.True(car.IsCompleted);
+        Assert.False(car.transform.Find("_smokeEffect").gameObject.activeSelf);
+        Assert.Equal(Fields[1], player.CurrentField);
+        var blocks = player.BlockCount.Value;
+        Assert.True(blocks > 0);
+        InGameManager.Completed = false;
+        RunUntil(() => player.GetCurrentType() == CharacterStateType.Ship, 10);
+        Assert.Equal(blocks, player.BlockCount.Value);
         RunUntil(() => Find("InGame/_view/_clearPanel").activeSelf, 40);
         AssertRodeThenRanOn(states[player], CharacterStateType.CarSlope);
         AssertRodeThenRanOn(states[player], CharacterStateType.Ship);
-        // The car took the player's blocks, so its ship had no gauge: the ride failed at once, the
-        // ship was thrown away short of its end and the racer ran on from the next field.
+        // The player rode its ship to the end (the arrival's own path; the other racers' cars took all
+        // their blocks, so their ships failed at once).
         var ship = player.MyGimmickList.OfType<ShipGimmick>().Single();
         Assert.True(ship.IsCompleted);
         Assert.Null(player.CurrentShipGimmick);
-        Assert.Equal(1500f, ship.transform.position.y);
-        // A racer with blocks left rode its ship to the end (the arrival's own path).
         Assert.True(InGameManager.Completed);
     }
 
