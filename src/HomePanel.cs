@@ -71,6 +71,7 @@ public class HomePanel : MonoBehaviour
             _inputFieldNameText.text = name;
             GameService.Player.Info.PlayerName = name;
             GameService.Player.Save();
+            CharacterManager.Instance.GetPlayerPresenter().View.SetPlayerName(name);
         });
     }
 

@@ -24,6 +24,8 @@ public class RaceTests : GameTest
         NameField.text = "Ann";
         Assert.Equal("Ann", Text(Home + "/_inputFieldNameText"));
         NameField.onEndEdit.Invoke("Ann");
+        Click(Home + "/_startBtn");
+        Assert.Equal("Ann", Text("CharacterManager/Player/_nameCanvas/_nameText"));
         Restart(7);
         Assert.Equal("Ann", Text(Home + "/_inputFieldNameText"));
         Click(Home + "/_startBtn");
