@@ -63,6 +63,12 @@ public class AdService
 
     private void ShowMAXAppOpenAd()
     {
+        // A loaded ad shows; otherwise one is loaded.
+        if (this.MAXAppOpenAdInstance.IsReady())
+        {
+            this.MAXAppOpenAdInstance.ShowAds();
+            return;
+        }
         MaxSdk.LoadAppOpenAd(this.GetSdkId(Define.SdkIdAppOpenOpenAd));
     }
 

@@ -7,6 +7,7 @@ using UnityEngine.StandIn;
 public class MaxSdk : MaxSdkBase
 {
     static readonly HashSet<string> readyRewarded = new HashSet<string>();
+    static readonly HashSet<string> readyAppOpen = new HashSet<string>();
     static readonly List<(int frame, Action action)> pending = new List<(int, Action)>();
 
     static MaxSdk()
@@ -20,6 +21,7 @@ public class MaxSdk : MaxSdkBase
         Engine.Resetting += () =>
         {
             readyRewarded.Clear();
+            readyAppOpen.Clear();
             pending.Clear();
         };
     }
@@ -68,6 +70,16 @@ public class MaxSdk : MaxSdkBase
     public static void LoadAppOpenAd(string adUnitIdentifier)
     {
         Log($"load app open ad {adUnitIdentifier}");
+        NextFrame(() => readyAppOpen.Add(adUnitIdentifier));
+    }
+
+    public static bool IsAppOpenAdReady(string adUnitIdentifier) => readyAppOpen.Contains(adUnitIdentifier);
+
+    public static void ShowAppOpenAd(string adUnitIdentifier)
+    {
+        readyAppOpen.Remove(adUnitIdentifier);
+        Log($"show app open ad {adUnitIdentifier}");
+        NextFrame(() => MaxSdkCallbacks.AppOpen.Hidden(adUnitIdentifier));
     }
 
     public static void CreateBanner(string adUnitIdentifier, BannerPosition bannerPosition) => Log($"create banner {adUnitIdentifier} at {bannerPosition}");

@@ -1,4 +1,4 @@
-// Stand-in for AppLovin MAX's MaxSdkCallbacks: the rewarded ad events.
+// Stand-in for AppLovin MAX's MaxSdkCallbacks: the rewarded and app-open ad events.
 using System;
 using UnityEngine.StandIn;
 
@@ -27,5 +27,17 @@ public static class MaxSdkCallbacks
         internal static void Hidden(string id) => OnAdHiddenEvent?.Invoke(id, new MaxSdkBase.AdInfo());
         internal static void ReceivedReward(string id) => OnAdReceivedRewardEvent?.Invoke(id, new MaxSdkBase.Reward(), new MaxSdkBase.AdInfo());
         internal static void DisplayFailed(string id) => OnAdDisplayFailedEvent?.Invoke(id, new MaxSdkBase.ErrorInfo(), new MaxSdkBase.AdInfo());
+    }
+
+    public static class AppOpen
+    {
+        public static event Action<string, MaxSdkBase.AdInfo> OnAdHiddenEvent;
+
+        static AppOpen()
+        {
+            Engine.Resetting += () => OnAdHiddenEvent = null;
+        }
+
+        internal static void Hidden(string id) => OnAdHiddenEvent?.Invoke(id, new MaxSdkBase.AdInfo());
     }
 }

@@ -82,8 +82,9 @@ public class DebugMenuTests : GameTest
         Engine.RunSeconds(1);
         Flip(list + "/item4");
         var log = Output.ToString();
-        foreach (var line in new[] { "MAX: show MREC", "MAX: show banner", "MAX: hide MREC", "MAX: hide banner", "MAX: load app open ad", "ShowAd RewardVideo", "MAX: show rewarded ad", "OnClose Interstitial" })
+        foreach (var line in new[] { "MAX: show MREC", "MAX: show banner", "MAX: hide MREC", "MAX: hide banner", "MAX: show app open ad", "ShowAd RewardVideo", "MAX: show rewarded ad", "OnClose Interstitial" })
             Assert.Contains(line, log);
+        Assert.Contains("MAX: load app open ad", log[log.IndexOf("MAX: show app open ad")..]); // its close loads the next
     }
 
     [Fact]
