@@ -68,6 +68,8 @@ namespace GR
         /// <summary>Deletes the local database file that the downloads filled.</summary>
         public void DeleteFiles()
         {
+            // Closed first: the next use opens a new file.
+            Shared.Database.SQLiteHelper.Instance.Close();
             File.Delete(Shared.Database.SQLiteHelper.Define.DatabasePath);
             Debug.Log("[TableUtil] master data files deleted");
         }

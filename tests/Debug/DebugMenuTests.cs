@@ -186,8 +186,12 @@ public class DebugMenuTests : GameTest
         });
         GRGameSettings.Instance.MasterUrl = $"http://127.0.0.1:{port}/master";
         var list = Open("MasterData");
-        Flip(list + "/item0");
-        for (var i = 0; i < 300 && !Output.ToString().Contains("master data downloaded"); i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+        void Download(int times)
+        {
+            Flip(list + "/item0");
+            for (var i = 0; i < 300 && Output.ToString().Split("master data downloaded").Length <= times; i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+        }
+        Download(1);
         lock (paths) Assert.Equal(new[] { "/master/Version", "/master/Game" }, paths);
         Flip(list + "/item1");
         Assert.Equal("SERVED", GameService.Database.Word.Values[0].Text);
@@ -195,6 +199,10 @@ public class DebugMenuTests : GameTest
         Assert.True(DebugService.IsForceUpdateMaster);
         Flip(list + "/item3");
         Assert.False(File.Exists(Shared.Database.SQLiteHelper.Define.DatabasePath));
+        master["Game"]["Word"]["Records"][0][2] = "AGAIN";
+        Download(2);
+        Flip(list + "/item1");
+        Assert.Equal("AGAIN", GameService.Database.Word.Values[0].Text);
     }
 
     [Fact]
