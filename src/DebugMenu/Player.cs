@@ -47,6 +47,7 @@ namespace DebugMenu
                 GameService.Player.Info.CurrentStageNum--;
                 if (GameService.Player.Info.CurrentStageNum < 1)
                     GameService.Player.Info.CurrentStageNum = 1;
+                GameService.Player.Save();
 
                 InGameManager.Instance.RetryStage();
                 list.UpdateAllItem();
@@ -65,6 +66,7 @@ namespace DebugMenu
                 GameService.Player.Info.CurrentStageNum = 0;
 
             GameService.Player.Info.CurrentStageNum++;
+            GameService.Player.Save();
 
             InGameManager.Instance.RetryStage();
             list.UpdateAllItem();
@@ -91,6 +93,7 @@ namespace DebugMenu
                 nextStageNum = StageNum;
 
             GameService.Player.Info.CurrentStageNum = nextStageNum;
+            GameService.Player.Save();
             InGameManager.Instance.RetryStage();
 
             list.UpdateAllItem();

@@ -135,6 +135,8 @@ public class DebugMenuTests : GameTest
         Click(list + "/item4");
         Engine.RunSeconds(2);
         Assert.Equal((3, "STAGE-3"), (StageNum, Text(Home + "/_stageLevelText")));
+        Restart();
+        Assert.Equal(3, StageNum); // kept in player data
     }
 
     [Fact]
