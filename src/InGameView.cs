@@ -256,6 +256,7 @@ public class InGameView : MonoBehaviour
             
             await popup.ShowParticle().ToUniTask(this);
             await popup.LotterySkinCoroutine(skin.Id).ToUniTask(this);
+            popup.HideSelf();
         });
     }
     

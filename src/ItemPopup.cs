@@ -35,12 +35,12 @@ public class ItemPopup : BasePopup
         CreateRenderTexture();
     }
 
-    /// <summary>Previews the skin; get answers onGet and close answers onClose (no ad button here).</summary>
+    /// <summary>Previews the skin; get answers onGet and close hides it, then answers onClose (no ad button here).</summary>
     public void Init(SkinDTO skin, Action onGet, Action onClose, Action onAd)
     {
         Init(skin);
         GetBtn.onClick.AddListener(() => onGet?.Invoke());
-        CloseBtn.onClick.AddListener(() => onClose?.Invoke());
+        CloseBtn.onClick.AddListener(() => Hide(onClose));
     }
 
     public IEnumerator ShowParticle()

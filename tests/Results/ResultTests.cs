@@ -130,6 +130,11 @@ public class ResultTests : GameTest
         var view = Find("InGame/_view").GetComponent<InGameView>();
         view.StartCoroutine(view.ShowItemPopup());
         Engine.Step();
+        Click("ItemPopup(Clone)/CloseBtn");
+        Engine.Step();
+        Assert.Null(Find("ItemPopup(Clone)"));
+        view.StartCoroutine(view.ShowItemPopup());
+        Engine.Step();
         var skin = GRGameManager.Instance.SkinService.GetLockSkinGacha();
         Click("ItemPopup(Clone)/GetBtn");
         Assert.True(GRGameManager.Instance.SkinService.IsPlayerUnlock(skin.Id));
@@ -140,6 +145,7 @@ public class ResultTests : GameTest
         RunUntil(() => Engine.Find("TressurePopup(Clone)") != null, 6);
         Click("TressurePopup(Clone)/_openBtn");
         Assert.Equal(GameService.Database.BoxCoin.Values[0].Coin, Coin);
+        Assert.Null(Find("ItemPopup(Clone)")); // hidden after the get's lottery
     }
 
     [Fact]
