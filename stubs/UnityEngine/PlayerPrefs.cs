@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Values[key] = value.ToString();
         public static void SetFloat(string key, float value) => Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-        public static void SetString(string key, string value) => Values[key] = value;
+        public static void SetString(string key, string value) => Values[key] = value ?? ""; // the engine keeps null as an empty string
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
