@@ -24,6 +24,8 @@ public class GDPRConfigPopup : BasePopup
     {
         base.Awake();
         InputInterval = 0.1f; // 연속 터치 방지 
+        // The saved choice shows on opening.
+        _shareMyDataToggle.isOn = PlayerPrefs.GetInt(GDPRDefine.SetGDPRDataCollectionAllowKey) == 1;
         Bind();
         // Builds the partner list once for each popup instance, after the buttons are bound.
         SetPartnerLinkList();
@@ -36,8 +38,9 @@ public class GDPRConfigPopup : BasePopup
             OnClickDeleteAllMyData();
         }).AddTo(this);
 
-        // Not throttled, so every change of value, including one set from code, sends an event.
-        _shareMyDataToggle.OnValueChangedAsObservable().Subscribe(isOn =>
+        // Not throttled, so every change of value, including one set from code, sends an event;
+        // the value on opening is skipped.
+        _shareMyDataToggle.OnValueChangedAsObservable().Skip(1).Subscribe(isOn =>
         {
             OnShareMyDataToggleValueChanged(isOn);
         }).AddTo(this);

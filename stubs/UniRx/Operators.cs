@@ -14,6 +14,10 @@ namespace UniRx
         public static IObservable<T> First<T>(this IObservable<T> source)
             => System.Reactive.Linq.Observable.FirstAsync(source);
 
+        /// <summary>Drops the first count values.</summary>
+        public static IObservable<T> Skip<T>(this IObservable<T> source, int count)
+            => System.Reactive.Linq.Observable.Skip(source, count);
+
         public static IObservable<T> DistinctUntilChanged<T>(this IObservable<T> source)
             => System.Reactive.Linq.Observable.DistinctUntilChanged(source);
 

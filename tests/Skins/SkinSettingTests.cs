@@ -100,14 +100,17 @@ public class SkinSettingTests : GameTest
         Engine.RunSeconds(0.2f);
         Press("DataSetting/_contactUsBtn");
         Engine.RunSeconds(0.2f);
+        PlayerPrefs.SetInt(GDPRDefine.SetGDPRDataCollectionAllowKey, 1); // a player who shared
         Press("DataSetting/_dataSettingBtn");
         Engine.Step();
-        Assert.NotNull(Find("GDPRConfigPopup(Clone)"));
+        Assert.True(Find("GDPRConfigPopup(Clone)/_shareMyDataToggle").GetComponent<Toggle>().isOn);
+        Press("GDPRConfigPopup(Clone)/_closeBtn");
         var output = Output.ToString();
         Assert.Contains("OpenURL " + GRGameSettings.Instance.TermsOfUseUrl, output);
         Assert.Contains("OpenURL " + GRGameSettings.Instance.PrivacyPolicyUrl, output);
         Assert.Contains("OpenURL mailto:" + GDPRDefine.PartnerLinkMailAdress, output);
         Restart(7);
+        Assert.Contains("consent AdStorage=Granted", Output.ToString()); // the choice kept
         Assert.False(GameService.Player.Info.EnableSound);
         Assert.False(GameService.Player.Info.EnableVibe);
         var before = Output.ToString().Length;
