@@ -10,6 +10,10 @@ namespace UniRx
         public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate)
             => System.Reactive.Linq.Observable.Where(source, predicate);
 
+        /// <summary>Drops the first count values.</summary>
+        public static IObservable<T> Skip<T>(this IObservable<T> source, int count)
+            => System.Reactive.Linq.Observable.Skip(source, count);
+
         public static IObservable<T> DistinctUntilChanged<T>(this IObservable<T> source)
             => System.Reactive.Linq.Observable.DistinctUntilChanged(source);
 

@@ -77,8 +77,9 @@ public class DebugMenuTests : GameTest
         Engine.RunSeconds(1);
         Flip(list + "/item4");
         var log = Output.ToString();
-        foreach (var line in new[] { "MAX: show MREC", "MAX: show banner", "MAX: hide MREC", "MAX: hide banner", "MAX: load app open ad", "ShowAd RewardVideo", "MAX: show rewarded ad", "OnClose Interstitial" })
+        foreach (var line in new[] { "MAX: show MREC", "MAX: show banner", "MAX: hide MREC", "MAX: hide banner", "MAX: show app open ad", "ShowAd RewardVideo", "MAX: show rewarded ad", "OnClose Interstitial" })
             Assert.Contains(line, log);
+        Assert.Contains("MAX: load app open ad", log[log.IndexOf("MAX: show app open ad")..]); // its close loads the next
     }
 
     [Fact]
@@ -129,6 +130,8 @@ public class DebugMenuTests : GameTest
         Click(list + "/item4");
         Engine.RunSeconds(2);
         Assert.Equal((3, "STAGE-3"), (StageNum, Text(Home + "/_stageLevelText")));
+        Restart();
+        Assert.Equal(3, StageNum); // kept in player data
     }
 
     [Fact]
@@ -159,8 +162,12 @@ public class DebugMenuTests : GameTest
         using var listener = ServeMaster(paths);
         GRGameSettings.Instance.MasterUrl = listener.Prefixes.Single() + "master";
         var list = Open("MasterData");
-        Flip(list + "/item0");
-        for (var i = 0; i < 300 && !Output.ToString().Contains("master data downloaded"); i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+        void Download(int times)
+        {
+            Flip(list + "/item0");
+            for (var i = 0; i < 300 && Output.ToString().Split("master data downloaded").Length <= times; i++) { Engine.Step(); System.Threading.Thread.Sleep(10); }
+        }
+        Download(1);
         lock (paths) Assert.Equal(new[] { "/master/Version", "/master/Game" }, paths);
         Flip(list + "/item1");
         Assert.Equal("SERVED", GameService.Database.Word.Values[0].Text);
@@ -168,6 +175,10 @@ public class DebugMenuTests : GameTest
         Assert.True(DebugService.IsForceUpdateMaster);
         Flip(list + "/item3");
         Assert.False(File.Exists(Shared.Database.SQLiteHelper.Define.DatabasePath));
+        master["Game"]["Word"]["Records"][0][2] = "AGAIN";
+        Download(2);
+        Flip(list + "/item1");
+        Assert.Equal("AGAIN", GameService.Database.Word.Values[0].Text);
     }
 
     [Fact]
