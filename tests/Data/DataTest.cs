@@ -48,15 +48,16 @@ public abstract class DataTest : EngineTest
 
     /// <summary>
     /// A master server on this machine at its prefix + "master", answering each master by its name, zipped:
-    /// the shipped data with the first word's text "SERVED". The paths asked for go into paths.
+    /// the shipped data with the first word's text "SERVED", which master can change. The paths asked for go into paths.
     /// </summary>
-    protected static HttpListener ServeMaster(List<string> paths)
+    protected static HttpListener ServeMaster(List<string> paths, out System.Text.Json.Nodes.JsonNode master)
     {
-        var master = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Shared", "MasterData", "master.json")));
+        master = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Shared", "MasterData", "master.json")));
         master["Game"]["Word"]["Records"][0][2] = "SERVED";
         var listener = new HttpListener();
         listener.Prefixes.Add($"http://127.0.0.1:{FreePort()}/");
         listener.Start();
+        var served = master;
         _ = Task.Run(async () =>
         {
             while (listener.IsListening)
@@ -67,7 +68,7 @@ public abstract class DataTest : EngineTest
                 var zip = new MemoryStream();
                 using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
                 using (var entry = archive.CreateEntry(name + ".json").Open())
-                    entry.Write(Encoding.UTF8.GetBytes(master[name].ToJsonString()));
+                    entry.Write(Encoding.UTF8.GetBytes(served[name].ToJsonString()));
                 context.Response.OutputStream.Write(zip.ToArray());
                 context.Response.Close();
             }

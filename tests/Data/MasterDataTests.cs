@@ -71,7 +71,7 @@ public class MasterDataTests : DataTest
     public void MasterDataIsFetchedZippedFromAUrl()
     {
         var paths = new System.Collections.Generic.List<string>();
-        using var listener = ServeMaster(paths);
+        using var listener = ServeMaster(paths, out _);
         Load(listener.Prefixes.Single() + "master");
 
         Assert.Equal(new[] { "/master/Game" }, paths);

@@ -159,7 +159,7 @@ public class DebugMenuTests : GameTest
     {
         FirstLaunch();
         var paths = new List<string>();
-        using var listener = ServeMaster(paths);
+        using var listener = ServeMaster(paths, out var master);
         GRGameSettings.Instance.MasterUrl = listener.Prefixes.Single() + "master";
         var list = Open("MasterData");
         void Download(int times)
