@@ -12,17 +12,6 @@ public class RideTestsA : GameTest
 {
     static CharacterModel Player => Racers[0].Model;
 
-    /// <summary>Stage 1 cleared by running it, then stage 2 started.</summary>
-    static void StartStageTwo()
-    {
-        StartRace();
-        RunUntil(() => Find("InGame/_view/_clearPanel").activeSelf, 30);
-        Engine.RunSeconds(5);
-        Click("InGame/_view/_clearPanel/_nextBtn");
-        Engine.RunSeconds(2);
-        Click(Home + "/_startBtn");
-    }
-
     /// <summary>Each racer's states, in the order it takes them.</summary>
     static Dictionary<CharacterModel, List<CharacterStateType>> RecordStates()
     {
@@ -86,7 +75,7 @@ public class RideTestsA : GameTest
     [Fact]
     public void StageTwoRacersRideTheCarSlopeAndTheShipAndReachTheGoal()
     {
-        StartStageTwo();
+        StartRace(2);
         var player = Player;
         var states = RecordStates();
         // The player takes most of the first field's blocks: the debug menu's +10 on its own.
@@ -119,7 +108,7 @@ public class RideTestsA : GameTest
     [Fact]
     public void ACarThatRunsOutOfBlocksStumblesAndItsRacerRunsOn()
     {
-        StartStageTwo();
+        StartRace(2);
         RunUntil(() => Player.GetCurrentType() == CharacterStateType.CarSlope, 10);
         var car = Player.CurrentCarSlopeGimmick;
         RunUntil(() => Player.GetCurrentType() != CharacterStateType.CarSlope, 10);
