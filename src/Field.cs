@@ -203,7 +203,6 @@ public class Field : MonoBehaviour
 
     public float Length => MaxZ - MinZ;
     public PathCreator PathCreation => Curve;
-    public bool IsClearEffect { get; private set; }
 
     /// <summary>The race goes on to the next field.</summary>
     public void NextField()
@@ -228,9 +227,9 @@ public class Field : MonoBehaviour
         return item != null;
     }
 
+    /// <summary>The clear effect has no art here; nothing reads its state.</summary>
     public void ChangeClearEffect(bool isOn)
     {
-        IsClearEffect = isOn;
     }
 
     private T Find<T>(Vector3 direction, float range) where T : Component
