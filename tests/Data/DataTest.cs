@@ -37,6 +37,17 @@ public abstract class DataTest : EngineTest
         Assert.True(done);
     }
 
+    /// <summary>Closes the database and gives what the close logged: nothing when it closed.</summary>
+    protected static string Close()
+    {
+        var stdout = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { SQLiteHelper.Instance.Close(); }
+        finally { Console.SetOut(stdout); }
+        return log.ToString();
+    }
+
     protected static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

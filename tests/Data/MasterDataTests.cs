@@ -54,9 +54,9 @@ public class MasterDataTests : DataTest
     }
 
     [Fact]
-    public void LoadingAgainReplacesRowsAndAddsAMissingColumn()
+    public void LoadingAgainReplacesRowsAndAddsTheMissingColumns()
     {
-        SQLiteHelper.Instance.ExecuteQuery("CREATE TABLE Skin(Id INTEGER PRIMARY KEY NOT NULL, Name TEXT);");
+        SQLiteHelper.Instance.ExecuteQuery("CREATE TABLE Skin(Id INTEGER PRIMARY KEY NOT NULL, Name TEXT, ModelName TEXT);");
         SQLiteHelper.Instance.ExecuteQuery("INSERT INTO Skin(Id, Name) VALUES (1, 'Old');");
 
         Load();

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 
 namespace Shared.Database
@@ -40,14 +41,13 @@ namespace Shared.Database
         }
 
         /// <summary>
-        /// レコードの行数を取得しているようで、IDの作成に利用している。
-        /// 現状のバグとしては、行数 == IDとして扱われているので、削除時に飛んだIDを挿入してDBとして整合性がなくなる
+        /// The next id: the largest id in the table plus one, so that an id freed by a delete is not given again.
         /// </summary>
         /// <returns></returns>
         public int CreateIndex()
         {
-            // Row count plus one: with 3 rows this returns 4.
-            var index = DataBaseManager.Instance.Access(TableName).Select(Row2DTO).Count();
+            // Largest id plus one: with ids 1 and 3 this returns 4.
+            var index = DataBaseManager.Instance.Access(TableName).Select(row => Convert.ToInt32(row["Id"])).DefaultIfEmpty().Max();
             return ++index;
         }
     }

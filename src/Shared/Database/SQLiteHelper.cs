@@ -167,8 +167,7 @@ namespace Shared.Database
             {
                 string query = QueryBuilder.CreateTableQuery(tableName, attriList, nameList, defaultList);
                 query += QueryBuilder.QueryAddHash(query);
-                ExecuteQuery(query);
-                res = Define.SQLITE_OK;
+                res = ExecuteWithTransaction(query);
             }
             else
             {
@@ -430,7 +429,7 @@ namespace Shared.Database
 						else
                             if (Equals(attrsFromDB[j - 1], "NULL") == false)
 							    attrsFromDB[j] = attrsFromDB[j - 1] + " " + attrsFromDB[j];
-                    if (j != attrCount + prevCnt - 1)
+                    if (j != attrCount - 1)
                         if (Equals(attrsFromDB[j + 1], "NOT") == true || Equals(attrsFromDB[j + 1], "NULL") == true)
                             continue;
                     
@@ -472,10 +471,12 @@ namespace Shared.Database
 
 			var res = Define.SQLITE_ERROR;
 			TransactionStart();
-            for (int iter = nameFromDB.Count; iter < nameList.Count;iter++) // only the columns the table lacks, which come last
+            for (int iter = 0; iter < nameList.Count;iter++)
             {
 				if (Equals(attrList.Count, 0) == true)
 					break;
+                if (nameFromDB.Contains(nameList[iter]))
+                    continue; // only the columns the table lacks
 
                 if (iter >= attrFromDB.Count)
                 {
@@ -485,7 +486,7 @@ namespace Shared.Database
                 }
                 else
                 {
-                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[attrCount - iter - 1] + " " + attrList[attrCount - iter - 1];
+                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
                     query += QueryBuilder.QueryAddHash(query);
                     res = ExecuteWithTransaction(query);
                 }
@@ -573,6 +574,7 @@ namespace Shared.Database
                     if (result != Define.SQLITE_DONE)
                     {
                         Debug.Log("Transaction : ExecBinding Failed, abort..");
+                        res = result;
                         break;
                     }
                     ExecuteReset(stm);
@@ -589,9 +591,14 @@ namespace Shared.Database
             {
                 Debug.LogError("Pragma Exec ERROR");
             }
-            TransactionCommit(stm);
-            res = _sqlite3_exec(DatabasePtr, "PRAGMA synchronous = 2", IntPtr.Zero, IntPtr.Zero, out IntPtr message2);
+            if (res == Define.SQLITE_OK)
+                TransactionCommit(stm);
+            else
+                TransactionRollBack(stm); // the failed batch goes, not a part of it
+            int syncRes = _sqlite3_exec(DatabasePtr, "PRAGMA synchronous = 2", IntPtr.Zero, IntPtr.Zero, out IntPtr message2);
             TransactionStart(); // open again for InsertData's END
+            if (res == Define.SQLITE_OK)
+                res = syncRes;
             if (res != Define.SQLITE_OK)
                 Debug.LogError("Binding Failed && PRAGMA SYNCHRONOUS=2 ERROR!!");
             return res;
@@ -800,14 +807,14 @@ namespace Shared.Database
             ExecuteQuery(fullQuery);
             
             List<List<string>> dataList = QueryBuilder.CreateDataList(dtoList);
-            ParameterBinding(stm, attrList, dataList);
+            res = ParameterBinding(stm, attrList, dataList);
             Finalize(stm);
 
             fullQuery = "END;";
             fullQuery += QueryBuilder.QueryAddHash(fullQuery);
-            res = ExecuteWithTransaction(fullQuery);
+            int endRes = ExecuteWithTransaction(fullQuery);
             
-            return res == Define.SQLITE_OK ? Define.SQLITE_OK : res;
+            return res == Define.SQLITE_OK ? endRes : res;
         }
         
         /// <summary>
