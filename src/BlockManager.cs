@@ -224,14 +224,16 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		var character = CharacterManager.Instance.GetCharacterPresenterByCharacterId(characterId).Model;
 		var fieldItem = StageManager.Instance.FieldList[fieldID];
 		var duration = 0.3f;
-		int totalBlockNum = GetModelData(fieldID).Sum(s => s.BlockCount.Value);
-		// The share of this character's blocks in the field's total NumBlocks, clamped to 0..1,
-		// scales the hide time: 100 blocks at a 0.2 share give 100 * 0.2 * 0.01 = 0.2 s.
-		var t = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID).ToList().Count / (float)totalBlockNum;
+		// CreateBlocks lays seven blocks for each of a racer's NumBlocks.
+		int totalBlockNum = GetModelData(fieldID).Sum(s => s.BlockCount.Value) * 7;
+		// The share of this character's blocks in the blocks laid for the field's racers, clamped to
+		// 0..1, scales the hide time: 100 blocks at a 0.2 share give 100 * 0.2 * 0.01 = 0.2 s.
+		// Blocks are tagged with the ID modulo 1000, as CreateBlocks tags them.
+		var t = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID % 1000).ToList().Count / (float)totalBlockNum;
 		var ratio = Mathf.Clamp(t, 0, 1);
 		duration = fieldItem.BlockList.Count * ratio * 0.01f;
 
-		var blocks = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID).ToArray();
+		var blocks = fieldItem.BlockList.Where(s => s.CharacterID == character.CharacterID % 1000).ToArray();
 		foreach (var block in blocks)
 		{
 			block.OffAudio();
@@ -267,9 +269,9 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 	public Vector3 GetNearBlockPosition(Field field, int characterId, Vector3 pos, int near, int far)
 	{
 		var blocks = field.BlockList.Where(s => s.CharacterID == characterId).ToList();
-		// blocks[0] throws if the character has no blocks on the field; it is also the fallback
-		// when no block lies in the near/far band.
-		Vector3 nearPlayerPos = blocks[0].Transform.position;
+		// blocks[0] is the fallback when no block lies in the near/far band; with no blocks of the
+		// character on the field, pos itself is returned.
+		Vector3 nearPlayerPos = blocks.Count > 0 ? blocks[0].Transform.position : pos;
 
 		// Keeps only blocks between far and near units behind pos in z.
 		blocks = blocks.Where(s => s.Transform.position.z < pos.z - near && s.Transform.position.z > pos.z - far).ToList();

@@ -27,9 +27,9 @@ public class CameraManager : GRSingletonMonoBehaviour<CameraManager>
 		_goalCam.gameObject.SetActive(false);
 		_normalGoalGimmickCam.gameObject.SetActive(false);
 		_portalCamera.gameObject.SetActive(false); // ポータルカメラを非表示に
+		_playingCam.gameObject.SetActive(true);
 		_playingCam.Follow = trn;
-		// The goal camera copies the playing target so a later switch keeps the same subject; the
-		// playing camera is not re-enabled here.
+		// The goal camera copies the playing target so a later switch keeps the same subject.
 		_goalCam.Follow = _playingCam.Follow;
 	}
 

@@ -62,6 +62,8 @@ public class Field : MonoBehaviour
             MinZ = Mathf.Min(MinZ, childPosition.z - childLocalScale.z / 2);
             MaxZ = Mathf.Max(MaxZ, childPosition.z + childLocalScale.z / 2);
         }
+        _minPosition = new Vector3(MinX, 0, MinZ);
+        _maxPosition = new Vector3(MaxX, 0, MaxZ);
     }
     
     private Vector3 _maxPosition;
@@ -94,7 +96,8 @@ public class Field : MonoBehaviour
         float x;
         float z;
 
-        // Goals pick from the measured floor bounds. The result always has y = 0.
+        // Other fields pick from their floor pieces' bounds, goals from the bounds grown over their
+        // own children. The result always has y = 0.
         if (!IsGoal)
         {
             x = Random.Range(_minPosition.x, _maxPosition.x);
@@ -262,6 +265,8 @@ public class Field : MonoBehaviour
         next.MaxX += delta.x;
         next.MinZ += delta.z;
         next.MaxZ += delta.z;
+        next._minPosition += delta;
+        next._maxPosition += delta;
     }
 
     public PathCreator GetWayPointPathCreator(int wayPointId)

@@ -85,9 +85,8 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
 
     public bool ShouldShortCutItem(int stageIndex, Shared.Database.Game.StageContentDTO stageContent)
     {
-        // An empty field list turns the item off even when field setting is off. When the list has
-        // entries and setting is off, it stays on.
-        if (_fieldArr.Length == 0)
+        // With field setting off the item stays on; with it on, an empty field list turns it off.
+        if (_isFieldSpecify && _fieldArr.Length == 0)
         {
             return false;
         }
@@ -104,7 +103,7 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
 
     public bool ShouldSpeedUpItem(int stageIndex, Shared.Database.Game.StageContentDTO stageContent)
     {
-        if (_fieldArr.Length == 0)
+        if (_isFieldSpecify && _fieldArr.Length == 0)
         {
             return false;
         }
@@ -119,7 +118,7 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
 
     public bool ShouldNeedleTrap(int stageIndex, Shared.Database.Game.StageContentDTO stageContent)
     {
-        if (_fieldArr.Length == 0)
+        if (_isFieldSpecify && _fieldArr.Length == 0)
         {
             return false;
         }

@@ -58,12 +58,11 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
 
     void LoseAction()
     {
+	    // Before the loop, so the sound plays once however many racers there are.
+	    var soundDto = AudioName.SE_GOAL_NORMAL;     // ゴール再生
+	    SoundManager.Instance.Play(soundDto);
 	    foreach (var character in CharacterManager.Instance.CharacterList)
 	    {
-		    // This is inside the loop, so the sound plays once for each racer.
-		    var soundDto = AudioName.SE_GOAL_NORMAL;     // ゴール再生
-		    SoundManager.Instance.Play(soundDto);
-
 		    if (character.Model.Status.CharacterId == Const.Character.CHARACTER_ID_PLAYER)
 		    {
 			    var viewCharacter      = character.View;

@@ -39,7 +39,7 @@ public class MowingGimmick : BaseGimmick
     MoveMowingMachinery();
 
     // Measured before MaxPosZ is raised, so it reflects the saw's current gap to the end marker.
-    float remainDistance = SawTransform.position.z - MowingEndTransform.position.z;
+    float remainDistance = MowingEndTransform.position.z - SawTransform.position.z;
 
     // Raising the cap to the last wall lets the step tween run on instead of stopping at an
     // earlier wall.
@@ -47,18 +47,20 @@ public class MowingGimmick : BaseGimmick
 
     MoveMowingMachinery();
 
-    // Speed-based, so the second argument is units per second, not a duration.
-    MowingMachineryTransform.DOMoveZ(remainDistance, remainDistance / Const.MOWING_MOVE_SPEED * 3)
-        .SetSpeedBased(true).SetEase(Ease.Linear)
+    // To the end marker, taking three times as long as the remaining distance does at
+    // MOWING_MOVE_SPEED; kept so that it is killed once the machine gets there.
+    _mowingTween = MowingMachineryTransform.DOMoveZ(MowingEndTransform.position.z, remainDistance / Const.MOWING_MOVE_SPEED * 3)
+        .SetEase(Ease.Linear)
         .SetLink(gameObject)
         .OnUpdate(() =>
         {
           MowingMachineryTransform.DOLookAt(MowingEndTransform.position, 2).SetEase(Ease.Linear);
 
           // Completion is checked every frame, so it depends on the machine actually passing the
-          // end marker's Z.
+          // end marker's Z; the move ends there, so it completes once.
           if (MowingEndTransform.position.z <= MowingMachineryTransform.position.z)
           {
+            _mowingTween.Kill();
             StopMowingMachinery();
             Complete();
           }
@@ -68,8 +70,9 @@ public class MowingGimmick : BaseGimmick
 
   public void MoveMowingMachinery()
   {
-    // A new step starts only when none is running, so repeated calls never stack tweens.
-    if (_mowingMachineryTween == null || _mowingMachineryTween.IsComplete())
+    // A new step starts only when none is running, so repeated calls never stack tweens; a step
+    // killed on completion or by the stop counts as ended.
+    if (_mowingMachineryTween == null || !_mowingMachineryTween.IsActive() || _mowingMachineryTween.IsComplete())
     {
       _mowingMachineryTween = MowingMachineryTransform.DOMoveZ(10, 10)
          .SetEase(Ease.Linear)

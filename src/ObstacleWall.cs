@@ -56,9 +56,8 @@ public class ObstacleWall : MonoBehaviour
   public void Destruction()
   {
     var Seq = DOTween.Sequence();
-    Vector3 vec = transform.root.position;
-    // With SetRelative the offset is root position minus 50 on Y, added to the wall's own
-    // position.
+    Vector3 vec = Vector3.zero;
+    // With SetRelative the wall sinks 50 on Y from its own position.
     vec.y = vec.y - 50;
     Seq.Append(transform
       .DOMove(vec, 5).SetRelative())

@@ -40,9 +40,11 @@ public class ShipGimmick : BaseGimmick
         float remainDistance = ShipEndTransform.position.z - ShipTransform.position.z;
         MoveShip(Const.SHIP_MOVE_SPEED * 2);
 
-        // Speed-based: the second argument is units per second, not seconds.
-        ShipTransform
-           .DOMoveZ(remainDistance, remainDistance / Const.MOWING_MOVE_SPEED * 3)
+        // Speed-based: the second argument is units per second, not seconds. The move is kept so
+        // that it is killed once the ship reaches the end marker.
+        Tween moveTween = null;
+        moveTween = ShipTransform
+           .DOMoveZ(ShipEndTransform.position.z, remainDistance / Const.MOWING_MOVE_SPEED * 3)
             .SetSpeedBased(true)
             .SetEase(Ease.Linear)
             .SetLink(gameObject)
@@ -53,10 +55,11 @@ public class ShipGimmick : BaseGimmick
                 // * SHIP_MOVE_SPEED * 0.016 at 60 fps.
                 ShipLastTransform.Translate(Vector3.forward * Mathf.Min(speed * Time.deltaTime, speed * Time.deltaTime));
 
-                // Checked each frame, so Complete can fire repeatedly while the ship stays past
-                // the end.
+                // Checked each frame; the move ends on the first frame past the end, so Complete
+                // fires once.
                 if (ShipEndTransform.position.z <= ShipTransform.position.z)
                 {
+                    moveTween.Kill();
                     Complete();
                 }
             });
@@ -119,8 +122,8 @@ public class ShipGimmick : BaseGimmick
 
     public void HideSpeedEffect()
     {
-        _yMoveTween?.Kill();
         _yMoveTween?.Complete();
+        _yMoveTween?.Kill();
         _speedEffect.SetActive(false);
     }
 

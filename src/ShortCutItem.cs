@@ -80,10 +80,10 @@ public class ShortCutItem : ItemBase
 
     protected override void OnExit(CharacterView view, CharacterModel model)
     {
-        // Stops the press tween first so the relative return move does not stack with it.
+        // Stops the press tween first so the return move does not run against it.
         _button.DOKill();
-        // Relative move: this adds the stored rest Y to the current Y rather than moving to it.
-        _button.DOLocalMoveY(_defaultButtonPositionY, 2).SetRelative(true);
+        // The button goes back up to its stored rest Y.
+        _button.DOLocalMoveY(_defaultButtonPositionY, 2);
         IsPressedButton = false;
         Hide();
     }
@@ -119,11 +119,13 @@ public class ShortCutItem : ItemBase
         _popRoot.DOScale(Vector3.one, 0.75f);
 
         // Speed based, so 1.5 is units per second, not a duration; the pressed flag is set only
-        // after the sink completes.
+        // when the sink completes, so a character that leaves first (its exit kills the sink)
+        // starts no ad wait.
         await _button.DOLocalMoveY(_pressedButtonPositionY, _buttonPushSpeed).SetRelative(true).SetSpeedBased().
-        ToUniTask(cancellationToken: token);
+        OnComplete(() => IsPressedButton = true).ToUniTask(cancellationToken: token);
 
-        IsPressedButton = true;
+        if (!IsPressedButton)
+            return;
 
         StandByReadyRewardAsync(token).Forget();
     }

@@ -154,7 +154,8 @@ public class StageService
 			where !this.IsStageOrderIsUnlockRandom(e)
 			select e).ToList<StageDTO>();
 			float num = 10f;
-			float num2 = 100f - (float)(num * (float)list.Count);
+			// With more than ten normal stages nothing is left, and boost stages get weight 0.
+			float num2 = Mathf.Max(0f, 100f - (float)(num * (float)list.Count));
 			float num3 = num2 / (float)list2.Count;
 			List<float> list3 = new List<float>();
 			foreach (StageDTO item in list)
@@ -211,14 +212,14 @@ public class StageService
 	}
 
 	/// <summary>
-	/// When the id is already present, the oldest entry is removed before enqueuing, so a repeat
-	/// does not add to the queue's length.
+	/// When the id is already present, that entry is removed before enqueuing, so a repeat
+	/// does not add to the queue's length and the id is held once, as the newest.
 	/// </summary>
 	public void SetStageQueue(StageDTO stage)
 	{
 		if (this.IsStageQueueContains(stage))
 		{
-			this._stageQueue.Dequeue();
+			this._stageQueue = new Queue<int>(this._stageQueue.Where(id => id != stage.Id));
 		}
 		this._stageQueue.Enqueue(stage.Id);
 	}

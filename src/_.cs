@@ -313,9 +313,8 @@ public abstract partial class ItemsEffectBase
     }
     public void OnInvokeItemEffect(ItemBase item)
     {
-        // The token source is created once and reused, so a later invoke after a cancel gets a
-        // token that is already cancelled.
-        if (cancellationToken == null)
+        // The token source is made anew after a cancel, so a later invoke gets a live token.
+        if (cancellationToken == null || cancellationToken.IsCancellationRequested)
             cancellationToken = new CancellationTokenSource();
         _isStart = true;
         OnInvokeEffect(item);

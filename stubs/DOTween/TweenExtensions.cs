@@ -13,6 +13,9 @@ namespace DG.Tweening
             t.KillNow();
         }
 
+        /// <summary>False once the tween is killed, by Kill or by completing.</summary>
+        public static bool IsActive(this Tween t) => t != null && t.active;
+
         /// <summary>False once the tween has ended, as DOTween kills a tween when it completes.</summary>
         public static bool IsComplete(this Tween t) => t != null && t.active && t.isComplete;
 

@@ -206,6 +206,17 @@ public class DebugMenuTests : GameTest
     }
 
     [Fact]
+    public void WithFieldSettingOffAndNoFieldsListedItemsAndTrapsStayAllowed()
+    {
+        Start(3);
+        var debug = InGameDebugManager.Instance;
+        Assert.False(debug.IsFieldSpecify);
+        Assert.True(debug.ShouldShortCutItem(0, null));
+        Assert.True(debug.ShouldSpeedUpItem(0, null));
+        Assert.True(debug.ShouldNeedleTrap(0, null));
+    }
+
+    [Fact]
     public void TheStageNumberStopsAtOneAndWrapsPastTheLast()
     {
         FirstLaunch();

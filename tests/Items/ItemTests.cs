@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
@@ -72,6 +74,44 @@ public class ItemTests : GameTest
         Assert.DoesNotContain("MAX: show rewarded ad", Output.ToString());
         Assert.False(item.transform.Find("_rewardIconRoot").gameObject.activeSelf);
         Assert.NotEqual(Quaternion.identity, item.transform.Find("_loadingImageRoot").localRotation);
+    }
+
+    [Fact]
+    public void LeavingTheShortcutButtonBeforeItIsDownStartsNothingAndTheButtonGoesBackToRest()
+    {
+        FirstLaunch();
+        var item = Fields[1].EntryShortCutGimmick.GetComponentInChildren<ShortCutItem>();
+        var button = item.transform.Find("_button");
+        var rest = button.localPosition.y;
+        item.OnHitCharacter(Racers[0].View, Player);
+        Engine.Step();
+        item.OnExitCharacter(Racers[0].View, Player);
+        Engine.RunSeconds(3);
+        Assert.False(item.IsPressedButton);
+        Assert.DoesNotContain("MAX: show rewarded ad", Output.ToString());
+        Assert.Equal(rest, button.localPosition.y, 3);
+    }
+
+    sealed class TimedEffect : ItemsEffectBase
+    {
+        public int Expired;
+        protected override void OnInitialize() { }
+        protected override void OnInvokeEffect(ItemBase item) { }
+        protected override void OnExpireEffect(ItemBase item) { if (item != null) Expired++; }
+        protected override UniTask EffectEndCondition(ItemBase item, CancellationToken token) => UniTask.Delay(500, cancellationToken: token);
+        public void Cancel() => CancelItemEffect();
+    }
+
+    [Fact]
+    public void AnEffectInvokedAgainAfterACancelRunsToItsEnd()
+    {
+        FirstLaunch();
+        var (effect, item) = (new TimedEffect(), Fields[0].GetComponentInChildren<SpeedUpItem>());
+        effect.OnInvokeItemEffect(item);
+        effect.Cancel();
+        effect.OnInvokeItemEffect(item);
+        Engine.RunSeconds(1);
+        Assert.Equal(1, effect.Expired);
     }
 
     /// <summary>Stage 2 started: its first field holds the needle trap StageManager places.</summary>

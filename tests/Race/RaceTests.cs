@@ -42,6 +42,7 @@ public class RaceTests : GameTest
         Assert.All(Fields.Zip(Fields.Skip(1)), p => Assert.Equal(p.First.getWayPoint[1].transform.position, p.Second.getWayPoint[0].transform.position));
         Assert.All(Fields.Zip(Fields.Skip(1)), p => Assert.Equal(p.First.MaxZ, p.Second.MinZ, 3));
         Assert.All(Fields, f => Assert.True(f.BlockList.Count > 0 && f.BlockList.All(b => b.IsActive && f.Contains(b.transform.position))));
+        Assert.All(Fields, f => Assert.True(f.Contains(f.GetRandomPosition())));
         Assert.Equal(Fields[2].MaxZ, Assert.IsType<NormalGoalGimmick>(StageManager.Instance.GoalGimmick).transform.position.z, 3);
         Assert.Equal(new[] { "Player", "Npc2", "Npc3" }, Racers.Select(r => r.name));
         Assert.All(Racers, r => Assert.True(r.Model.CurrentField == Fields[0] && Fields[0].Contains(r.transform.position)));
@@ -66,6 +67,30 @@ public class RaceTests : GameTest
         RunUntil(() => player.CurrentField == Fields[2], 5);
         Assert.Equal("2/3", Text("InGame/_view/_stageProgressText"));
         Assert.Equal(body.position.z - 10f, Find("CameraManager/_playingCam").transform.position.z, 1);
+        // Back from the goal camera, the playing camera shows again.
+        CameraManager.Instance.SetGoalCam(body);
+        CameraManager.Instance.SetPlayingCam(body);
+        Assert.True(CameraManager.Instance.FollowCamera.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void HideBlocksTakesARacersOwnBlocksAndANearBlockIsTheRacersOwn()
+    {
+        FirstLaunch();
+        var player = Racers[0].Model;
+        var pos = Racers[0].transform.position;
+        // With no blocks of the racer on the field, its own position is the answer.
+        Assert.Equal(pos, BlockManager.Instance.GetNearBlockPosition(Fields[0], 1099, pos, 0, 10));
+        // Racer 1099's blocks are tagged 99, seven for each of its blocks.
+        player.CharacterID = 1099;
+        player.IncreaseBlockCount();
+        BlockManager.Instance.CreateBlocks(0);
+        var own = Fields[0].BlockList.Where(b => b.CharacterID == 99).ToList();
+        Assert.Equal(7, own.Count);
+        BlockManager.Instance.HideBlocks(player.Status.CharacterId, 0);
+        Engine.RunSeconds(2);
+        Assert.All(own, b => Assert.False(b.IsActive));
+        Assert.All(Fields[0].BlockList.Where(b => b.CharacterID == 0), b => Assert.True(b.IsActive));
     }
 
     [Fact]

@@ -120,6 +120,45 @@ public class RideTestsA : GameTest
         Assert.Equal(Fields[1], Player.CurrentField);
     }
 
+    [Fact]
+    public void AMowerStepsAgainAfterAStepEndsAndAForcedClearRunsItToItsEndMarkerOnce()
+    {
+        var mower = Add<MowingGimmick>("Mower");
+        mower.transform.position = new Vector3(0f, 0f, 50f);
+        mower.SawTransform.localPosition = new Vector3(0f, 0f, 0.5f);
+        mower.MowingEndTransform.localPosition = new Vector3(0f, 0f, 30f);
+        mower.LastObstacleWall.transform.localPosition = new Vector3(0f, 0f, 25f);
+        var (machine, completed) = (mower.MowingMachineryTransform, 0);
+        mower.CompleteAction = () => completed++;
+        typeof(MowingGimmick).GetProperty(nameof(MowingGimmick.MaxPosZ)).SetValue(mower, 100f);
+        // A step that ended (and so was killed) lets the next one start.
+        mower.MoveMowingMachinery();
+        Engine.RunSeconds(10.5f);
+        Assert.Equal(60f, machine.position.z, 2);
+        mower.MoveMowingMachinery();
+        Engine.RunSeconds(1);
+        Assert.Equal(61f, machine.position.z, 1);
+        // A forced clear runs the machine on to its end marker, and completes once.
+        mower.OnForcedClear();
+        Engine.RunSeconds(12);
+        Assert.Equal(mower.MowingEndTransform.position.z, machine.position.z, 2);
+        Assert.Equal(1, completed);
+    }
+
+    [Fact]
+    public void AWallUnderAMovedRootSinksStraightDown()
+    {
+        var root = new GameObject("Root").transform;
+        root.position = new Vector3(5f, 2f, 30f);
+        var wall = Add<ObstacleWall>("Wall");
+        wall.transform.SetParent(root, false);
+        var start = wall.transform.position;
+        wall.Destruction();
+        Engine.RunSeconds(6);
+        var end = wall.transform.position;
+        Assert.Equal((start.x, start.y - 50f, start.z), (end.x, end.y, end.z));
+    }
+
     sealed class NextFieldProbe : BaseState
     {
         public void Next() => EnterNextField();

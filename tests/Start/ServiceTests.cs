@@ -40,6 +40,17 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
+    public void WithMoreThanTenNormalStagesEachCanBeDrawnAndBoostStagesNone()
+    {
+        Start();
+        var all = (System.Collections.Generic.List<StageDTO>)GameService.Database.Stages;
+        all.AddRange(Enumerable.Range(101, 11).Select(id => new StageDTO { Id = id }));
+        var drawn = Enumerable.Range(0, 300).Select(_ => new StageService().GetUnlockStageDTOByOrder(new StageOrderDTO { Type = 2 })).ToList();
+        Assert.Contains(drawn, s => s.Id == 111);
+        Assert.DoesNotContain(drawn, s => s.BoostType > 0);
+    }
+
+    [Fact]
     public void DailyCountersResetOnANewDateAndCountUpTheSameDay()
     {
         Start();
