@@ -114,9 +114,15 @@ public class AdService
 
     public void ShowFullScreenAd(Action callback = null)
     {
-        // The same callback is passed as success, failure and will-show, so it can run more than
-        // once for a single request.
-        this.ShowFullScreenAd(callback, callback, callback);
+        // The callback runs once for a request: at the first of success, close or failure.
+        var isCalled = false;
+        Action once = () =>
+        {
+            if (isCalled) return;
+            isCalled = true;
+            callback?.Invoke();
+        };
+        this.ShowFullScreenAd(once, once);
     }
 
     /// <summary>
@@ -153,14 +159,25 @@ public class AdService
         }
         else
         {
-            // When no rewarded ad is ready, a load is requested and onFailed runs after
-            // Define.VideoAdTimeOutSeconds, even if the ad loads before then.
+            // When no rewarded ad is ready, a load is requested: the ad shows once it has loaded,
+            // and onFailed runs if it has not loaded within Define.VideoAdTimeOutSeconds.
             MaxSdk.LoadRewardedAd(this.GetSdkId(Define.SdkIdVideoAdMax));
+            IDisposable timeout = null;
+            Action<string, MaxSdkBase.AdInfo> onLoaded = null;
+            onLoaded = (adUnitId, adInfo) =>
+            {
+                if (adUnitId != this.GetSdkId(Define.SdkIdVideoAdMax)) return;
+                MaxSdkCallbacks.Rewarded.OnAdLoadedEvent -= onLoaded;
+                timeout.Dispose();
+                this.ShowRewardVideoAd(onSuccess, onFailed, onWillShow);
+            };
+            MaxSdkCallbacks.Rewarded.OnAdLoadedEvent += onLoaded;
             // Only the latest timer is kept in the field; calling again overwrites it without
             // disposing the earlier one.
-            this._timeoutDisposable = Observable.Timer(TimeSpan.FromSeconds(Define.VideoAdTimeOutSeconds))
+            this._timeoutDisposable = timeout = Observable.Timer(TimeSpan.FromSeconds(Define.VideoAdTimeOutSeconds))
                 .Subscribe(_ =>
                 {
+                    MaxSdkCallbacks.Rewarded.OnAdLoadedEvent -= onLoaded;
                     onFailed();
                 });
         }

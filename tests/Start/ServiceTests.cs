@@ -54,7 +54,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void RewardVideoPaysWhenReadyAndFailsAfterTheTimeoutWhenNot()
+    public void RewardVideoPaysWhenReadyAndShowsOnceLoadedWhenNot()
     {
         Start();
         var ads = GRGameManager.Instance.AdService;
@@ -62,13 +62,19 @@ public class ServiceTests : GameTest
         ads.ShowFullScreenAd(() => result = "reward", () => result = "failed");
         Engine.Step();
         Assert.Equal("reward", result);
-        // the next video is still loading
+        // the next video is still loading: it shows once loaded, and the timeout fails nothing
         result = null;
         ads.ShowFullScreenAd(() => result = "reward", () => result = "failed");
-        Engine.RunSeconds(4.9f);
         Assert.Null(result);
-        Engine.RunSeconds(0.2f);
-        Assert.Equal("failed", result);
+        Engine.RunSeconds(0.1f);
+        Assert.Equal("reward", result);
+        Engine.RunSeconds(5.1f);
+        Assert.Equal("reward", result);
+        // a single callback runs once for the ad, not at its show, reward and close
+        var calls = 0;
+        ads.ShowFullScreenAd(() => calls++);
+        Engine.RunSeconds(1);
+        Assert.Equal(1, calls);
     }
 
     [Fact]
