@@ -131,12 +131,8 @@ public class ClearPanel : MonoBehaviour
         });
         _nextBtn.onClick.AddListener(() =>
         {
-            // Once the reward is granted, the auto-next timer is cancelled so NextAction does not
-            // run a second time.
-            if (_isRewarded)
-            {
-                _autoNextStream.Dispose();
-            }
+            // The auto-next timer is cancelled so NextAction does not run a second time.
+            _autoNextStream.Dispose();
 
             // Before the reward is granted, a press still invokes NextAction but leaves the button
             // non-interactable.
@@ -180,7 +176,7 @@ public class ClearPanel : MonoBehaviour
             {
                 _bonusRouletteParentTrn.GetChild(i).GetComponent<RectTransform>()
                     .localEulerAngles = new Vector3(0, 0, -30 * i);
-                _bonusRouletteParentTrn.GetChild(5 - i).GetComponent<RectTransform>()
+                _bonusRouletteParentTrn.GetChild((6 - i) % 6).GetComponent<RectTransform>()
                     .localEulerAngles = new Vector3(0, 0, 30 * i);
                 continue;
             }

@@ -18,7 +18,8 @@ public class HomeRewardBtn : MonoBehaviour
     
     private Vector3 _loadingRot;
     private IDisposable _loadingDisposable;
-    private bool _isReadyReward;
+    // Unset until the first check, so that check shows its state whichever it is.
+    private bool? _isReadyReward;
 
     public Action BoostStartAction { get; set; }
     
@@ -40,7 +41,7 @@ public class HomeRewardBtn : MonoBehaviour
         
         _rewardBtn.OnClickAsObservable().Subscribe(_ =>
         {
-            if (_isReadyReward == false)
+            if (_isReadyReward != true)
             {
                 InGameManager.Instance.StartBoost();
                 BoostStartAction?.Invoke();
@@ -86,13 +87,14 @@ public class HomeRewardBtn : MonoBehaviour
             _loadingImageTrn.gameObject.SetActive(true);
             
             // Spins the loading image 1.5 degrees per frame, so at 60 fps it turns about 90
-            // degrees a second; disposed when the reward becomes ready.
+            // degrees a second; disposed when the reward becomes ready or the button is destroyed.
             _loadingDisposable = Observable.EveryUpdate()
                 .Subscribe(_ =>
                 {
                     _loadingRot -= new Vector3(0, 0, 1.5f);
                     _loadingImageTrn.localEulerAngles = _loadingRot;
-                });
+                })
+                .AddTo(this);
         }
         else
         {

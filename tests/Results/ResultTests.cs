@@ -69,6 +69,23 @@ public class ResultTests : GameTest
     }
 
     [Fact]
+    public void TheRouletteCellsStandMirroredAndNextBeforeTheRewardMovesOnOnce()
+    {
+        StartRace();
+        RunUntil(() => Find(ClearPanelPath).activeSelf, 20);
+        var wheel = Find(ClearPanelPath + "/_bonusRouletteParentTrn").transform;
+        var angles = Enumerable.Range(0, wheel.childCount).Select(i => (MathF.Round(wheel.GetChild(i).localEulerAngles.z) + 360) % 360);
+        Assert.Equal(new[] { 0f, 330f, 300f, 180f, 60f, 30f }, angles);
+        // Next before the reward: the panel's timer does not move on a second time.
+        var nexts = 0;
+        Find(ClearPanelPath).GetComponent<ClearPanel>().NextAction = () => nexts++;
+        Click(ClearPanelPath + "/_nextBtn");
+        // The goal's slow motion (0.6) still runs: the 10 s timer would end within 17 s.
+        Engine.RunSeconds(18);
+        Assert.Equal(1, nexts);
+    }
+
+    [Fact]
     public void GameOverAddCoinAndSkipLevelEachPlayTheAdAndPayOnceThenNextReplays()
     {
         StartRace();
@@ -167,6 +184,25 @@ public class ResultTests : GameTest
         Assert.False(GRGameManager.Instance.StageService.IsBoostStart);
         Assert.False(Find(Home + "/_rewardBtn/_rewardBtn").GetComponent<Button>().interactable);
         Assert.Contains("show rewarded ad", Output.ToString());
+    }
+
+    [Fact]
+    public void TheHomeRewardButtonSpinsWhileTheRewardCountsDownAndStopsWithItsScene()
+    {
+        FirstLaunch();
+        Assert.True(InGameManager.Instance.RemainSecondReward > 0);
+        var spinner = Find(Home + "/_rewardBtn/_loadingImageTrn").transform;
+        Assert.True(spinner.gameObject.activeSelf);
+        Assert.False(Find(Home + "/_rewardBtn/_activeImageTrn").activeSelf);
+        var angle = spinner.localEulerAngles;
+        Engine.Step();
+        Assert.NotEqual(angle, spinner.localEulerAngles);
+        // The main scene reloads: the old button's spinner stops with it.
+        SceneChange.Instance.SingleLoad("Main");
+        Engine.RunSeconds(1);
+        angle = spinner.localEulerAngles;
+        Engine.Step();
+        Assert.Equal(angle, spinner.localEulerAngles);
     }
 
     [Fact]
