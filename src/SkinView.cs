@@ -45,8 +45,8 @@ public class SkinView : MonoBehaviour
 
     private Action<SkinDTO> _changeSkinAction;
     /// <summary>
-    /// The skin passed here is captured by every tab handler, so each later tab click reuses this
-    /// same DTO rather than a current selection.
+    /// The skin passed here shows first; each later tab click acts on the skin the player wears
+    /// then, so a skin chosen since is kept.
     /// </summary>
     public void Init(SkinDTO skin, Action<SkinDTO> changeSkinAction)
     {
@@ -87,6 +87,7 @@ public class SkinView : MonoBehaviour
             objects1.ForEach(view => view.CoinText.text = User.Current.Coin.ToString());
             objects2.ForEach(view => view.CoinText.text = User.Current.Coin.ToString());
         }
+        SkinDTO WornSkin() => GRGameManager.Instance.SkinService.GetSkinDTO(GameService.Player.Info.PlayerSkinId);
         _normalTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                       {
                                                           SoundManager.Instance.Play(AudioName.Picked);
@@ -100,13 +101,13 @@ public class SkinView : MonoBehaviour
                                                               _ = TutorialManager.Instance.TutorialAct7(() => 
                                                                                                          {
                                                                                                              ReduceCoin();
-                                                                                                             UpdateNormalSkinView(skin);
+                                                                                                             UpdateNormalSkinView(WornSkin());
                                                                                                          });
                                                           }
                                                           else
                                                           {
                                                               ReduceCoin();
-                                                              UpdateNormalSkinView(skin);
+                                                              UpdateNormalSkinView(WornSkin());
                                                           }
 
                                                       });
@@ -114,13 +115,13 @@ public class SkinView : MonoBehaviour
         _specialTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                        {
                                                            SoundManager.Instance.Play(AudioName.Picked);
-                                                           UpdateSpecialSkinView(skin);
+                                                           UpdateSpecialSkinView(WornSkin());
                                                        });
         
         _itemTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                     {
                                                         SoundManager.Instance.Play(AudioName.Picked);
-                                                        UpdateItemView(skin);
+                                                        UpdateItemView(WornSkin());
                                                     });
         // Starts on the normal tab, so only its underline is shown.
         _normalUnderOutLine.SetActive(true);

@@ -49,6 +49,9 @@ public class SkinSettingTests : GameTest
         Assert.Equal(50, GameService.Player.Info.Coin);
         Assert.Equal("50", Find(Skins + "/<CoinText>k__BackingField").GetComponent<Text>().text);
         Press(List + "/Ninja/_selectBtn");
+        // Tabs pressed after the choice keep it.
+        Press(Skins + "/_specialTabBtn");
+        Press(Skins + "/_normalTabBtn");
         Press(Skins + "/<BackBtn>k__BackingField");
         Engine.RunSeconds(1);
         Assert.True(Find(Home).activeInHierarchy);
