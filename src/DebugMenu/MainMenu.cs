@@ -1,3 +1,5 @@
+#if DEBUG_MENU
+
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UniRx;
@@ -46,3 +48,4 @@ namespace DebugMenu
         }
     }
 }
+#endif

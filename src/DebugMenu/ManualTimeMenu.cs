@@ -1,3 +1,5 @@
+#if DEBUG_MENU
+
 using System;
 
 namespace DebugMenu
@@ -88,3 +90,4 @@ namespace DebugMenu
         }
     }
 }
+#endif
