@@ -161,7 +161,7 @@ public class InGameView : MonoBehaviour
                 {
                     popup.HideSelf();
                 });
-            }, null,
+            }, () => isOk = true,
             () =>
             {
                 UniTask.Void(async () =>
@@ -210,8 +210,7 @@ public class InGameView : MonoBehaviour
         
         popup.ShowSelf();
         
-        // The coroutine waits until a grant path sets isOk, so it stays here while the popup is
-        // closed with no grant.
+        // The coroutine waits until a grant path or the popup's close sets isOk.
         yield return new WaitUntil(() => { return isOk; });
     }
 

@@ -19,6 +19,7 @@ public class PartnerLinkCell : MonoBehaviour
     /// </summary>
     private void Awake()
     {
+        InputInterval = 0.1f; // 연속 터치 방지
         Bind();
     }
 

@@ -22,8 +22,12 @@ namespace DebugMenu
                     _manualTimeMenu = m;
                 else
                 {
-                    _manualTimeMenu = new GameObject($"{name}_manualMenu").AddComponent<ManualTimeMenu>();
+                    // Made inactive, so its Awake runs once its root is set.
+                    var manualMenu = new GameObject($"{name}_manualMenu");
+                    manualMenu.SetActive(false);
+                    _manualTimeMenu = manualMenu.AddComponent<ManualTimeMenu>();
                     _manualTimeMenu.SetRoot(Root.transform.Find("settable_execution").gameObject);
+                    manualMenu.SetActive(true);
                 }
             }
 
