@@ -1,3 +1,5 @@
+#if DEBUG_MENU
+
 using UnityEngine;
 
 namespace DebugMenu
@@ -140,3 +142,4 @@ namespace DebugMenu
         }
     }
 }
+#endif

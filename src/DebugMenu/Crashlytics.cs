@@ -1,3 +1,5 @@
+#if DEBUG_MENU
+
 using Firebase.Crashlytics;
 
 namespace DebugMenu {
@@ -23,3 +25,4 @@ namespace DebugMenu {
         }
     }
 }
+#endif

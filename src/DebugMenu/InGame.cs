@@ -1,3 +1,5 @@
+#if DEBUG_MENU
+
 using System.Linq;
 using UnityEngine.SceneManagement;
 
@@ -118,3 +120,4 @@ namespace DebugMenu
         }
     }
 }
+#endif

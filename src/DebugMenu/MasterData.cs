@@ -1,3 +1,5 @@
+#if DEBUG_MENU
+
 using Cysharp.Threading.Tasks;
 
 namespace DebugMenu
@@ -63,3 +65,4 @@ namespace DebugMenu
         }
     }
 }
+#endif
