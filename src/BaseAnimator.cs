@@ -78,9 +78,9 @@ public class BaseAnimator : MonoBehaviour
     public IEnumerator PlayCoroutine(string StateName, Action callback = null)
     {
         StateNameValidate(StateName);
-        // Without Update(0) the hash read next may still be the previous state's, so the wait can
-        // measure the wrong state.
+        // Update(0) applies the Play immediately so the hash read next is the new state's.
         Animator.Play(StateName);
+        Animator.Update(0);
         yield return new WaitForAnimation(Animator, GetCurrentNameHash());
         callback?.Invoke();
         AfterEvent?.Invoke();
@@ -88,6 +88,7 @@ public class BaseAnimator : MonoBehaviour
     public IEnumerator PlayCoroutine(string StateName, string LayerName, Action callback = null)
     {
         Animator.Play(LayerName+"."+StateName);
+        Animator.Update(0);
         yield return new WaitForAnimation(Animator, GetCurrentNameHash());
         callback?.Invoke();
         AfterEvent?.Invoke();

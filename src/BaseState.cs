@@ -157,7 +157,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         // An ad break is due once the field count minus AD_TERM reaches the ad count, e.g. with
         // AD_TERM 3 and 2 ads shown it is due from field 5.
-        if(_model.GetCurrentFieldCount - Data.AD_TERM <= _model.GetAdCount || isSkip)
+        if(_model.GetCurrentFieldCount - Data.AD_TERM >= _model.GetAdCount || isSkip)
         {
            _model.IncAdCount();
 
@@ -190,7 +190,8 @@ public partial class BaseState : MonoBehaviour , IState {
                eTiming : gimmick.GetProcessTiming()
             );           
         }
-        else
+        // On the last field there is no next field to change to.
+        else if (nextField != null)
         {
             // 次のフィールドのポジションを取得
             var nextFieldPos = _controller.transform.eulerAngles.y == 180 
@@ -235,7 +236,7 @@ public partial class BaseState : MonoBehaviour , IState {
                var anim = _model.GetAnimator;
                var trans = _model.PossibleCharacter.transform;
 
-               trans.DOLocalMove(new Vector3(0.0f, trans.localPosition.y, nextFieldPos.z + offsetZ), 1f)
+               trans.DOLocalMove(new Vector3(0.0f, 0.0f, offsetZ), 1f)
                   .OnComplete(()=> {                 
                         anim.SetBool("ManGoal",false); 
                    })
@@ -255,15 +256,16 @@ public partial class BaseState : MonoBehaviour , IState {
     protected void EnterAfterGimmick()
     {
         // Same ad spacing rule as in EnterNextField, but without the debug skip.
-        if(_model.GetCurrentFieldCount - Data.AD_TERM <= _model.GetAdCount)
+        if(_model.GetCurrentFieldCount - Data.AD_TERM >= _model.GetAdCount)
         {
            _model.IncAdCount();
 
            AdsFlagAction();
         }
 
-        // EnterNextField checks the ad rule again after the count has been raised here.
-        EnterNextField();
+        // The rest of EnterNextField, without its second ad check.
+        Goal();
+        CM.individualField.NextField();
     }
 
     // ADSフラグチェック
@@ -371,7 +373,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         // 遷移中の場合はローカルポジションyが0.002だけ機動に遅れが発生するため、
         // 遷移している場合はnext、遷移していなければcurrentを見る
-        string ret = animator.IsInTransition(0) ? next.IsName(Data.SKATE_DEFAULT) ? current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T : Data.SKATE_T : current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T;
+        string ret = animator.IsInTransition(0) ? next.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T : current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T;
 
         return ret;
 

@@ -15,6 +15,8 @@ public class BridgeOnlyState : BaseState
     private int _consumeCount;
     private int _maxConsumeCount;
     private float _gimmickStartPosZ;
+    // The unit of Z a plank was last consumed in.
+    private int? _consumedUnit;
     private BridgeOnlyGimmick _gimmick;
 
     public override void Init(StateArguments arg, CharacterStateType type)
@@ -28,6 +30,7 @@ public class BridgeOnlyState : BaseState
         Bind();
         // The plank count restarts on each entry.
         _consumeCount = 0;
+        _consumedUnit = null;
     }
 
     public override void OnUpdate(Vector2 dir)
@@ -149,12 +152,14 @@ public class BridgeOnlyState : BaseState
         }
 
         // The fractional part of Z; within ConsumeDistanceParam of the next whole unit a plank is
-        // consumed, e.g. with 0.1 from 0.9 upward.
+        // consumed, e.g. with 0.1 from 0.9 upward, once for each unit.
         var dist = posZ - (int)posZ;
         
 
         if (1.0f - _consumeDistanceParam < dist)
         {
+            if ((int)posZ == _consumedUnit) return;
+            _consumedUnit = (int)posZ;
             _consumeCount++;
             _gimmick.Consume();
         }
@@ -164,10 +169,11 @@ public class BridgeOnlyState : BaseState
             // yields NaN, which compares unequal to zero.
             var isEven = ((int)posZ % _consumeDistance) == 0;
 
-            if (isEven)
+            if (isEven && (int)posZ != _consumedUnit)
             {
                 if( _consumeDistance != 0 )
                 {
+                  _consumedUnit = (int)posZ;
                   _consumeCount++;
                   _gimmick.Consume();
                 }

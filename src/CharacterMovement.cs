@@ -160,8 +160,8 @@ public class CharacterMovement
         // give no movement.
         if (_controller.enabled && dirToDestination.sqrMagnitude > 0 && movementType == CharacterMovementType.ByNavMeshAgent)
         {
-            var newPos = _transform.position + dirToDestination * (_agent.speed * Time.deltaTime);
-            _controller.SimpleMove(newPos - _transform.position);
+            // SimpleMove takes a per-second velocity and scales it by the frame time itself.
+            _controller.SimpleMove(dirToDestination * _agent.speed);
         }
     }
 

@@ -101,6 +101,8 @@ public class CharacterPresenter : MonoBehaviour
             // The previous state marker is interrupted before the None check, so switching to None
             // clears it without putting up a new one.
             if (_view._playerState != null) _view._playerState.Interrupt();
+            // The TS marker's tilt ends with its state, as the marker has gone back to the pool.
+            _tsTilt?.Dispose();
             
             if (state==CharacterStateType.None)
             {
@@ -130,14 +132,14 @@ public class CharacterPresenter : MonoBehaviour
                 Model._model.Animator.SetBool("TransformationMagic", true);
                 Model.isMagicalGirlStart = true;
                 // The tilt is set again every frame for 0.7 s, after which the marker goes back to
-                // the pool.
-                _view._playerState.transform.localEulerAngles = new Vector3(-26, 0, 0);
+                // the pool, unless the state changes first.
+                if (_view._playerState != null) _view._playerState.transform.localEulerAngles = new Vector3(-26, 0, 0);
 
-                this.UpdateAsObservable()
+                _tsTilt = this.UpdateAsObservable()
                     .TakeUntil(Observable.Timer(TimeSpan.FromSeconds(0.7f)))
                     .Subscribe(_ =>
                     {
-                        _view._playerState.transform.localEulerAngles = new Vector3(-26, 0, 0);
+                        if (_view._playerState != null) _view._playerState.transform.localEulerAngles = new Vector3(-26, 0, 0);
                     }, () =>
                     {
                         ObjectPoolManager.Instance.ReturnObjToPool(_view._playerState);
@@ -219,7 +221,7 @@ public class CharacterPresenter : MonoBehaviour
             Model.OnMove(true);
             Model._characterType = CharacterType.Enemy;
             GlobalEventBus.OnSetAi.OnNext(gameObject);
-        });
+        }).AddTo(this);
         
         Model.OnSkillTimeEnd += () =>
         {
@@ -327,6 +329,7 @@ public class CharacterPresenter : MonoBehaviour
     public CharacterView ElementalCharacterView => _view;
 
     private IState _runningState;
+    private IDisposable _tsTilt;
 
     /// <summary>
     /// The racer's frame: the current state runs with this frame's input; on a change the old

@@ -44,9 +44,10 @@ public class CharacterSpeedUpParticle : MonoBehaviour
     {
         while (true)
         {
-            // The particle is pulled forward to 2 units short of the skin, measured from the
-            // default local Z read in Awake.
-            var dist = Vector3.Distance(_speedUpParticle.transform.position, skinTransform.transform.position) - 2;
+            // The particle is pulled forward to 2 units short of the skin, measured from its
+            // position at the default local Z read in Awake.
+            var defaultPosition = _speedUpParticle.transform.parent.TransformPoint(new Vector3(0, 0, _defaultParticlePositionZ));
+            var dist = Vector3.Distance(defaultPosition, skinTransform.transform.position) - 2;
             _speedUpParticle.transform.localPosition = new Vector3(0, 0, _defaultParticlePositionZ + dist);
             
             await UniTask.NextFrame(token);

@@ -285,6 +285,8 @@ public class CharacterView : MonoBehaviour
             CameraController?.SetPlayingFollow(_activeHeadTransform);
         }
 
+        // The bodies' heads were all hidden above; the active one shows again with its body.
+        _activeHeadTransform.gameObject.SetActive(true);
         // SetNamePosition at the end of this method overwrites this label offset.
         _nameCanvasRtf.localPosition = new Vector3(0, _changeCount4 - 2, 0);
         // The skin rises 0.2 units per level of _changeCount2; level 3 gives 0.6.
@@ -435,7 +437,7 @@ public class CharacterView : MonoBehaviour
     }
     
     /// <summary>
-    /// Heads are hidden along with the bodies, and ChangeModel never turns them back on.
+    /// Heads are hidden along with the bodies; ChangeModel turns the active one back on.
     /// </summary>
     private void AllPlayerDeactive()
     {

@@ -86,9 +86,9 @@ public class DrillState : BaseState
         _consumeDistanceParam = drillPathCreator.path.length / (drillPathCreator.bezierPath.NumSegments * 2.0f);
         var pos = _gimmickStartPosZ;
         // Walks along the path from the gimmick's start Z until the sample point reaches the
-        // character's current Z, so _consumeCount ends as the number of steps already drilled and
-        // _consumeDistance as the matching path distance.
-        while (pos < Transform.localPosition.z)
+        // character's current Z or the path's end, so _consumeCount ends as the number of steps
+        // already drilled and _consumeDistance as the matching path distance.
+        while (pos < Transform.localPosition.z && _consumeDistance < drillPathCreator.path.length)
         {
             _consumeDistance += _consumeDistanceParam;
             pos = drillPathCreator.path.GetPointAtDistance(_consumeDistance, EndOfPathInstruction.Stop).z;

@@ -36,6 +36,7 @@ public class ElevatorState:BaseState
         _consumeDistance = 0;
         _startElLocalPositionY = _gimmick.transform.localPosition.y;
         _panicSpeed = _gimmick.PanicSpeed;
+        _moveElSpeed = moveSpeed;
         // Same half-segment step as the drill path, over NumSegments * 2 steps in total.
         _consumeDistanceParam = dashPathCreator.path.length / (dashPathCreator.bezierPath.NumSegments * 2.0f);
         _maxConsumeCount = dashPathCreator.bezierPath.NumSegments * 2;
@@ -95,10 +96,10 @@ public class ElevatorState:BaseState
         _consumeCount = 1;
 
         _consumeDistanceParam = dashPathCreator.path.length / (dashPathCreator.bezierPath.NumSegments * 2.0f);
-        // Counts steps from the elevator's starting Y up to its current Y; the count starts at 1,
-        // matching OnStart.
+        // Counts steps from the elevator's starting Y up to its current Y or the path's end; the
+        // count starts at 1, matching OnStart.
         var pos = _startElLocalPositionY;
-        while (pos < _gimmick.transform.localPosition.y)
+        while (pos < _gimmick.transform.localPosition.y && _consumeDistance < dashPathCreator.path.length)
         {
             _consumeDistance += _consumeDistanceParam;
             pos = dashPathCreator.path.GetPointAtDistance(_consumeDistance, EndOfPathInstruction.Stop).y;

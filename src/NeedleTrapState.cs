@@ -128,11 +128,10 @@ public class NeedleTrapState : BaseState
     }
     private void OnNeedleTriggerEnter(Collider c) 
     {
-        // The tag checked here is the same collider tag that already matched Goal, so the Main
-        // case applies only if those two names resolve to the same string.
+        // Only Goal-tagged colliders come here (OnGimmickTriggerEnter).
         switch (c.tag)
         {
-            case nameof(Constant.TagName.Main):
+            case nameof(Constant.TagName.Goal):
                 PlayAnimation(Constant.Tag.NEEDLE_WAIT);
                 break;
         }

@@ -123,28 +123,43 @@ public class RideTestsA : GameTest
     sealed class NextFieldProbe : BaseState
     {
         public void Next() => EnterNextField();
+        public void NextAfterGimmick() => EnterAfterGimmick();
+    }
+
+    /// <summary>Seeds Random so that the development build's debug ad skip (3 draws in 10) is not drawn next.</summary>
+    static void NoDebugSkip()
+    {
+        var seed = Enumerable.Range(0, 100).First(n => { UnityEngine.Random.InitState(n); return UnityEngine.Random.Range(0, 10) >= 3; });
+        UnityEngine.Random.InitState(seed);
     }
 
     [Fact]
-    public void EnterNextFieldTakesAnAdBreakOnlyWithinTheAdTermOfTheAdsShown()
+    public void EnterNextFieldTakesAnAdBreakOnceTheAdTermIsPastAndMovesTheRacerToItsGoalOffset()
     {
-        StartRace();
+        // Before the start, so the racer stands still.
+        FirstLaunch();
         Engine.Step();
         var racer = Racers[0];
         var probe = racer.gameObject.AddComponent<NextFieldProbe>();
         probe.Init(new StateArguments(Player, Player.MoveController, racer.GetComponent<CharacterAnimator>(),
             racer.GetComponent<CharacterView>(), racer.GetComponent<UnityEngine.AI.NavMeshAgent>()), CharacterStateType.None);
-        // No field entered, no ad shown: 0 - AD_TERM <= 0, the break is due and counted.
-        probe.Next();
-        Assert.Equal(1, Player.GetAdCount);
-        // AD_TERM + 2 fields further on, one ad shown: not due.
+        // Within the first AD_TERM fields no break is due.
         var fields = Player.GetCurrentFieldCount;
-        for (var i = 0; i < Data.AD_TERM + 2; i++) Player.NextField();
-        // The development build's debug skip (3 draws in 10) must not be drawn.
-        var seed = Enumerable.Range(0, 100).First(n => { UnityEngine.Random.InitState(n); return UnityEngine.Random.Range(0, 10) >= 3; });
-        UnityEngine.Random.InitState(seed);
+        NoDebugSkip();
         probe.Next();
+        Assert.Equal(0, Player.GetAdCount);
+        Assert.Equal(fields + 1, Player.GetCurrentFieldCount);
+        // The goal moves the racer on by the common goal offset (10) from the next field's point.
+        var z = racer.transform.localPosition.z;
+        Engine.RunSeconds(1);
+        Assert.Equal(z + 10, racer.transform.localPosition.z, 1);
+        // Fields past the term: one break after a gimmick, not a second one from EnterNextField's check.
+        for (var i = 0; i < Data.AD_TERM + 1; i++) Player.NextField();
+        probe.NextAfterGimmick();
         Assert.Equal(1, Player.GetAdCount);
-        Assert.Equal(fields + Data.AD_TERM + 3, Player.GetCurrentFieldCount);
+        // On the last field, with no goal gimmick reached, there is no next field to read.
+        Assert.Null(StageManager.Instance.CurrentField.GetNextField());
+        probe.Next();
+        Assert.Same(Fields[^1], StageManager.Instance.CurrentField);
     }
 }

@@ -126,6 +126,13 @@ public class RideTestsB : GameTest
         Engine.RunSeconds(1);
         Assert.Equal(CharacterStateType.BridgeOnly, player.GetCurrentType());
         Assert.Equal(bridge.transform.position.z, Racers[0].transform.position.z, 3);
+        // The goal moved on past the bridge's planks: a plank is laid once a unit of the way, so the
+        // eight run out about eight units on, not in the first few frames.
+        StageManager.Instance.GoalGimmick.transform.position += new Vector3(0, 0, 20);
+        var z = Racers[0].transform.position.z;
+        Drag(60, 0.2f);
+        Assert.False(player.CurrentBridgeOnlyGimmick.IsCompleted);
+        Assert.InRange(player.CurrentBridgeOnlyGimmick.ConsumedCount, 1, Racers[0].transform.position.z - z + 1);
         Drag(60, 1);
         Assert.True(player.CurrentBridgeOnlyGimmick.IsCompleted);
         Assert.True(player.CurrentBridgeOnlyGimmick.ConsumedCount >= new BridgeOnly.BridgeOnlyConfig().ConsumeCount);
