@@ -36,6 +36,11 @@ public class ItemTests : GameTest
         Assert.Equal(5f, RunUntil(() => !Player.IsSpeedUp(), 6), 1);
         Assert.False(Player.IsSpeedUp());
         Assert.Equal(Player.GetMovingSpeed("MOVE_SPEED"), Player._finalSpeed, 3);
+        // The trail has settled 2 units short of its racer, measured from its default point.
+        var trail = Racers[0].transform.Find("_speedUpParticle/_speedUpParticle");
+        var z = trail.localPosition.z;
+        Engine.Step();
+        Assert.Equal(z, trail.localPosition.z, 3);
     }
 
     [Fact]

@@ -46,6 +46,24 @@ public class RaceTests : GameTest
         Assert.Equal(new[] { "Player", "Npc2", "Npc3" }, Racers.Select(r => r.name));
         Assert.All(Racers, r => Assert.True(r.Model.CurrentField == Fields[0] && Fields[0].Contains(r.transform.position)));
         AssertRacers(CharacterStateType.Ready);
+        // Each racer's head label shows with its active head.
+        Assert.All(Racers, r => Assert.True(r.GetComponentsInChildren<RectTransform>(true).Single(t => t.name == "_nameCanvasRtf").gameObject.activeInHierarchy));
+    }
+
+    [Fact]
+    public void ARacerOnceDestroyedNoLongerHearsTheAiEvent()
+    {
+        StartRace();
+        var npc = Racers[1].gameObject;
+        var heard = new List<GameObject>();
+        using var heardAi = UniRx.ObservableExtensions.Subscribe(GlobalEventBus.OnSetAi, heard.Add);
+        UnityEngine.Object.Destroy(npc);
+        Engine.Step();
+        GlobalEventBus.IsAiToPlayer.Value = true;
+        try { GlobalEventBus.OnAiCharacterSetActive.OnNext(UniRx.Unit.Default); }
+        finally { GlobalEventBus.IsAiToPlayer.Value = false; }
+        Assert.Contains(Racers[0].gameObject, heard);
+        Assert.DoesNotContain(npc, heard);
     }
 
     [Fact]
