@@ -143,6 +143,8 @@ public class CharacterPresenter : MonoBehaviour
                     }, () =>
                     {
                         ObjectPoolManager.Instance.ReturnObjToPool(_view._playerState);
+                        // Returned once: the next state change has no marker left to interrupt.
+                        _view._playerState = null;
                     })
                     .AddTo(this);
             }
