@@ -154,11 +154,10 @@ public class BridgeOnlyState : BaseState
         // The fractional part of Z; within ConsumeDistanceParam of the next whole unit a plank is
         // consumed, e.g. with 0.1 from 0.9 upward, once for each unit.
         var dist = posZ - (int)posZ;
-        
+        if ((int)posZ == _consumedUnit) return;
 
         if (1.0f - _consumeDistanceParam < dist)
         {
-            if ((int)posZ == _consumedUnit) return;
             _consumedUnit = (int)posZ;
             _consumeCount++;
             _gimmick.Consume();
@@ -169,7 +168,7 @@ public class BridgeOnlyState : BaseState
             // yields NaN, which compares unequal to zero.
             var isEven = ((int)posZ % _consumeDistance) == 0;
 
-            if (isEven && (int)posZ != _consumedUnit)
+            if (isEven)
             {
                 if( _consumeDistance != 0 )
                 {

@@ -87,7 +87,6 @@ public class SkinView : MonoBehaviour
             objects1.ForEach(view => view.CoinText.text = User.Current.Coin.ToString());
             objects2.ForEach(view => view.CoinText.text = User.Current.Coin.ToString());
         }
-        SkinDTO WornSkin() => GRGameManager.Instance.SkinService.GetSkinDTO(GameService.Player.Info.PlayerSkinId);
         _normalTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                       {
                                                           SoundManager.Instance.Play(AudioName.Picked);
@@ -101,13 +100,13 @@ public class SkinView : MonoBehaviour
                                                               _ = TutorialManager.Instance.TutorialAct7(() => 
                                                                                                          {
                                                                                                              ReduceCoin();
-                                                                                                             UpdateNormalSkinView(WornSkin());
+                                                                                                             UpdateNormalSkinView(SkinManager.Instance.SelectedSkin);
                                                                                                          });
                                                           }
                                                           else
                                                           {
                                                               ReduceCoin();
-                                                              UpdateNormalSkinView(WornSkin());
+                                                              UpdateNormalSkinView(SkinManager.Instance.SelectedSkin);
                                                           }
 
                                                       });
@@ -115,13 +114,13 @@ public class SkinView : MonoBehaviour
         _specialTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                        {
                                                            SoundManager.Instance.Play(AudioName.Picked);
-                                                           UpdateSpecialSkinView(WornSkin());
+                                                           UpdateSpecialSkinView(SkinManager.Instance.SelectedSkin);
                                                        });
         
         _itemTabBtn.OnClickAsObservable().Subscribe(_ =>
                                                     {
                                                         SoundManager.Instance.Play(AudioName.Picked);
-                                                        UpdateItemView(WornSkin());
+                                                        UpdateItemView(SkinManager.Instance.SelectedSkin);
                                                     });
         // Starts on the normal tab, so only its underline is shown.
         _normalUnderOutLine.SetActive(true);
