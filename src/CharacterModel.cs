@@ -366,7 +366,7 @@ public class CharacterModel
     public event System.Action OnSkillTimeEnd;
     public ReactiveProperty<string> CurrentStatus { get; private set; }
     /// <summary>The racer's 3D model: its view.</summary>
-    public CharacterView _model { get; set; }
+    public CharacterView View { get; set; }
     public bool isMagicalGirlStart { get; set; }
     public List<SkinDTO> _currentSkins { get; private set; }
     public ReactiveCollection<StateArguments> Effects { get; private set; }
@@ -403,7 +403,7 @@ public class CharacterModel
     public bool EnterNextFlag { get; set; } = true;
     public ManStateType ManState { get; set; }
     public GameObject PossibleCharacter => MoveController.gameObject;
-    public Animator GetAnimator => _model.AnimationView.Animator;
+    public Animator GetAnimator => View.AnimationView.Animator;
     public CharacterController GetController => MoveController;
     public float GetJumpPower { get; set; }
     public float GetSkateOverTime { get; set; }

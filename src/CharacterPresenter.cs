@@ -120,7 +120,7 @@ public class CharacterPresenter : MonoBehaviour
                 }
             }
             
-            _view._playerState = ObjectPoolManager.Instance.GetObj(ObjectPoolType.CharacterState, _view.Model._model.Center.transform, state);
+            _view._playerState = ObjectPoolManager.Instance.GetObj(ObjectPoolType.CharacterState, _view.Model.View.Center.transform, state);
 
             if (_view._playerState != null)
             {
@@ -129,7 +129,7 @@ public class CharacterPresenter : MonoBehaviour
 
             if (state == CharacterStateType.TS)
             {
-                Model._model.Animator.SetBool("TransformationMagic", true);
+                Model.View.Animator.SetBool("TransformationMagic", true);
                 Model.isMagicalGirlStart = true;
                 // The tilt is set again every frame for 0.7 s, after which the marker goes back to
                 // the pool, unless the state changes first.
@@ -153,11 +153,11 @@ public class CharacterPresenter : MonoBehaviour
         // 0.7 s.
         Model.OnAttacked += count =>
         {
-            Model._model.Animator.SetTrigger("Attacked");
+            Model.View.Animator.SetTrigger("Attacked");
 
             var defeatHealthEffect =
                 ObjectPoolManager.Instance.GetObj(ObjectPoolType.CharacterState,
-                    Model._model.Center.transform, CharacterStateType.None);
+                    Model.View.Center.transform, CharacterStateType.None);
             defeatHealthEffect.transform.localPosition = new Vector3(0f, 2f, 0f);
 
             var text = defeatHealthEffect.GetComponentInChildren<TextMesh>();
@@ -182,10 +182,10 @@ public class CharacterPresenter : MonoBehaviour
         };
         Model.OnJump += count =>
         {
-            Model._model.Animator.SetTrigger("Jump");
+            Model.View.Animator.SetTrigger("Jump");
             // VFXを作る
             var jumpEffect = ObjectPoolManager.Instance.GetObj(ObjectPoolType.JumpEffect,
-                Model._model.Center.transform);
+                Model.View.Center.transform);
 
             this.UpdateAsObservable()
                 .TakeUntil(Observable.Timer(TimeSpan.FromSeconds(0.7f)))
@@ -244,13 +244,13 @@ public class CharacterPresenter : MonoBehaviour
             case CharacterStateType.Invincible:
             case CharacterStateType.MuscleStone:
             {
-                Model._model.Animator.SetBool("EffectInvincible", true);
+                Model.View.Animator.SetBool("EffectInvincible", true);
                 break;
             }
             case CharacterStateType.Magnet:
             {
                 var obj = ObjectPoolManager.Instance.GetObj(ObjectPoolType.Magnet,
-                    Model._model.Center.transform);
+                    Model.View.Center.transform);
                 obj.transform.localPosition = new Vector3(0f, 0.4f, 0f);
                 _view._magnet = obj;
                 break;
@@ -258,7 +258,7 @@ public class CharacterPresenter : MonoBehaviour
             case CharacterStateType.ToyRobot:
             {
                 var obj = ObjectPoolManager.Instance.GetObj(ObjectPoolType.ToyRobot,
-                    Model._model.Center.transform);
+                    Model.View.Center.transform);
                 obj.transform.localPosition = new Vector3(0f, 2.4f, 0f);
                 _view._toyRobot = obj;
                 break;
@@ -281,7 +281,7 @@ public class CharacterPresenter : MonoBehaviour
 
     private void AddItemEffect(StateArguments arg)
     {
-        var obj = ObjectPoolManager.Instance.GetObj(ObjectPoolType.ItemGetEffect, Model._model.Center.transform);
+        var obj = ObjectPoolManager.Instance.GetObj(ObjectPoolType.ItemGetEffect, Model.View.Center.transform);
 
         // The tween is set up before the start scale, and grows the effect from 0.5 to 4 over 5 s
         // before returning it to the pool.
@@ -302,7 +302,7 @@ public class CharacterPresenter : MonoBehaviour
         if (Model._health.Value == 0 && Model._awaken.Value == 0)
         {
             Model.CurrentStatus.Value = CharacterStateType.Default.ToString();
-            Model._model.Animator.SetTrigger("Default");
+            Model.View.Animator.SetTrigger("Default");
             return;
         }
         
@@ -317,13 +317,13 @@ public class CharacterPresenter : MonoBehaviour
         if (Model._health.Value == 2 && Random.Range(0f, 1f) < 0.5f)
         {
             Model.CurrentStatus.Value = CharacterStateType.Weak.ToString();
-            Model._model.Animator.SetTrigger("ToWeak");
+            Model.View.Animator.SetTrigger("ToWeak");
         }
 
         if (Model._health.Value == 0 && Model._awaken.Value == 3)
         {
             Model.CurrentStatus.Value = CharacterStateType.Fever.ToString();
-            Model._model.Animator.SetTrigger("ToFever");
+            Model.View.Animator.SetTrigger("ToFever");
         }
     }
 

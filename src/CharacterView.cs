@@ -493,7 +493,7 @@ public class CharacterView : MonoBehaviour
     public void Initialize(CharacterModel model)
     {
         Model = model;
-        model._model = this;
+        model.View = this;
         Skin = GetComponentInChildren<CharacterSkin>();
         Init(model.CharacterID, model.CharacterName);
         // NPC ids may overlap the player id: the model says which racer is the player.

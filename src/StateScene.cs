@@ -70,12 +70,12 @@ public class StateScene
 
     public void ClearJumpAnimation()
     {
-        _state.Model._model.AnimationView.Play("ClearJump");
+        _state.Model.View.AnimationView.Play("ClearJump");
     }
 
     public void HighClearJumpAnimation()
     {
-        _state.Model._model.AnimationView.Play("HighClearJump");
+        _state.Model.View.AnimationView.Play("HighClearJump");
     }
 
     // ---- The ride states' names for the racer, its ride and the race scene ----
