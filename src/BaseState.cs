@@ -452,7 +452,6 @@ public partial class BaseState : MonoBehaviour , IState {
 
     public CharacterModel Model => _model;
     public Transform RacerTransform => _transform;
-    protected CharacterAnimator state => _animator;
     protected CharacterView view => _view;
     protected Animator mAnimator => _animator.Animator;
     protected Transform Transform => _transform;

@@ -75,7 +75,7 @@ public class CharacterAnimator : MonoBehaviour
     }
 
     /// <summary>The movement of the racer this animator belongs to.</summary>
-    public CharacterMovement GetFirstAnimatorMovement()
+    public CharacterMovement GetMovement()
     {
         return GetComponent<CharacterPresenter>().Model._movement;
     }

@@ -48,7 +48,7 @@ public class NeedleTrapState : BaseState
         // state must always leave through OnEnd.
         StageConductor.instance.SnowBehaviour.StopRotate();
 
-        _movement = state.GetFirstAnimatorMovement();
+        _movement = _animator.GetMovement();
 
         // Both flags are reset on every entry so that values from an earlier trap run do not carry
         // over.
@@ -61,7 +61,7 @@ public class NeedleTrapState : BaseState
         // the first update.
         _prevPos = StageConductor.instance.MainCharacter.transform.position;
         // ブレンドツリーのmovingSpeedを３にする
-        state.SetFloat("MovingSpeed", 3);
+        _animator.SetFloat("MovingSpeed", 3);
 
         // The snow is snapped to the character's z, and its x and y come from the movement's snow
         // point, so the catch-up distance starts from the character.
@@ -74,9 +74,9 @@ public class NeedleTrapState : BaseState
 
     public override void OnUpdate(Vector2 dir)
     {
-        // The base state is updated before the distance check, so the check sees this frame's snow
+        // The animator is updated before the distance check, so the check sees this frame's snow
         // point.
-        state.OnUpdate(dir);
+        _animator.OnUpdate(dir);
 
         CountSnowDistance();
 
@@ -106,13 +106,13 @@ public class NeedleTrapState : BaseState
     {
         // Every trigger enter is routed through OnGimmickTriggerEnter, and only Goal-tagged
         // colliders go any further.
-        state.OnTriggerEnterAsObservable()
+        _animator.OnTriggerEnterAsObservable()
             .Subscribe(x =>
             {
                 OnGimmickTriggerEnter(x);
             });
         // Leaving the trap's ground returns the racer to running.
-        state.OnTriggerExitAsObservable()
+        _animator.OnTriggerExitAsObservable()
             .Where(_ => IsCurrentType())
             .Subscribe(x => OnNeedleTriggerExit<NeedleTrapItem>(x));
     }
@@ -166,7 +166,7 @@ public class NeedleTrapState : BaseState
 
             });
             // 変形を解除する
-            state.SetBool("IsPlay", true);
+            _animator.SetBool("IsPlay", true);
             return;
         }
     }

@@ -31,7 +31,7 @@ public class NormalState : BaseState
         // 雪の入り口も針に変形だからスノーを回転を止める
         StageConductor.instance.SnowBehaviour.StopRotate();
 
-        _movement = state.GetFirstAnimatorMovement();
+        _movement = _animator.GetMovement();
         // animatorをＴポーズで入るようにする
         PlayAnimation(Constant.Tag.IDLE);
 
@@ -39,16 +39,16 @@ public class NormalState : BaseState
         // span the jump from the last state's position.
         _prevPos = StageConductor.instance.MainCharacter.transform.position;
         // ブレンドツリーのmovingSpeedを１にする
-        state.SetFloat("MovingSpeed", 1);
+        _animator.SetFloat("MovingSpeed", 1);
 
         // スノーの初期位置を利用してxを決める
         StageConductor.instance.SnowBehaviour.transform.position = new Vector3(_movement.InitSnowPointX, _movement.SnowPoint.transform.position.y, StageConductor.instance.MainCharacter.transform.position.z);
 
         // シネマシーンの座標もプレイヤーの座標合わせる
         StageConductor.instance.VirtualCamera.transform.position = new Vector3(0, StageConductor.instance.MainCharacter.transform.position.y, 0);
-        // The base state is updated once with no input, so it is refreshed before the first
+        // The animator is updated once with no input, so it is refreshed before the first
         // frame's input arrives.
-        state.OnUpdate(Vector2.zero);
+        _animator.OnUpdate(Vector2.zero);
 
     }
 
@@ -72,7 +72,7 @@ public class NormalState : BaseState
             Animate(dir);
             Move(dir);
         }
-        state.OnUpdate(dir);
+        _animator.OnUpdate(dir);
     }
 
     public override void OnEnd()
@@ -80,7 +80,7 @@ public class NormalState : BaseState
     }
     private void Bind()
     {
-        state.OnTriggerEnterAsObservable()
+        _animator.OnTriggerEnterAsObservable()
             .Subscribe(x =>
             {
                 OnGimmickTriggerEnter(x);
@@ -133,12 +133,12 @@ public class NormalState : BaseState
         {
             // Tポーズ状態にする
             PlayAnimation(Constant.Tag.IDLE);
-            state.SetFloat("MovingSpeed", 0);
+            _animator.SetFloat("MovingSpeed", 0);
             return;
         }
 
         PlayAnimation(Constant.Tag.RUNDY);
-        state.SetFloat("MovingSpeed", 1);
+        _animator.SetFloat("MovingSpeed", 1);
     }
 
     private void Move(Vector2 dir)
