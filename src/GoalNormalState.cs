@@ -31,7 +31,7 @@ public class GoalNormalState : BaseState
         CreateClearEffect();
         // The max-speed cut-in is chosen only when isMax is set; otherwise the best-speed cut-in
         // plays.
-        var bestSpeedCutIn = isMax ? AnimName.SPDMAX_HYPHEN_CUTIN.GetDepertuatedEnum() : AnimName.BESTSPD_CUTIN.GetDepertuatedEnum();
+        var bestSpeedCutIn = isMax ? AnimName.SPDMAX_HYPHEN_CUTIN.GetStateName() : AnimName.BESTSPD_CUTIN.GetStateName();
         AnimatorManager.Instance.Show(AnimatorType.CutIn, bestSpeedCutIn).GetAnimationLength();
     }
 
@@ -59,8 +59,8 @@ public class GoalNormalState : BaseState
     {
         // Eases time scale to 0.6 over half a second while the goal cut-in and result screen open.
         DOVirtual.Float(Time.timeScale, 0.6f, 0.5f, val => Time.timeScale = val).SetLink(gameObject);
-        var animlength = AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetDepertuatedEnum()).GetAnimationLength();
-        AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetDepertuatedEnum());
+        var animlength = AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetStateName()).GetAnimationLength();
+        AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetStateName());
     }
 
     private void CreateClearEffect()

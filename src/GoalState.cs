@@ -28,8 +28,8 @@ public class GoalState : BaseState
         CreateClearEffect();
         await UniTask.Delay(1360);
         SoundManager.Instance.Play(AudioName.SE_GOAL_NORMAL);
-        await AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetDepertuatedEnum()).GetAnimationLength();
-        AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetDepertuatedEnum());
+        await AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetStateName()).GetAnimationLength();
+        AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetStateName());
         DOVirtual.Float(Time.timeScale, 0.6f, 0.5f, val => Time.timeScale = val).SetLink(gameObject);
         // Time is slowed to 0.6 and the character switches to special idle once the result screen
         // is shown.

@@ -10,7 +10,7 @@ namespace Game.Util
     public static class AnimNameExtensions
     {
         /// <summary>The animator state name of the enum value (GOAL_GAME, SPDMAX-CUTIN, ...).</summary>
-        public static string GetDepertuatedEnum(this AnimName name)
+        public static string GetStateName(this AnimName name)
         {
             return name.ToString().Replace("_HYPHEN_", "-");
         }
