@@ -24,14 +24,14 @@ public partial class WaitForAnimation : CustomYieldInstruction
         {
             var info = m_animator.GetNextAnimatorStateInfo(m_layerNo);
             var nextHash = m_animator.GetNextAnimatorStateInfo(m_layerNo).fullPathHash;
-            bool att = m_animator.IsInTransition(m_layerNo);
-            bool att2 = att && nextHash != m_lastStateHash;
+            bool inTransition = m_animator.IsInTransition(m_layerNo);
+            bool toOtherState = inTransition && nextHash != m_lastStateHash;
             // Keeps waiting while a looping state's normalized time is under its length minus
             // 0.01.
-            bool att3 = info.loop && (info.normalizedTime < info.length - 0.01);
-            // Any transition on the layer keeps waiting, so att alone decides whenever att2 would
-            // be true.
-            return att3 || att2 || att;
+            bool loopPlaying = info.loop && (info.normalizedTime < info.length - 0.01);
+            // Any transition on the layer keeps waiting, so inTransition alone decides whenever
+            // toOtherState would be true.
+            return loopPlaying || toOtherState || inTransition;
         }
     }
 }
