@@ -215,10 +215,9 @@ public class CharacterView : MonoBehaviour
         }
         if (count == 0)
         {
-            int num = 0;
-            _changeCount2 = num;
-            _changeCount3 = num;
-            _changeCount4 = num;
+            _changeCount2 = 0;
+            _changeCount3 = 0;
+            _changeCount4 = 0;
             AllPlayerDeactive();
             _player1.SetActive(true);
             _activeHeadParentTransform = _head1ParentTransform;
@@ -231,9 +230,8 @@ public class CharacterView : MonoBehaviour
         }
         else if (count == 1)
         {
-            int num = 0;
-            _changeCount3 = num;
-            _changeCount4 = num;
+            _changeCount3 = 0;
+            _changeCount4 = 0;
             _changeCount2 += 1;
             AllPlayerDeactive();
             _player2.SetActive(true);
@@ -246,8 +244,7 @@ public class CharacterView : MonoBehaviour
         }
         else if (count == 2)
         {
-            int num = 0;
-            _changeCount4 = num;
+            _changeCount4 = 0;
             _changeCount3 += 1;
             AllPlayerDeactive();
             _player3.SetActive(true);
@@ -290,7 +287,7 @@ public class CharacterView : MonoBehaviour
         // SetNamePosition at the end of this method overwrites this label offset.
         _nameCanvasRtf.localPosition = new Vector3(0, _changeCount4 - 2, 0);
         // The skin rises 0.2 units per level of _changeCount2; level 3 gives 0.6.
-        Skin.transform.localPosition = new Vector3(0, ((float)_changeCount2 * 0.2f), 0); 
+        Skin.transform.localPosition = new Vector3(0, (_changeCount2 * 0.2f), 0); 
         ChangeSkinScale(_changeCount2);
 
         // The head is re-centred only outside the plug sequence, so a running plug animation keeps
