@@ -318,7 +318,7 @@ public partial class BaseState : MonoBehaviour , IState {
         var x_distance = UnityEngine.Random.Range(10f,20f);
         var z_distance = UnityEngine.Random.Range(10f,30f);
 
-        var flag = (UnityEngine.Random.Range(0,2) == 0) ? true : false;
+        var flag = UnityEngine.Random.Range(0,2) == 0;
 
         var middlePos = _model.PossibleCharacter.transform.position;
 
@@ -373,9 +373,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         // 遷移中の場合はローカルポジションyが0.002だけ機動に遅れが発生するため、
         // 遷移している場合はnext、遷移していなければcurrentを見る
-        string ret = animator.IsInTransition(0) ? next.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T : current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T;
-
-        return ret;
+        return animator.IsInTransition(0) ? next.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T : current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T;
 
     }
 

@@ -46,8 +46,7 @@ public class CharacterModel
     public bool IsSpeedUp() 
     {
         // Speed-up is true while the speed-up effect runs.
-        bool isSpeedUp = _itemDic.TryGetValue(ItemType.SpeedUp, out var effect) && ((SpeedUpItemEffect)effect).IsSpeedUp;
-        return isSpeedUp;
+        return _itemDic.TryGetValue(ItemType.SpeedUp, out var effect) && ((SpeedUpItemEffect)effect).IsSpeedUp;
     }
 
     public void SetLimitBlockCount()
@@ -171,8 +170,7 @@ public class CharacterModel
     {
         // Unlike GetMovingSpeed, this skips the field-level rate, so ride and obstacle speeds come
         // straight from master data.
-        var defaultMovingSpeed = GRGameManager.Instance.ParameterService.GetParam(paramKey);
-        return defaultMovingSpeed;
+        return GRGameManager.Instance.ParameterService.GetParam(paramKey);
     }
 
     /// <summary>

@@ -271,8 +271,7 @@ public class CharacterPresenter : MonoBehaviour
             // A state with no case here is logged as an error and gets no visual.
             default:
             {
-                var a = $"no {effect.ToString()}";
-                Debug.LogError(a);
+                Debug.LogError($"no {effect}");
                 break;
             }
         }
