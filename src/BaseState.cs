@@ -186,7 +186,7 @@ public partial class BaseState : MonoBehaviour , IState {
             //次のフィールドに入る
             _model.EnterNextField( 
                field, 
-               nextField != null ? nextField.transform : _model.PossibleCharacter.transform,
+               nextField != null ? nextField.transform : _model.CharacterObject.transform,
                eTiming : gimmick.GetProcessTiming()
             );           
         }
@@ -203,8 +203,8 @@ public partial class BaseState : MonoBehaviour , IState {
 
             // The character is reparented to the current field first so the local position set
             // next is measured in that field's space.
-            _model.PossibleCharacter.transform.parent = field.transform;         
-            _model.PossibleCharacter.transform.localPosition = nextFieldPos;
+            _model.CharacterObject.transform.parent = field.transform;         
+            _model.CharacterObject.transform.localPosition = nextFieldPos;
 
 
             var offsetZ = 0;
@@ -234,7 +234,7 @@ public partial class BaseState : MonoBehaviour , IState {
             if( offsetZ != 0 )
             {
                var anim = _model.GetAnimator;
-               var trans = _model.PossibleCharacter.transform;
+               var trans = _model.CharacterObject.transform;
 
                trans.DOLocalMove(new Vector3(0.0f, 0.0f, offsetZ), 1f)
                   .OnComplete(()=> {                 
@@ -277,8 +277,8 @@ public partial class BaseState : MonoBehaviour , IState {
 
        _model.EnterNextFlag = false;
 
-       var pos = _model.PossibleCharacter.transform.position;
-       var rot = _model.PossibleCharacter.transform.rotation;
+       var pos = _model.CharacterObject.transform.position;
+       var rot = _model.CharacterObject.transform.rotation;
 
        var currentField = CM.individualField;
        var nextField = CM.individualField.GetNextField();
@@ -308,8 +308,8 @@ public partial class BaseState : MonoBehaviour , IState {
        ShowCoinEffect();
 
        // 位置と方向の修正
-       _model.PossibleCharacter.transform.position = pos;
-       _model.PossibleCharacter.transform.rotation = rot;
+       _model.CharacterObject.transform.position = pos;
+       _model.CharacterObject.transform.rotation = rot;
     }
 
     // コインエフェクト生成
@@ -320,7 +320,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         var flag = UnityEngine.Random.Range(0,2) == 0;
 
-        var middlePos = _model.PossibleCharacter.transform.position;
+        var middlePos = _model.CharacterObject.transform.position;
 
         middlePos.z += flag ? z_distance : -z_distance;
 
@@ -381,7 +381,7 @@ public partial class BaseState : MonoBehaviour , IState {
     protected async UniTask EnterBlock(Block block)
     {
        var controller = _model.GetController;
-       var trans = _model.PossibleCharacter.transform;
+       var trans = _model.CharacterObject.transform;
        
 
        var anim = _model.GetAnimator;

@@ -400,7 +400,7 @@ public class CharacterModel
     }
     public bool EnterNextFlag { get; set; } = true;
     public ManStateType ManState { get; set; }
-    public GameObject PossibleCharacter => MoveController.gameObject;
+    public GameObject CharacterObject => MoveController.gameObject;
     public Animator GetAnimator => View.AnimationView.Animator;
     public CharacterController GetController => MoveController;
     public float GetJumpPower { get; set; }
@@ -416,7 +416,7 @@ public class CharacterModel
     /// <summary>The racer enters the next field through the goal of field, toward target.</summary>
     public void EnterNextField(Field field, Transform target, int eTiming)
     {
-        PossibleCharacter.transform.position = target.position;
+        CharacterObject.transform.position = target.position;
         GetCurrentFieldCount++;
     }
 

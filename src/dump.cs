@@ -76,7 +76,7 @@ public class BaseAfterGimmick : MonoBehaviour
 		Init(rider.CharacterID);
 		if (CarryTime > 0f)
 		{
-			rider.PossibleCharacter.transform.DOMoveZ(EndTransform.position.z, CarryTime).SetEase(Ease.Linear).SetLink(gameObject);
+			rider.CharacterObject.transform.DOMoveZ(EndTransform.position.z, CarryTime).SetEase(Ease.Linear).SetLink(gameObject);
 		}
 	}
 
@@ -85,7 +85,7 @@ public class BaseAfterGimmick : MonoBehaviour
 	{
 		foreach (var rider in _riders.ToArray())
 		{
-			var trn = rider.PossibleCharacter.transform;
+			var trn = rider.CharacterObject.transform;
 			if (rider.IsEnd || rider.GetCurrentType() == CharacterStateType.Normal)
 			{
 				_riders.Remove(rider);
@@ -155,7 +155,7 @@ public class Gondora : BaseAfterGimmick
 	public Gondora PlayerStatus => this;
 	public Gondora Carrier => this;
 	public float MoveSpeed => Rider._finalSpeed;
-	public CharacterAnimator Animator => Rider.PossibleCharacter.GetComponent<CharacterAnimator>();
+	public CharacterAnimator Animator => Rider.CharacterObject.GetComponent<CharacterAnimator>();
 
 	/// <summary>The rider boards: the enter door closes behind it and it stands in the box.</summary>
 	public void Bind(Action<Collider> onEnter)
