@@ -102,10 +102,10 @@ public class ShipState : BaseState
         var nowDis = vec.magnitude;
         // Progress runs from 0 at the start to 1 at the target. It goes negative if the ship
         // drifts farther away than where it started.
-        var dist = (nowDis / _makeDistance - 1) * -1;
+        var progress = (nowDis / _makeDistance - 1) * -1;
 
         // Speed rises linearly from min toward max as the ship nears the target.
-        var speed = _minShipMoveSpeed + (dist * (_maxShipMoveSpeed - _minShipMoveSpeed));
+        var speed = _minShipMoveSpeed + (progress * (_maxShipMoveSpeed - _minShipMoveSpeed));
 
         arg.Controller.Move(vec.normalized * speed * Time.deltaTime * _gimmick.Speed);
         arg.View.TurnView(body);
