@@ -326,8 +326,8 @@ public class CharacterModel
 
     public CharacterMovement _movement { get; set; }
     public float _gimmickSpeedRate { get; set; } = 1f;
-    public PathCreator _splineContainer { get; set; }
-    public NavMeshSurface moveBasedOnNavMesh { get; set; }
+    public PathCreator PathCreator { get; set; }
+    public NavMeshSurface NavMeshSurface { get; set; }
     /// <summary>Running speed from master data; NPCs run at the NPC rate of it, the player at the boost's rate while boosted, a speed-up at the item rate.</summary>
     public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : GRGameManager.Instance.ParameterService.GetParam("NpcSpeedRate"))
         * (IsSpeedUp() ? GRGameManager.Instance.ParameterService.GetParam("ItemSpeedUpRate") : 1f);

@@ -48,8 +48,8 @@ public class CharacterPresenter : MonoBehaviour
         var field = StageManager.Instance.CurrentField;
         var curveTransform = field.Curve.transform;
 
-        Model._splineContainer = curveTransform.GetComponent<PathCreator>();
-        Model.moveBasedOnNavMesh = field.NavMeshSurface;
+        Model.PathCreator = curveTransform.GetComponent<PathCreator>();
+        Model.NavMeshSurface = field.NavMeshSurface;
         Model._movement.OnStart(field, Model._gimmickSpeedRate);
 
         Model.OnMove(false);
