@@ -62,7 +62,7 @@ public class CharacterView : MonoBehaviour
         // Id 1 is the player; every other id is treated as an NPC.
         switch (charaId)
         {
-            case 1:
+            case Const.Character.CHARACTER_ID_PLAYER:
                 SetPlayerSkin();
                 break;
             default:
