@@ -78,7 +78,7 @@ public partial class BaseState : MonoBehaviour , IState {
     {
         // The count is read before Collect runs, so the every-tenth check below uses the value
         // from before this pickup.
-        var cc = _model.GetCollectCount;
+        var collectCount = _model.GetCollectCount;
 
         var nextData = item.GetNextItemData();
 
@@ -108,7 +108,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         // Every tenth count by the pre-pickup value raises the Collect10 quest counter and plays
         // the louder sound; a count of zero also takes this branch.
-        if(cc % 10 == 0)
+        if(collectCount % 10 == 0)
         {
             // クエストカウント
             DataDispatcher.Dispatcher.UpDateData(DataDispatcher.DispatchType.Collect10);
