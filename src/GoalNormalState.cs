@@ -59,7 +59,7 @@ public class GoalNormalState : BaseState
     {
         // Eases time scale to 0.6 over half a second while the goal cut-in and result screen open.
         DOVirtual.Float(Time.timeScale, 0.6f, 0.5f, val => Time.timeScale = val).SetLink(gameObject);
-        var animlength = AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetStateName()).GetAnimationLength();
+        AnimatorManager.Instance.Show(AnimatorType.CutIn, AnimName.GOAL_GAME.GetStateName()).GetAnimationLength();
         AnimatorManager.Instance.Show(AnimatorType.Result, AnimName.SUCCESS_RESULT.GetStateName());
     }
 
