@@ -39,9 +39,9 @@ public class CharacterAnimator : MonoBehaviour
         Animator.CrossFade(state, dur);
     }
 
-    public void SetFloat(string state, float speed)
+    public void SetFloat(string name, float value)
     {
-        Animator.SetFloat(state, speed);
+        Animator.SetFloat(name, value);
     }
 
     public void SetUpperLayerWeight(float weight)
