@@ -477,7 +477,6 @@ public class CharacterView : MonoBehaviour
     public GameObject _rank { get; set; }
     public GameObject _magnet { get; set; }
     public GameObject _toyRobot { get; set; }
-    public CharacterModel Player => Model;
 
     /// <summary>Hit under the racer's feet while it falls.</summary>
     public event Action<Collision> OnBottomCollisionEnter;

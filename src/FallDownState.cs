@@ -51,11 +51,11 @@ public class FallDownState : BaseState
         {
             // Drill characters show the drill variant of the fallen model, indexed by the player's
             // colour.
-            fallDownModelsDrill[view.Player.ColorID].SetActive(true);
+            fallDownModelsDrill[view.Model.ColorID].SetActive(true);
         }
         else
         {
-            fallDownModels[view.Player.ColorID].SetActive(true);
+            fallDownModels[view.Model.ColorID].SetActive(true);
         }
         await UniTask.Delay(System.TimeSpan.FromSeconds(2.1f), cancellationToken: token);
 
