@@ -12,8 +12,6 @@ public class ShortCutState : BaseState
 
     private Action _onFinishedMoving;
 
-    // The racer's parts as this state names them.
-    private StateArguments arg => _args;
     private readonly Subject<Unit> _onFinishedMove = new Subject<Unit>();
     /// <summary>The racer has been carried to the shortcut's exit.</summary>
     public IObservable<Unit> OnFinishedMove => _onFinishedMove;
