@@ -332,9 +332,9 @@ public partial class BaseState : MonoBehaviour , IState {
         
         // The three coins use consecutive scores, and the running score keeps growing across ad
         // breaks until the interstitial callback resets it to zero.
-        var startScore = _killAdsWaitScore;
-        var middleScore = _killAdsWaitScore += 1;
-        var endScore = _killAdsWaitScore += 1;
+        var startScore = _coinScore;
+        var middleScore = _coinScore += 1;
+        var endScore = _coinScore += 1;
 
 
         ObjectPoolManager.Instance.GetObj(ObjectPoolType.CoinEffect, null, startScore).transform.position = startPos;
@@ -352,7 +352,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
             // Resetting here restarts both the coin score and the ad spacing after each
             // interstitial.
-            _killAdsWaitScore = 0;
+            _coinScore = 0;
             _model.ResetAdCount();
 
             Debug.Log("<color=white>play_ad2_-" + _model.GetAdCount + "</color>");
@@ -502,7 +502,7 @@ public partial class BaseState : MonoBehaviour , IState {
     protected int _commonGoalOffset = 10;
     protected int _skateGoalFlyOffset = 25;
     protected int _skateGoalOffset = 15;
-    private int _killAdsWaitScore;
+    private int _coinScore;
     private readonly IntReactiveProperty _skateHitBlock_count = new IntReactiveProperty(0);
 
     /// <summary>The racer reaches the goal of the field it is on.</summary>
