@@ -36,7 +36,7 @@ public class SlopeJumpState : BaseState
     {
         // The per-frame increment is fixed from the first frame's deltaTime. At 60 fps with power
         // 6 it is 0.1, so speedY passes the power after about 61 frames.
-        var oneRecordSpeedY = _slopeJumpPower / (1.0f / Time.deltaTime);
+        var speedYPerFrame = _slopeJumpPower / (1.0f / Time.deltaTime);
         var speedY = 0.0f;
 
         while (true)
@@ -46,7 +46,7 @@ public class SlopeJumpState : BaseState
                 break;
             }
 
-            speedY += oneRecordSpeedY;
+            speedY += speedYPerFrame;
             // speedY is applied directly as a per-frame displacement, without deltaTime, so it
             // grows each frame.
             arg.Controller.Move(new Vector3(0.0f, speedY, 0.0f));
