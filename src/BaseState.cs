@@ -318,11 +318,11 @@ public partial class BaseState : MonoBehaviour , IState {
         var x_distance = UnityEngine.Random.Range(10f,20f);
         var z_distance = UnityEngine.Random.Range(10f,30f);
 
-        var flag = UnityEngine.Random.Range(0,2) == 0;
+        var isAhead = UnityEngine.Random.Range(0,2) == 0;
 
         var middlePos = _model.CharacterObject.transform.position;
 
-        middlePos.z += flag ? z_distance : -z_distance;
+        middlePos.z += isAhead ? z_distance : -z_distance;
 
         var startPos = middlePos;
         var endPos = middlePos;
