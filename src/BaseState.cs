@@ -78,7 +78,7 @@ public partial class BaseState : MonoBehaviour , IState {
     {
         // The count is read before Collect runs, so the every-tenth check below uses the value
         // from before this pickup.
-        var cc = _model.GetCollectCount;
+        var collectCount = _model.GetCollectCount;
 
         var nextData = item.GetNextItemData();
 
@@ -108,7 +108,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         // Every tenth count by the pre-pickup value raises the Collect10 quest counter and plays
         // the louder sound; a count of zero also takes this branch.
-        if(cc % 10 == 0)
+        if(collectCount % 10 == 0)
         {
             // クエストカウント
             DataDispatcher.Dispatcher.UpDateData(DataDispatcher.DispatchType.Collect10);
@@ -186,7 +186,7 @@ public partial class BaseState : MonoBehaviour , IState {
             //次のフィールドに入る
             _model.EnterNextField( 
                field, 
-               nextField != null ? nextField.transform : _model.PossibleCharacter.transform,
+               nextField != null ? nextField.transform : _model.CharacterObject.transform,
                eTiming : gimmick.GetProcessTiming()
             );           
         }
@@ -203,8 +203,8 @@ public partial class BaseState : MonoBehaviour , IState {
 
             // The character is reparented to the current field first so the local position set
             // next is measured in that field's space.
-            _model.PossibleCharacter.transform.parent = field.transform;         
-            _model.PossibleCharacter.transform.localPosition = nextFieldPos;
+            _model.CharacterObject.transform.parent = field.transform;         
+            _model.CharacterObject.transform.localPosition = nextFieldPos;
 
 
             var offsetZ = 0;
@@ -234,7 +234,7 @@ public partial class BaseState : MonoBehaviour , IState {
             if( offsetZ != 0 )
             {
                var anim = _model.GetAnimator;
-               var trans = _model.PossibleCharacter.transform;
+               var trans = _model.CharacterObject.transform;
 
                trans.DOLocalMove(new Vector3(0.0f, 0.0f, offsetZ), 1f)
                   .OnComplete(()=> {                 
@@ -277,8 +277,8 @@ public partial class BaseState : MonoBehaviour , IState {
 
        _model.EnterNextFlag = false;
 
-       var pos = _model.PossibleCharacter.transform.position;
-       var rot = _model.PossibleCharacter.transform.rotation;
+       var pos = _model.CharacterObject.transform.position;
+       var rot = _model.CharacterObject.transform.rotation;
 
        var currentField = CM.individualField;
        var nextField = CM.individualField.GetNextField();
@@ -308,8 +308,8 @@ public partial class BaseState : MonoBehaviour , IState {
        ShowCoinEffect();
 
        // 位置と方向の修正
-       _model.PossibleCharacter.transform.position = pos;
-       _model.PossibleCharacter.transform.rotation = rot;
+       _model.CharacterObject.transform.position = pos;
+       _model.CharacterObject.transform.rotation = rot;
     }
 
     // コインエフェクト生成
@@ -318,11 +318,11 @@ public partial class BaseState : MonoBehaviour , IState {
         var x_distance = UnityEngine.Random.Range(10f,20f);
         var z_distance = UnityEngine.Random.Range(10f,30f);
 
-        var flag = (UnityEngine.Random.Range(0,2) == 0) ? true : false;
+        var isAhead = UnityEngine.Random.Range(0,2) == 0;
 
-        var middlePos = _model.PossibleCharacter.transform.position;
+        var middlePos = _model.CharacterObject.transform.position;
 
-        middlePos.z += flag ? z_distance : -z_distance;
+        middlePos.z += isAhead ? z_distance : -z_distance;
 
         var startPos = middlePos;
         var endPos = middlePos;
@@ -332,9 +332,9 @@ public partial class BaseState : MonoBehaviour , IState {
         
         // The three coins use consecutive scores, and the running score keeps growing across ad
         // breaks until the interstitial callback resets it to zero.
-        var startScore = _killAdsWaitScore;
-        var middleScore = _killAdsWaitScore += 1;
-        var endScore = _killAdsWaitScore += 1;
+        var startScore = _coinScore;
+        var middleScore = _coinScore += 1;
+        var endScore = _coinScore += 1;
 
 
         ObjectPoolManager.Instance.GetObj(ObjectPoolType.CoinEffect, null, startScore).transform.position = startPos;
@@ -352,7 +352,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
             // Resetting here restarts both the coin score and the ad spacing after each
             // interstitial.
-            _killAdsWaitScore = 0;
+            _coinScore = 0;
             _model.ResetAdCount();
 
             Debug.Log("<color=white>play_ad2_-" + _model.GetAdCount + "</color>");
@@ -373,9 +373,7 @@ public partial class BaseState : MonoBehaviour , IState {
 
         // 遷移中の場合はローカルポジションyが0.002だけ機動に遅れが発生するため、
         // 遷移している場合はnext、遷移していなければcurrentを見る
-        string ret = animator.IsInTransition(0) ? next.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T : current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T;
-
-        return ret;
+        return animator.IsInTransition(0) ? next.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T : current.IsName(Data.SKATE_DEFAULT) ? Data.SKATE_DEFAULT : Data.SKATE_T;
 
     }
 
@@ -383,7 +381,7 @@ public partial class BaseState : MonoBehaviour , IState {
     protected async UniTask EnterBlock(Block block)
     {
        var controller = _model.GetController;
-       var trans = _model.PossibleCharacter.transform;
+       var trans = _model.CharacterObject.transform;
        
 
        var anim = _model.GetAnimator;
@@ -452,7 +450,6 @@ public partial class BaseState : MonoBehaviour , IState {
 
     public CharacterModel Model => _model;
     public Transform RacerTransform => _transform;
-    protected CharacterAnimator state => _animator;
     protected CharacterView view => _view;
     protected Animator mAnimator => _animator.Animator;
     protected Transform Transform => _transform;
@@ -505,7 +502,7 @@ public partial class BaseState : MonoBehaviour , IState {
     protected int _commonGoalOffset = 10;
     protected int _skateGoalFlyOffset = 25;
     protected int _skateGoalOffset = 15;
-    private int _killAdsWaitScore;
+    private int _coinScore;
     private readonly IntReactiveProperty _skateHitBlock_count = new IntReactiveProperty(0);
 
     /// <summary>The racer reaches the goal of the field it is on.</summary>

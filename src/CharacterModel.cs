@@ -46,8 +46,7 @@ public class CharacterModel
     public bool IsSpeedUp() 
     {
         // Speed-up is true while the speed-up effect runs.
-        bool isSpeedUp = _itemDic.TryGetValue(ItemType.SpeedUp, out var effect) && ((SpeedUpItemEffect)effect).IsSpeedUp;
-        return isSpeedUp;
+        return _itemDic.TryGetValue(ItemType.SpeedUp, out var effect) && ((SpeedUpItemEffect)effect).IsSpeedUp;
     }
 
     public void SetLimitBlockCount()
@@ -171,8 +170,7 @@ public class CharacterModel
     {
         // Unlike GetMovingSpeed, this skips the field-level rate, so ride and obstacle speeds come
         // straight from master data.
-        var defaultMovingSpeed = GRGameManager.Instance.ParameterService.GetParam(paramKey);
-        return defaultMovingSpeed;
+        return GRGameManager.Instance.ParameterService.GetParam(paramKey);
     }
 
     /// <summary>
@@ -328,8 +326,8 @@ public class CharacterModel
 
     public CharacterMovement _movement { get; set; }
     public float _gimmickSpeedRate { get; set; } = 1f;
-    public PathCreator _splineContainer { get; set; }
-    public NavMeshSurface moveBasedOnNavMesh { get; set; }
+    public PathCreator PathCreator { get; set; }
+    public NavMeshSurface NavMeshSurface { get; set; }
     /// <summary>Running speed from master data; NPCs run at the NPC rate of it, the player at the boost's rate while boosted, a speed-up at the item rate.</summary>
     public float _finalSpeed => GetMovingSpeed("MOVE_SPEED") * (IsPlayer ? InGameManager.Instance.BoostSpeedRate : GRGameManager.Instance.ParameterService.GetParam("NpcSpeedRate"))
         * (IsSpeedUp() ? GRGameManager.Instance.ParameterService.GetParam("ItemSpeedUpRate") : 1f);
@@ -366,7 +364,7 @@ public class CharacterModel
     public event System.Action OnSkillTimeEnd;
     public ReactiveProperty<string> CurrentStatus { get; private set; }
     /// <summary>The racer's 3D model: its view.</summary>
-    public CharacterView _model { get; set; }
+    public CharacterView View { get; set; }
     public bool isMagicalGirlStart { get; set; }
     public List<SkinDTO> _currentSkins { get; private set; }
     public ReactiveCollection<StateArguments> Effects { get; private set; }
@@ -402,8 +400,8 @@ public class CharacterModel
     }
     public bool EnterNextFlag { get; set; } = true;
     public ManStateType ManState { get; set; }
-    public GameObject PossibleCharacter => MoveController.gameObject;
-    public Animator GetAnimator => _model.AnimationView.Animator;
+    public GameObject CharacterObject => MoveController.gameObject;
+    public Animator GetAnimator => View.AnimationView.Animator;
     public CharacterController GetController => MoveController;
     public float GetJumpPower { get; set; }
     public float GetSkateOverTime { get; set; }
@@ -418,7 +416,7 @@ public class CharacterModel
     /// <summary>The racer enters the next field through the goal of field, toward target.</summary>
     public void EnterNextField(Field field, Transform target, int eTiming)
     {
-        PossibleCharacter.transform.position = target.position;
+        CharacterObject.transform.position = target.position;
         GetCurrentFieldCount++;
     }
 
