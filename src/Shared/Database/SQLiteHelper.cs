@@ -210,8 +210,8 @@ namespace Shared.Database
         bool IsLackingForColumns(string tableName, List<string> attrList, List<string> nameList)
         {
             var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
-            var column2 = dataTable.Columns[0]; // sql을 뽑아옴
-            var sql = dataTable.Rows[0][column2];
+            var sqlColumn = dataTable.Columns[0]; // sql을 뽑아옴
+            var sql = dataTable.Rows[0][sqlColumn];
             var nameFromDB = new List<string>();
 			var attrFromDB = new List<string>();
 
@@ -347,8 +347,8 @@ namespace Shared.Database
         bool AlterTable(int prevCnt, string tableName, List<string> attrList, List<string> nameList)
         {
             var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
-            var column2 = dataTable.Columns[0]; // sql을 뽑아옴
-            var sql = dataTable.Rows[0][column2];
+            var sqlColumn = dataTable.Columns[0]; // sql을 뽑아옴
+            var sql = dataTable.Rows[0][sqlColumn];
             var nameFromDB = GetAllData(tableName).Columns; // the table's own columns
 			var attrFromDB = new List<string>();
 
@@ -606,10 +606,7 @@ namespace Shared.Database
         
         public int ExecuteSQL(IntPtr stm)
         {
-            int res = Define.SQLITE_ERROR;
-            res = _sqlite3_step(stm);
-            
-            return res;
+            return _sqlite3_step(stm);
         }
 
         public DataTable ExecuteQuery(string query)
@@ -639,8 +636,7 @@ namespace Shared.Database
         string GetColumnName(IntPtr StmHandle, int Index)
         {
             IntPtr pSrc = _sqlite3_column_name(StmHandle, Index);
-            string strReturnValue = Marshal.PtrToStringAnsi(pSrc);
-            return strReturnValue;
+            return Marshal.PtrToStringAnsi(pSrc);
         }
 
         void CreateDataTable(IntPtr StmHandle, ref DataTable DataTable)
@@ -666,7 +662,7 @@ namespace Shared.Database
                 DataTable.Rows.Add(new DataRow());
                 for (int i = 0; i < ColumnCount; ++i)
                 {
-                    switch ((int) _sqlite3_column_type(StmHandle, i))
+                    switch (_sqlite3_column_type(StmHandle, i))
                     {
                         case Define.SQLITE_INTEGER:
                             DataTable.Rows[DataTable.Rows.Count - 1].Add(key: DataTable.Columns[i],
@@ -781,14 +777,12 @@ namespace Shared.Database
         public DataTable GetDataById(string tableName, string Id)
         {
             string query = "SELECT * FROM " + tableName + " WHERE Id='" + Id?.Replace("'", "''") + "';";
-            var dataTable = ExecuteQuery(query);
-            return dataTable;
+            return ExecuteQuery(query);
         }
         public DataTable GetAllData(string tableName)
         {
             string query = "SELECT * FROM " + tableName;
-            var dataTable = ExecuteQuery(query);
-            return dataTable;
+            return ExecuteQuery(query);
         }
 
         public int InsertData<T>(string tableName, List<string> attrList, List<string> nameList, List<T> dtoList)
@@ -847,7 +841,7 @@ namespace Shared.Database
             res = _sqlite3_step(stm);
             
             Finalize(stm);
-            return res == (int) Define.SQLITE_DONE ? Define.SQLITE_OK : Define.SQLITE_ERROR;
+            return res == Define.SQLITE_DONE ? Define.SQLITE_OK : Define.SQLITE_ERROR;
         }
     }
 }
