@@ -97,8 +97,8 @@ public struct AntiCheatBool
         {
             if (obj is AntiCheatBool)
             {
-                AntiCheatBool ft = (AntiCheatBool)obj;
-                result = (ft.Value == this.Value);
+                AntiCheatBool other = (AntiCheatBool)obj;
+                result = (other.Value == this.Value);
             }
             else
             {

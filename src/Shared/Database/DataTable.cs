@@ -57,8 +57,8 @@ namespace Shared.Database
             // Values map to Columns by position; more values than columns throws, fewer leaves
             // later columns absent.
             Rows.Add(new DataRow());
-            for (var row = 0; row < values.Length; row++)
-                Rows[Rows.Count - 1].Add(Columns[row], values[row]);
+            for (var column = 0; column < values.Length; column++)
+                Rows[Rows.Count - 1].Add(Columns[column], values[column]);
         }
     }
 }

@@ -167,7 +167,7 @@ namespace Shared.Database
             {
                 string query = QueryBuilder.CreateTableQuery(tableName, attriList, nameList, defaultList);
                 query += QueryBuilder.QueryAddHash(query);
-                res = ExecuteWithTransaction(query);
+                res = ExecuteNonQuery(query);
             }
             else
             {
@@ -180,7 +180,7 @@ namespace Shared.Database
         TableState IsExistTable(string tableName)
         {
             //sqlite_master 데이터로부터 등록된 테이블이 존재 한다면 stm에 값이 들어 옴
-            TableState isExist = TableState.NOT_EXIST_TABLE;
+            TableState state = TableState.NOT_EXIST_TABLE;
             string Query =
                 "SELECT * FROM sqlite_master WHERE type = 'table' AND UPPER(tbl_name) = '" + tableName.ToUpper().Replace("'", "''") + "';";
             Query += QueryBuilder.QueryAddHash(Query);
@@ -192,7 +192,7 @@ namespace Shared.Database
                 int iStepRes = _sqlite3_step(stmSelect);
                 if (iStepRes == Define.SQLITE_ROW)
                 {
-                    isExist = TableState.EXIST_TABLE;
+                    state = TableState.EXIST_TABLE;
                 }
 
                 ExecuteReset(stmSelect);
@@ -200,11 +200,11 @@ namespace Shared.Database
             else
             {
                 // 에러 발생
-                isExist = TableState.ERROR_PREPARE_SQL;
+                state = TableState.ERROR_PREPARE_SQL;
             }
 
             Finalize(stmSelect);
-            return isExist;
+            return state;
         }
 
         bool IsLackingForColumns(string tableName, List<string> attrList, List<string> nameList)
@@ -482,13 +482,13 @@ namespace Shared.Database
                 {
                     string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
                     query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteWithTransaction(query);
+                    res = ExecuteNonQuery(query);
                 }
                 else
                 {
                     string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
                     query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteWithTransaction(query);
+                    res = ExecuteNonQuery(query);
                 }
                 if (res != Define.SQLITE_OK)
 	                break;
@@ -512,7 +512,7 @@ namespace Shared.Database
             const string QueryHashTag = "<QH>";
             string hash = Utils.GetSha256Hash(Define.DB_HASH_KEY + QueryHashTag + query + QueryHashTag);
             query += Define.DB_HASH_TAG + hash + Define.DB_HASH_TAG;
-            return ExecuteWithTransaction(query);
+            return ExecuteNonQuery(query);
         }
         
         public int Prepare(string query, out IntPtr stm)
@@ -696,7 +696,7 @@ namespace Shared.Database
         {
             string query = "DELETE FROM " + tableName;
             query += QueryBuilder.QueryAddHash(query);
-            return ExecuteWithTransaction(query);
+            return ExecuteNonQuery(query);
         }
 
         public int TransactionRollBack(IntPtr stm)
@@ -748,7 +748,7 @@ namespace Shared.Database
             string query = "DROP TABLE " + tableName;
             query += QueryBuilder.QueryAddHash(query);
             
-            int res = ExecuteWithTransaction(query);
+            int res = ExecuteNonQuery(query);
             return res == Define.SQLITE_OK;
         }
         
@@ -806,7 +806,7 @@ namespace Shared.Database
 
             fullQuery = "END;";
             fullQuery += QueryBuilder.QueryAddHash(fullQuery);
-            int endRes = ExecuteWithTransaction(fullQuery);
+            int endRes = ExecuteNonQuery(fullQuery);
             
             return res == Define.SQLITE_OK ? endRes : res;
         }
@@ -828,7 +828,7 @@ namespace Shared.Database
             return res;
         }
 
-        private int ExecuteWithTransaction(string query)
+        private int ExecuteNonQuery(string query)
         {
             query += QueryBuilder.QueryAddHash(query);
 
