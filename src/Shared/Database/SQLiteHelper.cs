@@ -140,7 +140,7 @@ namespace Shared.Database
         public int CreateTable(string tableName, List<string> attriList, List<string> nameList, List<string> defaultList = null)
         {
             int res;
-            TableState tableState = IsExistTable(tableName);
+            TableState tableState = GetTableState(tableName);
             if (tableState == TableState.EXIST_TABLE) //exist
             {
                 if (defaultList != null)
@@ -177,7 +177,7 @@ namespace Shared.Database
             return res;
         }
         
-        TableState IsExistTable(string tableName)
+        TableState GetTableState(string tableName)
         {
             //sqlite_master 데이터로부터 등록된 테이블이 존재 한다면 stm에 값이 들어 옴
             TableState state = TableState.NOT_EXIST_TABLE;
