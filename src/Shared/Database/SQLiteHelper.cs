@@ -140,7 +140,7 @@ namespace Shared.Database
         public int CreateTable(string tableName, List<string> attriList, List<string> nameList, List<string> defaultList = null)
         {
             int res;
-            TableState tableState = IsExistTable(tableName);
+            TableState tableState = GetTableState(tableName);
             if (tableState == TableState.EXIST_TABLE) //exist
             {
                 if (defaultList != null)
@@ -167,7 +167,7 @@ namespace Shared.Database
             {
                 string query = QueryBuilder.CreateTableQuery(tableName, attriList, nameList, defaultList);
                 query += QueryBuilder.QueryAddHash(query);
-                res = ExecuteWithTransaction(query);
+                res = ExecuteNonQuery(query);
             }
             else
             {
@@ -177,10 +177,10 @@ namespace Shared.Database
             return res;
         }
         
-        TableState IsExistTable(string tableName)
+        TableState GetTableState(string tableName)
         {
             //sqlite_master 데이터로부터 등록된 테이블이 존재 한다면 stm에 값이 들어 옴
-            TableState isExist = TableState.NOT_EXIST_TABLE;
+            TableState state = TableState.NOT_EXIST_TABLE;
             string Query =
                 "SELECT * FROM sqlite_master WHERE type = 'table' AND UPPER(tbl_name) = '" + tableName.ToUpper().Replace("'", "''") + "';";
             Query += QueryBuilder.QueryAddHash(Query);
@@ -192,7 +192,7 @@ namespace Shared.Database
                 int iStepRes = _sqlite3_step(stmSelect);
                 if (iStepRes == Define.SQLITE_ROW)
                 {
-                    isExist = TableState.EXIST_TABLE;
+                    state = TableState.EXIST_TABLE;
                 }
 
                 ExecuteReset(stmSelect);
@@ -200,18 +200,18 @@ namespace Shared.Database
             else
             {
                 // 에러 발생
-                isExist = TableState.ERROR_PREPARE_SQL;
+                state = TableState.ERROR_PREPARE_SQL;
             }
 
             Finalize(stmSelect);
-            return isExist;
+            return state;
         }
 
         bool IsLackingForColumns(string tableName, List<string> attrList, List<string> nameList)
         {
             var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
-            var column2 = dataTable.Columns[0]; // sql을 뽑아옴
-            var sql = dataTable.Rows[0][column2];
+            var sqlColumn = dataTable.Columns[0]; // sql을 뽑아옴
+            var sql = dataTable.Rows[0][sqlColumn];
             var nameFromDB = new List<string>();
 			var attrFromDB = new List<string>();
 
@@ -347,8 +347,8 @@ namespace Shared.Database
         bool AlterTable(int prevCnt, string tableName, List<string> attrList, List<string> nameList)
         {
             var dataTable = ExecuteQuery("SELECT sql FROM sqlite_master WHERE type='table' AND name='" + tableName?.Replace("'", "''") + "'");
-            var column2 = dataTable.Columns[0]; // sql을 뽑아옴
-            var sql = dataTable.Rows[0][column2];
+            var sqlColumn = dataTable.Columns[0]; // sql을 뽑아옴
+            var sql = dataTable.Rows[0][sqlColumn];
             var nameFromDB = GetAllData(tableName).Columns; // the table's own columns
 			var attrFromDB = new List<string>();
 
@@ -482,13 +482,13 @@ namespace Shared.Database
                 {
                     string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
                     query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteWithTransaction(query);
+                    res = ExecuteNonQuery(query);
                 }
                 else
                 {
                     string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
                     query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteWithTransaction(query);
+                    res = ExecuteNonQuery(query);
                 }
                 if (res != Define.SQLITE_OK)
 	                break;
@@ -512,7 +512,7 @@ namespace Shared.Database
             const string QueryHashTag = "<QH>";
             string hash = Utils.GetSha256Hash(Define.DB_HASH_KEY + QueryHashTag + query + QueryHashTag);
             query += Define.DB_HASH_TAG + hash + Define.DB_HASH_TAG;
-            return ExecuteWithTransaction(query);
+            return ExecuteNonQuery(query);
         }
         
         public int Prepare(string query, out IntPtr stm)
@@ -606,10 +606,7 @@ namespace Shared.Database
         
         public int ExecuteSQL(IntPtr stm)
         {
-            int res = Define.SQLITE_ERROR;
-            res = _sqlite3_step(stm);
-            
-            return res;
+            return _sqlite3_step(stm);
         }
 
         public DataTable ExecuteQuery(string query)
@@ -639,8 +636,7 @@ namespace Shared.Database
         string GetColumnName(IntPtr StmHandle, int Index)
         {
             IntPtr pSrc = _sqlite3_column_name(StmHandle, Index);
-            string strReturnValue = Marshal.PtrToStringAnsi(pSrc);
-            return strReturnValue;
+            return Marshal.PtrToStringAnsi(pSrc);
         }
 
         void CreateDataTable(IntPtr StmHandle, ref DataTable DataTable)
@@ -666,7 +662,7 @@ namespace Shared.Database
                 DataTable.Rows.Add(new DataRow());
                 for (int i = 0; i < ColumnCount; ++i)
                 {
-                    switch ((int) _sqlite3_column_type(StmHandle, i))
+                    switch (_sqlite3_column_type(StmHandle, i))
                     {
                         case Define.SQLITE_INTEGER:
                             DataTable.Rows[DataTable.Rows.Count - 1].Add(key: DataTable.Columns[i],
@@ -700,7 +696,7 @@ namespace Shared.Database
         {
             string query = "DELETE FROM " + tableName;
             query += QueryBuilder.QueryAddHash(query);
-            return ExecuteWithTransaction(query);
+            return ExecuteNonQuery(query);
         }
 
         public int TransactionRollBack(IntPtr stm)
@@ -752,7 +748,7 @@ namespace Shared.Database
             string query = "DROP TABLE " + tableName;
             query += QueryBuilder.QueryAddHash(query);
             
-            int res = ExecuteWithTransaction(query);
+            int res = ExecuteNonQuery(query);
             return res == Define.SQLITE_OK;
         }
         
@@ -781,14 +777,12 @@ namespace Shared.Database
         public DataTable GetDataById(string tableName, string Id)
         {
             string query = "SELECT * FROM " + tableName + " WHERE Id='" + Id?.Replace("'", "''") + "';";
-            var dataTable = ExecuteQuery(query);
-            return dataTable;
+            return ExecuteQuery(query);
         }
         public DataTable GetAllData(string tableName)
         {
             string query = "SELECT * FROM " + tableName;
-            var dataTable = ExecuteQuery(query);
-            return dataTable;
+            return ExecuteQuery(query);
         }
 
         public int InsertData<T>(string tableName, List<string> attrList, List<string> nameList, List<T> dtoList)
@@ -812,7 +806,7 @@ namespace Shared.Database
 
             fullQuery = "END;";
             fullQuery += QueryBuilder.QueryAddHash(fullQuery);
-            int endRes = ExecuteWithTransaction(fullQuery);
+            int endRes = ExecuteNonQuery(fullQuery);
             
             return res == Define.SQLITE_OK ? endRes : res;
         }
@@ -834,7 +828,7 @@ namespace Shared.Database
             return res;
         }
 
-        private int ExecuteWithTransaction(string query)
+        private int ExecuteNonQuery(string query)
         {
             query += QueryBuilder.QueryAddHash(query);
 
@@ -847,7 +841,7 @@ namespace Shared.Database
             res = _sqlite3_step(stm);
             
             Finalize(stm);
-            return res == (int) Define.SQLITE_DONE ? Define.SQLITE_OK : Define.SQLITE_ERROR;
+            return res == Define.SQLITE_DONE ? Define.SQLITE_OK : Define.SQLITE_ERROR;
         }
     }
 }
