@@ -81,27 +81,27 @@ public class SkinService
 		SkinDTO skinDTO = new SkinDTO();
 		try
 		{
-			List<SkinDTO> list = this._skins.Where((SkinDTO e) => e.SkinType == (int)type).ToList<SkinDTO>();
-			List<SkinDTO> list2 = list.Where((SkinDTO e) => e.LimitedType == 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
-			List<SkinDTO> list3 = list.Where((SkinDTO e) => e.ReleaseOrder > 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
-			List<SkinDTO> list4 = list.Where((SkinDTO e) => e.ReleaseOrder == 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
+			List<SkinDTO> skinsOfType = this._skins.Where((SkinDTO e) => e.SkinType == (int)type).ToList<SkinDTO>();
+			List<SkinDTO> unownedUnlimited = skinsOfType.Where((SkinDTO e) => e.LimitedType == 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
+			List<SkinDTO> unownedReleased = skinsOfType.Where((SkinDTO e) => e.ReleaseOrder > 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
+			List<SkinDTO> unownedUnordered = skinsOfType.Where((SkinDTO e) => e.ReleaseOrder == 0 && !this.IsPlayerUnlock(e.Id)).ToList<SkinDTO>();
 			// Min is only reached when the list is non-empty.
-			if (list2.Count > 0)
+			if (unownedUnlimited.Count > 0)
 			{
-				int num = (from e in list2
+				int minOrder = (from e in unownedUnlimited
 				select e.ReleaseOrder).Min();
-				skinDTO = list2.FirstOrDefault((SkinDTO e) => e.ReleaseOrder == num);
+				skinDTO = unownedUnlimited.FirstOrDefault((SkinDTO e) => e.ReleaseOrder == minOrder);
 			}
-			else if (list3.Count > 0)
+			else if (unownedReleased.Count > 0)
 			{
-				int num2 = (from e in list3
+				int minOrder = (from e in unownedReleased
 				select e.ReleaseOrder).Min();
-				skinDTO = list3.FirstOrDefault((SkinDTO e) => e.ReleaseOrder == num2);
+				skinDTO = unownedReleased.FirstOrDefault((SkinDTO e) => e.ReleaseOrder == minOrder);
 			}
-			else if (list4.Count > 0)
+			else if (unownedUnordered.Count > 0)
 			{
-				int index = UnityEngine.Random.Range(0, list4.Count);
-				skinDTO = list4[index];
+				int index = UnityEngine.Random.Range(0, unownedUnordered.Count);
+				skinDTO = unownedUnordered[index];
 			}
 		}
 		catch (Exception ex)
