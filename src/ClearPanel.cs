@@ -112,7 +112,7 @@ public class ClearPanel : MonoBehaviour
                 });
             }));
             
-            // Each click replaces these shared DemoManager hooks, so only the latest handler mutes
+            // Each click replaces these shared AdService hooks, so only the latest handler mutes
             // and unmutes audio.
             GRGameManager.Instance.AdService.InterstitialAction =
                 () =>

@@ -55,7 +55,7 @@ public class GameOverPanel : MonoBehaviour
                 });
             ObjectPoolManager.Instance.CreateGetCoinText(new Vector2(6, 110), (mult + 25).ToString());
 
-            // The shared DemoManager hooks are overwritten, so the handler from the button pressed
+            // The shared AdService hooks are overwritten, so the handler from the button pressed
             // last wins.
             GRGameManager.Instance.AdService.InterstitialAction =
                 () =>

@@ -20,7 +20,7 @@ namespace DebugMenu
 
         /// <summary>
         /// Rebuilds the six date and time rows around Now; every change handler writes the new
-        /// value to ManualTimeSystem and then redraws.
+        /// value to DebugService.ManualTime and then redraws.
         /// </summary>
         private void UpdateTime(DateTime Now)
         {
