@@ -25,7 +25,7 @@ namespace DebugMenu
         private void UpdateTime(DateTime Now)
         {
             _items.Clear();
-            void OnChange(bool plus)
+            void YearChange(bool plus)
             {
                 // AddYears clamps the day, so Feb 29 plus one year becomes Feb 28.
                 Now = Now.AddYears(plus ? 1 : -1);
@@ -73,7 +73,7 @@ namespace DebugMenu
             }
 
             // Labels embed the value at build time, which is why each change rebuilds the rows.
-            var year = new DebugChangeValueItem($"年 ☆☆{Now.Year}☆☆", OnChange);
+            var year = new DebugChangeValueItem($"年 ☆☆{Now.Year}☆☆", YearChange);
             var month = new DebugChangeValueItem($"月 ☆☆{Now.Month}☆☆", MonthChange);
             var day = new DebugChangeValueItem($"日 ☆☆{Now.Day}☆☆", DayChange);
             var hour = new DebugChangeValueItem($"時 ☆☆{Now.Hour}☆☆", HourChange);
