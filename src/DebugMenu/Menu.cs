@@ -61,11 +61,11 @@ namespace DebugMenu
 
         protected virtual DebugListView CreateList()
         {
-            var i = Root ? Root.GetComponentInChildren<DebugListView>(true) : null;
-            if (!i)
-                i = new GameObject($"{name}_list").AddComponent<DebugListView>();
+            var listView = Root ? Root.GetComponentInChildren<DebugListView>(true) : null;
+            if (!listView)
+                listView = new GameObject($"{name}_list").AddComponent<DebugListView>();
 
-            return i;
+            return listView;
         }
     }
 }
