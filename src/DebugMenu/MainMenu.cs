@@ -25,13 +25,12 @@ namespace DebugMenu
             var items = new System.Collections.Generic.List<DebugItem>();
             foreach (var menu in Menus)
             {
-                var page = menu;
-                page.Hide();
-                items.Add(new DebugButtonItem(page.GetType().Name, () => string.Empty, () =>
+                menu.Hide();
+                items.Add(new DebugButtonItem(menu.GetType().Name, () => string.Empty, () =>
                 {
                     Hide();
-                    page.Root.SetActive(true);
-                    page.Show();
+                    menu.Root.SetActive(true);
+                    menu.Show();
                 }, this));
             }
             list.Init(items);
