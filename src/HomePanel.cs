@@ -80,7 +80,6 @@ public class HomePanel : MonoBehaviour
         // The scale is reset only at a screen width of exactly 1334 pixels.
         if (Screen.width == 1334)
             _inGameStageTextObj.transform.localScale = Vector3.one;
-        ;
         _inGameStageTextObj.SetActiveWithChangeAlpha(true);
     }
 
