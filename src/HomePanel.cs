@@ -50,16 +50,16 @@ public class HomePanel : MonoBehaviour
         // before the first value arrives.
         var targetFilter = _notiIcon.GetOrAdd<ComponentActiveFilterAutoZero>();
         targetFilter.AddFilter();
-        Observable.Return(PlayerPrefs.GetInt("OtherNotiActive") == 1).SubscribeWithState(_notiIcon, (value, trn) =>
+        Observable.Return(PlayerPrefs.GetInt("OtherNotiActive") == 1).SubscribeWithState(_notiIcon, (value, icon) =>
         {
             // Once the option data is cleared, the icon is toggled directly instead of fading.
             if (PlayerPrefs.HasKey("OtherNotiActive") == false)
             {
-                trn.SetActive(value);
+                icon.SetActive(value);
             }
             else
             {
-                trn.SetActiveWithChangeAlpha(value);
+                icon.SetActiveWithChangeAlpha(value);
             }
         });
 
