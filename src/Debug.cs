@@ -61,14 +61,14 @@ public static class Debug
         UnityEngine.Debug.LogFormat(context, format, args);
     }
     [System.Diagnostics.Conditional("GR_CONDITION_DEBUG")]
-    public static void LogWarningFormat(string context, params object[] args)
+    public static void LogWarningFormat(string format, params object[] args)
     {
-        UnityEngine.Debug.LogWarningFormat(context, args);
+        UnityEngine.Debug.LogWarningFormat(format, args);
     }
     [System.Diagnostics.Conditional("GR_CONDITION_DEBUG")]
-    public static void LogErrorFormat(string context, params object[] args)
+    public static void LogErrorFormat(string format, params object[] args)
     {
-        UnityEngine.Debug.LogErrorFormat(context, args);
+        UnityEngine.Debug.LogErrorFormat(format, args);
     }
     /// <summary>
     /// Exceptions routed here are not logged at all in builds without the symbol.
