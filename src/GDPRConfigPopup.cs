@@ -52,13 +52,13 @@ public class GDPRConfigPopup : BasePopup
         // elsewhere the disable overlay is shown and the list stays empty.
         if (GRGameManager.Instance.GDPRService.IsGDPRTimeZone)
         {
-            foreach (var list in GRGameManager.Instance.GDPRService.GetGDPRPartnerLinks())
+            foreach (var partnerLink in GRGameManager.Instance.GDPRService.GetGDPRPartnerLinks())
             {
                 GameObject partnerLinkCellObject = Instantiate(Resources.Load("Prefab/Prefab_PartnerLinkCell") as GameObject, _scrollViewContent.transform);
                 PartnerLinkCell partnerLinkCell = partnerLinkCellObject.GetComponent<PartnerLinkCell>();
                 // The link is the base URL and the entry's path joined by a slash, so base "a" and
                 // path "b" give "a/b".
-                partnerLinkCell.Init(GRGameManager.Instance.WordService.GetText(list.Title), string.Format("{0}/{1}", ConstantR.RealBaseUrl, list.Url));
+                partnerLinkCell.Init(GRGameManager.Instance.WordService.GetText(partnerLink.Title), string.Format("{0}/{1}", ConstantR.RealBaseUrl, partnerLink.Url));
             }
         }
         else
