@@ -28,9 +28,7 @@ public class GDPRService
     
     public IReadOnlyList<GdprPartnerLinkDTO> GetGDPRPartnerLinks()
     {
-        List<GdprPartnerLinkDTO> result = new List<GdprPartnerLinkDTO>(GameService.Database.GdprPartnerLink.Values);
-
-        return result;
+        return new List<GdprPartnerLinkDTO>(GameService.Database.GdprPartnerLink.Values);
     }
 
     /// <summary>
