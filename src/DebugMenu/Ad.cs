@@ -61,25 +61,25 @@ namespace DebugMenu
 #if UNITY_EDITOR
         Debug.Log("Show Interstitial");
 #else
-            var eventdfd = new DebugForDelegate
+            var showLog = new DebugForDelegate
             {
                 InstanceObject = this,
                 MethodName = "PrintLog",
                 Args = new object[] { "ShowAd Interstitial" },
                 InstanceType = GetType()
             };
-            PostEvent(eventdfd);
+            PostEvent(showLog);
         
             GRGameManager.Instance.AdService.ShowFullScreenAd(() =>
             {
-                var nativedfd = new DebugForDelegate
+                var closeLog = new DebugForDelegate
                 {
                     InstanceObject = this,
                     MethodName = "PrintLog",
                     Args = new object[] { "OnClose Interstitial" },
                     InstanceType = GetType()
                 };
-                PostEvent(nativedfd);
+                PostEvent(closeLog);
             });
 #endif
         }
@@ -89,14 +89,14 @@ namespace DebugMenu
 #if UNITY_EDITOR
         Debug.Log("Show NativeInter");
 #else
-            var eventdfd = new DebugForDelegate
+            var showLog = new DebugForDelegate
             {
                 InstanceObject = this,
                 MethodName = "PrintLog",
                 Args = new object[] { "App Open" },
                 InstanceType = GetType()
             };
-            PostEvent(eventdfd);
+            PostEvent(showLog);
             GRGameManager.Instance.AdService.ShowAppOpenAd();
 #endif
         }
@@ -114,15 +114,15 @@ namespace DebugMenu
 #if UNITY_EDITOR
             Debug.Log("Show RewardVideo");
 #else
-            var eventdfd = new DebugForDelegate
+            var showLog = new DebugForDelegate
             {
                 InstanceObject = this,
                 MethodName = "PrintLog",
                 Args = new object[] { "ShowAd RewardVideo" },
                 InstanceType = GetType()
             };
-            PostEvent(eventdfd);
-            var dfd = new DebugForDelegate
+            PostEvent(showLog);
+            var closeLog = new DebugForDelegate
             {
                 InstanceObject = this,
                 MethodName = "PrintLog",
@@ -131,7 +131,7 @@ namespace DebugMenu
             };
             GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
             {
-                PostEvent(dfd);
+                PostEvent(closeLog);
             });
 #endif
         }
