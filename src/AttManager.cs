@@ -93,10 +93,10 @@ public class AttManager : AttSingletonMonoBehaviour<AttManager>
 	
     public string GetIdfa()
     {
-        string _idfa = SharedManager.getAdvertisingIdentifier();
-        Debug.Log("[Att] GetIdfa idfa:" + _idfa);
+        string idfa = SharedManager.getAdvertisingIdentifier();
+        Debug.Log("[Att] GetIdfa idfa:" + idfa);
 
-        return _idfa;
+        return idfa;
     }
 
 
