@@ -50,16 +50,16 @@ public class HomePanel : MonoBehaviour
         // before the first value arrives.
         var targetFilter = _notiIcon.GetOrAdd<ComponentActiveFilterAutoZero>();
         targetFilter.AddFilter();
-        Observable.Return(PlayerPrefs.GetInt("OtherNotiActive") == 1).SubscribeWithState(_notiIcon, (value, trn) =>
+        Observable.Return(PlayerPrefs.GetInt("OtherNotiActive") == 1).SubscribeWithState(_notiIcon, (value, icon) =>
         {
             // Once the option data is cleared, the icon is toggled directly instead of fading.
             if (PlayerPrefs.HasKey("OtherNotiActive") == false)
             {
-                trn.SetActive(value);
+                icon.SetActive(value);
             }
             else
             {
-                trn.SetActiveWithChangeAlpha(value);
+                icon.SetActiveWithChangeAlpha(value);
             }
         });
 
@@ -80,7 +80,6 @@ public class HomePanel : MonoBehaviour
         // The scale is reset only at a screen width of exactly 1334 pixels.
         if (Screen.width == 1334)
             _inGameStageTextObj.transform.localScale = Vector3.one;
-        ;
         _inGameStageTextObj.SetActiveWithChangeAlpha(true);
     }
 
