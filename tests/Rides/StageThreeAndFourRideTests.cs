@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Issue 8, part B: the after-course rides (gondola, slope jump, trampoline) and the goal's rate cubes.</summary>
-public class RideTestsB : GameTest
+public class StageThreeAndFourRideTests : GameTest
 {
     static T AfterGimmick<T>() where T : BaseAfterGimmick => StageManager.Instance.AfterGimmickList.OfType<T>().Single();
 

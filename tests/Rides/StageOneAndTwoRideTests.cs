@@ -8,7 +8,7 @@ using UniRx;
 using Xunit;
 
 /// <summary>The rides of stages 1 (drill, elevator, mower) and 2 (car slope, ship).</summary>
-public class RideTestsA : GameTest
+public class StageOneAndTwoRideTests : GameTest
 {
     static CharacterModel Player => Racers[0].Model;
 
