@@ -6,7 +6,7 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 8, part B: the after-course rides (gondola, slope jump, trampoline) and the goal's rate cubes.</summary>
+/// <summary>The rides of stages 3 (slope jump, trampoline, motorcycle, bridge) and 4 (gondola), and the goal's rate cubes.</summary>
 public class StageThreeAndFourRideTests : GameTest
 {
     static T AfterGimmick<T>() where T : BaseAfterGimmick => StageManager.Instance.AfterGimmickList.OfType<T>().Single();
