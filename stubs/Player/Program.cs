@@ -129,7 +129,7 @@ static class Program
             if (field != null) field.SetValue(target, value); else property.SetValue(target, value);
             return;
         }
-        var method = type.GetMethods().First(m => m.Name == typeAndMethod.Substring(dot + 1) && m.GetParameters().Length == args.Length);
+        var method = type.GetMethods().First(m => m.Name == member && m.GetParameters().Length == args.Length);
         var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
             : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         var result = method.Invoke(target, values);
