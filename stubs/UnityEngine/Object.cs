@@ -61,10 +61,7 @@ namespace UnityEngine
             => Instantiate(original, position, rotation, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var clone = (T)Cloner.Clone(original, parent, false, t => { t.position = position; t.rotation = rotation; });
-            return clone;
-        }
+            => (T)Cloner.Clone(original, parent, false, t => { t.position = position; t.rotation = rotation; });
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
