@@ -48,7 +48,7 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Adds the component and the ones it requires, without filling or waking it.</summary>
+        /// <summary>Adds the component alone, without the ones it requires, and without filling or waking it.</summary>
         internal Component AddRawSingle(Type type) => AddRaw(type, false);
 
         internal Component AddRaw(Type type, bool withRequired = true)
