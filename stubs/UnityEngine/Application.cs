@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application: data paths set by the host; OpenURL and Quit print a line.
+// Stand-in for UnityEngine.Application: data paths set by the host; OpenURL prints a line.
 using System;
 
 namespace UnityEngine
