@@ -10,11 +10,11 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        internal static void Advance(float frame)
+        internal static void Advance(float frameTime)
         {
             frameCount++;
-            unscaledDeltaTime = frame;
-            time += frame * timeScale;
+            unscaledDeltaTime = frameTime;
+            time += frameTime * timeScale;
         }
 
         internal static void Reset()
