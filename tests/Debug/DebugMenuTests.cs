@@ -54,7 +54,7 @@ public class DebugMenuTests : GameTest
         Assert.False(Find(Main).activeSelf);
         Assert.All(Pages, p => Assert.False(Find($"DebugMenu/{p}/{p}_Menu").activeSelf));
         Click("DebugMenu/_btn");
-        Assert.Equal(Pages, Enumerable.Range(0, 6).Select(i => Text($"{Main}/list/item{i}").Trim()));
+        Assert.Equal(Pages, Enumerable.Range(0, Pages.Length).Select(i => Text($"{Main}/list/item{i}").Trim()));
         var ad = Open("Ad");
         Assert.True(Find(ad).activeInHierarchy);
         Assert.False(Find(Main).activeSelf);
