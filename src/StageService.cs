@@ -60,9 +60,9 @@ public class StageService
 	/// </summary>
 	public void SetPlayTime()
 	{
-		long num = GameService.Now.ToUnixTimeMilliseconds() - this._startTime;
-		int num2 = Mathf.FloorToInt((float)(num / 1000L));
-		if (num2 <= 0)
+		long elapsedMs = GameService.Now.ToUnixTimeMilliseconds() - this._startTime;
+		int elapsedSeconds = Mathf.FloorToInt(elapsedMs / 1000L);
+		if (elapsedSeconds <= 0)
 		{
 			return;
 		}
@@ -70,15 +70,15 @@ public class StageService
 		// time.
 		if (this.NowStageDTO.CustomerDesignId == 1)
 		{
-			GameService.CleanupMinigameService.AddCleanTime((float)(num / 1000f));
+			GameService.CleanupMinigameService.AddCleanTime(elapsedMs / 1000f);
 		}
 		else if (this.NowStageDTO.CustomerDesignId == 9)
 		{
-			GameService.SmithMinigameService.AddCalismingTime((float)(num / 1000f));
+			GameService.SmithMinigameService.AddCalismingTime(elapsedMs / 1000f);
 		}
 		else
 		{
-			GameService.Player.AddPlayTime(num2);
+			GameService.Player.AddPlayTime(elapsedSeconds);
 		}
 	}
 
@@ -145,30 +145,30 @@ public class StageService
 	{
 		try
 		{
-			List<StageDTO> list = (from e in this.Stages
+			List<StageDTO> normalStages = (from e in this.Stages
 			where e.BoostType == 0 && e.StageType != 4
 			select e).ToList<StageDTO>();
-			List<StageDTO> list2 = (from e in (from e in this.Stages
+			List<StageDTO> boostStages = (from e in (from e in this.Stages
 			where e.BoostType > 0
 			select e).ToList<StageDTO>()
 			where !this.IsStageOrderIsUnlockRandom(e)
 			select e).ToList<StageDTO>();
-			float num = 10f;
+			float normalWeight = 10f;
 			// With more than ten normal stages nothing is left, and boost stages get weight 0.
-			float num2 = Mathf.Max(0f, 100f - (float)(num * (float)list.Count));
-			float num3 = num2 / (float)list2.Count;
-			List<float> list3 = new List<float>();
-			foreach (StageDTO item in list)
+			float boostWeightTotal = Mathf.Max(0f, 100f - normalWeight * normalStages.Count);
+			float boostWeight = boostWeightTotal / boostStages.Count;
+			List<float> weights = new List<float>();
+			foreach (StageDTO item in normalStages)
 			{
-				list3.Add(num);
+				weights.Add(normalWeight);
 			}
-			foreach (StageDTO item2 in list2)
+			foreach (StageDTO item2 in boostStages)
 			{
-				list3.Add(num3);
+				weights.Add(boostWeight);
 			}
 			// The weight list is built in the same order as the concatenated stage list, so the
 			// index returned by the draw maps to the matching stage.
-			return list.Concat(list2).ToList<StageDTO>()[Extensions.GetWeightedRandomExcluding(list3, null)];
+			return normalStages.Concat(boostStages).ToList<StageDTO>()[Extensions.GetWeightedRandomExcluding(weights, null)];
 		}
 		catch (Exception ex)
 		{
