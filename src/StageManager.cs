@@ -67,7 +67,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
         SetupShortCutGimmick(GameDatabaseManager.GetStageContentDtoList(stageId));
 
         //　全てのフィールド生成
-        foreach (StageContentDTO stageContentDto in (List<StageContentDTO>) GameDatabaseManager.GetStageContentDtoList(stageId))
+        foreach (StageContentDTO stageContentDto in GameDatabaseManager.GetStageContentDtoList(stageId))
         {
             // A zero endGimmickId marks a track field; any other value marks the goal entry for
             // that content row.
@@ -83,7 +83,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
                 field.Init(stageContentDto);
 
                 // フィールドのギミック
-                foreach (GimmickDTO gimmickDto in (List<GimmickDTO>) GameDatabaseManager.GetGimmickDtoList())
+                foreach (GimmickDTO gimmickDto in GameDatabaseManager.GetGimmickDtoList())
                 {
                     if (!gimmickDto.fieldId.Contains(fieldDto.fieldId)) continue;
                     // A gimmick is placed only when this content id is listed in the field's
@@ -135,7 +135,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
             }
             else
             {
-                foreach (GoalGimmickDTO goalGimmickDto in (List<GoalGimmickDTO>) GameDatabaseManager.GetGoalGimmickDtoList())
+                foreach (GoalGimmickDTO goalGimmickDto in GameDatabaseManager.GetGoalGimmickDtoList())
                 {
                     // Every matching goal entry creates a new goal, and GoalGimmick keeps only the
                     // last one.
@@ -218,7 +218,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
 
         // Places the needle between a quarter and the full collider depth along the path; with
         // size.z 4 the offset falls in 1 to 4.
-        float posOffset = ((Random.value * 10) % (needleCol.size.z * 0.75f)) + (float)(needleCol.size.z * 0.25f);
+        float posOffset = ((Random.value * 10) % (needleCol.size.z * 0.75f)) + needleCol.size.z * 0.25f;
 
         Vector3 pos = path.path.GetPointAtDistance(posOffset);
 
@@ -271,7 +271,7 @@ public class StageManager : GRSingletonMonoBehaviour<StageManager>
     /// </summary>
     void SetupRideGimmick(Field field, StageContentDTO stageContentDto)
     {
-        GimmickDTO gimmickDto = ((List<GimmickDTO>) GameDatabaseManager.GetGimmickDtoList()).Find(g => g.Id == stageContentDto.GimmickId);
+        GimmickDTO gimmickDto = GameDatabaseManager.GetGimmickDtoList().Find(g => g.Id == stageContentDto.GimmickId);
         if (gimmickDto == null || gimmickDto.objectParentCategory != GimmickDTO.CATEGORY_GIMMICK) return;
 
         // The debug menu's gimmick override names the prefab; without one it is the row's Name.
