@@ -105,7 +105,7 @@ public class Block : MonoBehaviour
         SetUsed(false);
     }
 
-    // What the first commit's BlockManager calls on a block.
+    // What BlockManager calls on a block.
     public enum Type
     {
         NORMAL,
