@@ -41,11 +41,10 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 	private void Bind()
 	{
 		var balance = GRGameManager.Instance.ParameterService;
-		var gameSetting = balance;
 
-		_respawnIntervalTime = gameSetting.GetParam("RespawnBlockIntervalTimeSeconds");
-		_blockJumpPower = gameSetting.GetParam("BlockJumpPower");
-		_blockJumpMoveTime = gameSetting.GetParam("BlockJumpMoveTime");
+		_respawnIntervalTime = balance.GetParam("RespawnBlockIntervalTimeSeconds");
+		_blockJumpPower = balance.GetParam("BlockJumpPower");
+		_blockJumpMoveTime = balance.GetParam("BlockJumpMoveTime");
 
 		if (GameService.Player.Info.IsTutorial)
 		{
