@@ -74,7 +74,7 @@ public class CameraManager : GRSingletonMonoBehaviour<CameraManager>
 		_playingCam.Follow = lookTransform;
 	}
 
-	public void SetmPlayingDamping(float x, float y, float z)
+	public void SetPlayingDamping(float x, float y, float z)
 	{
 		// Assumes the playing camera's body is a CinemachineTransposer; with another body this is
 		// null and the next lines throw.
