@@ -63,9 +63,7 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
             break;
         }
 
-        var name = gimmickTypeName + sizeLetter;
-
-        return name;
+        return gimmickTypeName + sizeLetter;
     }
 
     public string GetFieldName(Shared.Database.Game.FieldDTO fieldDto, int stageIndex)
@@ -77,10 +75,9 @@ public class InGameDebugManager : GRSingletonMonoBehaviour<InGameDebugManager>
         }
 
         // stageIndex must be below _fieldArr.Length or this throws.
-        var siezType = _fieldArr[stageIndex].FieldType;
+        var fieldType = _fieldArr[stageIndex].FieldType;
         // The enum name is appended as is; Rectangle_15x24 gives "ItemRectangle_15x24".
-        var name = "Item"+ siezType;
-        return name;
+        return "Item"+ fieldType;
     }
 
     public bool ShouldShortCutItem(int stageIndex, Shared.Database.Game.StageContentDTO stageContent)
