@@ -7,8 +7,7 @@ public class InGameUtility
     public static void PlayInGameRewardVideoAd(RewardType rewardType, Action onSuccess = null, Action onFailed = null)
     {
         // Popup name is built from the enum name, e.g. RewardType.Win gives "PopUpWin".
-        var button = GRGameManager.Instance.AdService;
-        button.ShowRewardVideoAd(() =>
+        GRGameManager.Instance.AdService.ShowRewardVideoAd(() =>
         {
             onSuccess?.Invoke();
         }, onFailed);
