@@ -137,7 +137,7 @@ public class Field : MonoBehaviour
         var spawnPoint = pointList[Random.Range(0, pointList.Count)];
 
         // 座標、回転、親を指定して生成
-        T createdObj = Instantiate(obj, spawnPoint.CachedTransform.position, spawnPoint.CachedTransform.rotation, this.transform);
+        Instantiate(obj, spawnPoint.CachedTransform.position, spawnPoint.CachedTransform.rotation, this.transform);
     }
 
     /// <summary>
