@@ -112,15 +112,15 @@ public class MowingGimmick : BaseGimmick
   }
   public void UpdateRoadLength()
   {
-    Transform _groundTransform = _grounds[0].BackWallTransform;
-    Transform _targetTransform = MowingMachineryTransform;
+    Transform groundTransform = _grounds[0].BackWallTransform;
+    Transform targetTransform = MowingMachineryTransform;
 
     if (_obstacleWalls[2] != null)
-      _targetTransform = _obstacleWalls[2].transform;
+      targetTransform = _obstacleWalls[2].transform;
 
     // Rounded Z distance from the first ground's back wall to the third wall, or to the machine
     // when that wall slot is null.
-    RoadLength = Mathf.RoundToInt(_targetTransform.transform.position.z - _groundTransform.transform.position.z);
+    RoadLength = Mathf.RoundToInt(targetTransform.position.z - groundTransform.position.z);
   }
   public void Complete()
   {

@@ -16,9 +16,9 @@ public class ObstacleWall : MonoBehaviour
   private void Start()
   {
     // Half-transparent red, also written as emission so the wall keeps its tint under lighting.
-    Color _color = new Color(0.8f, 0.1f, 0.1f, 0.5f);
-    _mesh.material.color = _color;
-    _mesh.material.SetColor("_EmissionColor", _color);
+    Color color = new Color(0.8f, 0.1f, 0.1f, 0.5f);
+    _mesh.material.color = color;
+    _mesh.material.SetColor("_EmissionColor", color);
   }
   void Update()
   {
@@ -55,11 +55,11 @@ public class ObstacleWall : MonoBehaviour
 
   public void Destruction()
   {
-    var Seq = DOTween.Sequence();
+    var seq = DOTween.Sequence();
     Vector3 vec = Vector3.zero;
     // With SetRelative the wall sinks 50 on Y from its own position.
     vec.y = vec.y - 50;
-    Seq.Append(transform
+    seq.Append(transform
       .DOMove(vec, 5).SetRelative())
       .SetLink(transform.root.gameObject)
         .OnStart(() =>

@@ -101,12 +101,12 @@ public class ShipGimmick : BaseGimmick
         _yMoveTween.SetSpeedBased(true).SetEase(Ease.Linear);
         _yMoveTween.SetLink(gameObject);
         
-        foreach (Renderer _shipRenderer in _shipRenderers)
+        foreach (Renderer shipRenderer in _shipRenderers)
         {
             List<Material> mats = new List<Material>(1);
             // Shared materials, so every renderer using them sees the same ShipPosition; each
             // renderer needs at least two materials.
-            _shipRenderer.GetSharedMaterials(mats);
+            shipRenderer.GetSharedMaterials(mats);
 
             Vector3 MaterialUp = new Vector3(0, 9.5f, 0);
             var d = ShipTransform.position - MaterialUp;
