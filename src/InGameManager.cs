@@ -59,21 +59,21 @@ public class InGameManager : GRSingletonMonoBehaviour<InGameManager>
     void LoseAction()
     {
 	    // Before the loop, so the sound plays once however many racers there are.
-	    var soundDto = AudioName.SE_GOAL_NORMAL;     // ゴール再生
-	    SoundManager.Instance.Play(soundDto);
+	    var soundName = AudioName.SE_GOAL_NORMAL;     // ゴール再生
+	    SoundManager.Instance.Play(soundName);
 	    foreach (var character in CharacterManager.Instance.CharacterList)
 	    {
 		    if (character.Model.Status.CharacterId == Const.Character.CHARACTER_ID_PLAYER)
 		    {
 			    var viewCharacter      = character.View;
 			    var position           = viewCharacter.transform.localPosition;
-			    var playerMovement    = viewCharacter.gameObject.GetComponent<CharacterView>();
+			    var playerView        = viewCharacter.gameObject.GetComponent<CharacterView>();
 
 			    // Moves the player 10 units right only while it is left of x = 280. The 3D view
 			    // below is moved 10 on each call with no limit.
 			    if (position.x < 280f)
 			    {
-				    playerMovement.Move(new Vector2(position.x + 10f, position.y));
+				    playerView.Move(new Vector2(position.x + 10f, position.y));
 			    }
 
 			    var dto = GameService.Database.NpcDTOs.First(x => x.Id == character.Model.Status.CharacterId);
