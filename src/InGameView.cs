@@ -107,7 +107,7 @@ public class InGameView : MonoBehaviour
         }
         
         // The ratio is the count over FieldCount, for example 2/5 = 0.4, tweened over 0.5s.
-        float ratio = (float)fieldCount / (float)InGameManager.Instance.Order.FieldCount;
+        float ratio = (float)fieldCount / InGameManager.Instance.Order.FieldCount;
         
         // Each call starts a new tween with no kill of the previous one.
         DOTween.To(() => _stageProgressGage.fillAmount, (x) => _stageProgressGage.fillAmount = x, ratio, 0.5f);
