@@ -135,18 +135,18 @@ public class Block : MonoBehaviour
         SetUsed(false);
     }
 
-    public void Return_b(int delay, bool isImmediate)
+    public void Return(int delay, bool isImmediate)
     {
         SetUsed(false);
     }
 
-    public void ClearTL()
+    public void ClearTrail()
     {
         SetTrailActive(false);
     }
 
     /// <summary>Puts the block back where it started, ready to be taken.</summary>
-    public void Reset_b()
+    public void Respawn()
     {
         transform.position = DefaultPosition;
         transform.localScale = Vector3.one;

@@ -203,8 +203,8 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		{
 			// Only active NORMAL blocks near the playing camera are returned; blocks further away
 			// stay as they are.
-			block.Return_b(0, true);
-			block.ClearTL();
+			block.Return(0, true);
+			block.ClearTrail();
 		}
 	}
 
@@ -214,7 +214,7 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		List<Block> flipBlockList = field.BlockList.Where(s => s.CharacterID == characterID).ToList();
 		foreach (var block in flipBlockList)
 		{
-			block.Reset_b();
+			block.Respawn();
 		}
 	}
 
