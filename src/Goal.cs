@@ -12,8 +12,8 @@ public class Goal : Field
         for (int i = 0; i < this.transform.childCount; i++)
         {
             var child = this.transform.GetChild(i);
-            var childPosition = child.transform.position;
-            var childLocalScale = child.transform.localScale;
+            var childPosition = child.position;
+            var childLocalScale = child.localScale;
 
             MinX = Mathf.Min(MinX, childPosition.x - childLocalScale.x / 2);
             MaxX = Mathf.Max(MaxX, childPosition.x + childLocalScale.x / 2);

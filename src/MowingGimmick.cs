@@ -101,7 +101,7 @@ public class MowingGimmick : BaseGimmick
     Sequence seq = DOTween.Sequence();
 
     // Target is one unit below the road root, not relative to the current position.
-    Vector3 dist = _roadRoot.transform.position + new Vector3(0, -1, 0);
+    Vector3 dist = _roadRoot.position + new Vector3(0, -1, 0);
     seq.Append(SafeInfo.transform.DOMove(dist, 1f))
         .SetLink(_roadRoot.gameObject)
         .OnComplete(() =>

@@ -22,7 +22,7 @@ public class ShipGimmick : BaseGimmick
     public override void Init(int charaId)
     {
         base.Init(charaId);
-        MachineryMoveCenterPosZ = ShipTransform.transform.position.z + 10;
+        MachineryMoveCenterPosZ = ShipTransform.position.z + 10;
     }
     public override void OnForcedClear()
     {
@@ -33,7 +33,7 @@ public class ShipGimmick : BaseGimmick
         var playerCat = PlayerCatBehaviour.GetComponent<PlayerCatMovement>();
         Transform target = ShipTransform.Find("CatBoardingPoint");
         // Without ClearState the cat is placed at the origin; Y is forced to 9 either way.
-        Vector3 clearPos = !PlayerCatBehaviour.ClearState ? Vector3.zero : target.transform.position;
+        Vector3 clearPos = !PlayerCatBehaviour.ClearState ? Vector3.zero : target.position;
         clearPos.y = 9;
         playerCat.ResetCatPosition(clearPos, ShipTransform);
 
@@ -94,7 +94,7 @@ public class ShipGimmick : BaseGimmick
         _yMoveTween.Complete();
         _yMoveTween.Kill();
 
-        Vector3 endYPos = ShipTransform.transform.position;
+        Vector3 endYPos = ShipTransform.position;
         endYPos.y = 9.5f;
         // Speed-based, so this value is Y units per second toward 9.5.
         _yMoveTween = ShipTransform.DOMoveY(endYPos.y, 10f / Const.SHIP_MOVE_SPEED * 3);

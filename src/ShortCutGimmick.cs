@@ -69,9 +69,9 @@ public class ShortCutGimmick : MonoBehaviour
 
         Ease easeType = Ease.OutQuad;
         {
-            mainCameraTransform.DOMoveX(_cameraPoint.transform.position.x, 0.475f).
+            mainCameraTransform.DOMoveX(_cameraPoint.position.x, 0.475f).
                                 SetEase(easeType).SetLink(gameObject);
-            mainCameraTransform.DOMoveZ(_cameraPoint.transform.position.z, 0.475f).
+            mainCameraTransform.DOMoveZ(_cameraPoint.position.z, 0.475f).
                                 SetEase(easeType).SetLink(gameObject);
             // Y rises to 2.25 first, then a delayed tween takes it to 2.75 once the first has
             // finished.
@@ -94,7 +94,7 @@ public class ShortCutGimmick : MonoBehaviour
         {
             // Y first goes toward 2.5 minus the current Y and reaches 0 only after the delayed
             // tween.
-            mainCameraTransform.DOLocalMoveY(2.5f - mainCameraTransform.transform.localPosition.y, 0.5f).
+            mainCameraTransform.DOLocalMoveY(2.5f - mainCameraTransform.localPosition.y, 0.5f).
                                 SetEase(easeType).SetLink(gameObject);
             mainCameraTransform.DOLocalRotate(new Vector3(18, 89.5f, 0f), 0.5f).
                                 SetEase(easeType).SetLink(gameObject);
@@ -102,7 +102,7 @@ public class ShortCutGimmick : MonoBehaviour
                                 SetEase(easeType).SetLink(gameObject).
                                 SetDelay(0.5f);
             // The target is local X computed from world X, e.g. world X 10 gives local 5.75.
-            mainCameraTransform.DOLocalMoveX(15.75f - mainCameraTransform.transform.position.x, 0.5f).
+            mainCameraTransform.DOLocalMoveX(15.75f - mainCameraTransform.position.x, 0.5f).
                                 SetEase(easeType).SetLink(gameObject);
             mainCameraTransform.DOMoveZ(ApplicationObjects.FollowCamera.transform.position.z, 0.5f).
                                 SetEase(easeType).SetLink(gameObject);
