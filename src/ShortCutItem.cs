@@ -53,22 +53,10 @@ public class ShortCutItem : ItemBase
         // 1) gives entry (3, 1), exit (3, -1), entry portal (-3, 1), exit portal (-3, -1).
         var centerPositionY = _popRoot.localPosition.y;
         var centerPositionX = _popRoot.localPosition.x;
-        {
-            var localPosition = new Vector3(centerPositionX, centerPositionY, 0);
-            EntryPosition = localPosition;
-        }
-        {
-            var localPosition = new Vector3(centerPositionX, -centerPositionY, 0);
-            ExitPosition = localPosition;
-        }
-        {
-            var localPosition = new Vector3(-centerPositionX, centerPositionY, 0);
-            EntryPortalPosition = localPosition;
-        }
-        {
-            var localPosition = new Vector3(-centerPositionX, -centerPositionY, 0);
-            ExitPortalPosition = localPosition;
-        }
+        EntryPosition = new Vector3(centerPositionX, centerPositionY, 0);
+        ExitPosition = new Vector3(centerPositionX, -centerPositionY, 0);
+        EntryPortalPosition = new Vector3(-centerPositionX, centerPositionY, 0);
+        ExitPortalPosition = new Vector3(-centerPositionX, -centerPositionY, 0);
     }
 
     protected override void OnHit(CharacterView view, CharacterModel model)
