@@ -84,10 +84,10 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 		var isScale = StageManager.Instance.CurrentField.IsEnableBlockScale();
 		// Characters belong to a field by CharacterID / 1000, so 3012 is on field 3; the
 		// remainder, here 12, picks the material and tags each block.
-		List<CharacterModel> pointList = GetModelData(fieldID);
-		foreach(var point in pointList)
+		List<CharacterModel> models = GetModelData(fieldID);
+		foreach(var model in models)
 		{
-			var fieldPos = point.CurrentField.Start;
+			var fieldPos = model.CurrentField.Start;
 
 			// _fieldDepthPadding is never assigned in this class, so it stays 0 and zPixel starts
 			// at the character's own z.
@@ -95,14 +95,14 @@ public class BlockManager : GRSingletonMonoBehaviour<BlockManager>
 			var xPixel = fieldPos.x - _fieldWidthPadding / 2;
 
 			var pixelPadding = 0;
-			for (int j = 0; j < point.BlockCount.Value; j++)
+			for (int j = 0; j < model.BlockCount.Value; j++)
 			{
 				var zblockPixel = zPixel;
 				// Each group holds seven blocks: one at the base point, then six nudged by half a
 				// unit in x, z or both, in opposite pairs.
 				for (int i = 0; i < 7; i++)
 				{
-					var characterID = point.CharacterID % 1000;
+					var characterID = model.CharacterID % 1000;
 					var nextPixel = 1;
 					var curPixel = i == 0 ? Vector3.zero.SetZ(zblockPixel).SetX(xPixel + pixelPadding): Vector3.zero.SetZ(zblockPixel).SetX(xPixel + pixelPadding);
 					var offset = 0.5f;
