@@ -69,9 +69,9 @@ public class CameraManager : GRSingletonMonoBehaviour<CameraManager>
 		_playingCam.LookAt = lookTransform;
 	}
 
-	public void SetPlayingFollow(Transform lookTransform)
+	public void SetPlayingFollow(Transform followTransform)
 	{
-		_playingCam.Follow = lookTransform;
+		_playingCam.Follow = followTransform;
 	}
 
 	public void SetPlayingDamping(float x, float y, float z)
