@@ -43,9 +43,9 @@ public class BaseGimmick : MonoBehaviour
         _isCompleted = true;
     }
 
-    /// <summary>What the gimmick does when a racer's state enters it.</summary>
     /// <summary>
-    /// A ride: the racer gets its own copy of the gimmick, which it rides in the ride's state.
+    /// What the gimmick does when a racer's state enters it. A ride: the racer gets its own copy
+    /// of the gimmick, which it rides in the ride's state.
     /// </summary>
     public virtual void Action(BaseState state)
     {
@@ -106,7 +106,7 @@ public class BaseGimmick : MonoBehaviour
     }
 
     /// <summary>How far the racer has used the gimmick up, 0 to 1.</summary>
-    public UniRx.ReactiveProperty<float> ProgressBar { get; } = new UniRx.ReactiveProperty<float>(0f);
+    public ReactiveProperty<float> ProgressBar { get; } = new ReactiveProperty<float>(0f);
 
     /// <summary>The gimmick is done: the object it hides goes, and the ride is put away.</summary>
     public virtual void Close()
