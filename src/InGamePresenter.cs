@@ -123,7 +123,7 @@ public partial class InGamePresenter : MonoBehaviour
 		PathCreatorEditor.AutoActivateMap();
 
         // Both timers use TakeUntilDisable, so they never fire once this component is disabled.
-        Observable.Timer((TimeSpan.FromSeconds(3)))
+        Observable.Timer(TimeSpan.FromSeconds(3))
             .TakeUntilDisable(this)
             .Subscribe(_ =>
             {
