@@ -151,7 +151,7 @@ public class StageService
 			List<StageDTO> boostStages = (from e in (from e in this.Stages
 			where e.BoostType > 0
 			select e).ToList<StageDTO>()
-			where !this.IsStageOrderIsUnlockRandom(e)
+			where !this.IsRecentFixedStage(e)
 			select e).ToList<StageDTO>();
 			float normalWeight = 10f;
 			// With more than ten normal stages nothing is left, and boost stages get weight 0.
@@ -188,7 +188,7 @@ public class StageService
 	/// Returns true when the stage is the fixed stage of a type-3 order and is already in the
 	/// recent queue.
 	/// </summary>
-	private bool IsStageOrderIsUnlockRandom(StageDTO stage)
+	private bool IsRecentFixedStage(StageDTO stage)
 	{
 		bool result = false;
 		try
