@@ -69,12 +69,12 @@ public class CameraManager : GRSingletonMonoBehaviour<CameraManager>
 		_playingCam.LookAt = lookTransform;
 	}
 
-	public void SetPlayingFollow(Transform lookTransform)
+	public void SetPlayingFollow(Transform followTransform)
 	{
-		_playingCam.Follow = lookTransform;
+		_playingCam.Follow = followTransform;
 	}
 
-	public void SetmPlayingDamping(float x, float y, float z)
+	public void SetPlayingDamping(float x, float y, float z)
 	{
 		// Assumes the playing camera's body is a CinemachineTransposer; with another body this is
 		// null and the next lines throw.
