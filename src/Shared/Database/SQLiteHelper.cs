@@ -478,18 +478,9 @@ namespace Shared.Database
                 if (nameFromDB.Contains(nameList[iter]))
                     continue; // only the columns the table lacks
 
-                if (iter >= attrFromDB.Count)
-                {
-                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
-                    query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteNonQuery(query);
-                }
-                else
-                {
-                    string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
-                    query += QueryBuilder.QueryAddHash(query);
-                    res = ExecuteNonQuery(query);
-                }
+                string query = "ALTER TABLE " + tableName + " ADD COLUMN " + nameList[iter] + " " + attrList[iter];
+                query += QueryBuilder.QueryAddHash(query);
+                res = ExecuteNonQuery(query);
                 if (res != Define.SQLITE_OK)
 	                break;
             }
